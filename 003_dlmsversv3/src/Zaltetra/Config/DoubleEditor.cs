@@ -1,0 +1,19 @@
+using System.Windows.Forms;
+namespace Zaltetra.Config
+{
+	internal class DoubleEditor : ConfigEditor
+	{
+		private double minLimit;
+		private double maxLimit;
+		private string format;
+		/// <summary>
+		/// ViewerType 1 for double values, with the format passed as wide text.
+		/// </summary>
+		public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
+		{
+			pDesc->ViewerType = 1;
+			Tools.StrToWchar(this.format, pDesc->IntfcPointer);
+			pDesc->Parameter = 0;
+		}
+	}
+}

@@ -1,0 +1,114 @@
+using Zaltetra.Config;
+using System.Runtime.InteropServices;
+
+namespace dlms_vers_v3
+{
+    partial class CFixStopCadr : Zaltetra.Config.ConfigItem
+    {      
+        public unsafe CFixStopCadr(int idItem, int captionId, [MarshalAs(UnmanagedType.U1)] bool visible)
+        {
+            bool error = false;
+            try
+            {
+                Init(idItem, captionId, visible);
+                ConfigGroup cg;
+                Zaltetra.Config.aa month;
+                Zaltetra.Config.aa day1;
+                Zaltetra.Config.aa weekday;
+                Zaltetra.Config.ConfigParametr edit_time;
+                uint x;
+                int i;
+                uint z;
+                int k;
+                uint h;
+                int g;
+                aa Dayweekday;
+                uint ii;
+                int j;
+
+                // On/off switch: caption 20450 maps to 0 and 20451 to 1.
+                ConfigGroup cg4 = new ConfigGroup(20449);
+                this.AddGroup(cg4);
+                cg4.AddValue(6002);
+                Zaltetra.Config.aa on_off = new aa();
+                on_off.AddItem(20450, 0);
+                on_off.AddItem(20451, 1);
+                int idedit_on_off = this.AddEditor(on_off);
+                ConfigParametr on_off_edit = new ConfigParametr(20449, ParameterAccessType.Write, -1, "0.0.10.0.128.255");
+                on_off_edit.OnRead += ReadValuOn;
+                on_off_edit.OnWrite += WriteValueOff;
+                on_off_edit.AddEditor(idedit_on_off);
+                cg4.AddParametr(on_off_edit);
+
+                cg = new ConfigGroup(20452);
+                AddGroup(cg);
+               cg.AddValue(20453);
+               cg.AddValue(20456);
+               cg.AddValue(20454);
+               cg.AddValue(20455);
+               cg.AddValue(20457);
+
+               month = new aa();
+               // The month editor lists 255 first, then days 1..31 from captions 40001..40031,
+               // then 254 and 253.
+               month.AddItem(20468,255 ); //any
+               for (i = 40001, x = 31; x > 0; i++, x--)
+                  month.AddItem(i, i - 40000);
+               month.AddItem(20458, 254); //odd
+               month.AddItem(20459, 253); //even
+               int MonthID = this.AddEditor(month);
+
+               day1 = new aa();
+               // The list runs 255, then 1..7 from captions 20460..20466.
+               day1.AddItem(20467, 255);
+               for (k = 20460, h = 7; h > 0; k++, h--)
+                   day1.AddItem(k, k - 20459);
+                int dayID = this.AddEditor(day1);
+
+               weekday = new aa();
+               // The list runs 0, then 1..12 from captions 1640..1651, then 255.
+               weekday.AddItem(4276,0);
+               for (g = 1640, z = 12; z > 0; g++, z--)
+                  weekday.AddItem(g, g - 1639);
+               weekday.AddItem(20469, 255);
+               int weekDayID = this.AddEditor(weekday);
+
+               Dayweekday = new aa();
+               // 0xFFFF is 65535. Together with 2000, these match the year values that
+               // ExDateFixed.IsNull treats as null.
+               Dayweekday.AddItem(4276, 2000);
+               Dayweekday.AddItem(4272, 0xFFFF);
+               int dayweekDayID = this.AddEditor(Dayweekday);
+          
+               // Captions 42001..42098 map to values 2001..2098. These items are added after
+               // AddEditor has already returned the editor code.
+               for (j = 42001, ii = 98; ii > 0; j++, ii--)
+                    Dayweekday.AddItem(j, j - 40000);
+
+               // "HH:mm" is a 24-hour format with no seconds.
+               DateTimeEditor weektimeID = new DateTimeEditor("HH:mm");
+               int timeid = this.AddEditor(weektimeID);
+
+               edit_time = new ConfigParametr(20452, ParameterAccessType.Write, -1, "0.0.15.0.128.255");
+               edit_time.OnRead += ReadValuCFixStopCadr;              
+               // OnBeforeExecute is hooked in addition to OnWrite.
+               edit_time.OnBeforeExecute += BeforeWriteValueCFixStopCadr;
+               edit_time.OnWrite += WriteValueCFixStopCadr;
+               // The five editors are attached in this order: month, day, weekday list, year list,
+               // time.
+               edit_time.AddEditor(MonthID);
+               edit_time.AddEditor(dayID);
+               edit_time.AddEditor(weekDayID);
+               edit_time.AddEditor(dayweekDayID);
+               edit_time.AddEditor(timeid);
+               cg.AddParametr(edit_time);
+               error = true;
+            }
+            finally
+            {
+                if (!error)
+                    Dispose(true);
+            }
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Runtime.InteropServices;
+using Zaltetra.Tools;
+using Zaltetra.Config;
+using System.Windows.Forms;
+
+namespace dlms_vers_v3
+{
+    partial class CSelfLogSettings : ConfigItem
+    {
+        /// <summary>
+        /// If Init or group setup throws, the finally block disposes the half-built item. bDispose
+        /// is set only after setup succeeds.
+        /// </summary>
+        public CSelfLogSettings(Int32 idItem, Int32 captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        {
+            bool bDispose = false;
+            try
+            {
+                Init(idItem, captionID, visible);
+                AddGroupSelfLogSaveEveryDay();
+                bDispose = true;
+            }
+            finally
+            {
+                if (!bDispose)
+                    Dispose(true);
+            }
+        }
+
+        /// <summary>
+        /// Factory that matches the constructor's signature, so the host can create the item by ID.
+        /// </summary>
+        public static ConfigItem CreateItem(Int32 idItem, Int32 captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        {
+            return new CSelfLogSettings(idItem, captionID, visible);
+        }
+
+        /// <summary>
+        /// The group and its parameter share ID 23454. The parameter is read/write and its editor
+        /// offers two choices.
+        /// </summary>
+        unsafe void AddGroupSelfLogSaveEveryDay()
+        {
+            ConfigParametr tmpParam;
+            ConfigGroup tmpGroup = new ConfigGroup(23454);
+            AddGroup(tmpGroup);
+            tmpGroup.AddValue(6002);
+            Int32 lookupTableCode = AddEditorSelfLogSaveEveryDay();
+            tmpParam = new ConfigParametr(23454, ParameterAccessType.ParameterAccess_ReadWrite, 0, "");
+            tmpParam.OnRead += this.ReadSelfLogSaveEveryDay;
+            tmpParam.OnWrite += this.WriteSelfLogSaveEveryDay;
+            tmpParam.AddEditor(lookupTableCode);
+            tmpGroup.AddParametr(tmpParam);
+        }
+
+        /// <summary>
+        /// The two choices are value 0 (caption 23455) and value 1 (caption 23456).
+        /// </summary>
+        private int AddEditorSelfLogSaveEveryDay()
+        {
+            ConfigEditorLookupTable tmpTable = new ConfigEditorLookupTable();
+            tmpTable.AddItem(23455, 0);
+            tmpTable.AddItem(23456, 1);
+            return this.AddEditor(tmpTable);
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using ZALTETRA;
+using ZALTETRA.Config;
+
+namespace v1
+{
+    partial class PrfSpdsItem : ConfigItem
+    {
+        private int group;
+
+        /// <summary>
+        /// Group selects the parameter mode passed to every ConfigParametr built here: nonzero
+        /// gives mode 0 and last argument 1, zero gives mode 2 and last argument 0.
+        /// </summary>
+        public PrfSpdsItem(int idItem, int group)
+            : base()
+        {
+            Init(idItem, 4502, true);
+            this.group = group;
+            InitBuff();
+        }
+
+        /// <summary>
+        /// Builds the single TAVER parameter (ID 4305) whose read, write and parse handlers all
+        /// come from CPRF_TAVER_Parametr, not from this class.
+        /// </summary>
+        private ConfigGroup CreateGroupTAVER(int eTAVER_ID)
+        {
+            ConfigParametr cTAVER = new ConfigParametr(4305/*ID_PRF_SPODES_TAVER_ParmID*/, (byte)((group != 0) ? 0 : 2), -1, "TAVER", (group != 0) ? 1 : 0);
+            ConfigGroup cgProf1 = new ConfigGroup(4305/*ID_PRF_SPODES_GroupID*/);
+            cgProf1.AddValue(6002/*eMonitorTar_ID*/);
+            cTAVER.OnRead += CPRF_TAVER_Parametr.ReadValue;
+            cTAVER.OnWrite += CPRF_TAVER_Parametr.WriteValue;
+            cTAVER.OnGetToRead += CPRF_TAVER_Parametr.GetToReadParam;
+            cTAVER.OnSetReadData += CPRF_TAVER_Parametr.SetReadValue;
+            cTAVER.AddEditor(eTAVER_ID);
+            cgProf1.AddParametr(cTAVER);
+            return cgProf1;
+        }
+
+        private ConfigGroup CreateGroupPRF(int eNameProf_ID, int eIdFaz_ID, int eCondProf_ID)
+        {
+            ConfigParametr cPRF;
+            ConfigGroup cgProf1 = new ConfigGroup(4364/*ID_PRF_SPODES_PRF_GroupID*/);
+            cgProf1.AddValue(4361/*ID_PRF_SPODES*/);
+            cgProf1.AddValue(4362/*ID_PRF_SPODES_fail_GroupID*/);
+            cgProf1.AddValue(4363/*ID_PRF_SPODES_VALUE_GroupID*/);
+
+            // Six profile parameters with consecutive IDs 4510..4515; the same range is used by
+            // CreateGroupPRF_List, so both lists must stay the same length.
+            for (int i = 0; i < 6; i++)
+            {
+                cPRF = new ConfigParametr(4510 /*ID_ProfilSpds*/ + i, (byte)((group != 0) ? 0 : 2), 0, "", (group != 0) ? 1 : 0);
+                cPRF.OnRead += ReadValue;
+                cPRF.OnWrite += WriteValue;
+                cPRF.OnGetToRead += GetToReadParam;
+                cPRF.OnSetReadData += SetReadValue;
+                cPRF.AddEditor(eNameProf_ID);
+                cPRF.AddEditor(eIdFaz_ID);
+                cPRF.AddEditor(eCondProf_ID);
+                cgProf1.AddParametr(cPRF);
+            }
+            return cgProf1;
+        }
+
+        /// <summary>
+        /// Same six parameter IDs as CreateGroupPRF but with no read/write handlers attached, only
+        /// a single editor.
+        /// </summary>
+        private ConfigGroup CreateGroupPRF_List(int eProfi_ID)
+        {
+            ConfigParametr cPRF;
+            ConfigGroup cgProf1 = new ConfigGroup(4364/*ID_PRF_SPODES_PRF_GroupID*/);
+            cgProf1.AddValue(6002/*ID_TYPE_TARIF_ParmID*/);
+
+            for (int i = 0; i < 6; i++)
+            {
+                cPRF = new ConfigParametr(4510 /*ID_ProfilSpds*/ + i, (byte)((group != 0) ? 0 : 2), 0, "", (group != 0) ? 1 : 0);
+                cPRF.AddEditor(eProfi_ID);
+                cgProf1.AddParametr(cPRF);
+            }
+
+            return cgProf1;
+        }
+
+        /// <summary>
+        /// Returns the meter commands needed to read this parameter; an empty list means nothing
+        /// has to be requested.
+        /// </summary>
+        static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            List<string> prfObj = new List<string>();
+
+            // A value stored under the whole-config key (group 0, parameter 0) means a bulk read
+            // is in progress, so only MODEL() is requested, and only if this parameter's flag at
+            // byte offset 24 is not set.
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, 0,/*ВСЕГДА*/ 0,/*ВСЕГДА*/ 0) != null)
+            {
+                if (*(bool*)((byte*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24) != true)
+                {
+                    prfObj.Add("MODEL()");
+                }
+                return prfObj;
+            }
+            else if (*(bool*)((byte*)ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24) == true) //если можно прочитать
+                return prfObj;
+            else if (ParameterID > 0)
+            {
+                return prfObj;
+            }
+
+            prfObj.Add("MODEL()");
+            prfObj.Add("PROFI()");
+
+            return prfObj;
+        }
+    }
+
+}

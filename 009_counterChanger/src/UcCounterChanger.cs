@@ -227,7 +227,7 @@ namespace counterChanger
 						{
 							if (array5[i] == '+')
 							{
-								array4[i] = DateTime.Parse(AdminTools.cMain.Editor[Config.Group[groupId].Parameter[paramId].Value[valueId].EditorID].Item[i].Value);
+								array4[i] = DateTime.Parse(AdminTools.cMain.Editor[AdminTools.cMain.Config.Group[groupId].Parameter[paramId].Value[valueId].EditorID].Item[i].Value);
 							}
 						}
 					}
@@ -397,7 +397,7 @@ namespace counterChanger
 				}
 				if (Platform == 1)
 				{
-					_cProgress = new UcProgress();
+					_cProgress = new AdminTools.ucProgress();
 					_cProgress.Parent = ParentControl;
 					_cProgress.Left = ParentControl.Width / 2 - _cProgress.Width / 2;
 					_cProgress.Top = ParentControl.Height / 2 - _cProgress.Height / 2;

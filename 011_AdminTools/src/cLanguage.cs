@@ -28,6 +28,11 @@ namespace AdminTools
         /// Default language ID 1049; it only changes through SetLanguage, which accepts IDs present
         /// in LanguageList.
         /// </summary>
+        // Caption slots of the program's own parts; the module types 2 to 5 use their own numbers.
+        public const byte MODULE_MAIN_TYPE = 0;
+        public const byte MODULE_AUDIT_TYPE = 6;
+        public const byte MODULE_USER_TYPE = 7;
+
         public static uint LanguageID = 1049;
         public static LANGUAGE_DESC[] LanguageList = new LANGUAGE_DESC[0];
         /// <summary>

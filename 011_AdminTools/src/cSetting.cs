@@ -13,7 +13,7 @@ namespace AdminTools
 	/// lists of device, protocol, channel and storage modules that the UI trees are built from. All
 	/// state is static; the private constructor keeps the class from being instantiated.
 	/// </summary>
-	public class cSetting
+	public partial class cSetting
 	{
 		/// <summary>
 		/// Two overloads bind the same native CheckFunction entry: this one passes the name as a

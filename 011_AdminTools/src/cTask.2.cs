@@ -6,18 +6,6 @@ namespace AdminTools
     public partial class cTask
     {
         /// <summary>
-        /// Summary list of saved tasks. A list-backed load picks its file by index here and then
-        /// checks the file's header fields against that entry. It must be assigned before a load
-        /// with ExtFileLoad false, because its Length is read.
-        /// </summary>
-        public static cTask.TASK_DESC[] Tasks;
-        /// <summary>
-        /// Filled by LoadTaskSettingFromFile. It is cleared at the start of every load, so after
-        /// any failed load it holds either the reset state or a partly read task.
-        /// </summary>
-        public static cTask.TASK ActiveTask;
-
-        /// <summary>
         /// Loads one task file into ActiveTask. It returns true only when the first line matches
         /// the hash of DevTypeDesc, the header agrees with Tasks[Index] (list-backed load only),
         /// and every action section is read. With ExtFileLoad true, the path comes from

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
-using Incapsulation;
 using audit;
 
 namespace AdminTools

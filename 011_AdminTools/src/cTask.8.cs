@@ -584,11 +584,11 @@ namespace AdminTools
                                 case (byte)cConst.eEXECUTE_ACTION.READ:
                                 case (byte)cConst.eEXECUTE_ACTION.COMPARE:
                                     // для действий запись/чтение/сравнение всегда проверяем данные только выбранной строки, т.к. сохранение производится в одну ссесию с чтением
-                                    bErr = cMain.CheckConfiguration(false, 0, 0, false);
+                                    bErr = cMain.CheckConfiguration(0, 0, 0, 0);
                                     break;
                                 case (byte)cConst.eEXECUTE_ACTION.FACTORY_RESET:
                                     // для действия сброса по умолчанию всегда проверяем все данные, т.к. сохранение производится в одну ссесию с чтением
-                                    bErr = cMain.CheckConfiguration(true, 0, 0, false);
+                                    bErr = cMain.CheckConfiguration(1, 0, 0, 0);
                                     break;
                             }
                             if (bErr)
@@ -639,7 +639,7 @@ namespace AdminTools
                             // сбросить счетчик запросов
                             cMain.RequestCount = 0;
                             // проверить значения
-                            bErr = cMain.CheckState(false, 0, 0, false);
+                            bErr = cMain.CheckState(0, 0, 0, 0);
                             if (bErr)
                             {
                                 // увеличить счетчик в зависимости от типа выполнения

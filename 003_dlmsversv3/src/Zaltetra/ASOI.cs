@@ -5,12 +5,44 @@ using System.Windows.Forms;
 namespace Zaltetra
 {
     /// <summary>
-    /// Time source with no members of its own beyond the interface.
+    /// Time source with no members of its own beyond the interface: the computer's clock, which
+    /// the meter's own time source replaces; it has nothing to set.
     /// </summary>
     class TimeSimple : ITPO_Time
     {
         public TimeSimple()
         {
+        }
+
+        public void GetDateTime(SESSION Session, ref DT pGMT, ref DT pLocal, out byte pZone, out byte pDst)
+        {
+            DateTime local = DateTime.Now;
+            pGMT = ToDT(local.ToUniversalTime());
+            pLocal = ToDT(local);
+            pZone = (byte)TimeZone.CurrentTimeZone.GetUtcOffset(local).Hours;
+            pDst = (byte)(TimeZone.CurrentTimeZone.IsDaylightSavingTime(local) ? 1 : 0);
+        }
+
+        public void SetDateTime(SESSION Session, DATETIME GMT, DATETIME Local)
+        {
+        }
+
+        public void TimeCorrection(SESSION Session, ref CORRECTION Сorrection)
+        {
+        }
+
+        static DT ToDT(DateTime dt)
+        {
+            DT result = new DT();
+            result.Year = (UInt16)dt.Year;
+            result.Month = (UInt16)dt.Month;
+            result.Day = (UInt16)dt.Day;
+            result.Hour = (UInt16)dt.Hour;
+            result.Min = (UInt16)dt.Minute;
+            result.Sec = (UInt16)dt.Second;
+            result.MSec = (UInt16)dt.Millisecond;
+            result.DayOfWeek = (UInt16)dt.DayOfWeek;
+            return result;
         }
     }
 
@@ -239,6 +271,15 @@ namespace Zaltetra
             Command.AddItem(item);
             commandTree.AddItem(item, parentIndex); 
         }
+
+        /// <summary>
+        /// The one-argument forms put the item at the root of its tree.
+        /// </summary>
+        public void AddItem(State.StateItem item) { AddItem(item, -1); }
+        public void AddItem(Data.DataItem item) { AddItem(item, -1); }
+        public void AddItem(Config.ConfigItem item) { AddItem(item, -1); }
+        public void AddItem(Journal.JJournal item) { AddItem(item, -1); }
+        public void AddItem(Command.CommandItem item) { AddItem(item, -1); }
 
         public int AddTreeItem(Int32 id, Int32 CaptionID, Boolean Visible, Int32 parentTreeIndex, SectionType sectionType)
         {

@@ -23,9 +23,40 @@ namespace Config
             editorList = new List<ConfigEditor>();
         }
         
+        /// <summary>
+        /// Init runs before the lists are created, so Init must not touch groupList or editorList.
+        /// </summary>
+        public ConfigItem(int ID, int CaptionID, byte Visible, int ParentID, byte ItemType,byte sectionType) 
+        {
+            Init(ID, CaptionID, Visible, ParentID, ItemType, sectionType);
+
+            groupList = new List<ConfigGroup>();
+
+            editorList = new List<ConfigEditor>();
+        }
+        
         public void Init(Int32 itemID,Int32 captionID, Boolean visible)
         {
             Init(itemID, captionID, visible, ItemType.PAGE, SectionType.CONFIG);
+        }
+        public void SetParentId(int ParentID)
+        {
+            this.parentID = ParentID;
+        }
+        /// <summary>
+        /// Groups are addressed by their position in groupList.
+        /// </summary>
+        public ConfigGroup GetGroup(Int32 GroupID)
+        {
+            return groupList[GroupID];
+        }
+        public void GetEditorDesc(Int32 EditorID, EDITOR_DESC* pDesc)
+        {
+            editorList[EditorID].GetEditorDesc(pDesc);
+        }
+        public void GetEditorItemDesc(Int32 EditorID, Int32 ItemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            editorList[EditorID].GetEditorItemDesc(ItemID, pDesc);
         }
         public void GetParameterSubGroupIndex(Int32 GroupID, Int32 ParameterID,Int32 *pSubGroupIndex)
         {
@@ -89,6 +120,24 @@ namespace Config
                     GetGroup(i).BeforExecuteValue(Session, Action, ConfigID, i, cValueList, pProcessCallBack);
                     break;
                 }
+        }
+        /// <summary>
+        /// Uses the same key matching as BeforExecuteValue. IsOpenSes is passed through so every
+        /// group shares one session flag.
+        /// </summary>
+        public void ExecuteValue(SESSION Session, byte Action, int ConfigID, Dictionary<String, IntPtr> cValueList, void* pProcessCallBack, bool * IsOpenSes)
+        {
+            for (int gIndex = 0; gIndex < groupList.Count; gIndex++)
+            {
+                foreach (var item in cValueList)
+                {
+                    if (ConfigSection.IsKeyValueContane(item.Key, ConfigID,gIndex,-1,-1)) 
+                    {
+                        GetGroup(gIndex).ExecuteValue(Session, Action, ConfigID, gIndex, cValueList, pProcessCallBack, IsOpenSes);
+                        break;
+                    }
+                }
+            }
         }
         /// <summary>
         /// Uses the same routing as BeforExecuteValue. The group also receives the view and session
@@ -275,6 +324,31 @@ namespace Config
 
         }
 
+        /// <summary>
+        /// The host's read (Action 0) or write of a batch of values: each config item that has a
+        /// value in the batch executes its groups; the session opened on the way is closed at the
+        /// end.
+        /// </summary>
+        public void ExecuteValue(SESSION Session, Byte Action, VALUE* pValue, uint Count, void* pProcessCallBack)
+        {
+            Boolean isOpenSes = false;
+            CreateValueList(pValue, Count);
+            foreach (KeyValuePair<int, TreeItem> keyValuePair in itemsDict)
+            {
+                foreach (KeyValuePair<String, IntPtr> keyValue in cValueList)
+                {
+                    if (!IsKeyValueContane(keyValue.Key, keyValuePair.Key, -1, -1, -1))
+                        continue;
+                    ((ConfigItem)GetItem(keyValuePair.Key)).BeforExecuteValue(Session, Action, keyValuePair.Key, cValueList, pProcessCallBack);
+                    ((ConfigItem)GetItem(keyValuePair.Key)).ExecuteValue(Session, Action, keyValuePair.Key, cValueList, pProcessCallBack, &isOpenSes);
+                    break;
+                }
+            }
+            if (isOpenSes)
+                ModuleSession.Close(Session);
+            cValueList.Clear();
+        }
+
         public void GetGroupDesc40(Int32 ConfigID, Int32 GroupID, Zaltetra.GROUP_DESC40* pDesc)
         {
             ((ConfigItem)GetItem(ConfigID)).GetGroupDesc40(GroupID, pDesc);
@@ -300,15 +374,12 @@ namespace Config
             this.cValueList = new Dictionary<String, IntPtr>(500);
             for (uint i = 0; i < Count; i++)
             {
-                // Each VALUE record is taken as 32 bytes, and its first four Int32 fields are read
-                // as config, group, parameter and value IDs. Record 3, for example, starts at byte
-                // 96. The index is widened to Int64 so the offset cannot overflow for large
-                // counts.
-                VALUE* pItem = (VALUE*)((Byte*)pValue + (Int64)i * 32);
-                Int32* fields = (Int32*)pItem;
+                // The first four fields of each VALUE record are the config, group, parameter and
+                // value IDs.
+                VALUE* pItem = pValue + i;
                 // Dictionary.Add throws on a duplicate key, so two records with the same four IDs
                 // in one batch abort the whole list.
-                this.cValueList.Add(ConfigSection.MakeKeyValue(fields[0], fields[1], fields[2], fields[3]), new IntPtr(pItem));
+                this.cValueList.Add(ConfigSection.MakeKeyValue(pItem->ConfigID, pItem->GroupID, pItem->ParameterID, pItem->ValueID), new IntPtr(pItem));
             }
         }
         ConfigItem GetConfig(Int32 ConfigID)

@@ -15,8 +15,17 @@ namespace Zaltetra
         protected int captionID;
         protected bool visible;
         protected int parentID;
-        protected ItemType itemType;
+        protected Zaltetra.ItemType itemType;
         protected SectionType sectionType;
+
+        /// <summary>
+        /// The item types as TreeItem.ItemType.PAGE and TreeItem.ItemType.TREE.
+        /// </summary>
+        public static class ItemType
+        {
+            public const Zaltetra.ItemType TREE = Zaltetra.ItemType.TREE;
+            public const Zaltetra.ItemType PAGE = Zaltetra.ItemType.PAGE;
+        }
 
         public TreeItem()
         {
@@ -30,7 +39,7 @@ namespace Zaltetra
         }
 
         public void Init(int itemID, int captionID, bool visible,
-                ItemType itemType, SectionType sectionType)
+                Zaltetra.ItemType itemType, SectionType sectionType)
         {
             this.itemID = itemID;
             this.captionID = captionID;
@@ -58,6 +67,14 @@ namespace Zaltetra
             itemDesc->id = this.itemID;
             itemDesc->captionID = this.captionID;
             itemDesc->type = (byte)this.itemType;
+        }
+        /// <summary>
+        /// The form the v1 items call: visibility, item type and section as bytes, and the parent.
+        /// </summary>
+        public void Init(int itemID, int captionID, byte visible, int parentID, byte itemType, byte sectionType)
+        {
+            Init(itemID, captionID, visible != 0, (Zaltetra.ItemType)itemType, (SectionType)sectionType);
+            this.parentID = parentID;
         }
         public bool Visible { get { return visible; } set { visible = value; } }
         public int ItemID { get { return itemID; } set { itemID = value; } }
@@ -165,6 +182,13 @@ namespace Zaltetra
             // ItemID is used as a list index here, not as an item id, and an out-of-range value
             // throws.
             itemsList[ItemID].GetItemDescription40(ItemDesc);
+
+            ItemDesc->parentID = parentList[ItemID];
+        }
+
+        public unsafe void GetItemDescription(int ItemID, ITEM_DESC* ItemDesc)
+        {
+            itemsList[ItemID].GetItemDescription(ItemDesc);
 
             ItemDesc->parentID = parentList[ItemID];
         }
@@ -315,6 +339,14 @@ namespace Zaltetra
             // Dictionary.Add throws on a duplicate ItemID, and by then the item has already been
             // appended to the list, leaving the two out of step.
             this.itemsDict.Add(item.ItemID, item);
+        }
+
+        /// <summary>
+        /// The item with this ItemID; an unknown ID throws KeyNotFoundException.
+        /// </summary>
+        protected TreeItem GetItem(int ID)
+        {
+            return itemsDict[ID];
         }
 
         //уничтожает память при вызове деструктора

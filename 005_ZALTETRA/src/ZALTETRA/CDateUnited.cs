@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace ZALTETRA
+namespace Zaltetra
 {
 	/// <summary>
 	/// Indexes DATA records by ID, MC, tariff and time to the minute. Only raw pointers are kept,

@@ -1,6 +1,6 @@
 using System;
 
-namespace ZALTETRA
+namespace Zaltetra
 {
 	internal class EnergyValue
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-namespace ZALTETRA
+namespace Zaltetra
 {
 	internal class EnergyValues : IDisposable
 	{

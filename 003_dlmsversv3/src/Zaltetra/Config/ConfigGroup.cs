@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ce307lib;
 
 using Microsoft.Win32;
 using System.Threading;
@@ -78,6 +77,9 @@ namespace Zaltetra.Config
         }
 
 
+        public ConfigParametr GetParametr(int ParameterID) { return this.ParametrList[ParameterID]; }
+        public unsafe void GetValueDesc(int ValueID, int* pCaptionID) { *pCaptionID = this.ValuesList[ValueID]; }
+
         public void AddParametr(ConfigParametr parametr) { this.ParametrList.Add(parametr); }
         public void AddValue(int ValueCaptionID) { this.ValuesList.Add(ValueCaptionID); }
 
@@ -137,7 +139,7 @@ namespace Zaltetra.Config
                             // groups do not reopen it.
                             if (!*IsOpenSes)
                             {
-                                dlms_vers.Prot.dll.dlms_OpenSession(Session);
+                                ModuleSession.Open(Session);
                                 *IsOpenSes = true;
                             }
                             // Pumps the window message queue between device calls so the form
@@ -177,7 +179,7 @@ namespace Zaltetra.Config
 
                             if (!*IsOpenSes)
                             {
-                                dlms_vers.Prot.dll.dlms_OpenSession(Session);
+                                ModuleSession.Open(Session);
                                 *IsOpenSes = true;
                             }
                             Application.DoEvents();

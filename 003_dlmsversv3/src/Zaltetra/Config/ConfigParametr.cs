@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ce307lib;
 
 using Microsoft.Win32;
 
@@ -70,6 +69,7 @@ namespace Zaltetra.Config
         }
 
         public void AddEditor(int EditorId) { this._editorIDList.Add(EditorId); }
+        public unsafe void GetValueEditor(int ValueID, int* pEditorID) { *pEditorID = this._editorIDList[ValueID]; }
 
         public unsafe void GetParameterDesc(PARAMETER_DESC* pDesc)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ce307lib;
 
 namespace Zaltetra.Config
 {

@@ -47,6 +47,15 @@ namespace Zaltetra.Config
         private DateTime maxLimit;
         private string format;
 
+        public DateTimeEditor(string format)
+        {
+            this.format = format;
+        }
+
+        public DateTimeEditor()
+        {
+        }
+
         /// <summary>
         /// Only date and time down to the second are copied; milliseconds and DateTimeKind are
         /// dropped.
@@ -63,8 +72,8 @@ namespace Zaltetra.Config
 
         public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
         {
-            // Type 9 marks the date-time editor; minLimit, maxLimit and format are never assigned
-            // in the code shown, so they keep their default values.
+            // Type 9 marks the date-time editor; minLimit and maxLimit are never assigned, so they
+            // keep their default values.
             pDesc->type = 9;
             pDesc->unused1 = 0;
             SetDateToBuffer(pDesc->pMaximum, this.maxLimit);

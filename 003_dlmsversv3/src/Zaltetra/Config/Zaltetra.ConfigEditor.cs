@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 
 namespace Zaltetra.Config
 {
@@ -10,7 +10,7 @@ namespace Zaltetra.Config
     /// </summary>
     class ConfigEditorCheckTable : ConfigEditor
     {
-        private List<EditorItem> items;
+        private List<EditorItem> items = new List<EditorItem>();
 
         public void AddItem(int captionID, Int64 value)
         {
@@ -60,7 +60,7 @@ namespace Zaltetra.Config
     /// </summary>
     class ConfigEditorLookupTable : ConfigEditor
     {
-        private List<EditorItem> items;
+        private List<EditorItem> items = new List<EditorItem>();
 
         public void AddItem(int captionID, Int64 value)
         {

@@ -5,7 +5,7 @@ namespace Zaltetra.Config
 {
 	partial class ConfigEditorByteFlags : ConfigEditor
 	{
-		private List<ByteFlagItem> items;
+		private List<ByteFlagItem> items = new List<ByteFlagItem>();
 		/// <summary>
 		/// Values are stored in insertion order, and itemID in the viewer lookup indexes that
 		/// order.

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ce307lib;
 using System.Runtime.InteropServices;
 
 namespace Zaltetra.Data
@@ -12,16 +11,9 @@ namespace Zaltetra.Data
     public class DataItem: TreeItem
     {
 
-        public unsafe delegate void GetDataItemEventHandler(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes);
         public event GetDataItemEventHandler OnGetData;
-
-        public unsafe delegate void GetDataInfoEventHandler(SESSION Session, DATA_INFO* pDataInfo, bool* IsOpenSes);
         public event GetDataInfoEventHandler OnGetDataInfo;
-
-        public unsafe delegate void GetDataItem40EventHandler(SESSION Session, List<CData40> datas, void* pProcessCallBack, bool* IsOpenSes);
         public event GetDataItem40EventHandler OnGetData40;
-
-        public delegate uint GetDataLastIndexEventHandler();
         public event GetDataLastIndexEventHandler OnGetDataLastIndex;
 
         public List<DataMC> MCList;
@@ -134,7 +126,7 @@ namespace Zaltetra.Data
 
         public unsafe void GetMCInfo(SESSION Session, List<IntPtr> mcInfos, void* pProcessCallBack, bool* isOpenSes)
         {
-            dlms_vers.Protocol.CloseByError = true;
+            ModuleSession.SetCloseByError();
             int i = 0;
             if (0 < mcInfos.Count)
                 { do
@@ -175,7 +167,7 @@ namespace Zaltetra.Data
 
         public unsafe void GetData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
-            dlms_vers.Protocol.CloseByError = true;
+            ModuleSession.SetCloseByError();
             // In per-channel mode the requests are split by MCID and each channel gets only its
             // own; channels with no requests are skipped, and requests whose MCID matches no
             // channel are never served.
@@ -208,7 +200,7 @@ namespace Zaltetra.Data
         }
         public unsafe void GetData40(SESSION Session, List<CData40> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
-            dlms_vers.Protocol.CloseByError = true;
+            ModuleSession.SetCloseByError();
             if (readByMC)
             {
                 int I = 0;

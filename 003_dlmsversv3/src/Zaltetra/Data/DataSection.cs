@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ce307lib;
 using System.Runtime.InteropServices;
 
 
@@ -90,6 +89,43 @@ namespace Zaltetra.Data
                     mcInfos.Clear();
                     d++;
                 } while (d < itemsList.Count);
+            }
+        }
+
+        public new DataItem GetItem(int DataID)
+        {
+            return (DataItem)base.GetItem(DataID);
+        }
+
+        /// <summary>
+        /// Hands each data item the values of the host's batch that carry its DataID.
+        /// </summary>
+        public unsafe void GetData(SESSION Session, DATA* pData, uint Count, void* pProcessCallBack, bool* isOpenses)
+        {
+            for (int d = 0; d < itemsList.Count; d++)
+            {
+                List<CData> datas = new List<CData>();
+                for (uint i = 0; i < Count; i++)
+                {
+                    if (pData[i].DataID == itemsList[d].ItemID)
+                        datas.Add(new CData(pData + i));
+                }
+                if (datas.Count > 0)
+                    ((DataItem)itemsList[d]).GetData(Session, datas, pProcessCallBack, isOpenses);
+            }
+        }
+        public unsafe void GetData40(SESSION Session, DATA_EX* pData, uint Count, void* pProcessCallBack, bool* isOpenses)
+        {
+            for (int d = 0; d < itemsList.Count; d++)
+            {
+                List<CData40> datas = new List<CData40>();
+                for (uint i = 0; i < Count; i++)
+                {
+                    if (pData[i].DataID == itemsList[d].ItemID)
+                        datas.Add(new CData40(pData + i));
+                }
+                if (datas.Count > 0)
+                    ((DataItem)itemsList[d]).GetData40(Session, datas, pProcessCallBack, isOpenses);
             }
         }
 

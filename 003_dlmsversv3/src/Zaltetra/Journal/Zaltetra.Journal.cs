@@ -386,14 +386,14 @@ namespace Zaltetra.Journal
             // Both flags are reset before the read, so a session opened during an earlier call is
             // not closed twice.
             isOpenSes = false;
-            dlms_vers.Protocol.CloseByError = true;
+            ModuleSession.SetCloseByError();
             ((JJournal)GetItem(JournalID)).GetJournalEvents(Session, SourceID, StartDT, EndDT, pCount, pProcessCallBack);
 
             // The session is closed only when the source reported opening it, and only if the read
             // returns normally; an exception skips the close.
             if (isOpenSes)
             {
-                dlms_vers.Prot.dll.dlms_CloseSession(Session);
+                ModuleSession.Close(Session);
             }
         }
         public unsafe void GetJournalEventDesc(int JournalID, int SourceID, int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
@@ -408,11 +408,11 @@ namespace Zaltetra.Journal
         public unsafe void GetJournalEvents40(SESSION Session, int JournalID, int SourceID, uint* pCount, uint* pIndex, void* pProcessCallBack)
         {
             isOpenSes = false;
-            dlms_vers.Protocol.CloseByError = true;
+            ModuleSession.SetCloseByError();
             ((JJournal)GetItem(JournalID)).GetJournalEvents40(Session, SourceID, pCount, pIndex, pProcessCallBack);
             if (isOpenSes)
             {
-                dlms_vers.Prot.dll.dlms_CloseSession(Session);
+                ModuleSession.Close(Session);
             }
         }
         public unsafe void GetJournalEventDesc40(int JournalID, int SourceID, uint EventIndex, DATETIME* pEventDT,

@@ -1,22 +1,12 @@
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
-	internal class EditorItem
-	{
-		public int captionID;
-		public long value;
-		public EditorItem(int captionID, long value)
-		{
-			this.captionID = captionID;
-			this.value = value;
-		}
-	}
 	/// <summary>
 	/// List editor of captioned values. The editor and viewer both report the item count, so item
 	/// indexes follow the order of AddItem calls.
 	/// </summary>
 	internal class CaptionListEditor : ConfigEditor
 	{
-		private System.Collections.Generic.List<EditorItem> items;
+		private System.Collections.Generic.List<EditorItem> items = new System.Collections.Generic.List<EditorItem>();
 		public void AddItem( int captionID, long value )
 		{
 			items.Add( new EditorItem( captionID, value ) );

@@ -1,4 +1,4 @@
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
 	/// <summary>
 	/// Pairs a caption ID with a numeric value. Both fields are public and mutable.

@@ -1,4 +1,4 @@
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
 	internal class LimitedValueEditor :  ConfigEditor
 	{

@@ -1,20 +1,20 @@
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
 	internal class OptionListEditor : ConfigEditor
 	{
-		private System.Collections.Generic.List<EditorItem> items;
+		private System.Collections.Generic.List<EditorItem> items = new System.Collections.Generic.List<EditorItem>();
 		public void AddItem( int captionID, long value )
 		{
 			this.items.Add( new EditorItem( captionID, value ) );
 		}
-		public unsafe override void GetEditorDesc( ZALTETRA.Config.EDITOR_DESC* pDesc )
+		public unsafe override void GetEditorDesc( EDITOR_DESC* pDesc )
 		{
-			pDesc->type = (sbyte)ZALTETRA.Config.EDITOR_TYPE.EDITOR_SL64;
+			pDesc->type = (sbyte)Zaltetra.Config.EDITOR_TYPE.EDITOR_SL64;
 			pDesc->netocount = this.items.Count;
 		}
-		public unsafe override void GetViewerDesc( ZALTETRA.Config.VIEWER_DESC* pDesc )
+		public unsafe override void GetViewerDesc( VIEWER_DESC* pDesc )
 		{
-			pDesc->type = (sbyte)ZALTETRA.Config.VIEWER_TYPE.VIEWER_SL;
+			pDesc->type = (sbyte)Zaltetra.Config.VIEWER_TYPE.VIEWER_SL;
 			pDesc->numerOfOption = this.items.Count;
 		}
 		public unsafe override void GetViewerItemDesc( int itemID, int* pCaptionID )

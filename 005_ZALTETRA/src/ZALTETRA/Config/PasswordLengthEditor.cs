@@ -1,4 +1,4 @@
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
 	internal class PasswordLengthEditor : ConfigEditor
 	{
@@ -6,9 +6,9 @@ namespace ZALTETRA.Config
 		private long maxLimit;
 		private string format;
 		
-		public unsafe override void GetViewerDesc( ZALTETRA.Config.VIEWER_DESC* pDesc )
+		public unsafe override void GetViewerDesc( VIEWER_DESC* pDesc )
 		{
-			pDesc->type = (sbyte)ZALTETRA.Config.VIEWER_TYPE.VIEWER_N;
+			pDesc->type = (sbyte)Zaltetra.Config.VIEWER_TYPE.VIEWER_N;
 			pDesc->numerOfOption = 0;
 		}
 	}

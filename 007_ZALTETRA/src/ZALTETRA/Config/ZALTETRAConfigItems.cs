@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using CE901_TELTAVAN;
-using ZALTETRA.Config;
+using Zaltetra.Config;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using Protocols;
-using v1;
 using System.Windows.Forms;
-using CeD400_DLS_001;
-using ZALTETRA;
+using Zaltetra;
 
-namespace ZALTETRA.Config
+namespace Zaltetra.Config
 {
     unsafe class RangeEditor : ConfigEditor
     {
@@ -20,10 +17,8 @@ namespace ZALTETRA.Config
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
-            // Writes an int at byte offset 8 of the descriptor, so this depends on the native
-            // VIEWER_DESC layout.
             pDesc->type = 2;
-            *(int*)((int)pDesc + 8) = 0;
+            pDesc->ItemCount = 0;
         }
     }
     unsafe class SpinEditor : ConfigEditor
@@ -35,7 +30,7 @@ namespace ZALTETRA.Config
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 2;
-            *(int*)((int)pDesc+8) = 0;
+            pDesc->ItemCount = 0;
         }
     }
     unsafe class ToggleEditor : ConfigEditor
@@ -47,13 +42,13 @@ namespace ZALTETRA.Config
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 0;
-            *(int*)((int)pDesc+8) = 0;
+            pDesc->ItemCount = 0;
         }
     }
 
     unsafe class ChoiceListEditor : ConfigEditor
     {
-        List<ItemEntry> items;
+        List<ItemEntry> items = new List<ItemEntry>();
         public void AddItem(int captionID, long value) 
         {
             items.Add(new ItemEntry(captionID, value));
@@ -61,15 +56,14 @@ namespace ZALTETRA.Config
 
         public override void GetEditorDesc(EDITOR_DESC* pDesc)
         {
-            // The item count goes to byte offset 16 of EDITOR_DESC.
             pDesc->type = 10;
-            *(int*)((int)pDesc+16) = items.Count;
+            pDesc->ItemCount = items.Count;
         }
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 4;
-            *(int*)((int)pDesc+8) = items.Count;
+            pDesc->ItemCount = items.Count;
         }
 
 
@@ -86,7 +80,7 @@ namespace ZALTETRA.Config
 
     unsafe class ChoiceComboEditor : ConfigEditor
     {
-        List<ItemEntry> items;
+        List<ItemEntry> items = new List<ItemEntry>();
         public void AddItem(int captionID, long value) 
         {
             items.Add(new ItemEntry(captionID, value));
@@ -96,13 +90,13 @@ namespace ZALTETRA.Config
         {
             // Same layout as ChoiceListEditor, but with editor type 1 instead of 10.
             pDesc->type = 1;
-            *(int*)((int)pDesc+16) = items.Count;
+            pDesc->ItemCount = items.Count;
         }
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 4;
-            *(int*)((int)pDesc+8) = items.Count;
+            pDesc->ItemCount = items.Count;
         }
 
         public override void GetViewerItemDesc(int itemID, int* pCaptionID)

@@ -71,7 +71,7 @@ namespace AdminTools
 		public const byte COMMCHAN_DEVICE_ID = 4;
 		public const byte STORAGE_DEVICE_ID = 5;
 		// Соединения, которые проверяет и открывает информация и сессия
-		public const byte INFORMATION_CONNECT = COMMCHAN_DEVICE_ID;
+		public const byte INFORMATION_CONNECT = STORAGE_DEVICE_ID;
 		public const byte SESSION_CONNECT = COMMCHAN_DEVICE_ID;
 		public const byte SETTING_CONNECT_LAN_P2P_INTERFACE = 0;
 		// Типы модулей монитора обмена
@@ -130,19 +130,19 @@ namespace AdminTools
 		public const byte CFG_SET = 1;
 		public const byte CFG_ACT = 0;
 		public const int CFG_GET = 1;
-		public const byte DATA_VAL = 1;
-		public const byte JOURNAL_VAL = 1;
-		public const byte JOURNAL_SET = 2;
+		public const byte DATA_VAL = 2;
+		public const byte JOURNAL_VAL = 2;
+		public const byte JOURNAL_SET = 1;
 		public const int INFORMATION_GET = 1;
 		public const int CMD_EXEC = 1;
-		public const byte READ_ACTION = 0;
-		public const byte WRITE_ACTION = 1;
+		public const byte READ_ACTION = 1;
+		public const byte WRITE_ACTION = 0;
 		public const byte BUFFER_GET = 0;
 		public const byte BUFFER_SET = 1;
 		public const byte BUTTON_DEEP = 1;
 		public const byte INFO_STORAGE_DEVICE = 0;
 		public const byte INFO_STORAGE_CUSTOM = 1;
-		public const byte VAL_PARAM = 0;
+		public const byte VAL_PARAM = 7;
 		public const int EXCHANGE_ERROR = (int)ExchangeState.Fail;
 
 		// Разделы устройства
@@ -179,7 +179,7 @@ namespace AdminTools
 		public const byte TYPE_STATE = 4;
 
 		// Состояния записи данных
-		public const int STATE_WRITING = 0x40;
+		public const int STATE_WRITING = -1;
 		public const int SAVED_TO_BD = 0x80;
 
 		// Подписи
@@ -262,12 +262,12 @@ namespace AdminTools
 		};
 
 		public static readonly string[] SYS_WEEK_DAY = new string[] { "Вс", "Пн", "Вт", "Ср", "Чт", "Пт", "Сб" };
-		public static readonly string[] DEV_WEEK_DAY = new string[] { "Вс", "Пн", "Вт", "Ср", "Чт", "Пт", "Сб", "--" };
+		public static readonly string[] DEV_WEEK_DAY = SYS_WEEK_DAY;
 
 		/// <summary>
-		/// Byte order of a 32-bit register: index i of the source goes to RegByte[i].
+		/// Where the 16 bytes of the device hash stand among the 256 bytes CreateSNFile writes.
 		/// </summary>
-		public static readonly byte[] RegByte = new byte[] { 3, 2, 1, 0 };
+		public static readonly byte[] RegByte = new byte[] { 7, 23, 41, 58, 72, 89, 103, 117, 134, 150, 166, 181, 197, 212, 228, 245 };
 
 		public static readonly System.Drawing.Color[] DefaultColor = new System.Drawing.Color[]
 		{

@@ -454,8 +454,8 @@ namespace AdminTools
 		public static DLL_SETTING StorageSetting;
 		public static DLL_SETTING AddStorageSetting;
 
-		public static cSetting.ptrProcessCallBack fProcessCallBack;
-		public static cSetting.ptrMonitorCallBack fMonitorCallBack;
+		public static cSetting.ptrProcessCallBack fProcessCallBack = ProcessCallBack;
+		public static cSetting.ptrMonitorCallBack fMonitorCallBack = MonitorCallBack;
 		public static fnNetReportInitProgresDelegate fnNetReportInitProgres;
 		public static fnNetReportProgresAddValueDelegate fnNetReportProgresAddValue;
 	}

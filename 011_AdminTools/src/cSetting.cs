@@ -1425,7 +1425,7 @@ namespace AdminTools
 				
 			if (ParentNode != null) {
 				for (I = 0; I < ParentNode.Nodes.Count; I++) {
-					if (Handle == ParentNode.Nodes[I].Handle.ToInt32()) {
+					if (new IntPtr(Handle) == ParentNode.Nodes[I].Handle) {
 						FindNode = ParentNode.Nodes[I];
 						break;
 					} else {

@@ -342,8 +342,7 @@ namespace AdminTools
 			GetEvents,
 			GetAlarms,
 			GetEventSetting,
-			Wait,
-			GetCommParams
+			Wait
 		}
 
 		public enum ExchangeState

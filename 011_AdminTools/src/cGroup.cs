@@ -21,9 +21,8 @@ namespace AdminTools
 		public const byte PROTOCOL_TYPE = 3;
 		public const byte COMMCHAN_TYPE = 4;
 		public const byte STORAGE_TYPE = 5;
-		// Основной и дополнительный модуль одного типа
+		// Основной модуль типа (1 - дополнительный)
 		public const byte MAIN_DLL = 0;
-		public const byte ADD_DLL = 1;
 		// Загрузка / выгрузка
 		public const byte ACTION_LOAD = 0;
 		public const byte ACTION_FREE = 1;

@@ -336,7 +336,6 @@ namespace AdminTools
 		public static class DataPathType
 		{
 			public const byte Main = 0;
-			public const byte Temp = 1;
 		}
 
 		// Журналы

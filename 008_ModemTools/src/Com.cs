@@ -76,7 +76,14 @@ namespace ModemTools
 
             sp.BaudRate = (int)set.m_BaudRate;
             sp.DataBits = (int)set.m_ByteSize;
-            sp.DiscardNull = false;
+            // Mono's SerialPort does not implement DiscardNull and throws; false is its default.
+            try
+            {
+                sp.DiscardNull = false;
+            }
+            catch (NotImplementedException)
+            {
+            }
             sp.DtrEnable = true;
 
             // A code outside these cases leaves the port's previous Parity in place.

@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -769,10 +768,7 @@ namespace ModemTools
             {
                 progressStepsN = GetOpsToExecute(fMain.ModemOps);
             }
-            else
-            {
-                fMain.rfMain.PrBar_MakeInterval(progressStepsN);
-            }
+            fMain.rfMain.PrBar_MakeInterval(progressStepsN);
 
             ThreadModemCmd = new System.Threading.Thread(ExecuteCmds_Proc);
             ThreadModemCmd.Start();

@@ -1,12 +1,6 @@
 using System;
 using System.Diagnostics;
 using Microsoft.Win32;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.BandedGrid;
-using DevExpress.XtraGrid.Views.Base;
-using DevExpress.XtraGrid.Views.Grid;
 
 using System.Windows.Forms;
 using ClosedXML.Excel;

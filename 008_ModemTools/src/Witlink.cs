@@ -551,7 +551,9 @@ namespace ModemTools
             OK,
             INC_CONTROL_WORD,
             ERR,
-            ANS_NOT_ON_LAST_SENDPACK
+            ANS_NOT_ON_LAST_SENDPACK,
+            CRC_ERROR,
+            ERR_TYPE = ERR
         }
 
         // Данные, которые можно копировать из своего кадра в ответный

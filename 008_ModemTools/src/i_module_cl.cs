@@ -93,7 +93,16 @@ namespace ModemTools
         /// <summary>
         /// N aliases WITLINK_LAST_N, so a table sized N has slots 0..29 and no slot for N itself.
         /// </summary>
-        N = WITLINK_LAST_N // 0..max
+        N = WITLINK_LAST_N, // 0..max
+
+        // Other names of the same entries, each joined to the entry that sends its modem command.
+        DEL_ALL_NODES = DEL_NET,   // DELNET
+        ADD_NODE = DEL_NET,        // DELNET
+        ADD_NODE_ON = START_NET,   // MTNET
+        ADD_NODE_OFF = STOP_NET,   // STOPMT
+        STATUS = NET_STATUS,       // STATUS
+        NODES = READ_NET,          // RDNODE
+        VER_INFO = VER             // VER
     };
 
     /// <summary>
@@ -154,7 +163,7 @@ namespace ModemTools
     /// <summary>
     /// Перечисление видов вариантов выполнения программы
     /// </summary>
-    public enum SetDataVisual { ModemNet, NetTable, WCommon, NoSet, Def };
+    public enum SetDataVisual { ModemNet, NetTable, WCommon, NoSet, Def, Net = ModemNet, Enable = ModemNet };
 
     /// <summary>
     /// Fields are strings as entered; any parsing happens elsewhere.

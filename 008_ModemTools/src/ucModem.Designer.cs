@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DraraRia;
-using AdapterBase;
 
 namespace ModemTools
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
-using DevExpress.XtraEditors;
 using DraraRia;
 using System.Data;
 

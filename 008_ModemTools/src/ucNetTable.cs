@@ -18,10 +18,6 @@ using DevExpress.XtraBars;
 
 using DevExpress.Data;
 
-using MainNS;
-using StringRes;
-using MeterDevice;
-using Device;
 
 namespace ModemTools
 {
@@ -248,7 +244,7 @@ namespace ModemTools
 
                 // -1 is passed for commands that are not tied to a node count. Selected-node
                 // commands pass the number of selected node ids instead.
-                Device.Device.ExecuteModemCmd(-1);
+                Device.ExecuteModemCmd(-1);
             }
             catch (Exception ex) { Main.ExceptionCommonProc(ex); }
         }
@@ -305,7 +301,7 @@ namespace ModemTools
             DataTableNet.Rows.Clear();
             fMain.ModemOps.Reset();
             fMain.ModemOps.Operations[(int)ModemParEn.NM_RT_DelNetTable].ExecuteFl = true;
-            Device.Device.ExecuteModemCmd(-1);
+            Device.ExecuteModemCmd(-1);
         }
 
         //--------------------------------
@@ -328,7 +324,7 @@ namespace ModemTools
             fMain.ModemOps.Operations[(int)ModemParEn.Net_CommunicationTest].SetVisual = SetDataVisual.NetTable;
             fMain.ModemOps.Operations[(int)ModemParEn.Net_CommunicationTest].ExecuteFl = true;
             ServiceCE831obj.CheckNodesTest(fMain.ModemOps);
-            Device.Device.ExecuteModemCmd(modulesIds.Count());
+            Device.ExecuteModemCmd(modulesIds.Count());
         }
 
         /// <summary>
@@ -371,7 +367,7 @@ namespace ModemTools
             opar.OperType = OPER_TYPE.READ;
             opar.ExecuteFl = true;
             opar.SetVisual = SetDataVisual.NetTable;
-            Device.Device.ExecuteModemCmd(opar.StrList.Count());
+            Device.ExecuteModemCmd(opar.StrList.Count());
         }
 
         //--------------------------------
@@ -394,7 +390,7 @@ namespace ModemTools
             if (!ReadNetNodes()) 
                 return;
             ExecutePnp(fMain.Settings.PnpExecutePars, fMain.ModemOps, null);
-            Device.Device.ExecuteModemCmd(-1);
+            Device.ExecuteModemCmd(-1);
         }
 
         /// <summary>
@@ -416,7 +412,7 @@ namespace ModemTools
             
             fMain.ModemOps.Reset();
             ExecutePnp(fMain.Settings.PnpExecutePars, fMain.ModemOps, selectedModulesIds);
-            Device.Device.ExecuteModemCmd(selectedModulesIds.Count);
+            Device.ExecuteModemCmd(selectedModulesIds.Count);
         }
 
         /// <summary>
@@ -510,7 +506,7 @@ namespace ModemTools
             opar.OperType = OPER_TYPE.EXECUTE;
             opar.ExecuteFl = true;
             ServiceCE831obj.CheckNodesTest(fMain.ModemOps);
-            Device.Device.ExecuteModemCmd(-1);
+            Device.ExecuteModemCmd(-1);
         }
 
     //----------------------------------

@@ -10,6 +10,18 @@ namespace ce208
 	/// </summary>
 	internal class Frame : IDisposable
 	{
+		public Frame(byte[] address, byte controlCode, byte[] data, [MarshalAs(UnmanagedType.U1)] bool isValidateAddress)
+		{
+			this.receiveControlCode = 0;
+			this.receiveBytes = new List<byte>(255);
+			this.adrres = new byte[6];
+			Array.Copy(address, this.adrres, Math.Min(address.Length, 6));
+			this.sendControlCode = controlCode;
+			this.sendData = (byte[])data.Clone();
+			this.receiveData = new List<byte>();
+			Frame.isValidateAddress = isValidateAddress;
+		}
+
 		private void Cleanup()
 		{
 			this.receiveBytes.Clear();
@@ -62,6 +74,50 @@ namespace ce208
 			{
 				// The unmanaged copy is freed in finally, so a throwing send does not leak it.
 				Marshal.FreeHGlobal(intPtr);
+			}
+			this.receiveBytes.AddRange(RenteNex.Comm_Dll.dll.GetReceiveBytes());
+			this.ParseReceiveBuffer();
+		}
+
+		/// <summary>
+		/// Finds the reply frame in receiveBytes and keeps its control code and its data shifted
+		/// back by 51; a reply with a wrong checksum, terminator or (when validated) address is
+		/// dropped.
+		/// </summary>
+		private void ParseReceiveBuffer()
+		{
+			byte[] array = this.receiveBytes.ToArray();
+			for (int i = 0; i + 12 <= array.Length; i++)
+			{
+				if (array[i] != startCharacter || array[i + 7] != startCharacter)
+				{
+					continue;
+				}
+				int num = (int)array[i + 9];
+				int num2 = i + 10 + num;
+				if (num2 + 2 > array.Length || array[num2 + 1] != terminator || FrameTools.CalcBCC(i, array, (byte)num2) != array[num2])
+				{
+					continue;
+				}
+				if (isValidateAddress)
+				{
+					bool flag = true;
+					for (int j = 0; j < 6; j++)
+					{
+						flag &= (array[i + 1 + j] == this.adrres[j]);
+					}
+					if (!flag)
+					{
+						continue;
+					}
+				}
+				this.receiveControlCode = array[i + 8];
+				this.receiveData.Clear();
+				for (int k = 0; k < num; k++)
+				{
+					this.receiveData.Add((byte)(array[i + 10 + k] - sendAdd));
+				}
+				return;
 			}
 		}
 

@@ -28,6 +28,12 @@ namespace ce208
 			return 19;
 		}
 
+		public override void SetRecive(byte codeOperation, byte[] data)
+		{
+			base.SetRecive(codeOperation, data);
+			this.ceAddress = data;
+		}
+
 		public byte[] GetCEAddress()
 		{
 			return this.ceAddress;

@@ -8,6 +8,23 @@ namespace ce208
 	/// </summary>
 	internal class FrameRead : IDataFrame
 	{
+		public FrameRead(string ceAddress, byte[] parametrCode)
+		{
+			this.SetAddress(FrameTools.ToAddress(ceAddress), true, false);
+			this._parametrCode = parametrCode;
+		}
+
+		/// <summary>
+		/// Keeps the reply's data; after 177 or 178 more frames follow, so the next Send asks for
+		/// the next one.
+		/// </summary>
+		public override void SetRecive(byte codeOperation, byte[] data)
+		{
+			base.SetRecive(codeOperation, data);
+			this._isNextFrame = (codeOperation == CCWithNext || codeOperation == CCLastWithFrame);
+			this._readData = data;
+		}
+
 		public override byte[] GetSendData()
 		{
 			return this._parametrCode;

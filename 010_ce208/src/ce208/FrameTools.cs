@@ -176,6 +176,15 @@ namespace ce208
 			return FrameTools.FromBCD(buffer, (byte)buffer.Length, false);
 		}
 
+		/// <summary>
+		/// The 12-digit meter address as six byte-reversed BCD bytes, the form a frame header
+		/// carries.
+		/// </summary>
+		public static byte[] ToAddress(string address)
+		{
+			return FrameTools.ToBCD(address, 6);
+		}
+
 		public static byte[] GetRange(byte[] buffer, int index, int count)
 		{
 			// A count of zero returns an empty array without checking buffer or index.

@@ -8,6 +8,12 @@ namespace ce208
 	/// </summary>
 	internal class FrameWriteithSubsequentData : IDataFrame
 	{
+		public FrameWriteithSubsequentData(string ceAddress, byte[] data)
+		{
+			this.SetAddress(FrameTools.ToAddress(ceAddress), true, false);
+			this.writeData = new List<byte>(data);
+		}
+
 		public override byte[] GetSendData()
 		{
 			return this.writeData.ToArray();

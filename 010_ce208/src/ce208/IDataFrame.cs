@@ -16,6 +16,7 @@ namespace ce208
 
 		public virtual void SetRecive(byte codeOperation, byte[] data)
 		{
+			this.reciveCode = codeOperation;
 		}
 
 		public void Send()
@@ -24,6 +25,7 @@ namespace ce208
 			// frame.
 			Frame frame = new Frame(this.address, this.GetCodeOperation(), this.GetSendData(), this.isValidate);
 			frame.Send();
+			this.SetRecive(frame.GetResiveCode(), frame.GetResiveData());
 			// frame is never null here, and Dispose is skipped if Send throws.
 			if (frame != null)
 			{

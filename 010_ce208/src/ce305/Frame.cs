@@ -94,6 +94,39 @@ namespace ce305
 				// The memory is freed even when the send throws.
 				Marshal.FreeHGlobal(intPtr);
 			}
+			this.receiveBytes.AddRange(RenteNex.Comm_Dll.dll.GetReceiveBytes());
+			this.ParseReceiveBuffer();
+		}
+
+		/// <summary>
+		/// Takes the reply frame from the start of receiveBytes: its control code, and its data
+		/// shifted back by 51. A reply with a wrong checksum, terminator or (when validated)
+		/// address is dropped.
+		/// </summary>
+		private void ParseReceiveBuffer()
+		{
+			byte[] array = this.receiveBytes.ToArray();
+			if (array.Length < 12 || array[0] != startCharacter || array[7] != startCharacter)
+			{
+				return;
+			}
+			int num = (int)array[9];
+			if (array.Length < 12 + num || array[11 + num] != terminator || FrameTools.CalcBCC(array, (byte)(10 + num)) != array[10 + num])
+			{
+				return;
+			}
+			for (int i = 0; i < 6; i++)
+			{
+				if (isValidateAddress && array[1 + i] != this.adrres[i])
+				{
+					return;
+				}
+			}
+			this.receiveControlCode = array[8];
+			for (int j = 0; j < num; j++)
+			{
+				this.receiveData.Add((byte)(array[10 + j] - sendAdd));
+			}
 		}
 
 		private List<byte> CreateSendBuffer()

@@ -14,6 +14,7 @@ namespace ce305
 
 		public virtual void SetRecive(byte codeOperation, byte[] data)
 		{
+			this.reciveCode = codeOperation;
 		}
 
 		/// <summary>

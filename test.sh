@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Builds every unit and runs all tests: under Xvfb, with the pseudo-terminal ioctl stand-in
+# (stubs/pty) preloaded so that Mono's SerialPort opens the simulators' ports.
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build Meters.slnx
+mkdir -p stubs/pty/bin
+gcc -shared -fPIC -O2 -o stubs/pty/bin/libptyioctl.so stubs/pty/ptyioctl.c -ldl
+export MONO_IOMAP=all
+xvfb-run -a env LD_PRELOAD="$PWD/stubs/pty/bin/libptyioctl.so" mono \
+	"${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+	tests/*/bin/Debug/*.Tests.dll -parallel none | tee /tmp/xunit.out
+awk '/Total:/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Total:") t += $(i + 1); if ($i == "Failed:" || $i == "Errors:") f += $(i + 1) } } END { print (t - f) " passed, " f " failed" }' /tmp/xunit.out

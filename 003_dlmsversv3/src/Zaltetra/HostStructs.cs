@@ -224,6 +224,15 @@ namespace Zaltetra
 		[FieldOffset(20)] public uint VSize;
 		[FieldOffset(24)] public byte State;
 		[FieldOffset(32)] public void* VBuffer;
+
+		/// <summary>
+		/// The value as an integer, read from its buffer.
+		/// </summary>
+		public int VALInt
+		{
+			get { return *(int*)VBuffer; }
+			set { *(int*)VBuffer = value; }
+		}
 	}
 
 	public struct COMMAND_VALUE_DESC
@@ -303,6 +312,15 @@ namespace Zaltetra
 		[FieldOffset(4)] public byte ValueType;
 		[FieldOffset(5)] public byte PeriodType;
 		[FieldOffset(6)] public ushort PeriodCount;
+		[FieldOffset(4)] public byte StAddrMask;
+		[FieldOffset(4)] public byte Status;
+		[FieldOffset(4)] public byte ResFlags;
+		[FieldOffset(5)] public byte Cnt;
+		[FieldOffset(5)] public byte FClassIC;
+		[FieldOffset(6)] public short FStartDate;
+		[FieldOffset(6)] public short Time;
+		[FieldOffset(6)] public short Interval;
+		[FieldOffset(6)] public short IntervalTime;
 	}
 
 	public struct MC_DESC

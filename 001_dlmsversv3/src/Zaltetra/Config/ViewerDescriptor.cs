@@ -6,6 +6,12 @@ namespace Zaltetra.Config
         long maxLimit;
         string format;
 
+        public ConfigEditorLongFormat(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
+
         /// <summary>
         /// Type 0 marks a plain number; the format text is copied as a wide string into the
         /// descriptor's buffer and dataLen is set to 0.
@@ -25,6 +31,13 @@ namespace Zaltetra.Config
         double maxLimit;
         string format;
 
+        public ConfigEditorDoubleFormat(double minLimit, double maxLimit, string format)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+            this.format = format;
+        }
+
         public unsafe override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = (sbyte)VIEWER_TYPE.vt_DoubleFormated;
@@ -38,6 +51,12 @@ namespace Zaltetra.Config
         long minLimit;
         long maxLimit;
         string format;
+
+        public ConfigEditorDateFormat(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
 
         public unsafe override void GetViewerDesc(VIEWER_DESC* pDesc)
         {

@@ -18,6 +18,13 @@ namespace Zaltetra.Config
         public bool isReadGroup;
         public bool isOneBefore;
 
+        /// <summary>
+        /// Runs before the group's parameters execute; a handler that finds the group cannot be
+        /// executed sets isStopByGroup, and the parameters are skipped.
+        /// </summary>
+        public unsafe delegate void ExecuteGroupHandler(ConfigGroup sender, SESSION Session, byte Action, int ConfigID, int GroupID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack);
+        public event ExecuteGroupHandler OnBeforeExecuteGroup;
+
         private List<ConfigParametr> ParametrList;
         private List<int> ValuesList;
         private int CaptionID;
@@ -123,6 +130,12 @@ namespace Zaltetra.Config
         /// </summary>
         public virtual unsafe void ExecuteValue(SESSION Session, byte Action, int ConfigID, int GroupID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack, bool* IsOpenSes)
         {
+            if (OnBeforeExecuteGroup != null)
+            {
+                OnBeforeExecuteGroup(this, Session, Action, ConfigID, GroupID, cValueList, pProcessCallBack);
+                if (isStopByGroup)
+                    return;
+            }
 
             int I = 0;
             if (0 < ParametrList.Count)

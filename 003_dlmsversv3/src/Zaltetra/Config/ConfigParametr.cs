@@ -31,6 +31,22 @@ namespace Zaltetra.Config
         public String ObisCode;
         public int Tag;
 
+        // The v1 form: the meter's parameter name, its indexes, its scale and the operation that
+        // converts its value; the names to read come from OnGetToRead and the meter's answer goes
+        // to OnSetReadData.
+        public String paramName;
+        public int paramIndex0;
+        public int paramIndex1;
+        public int paramIndex2;
+        public int paramIndex3;
+        public int paramLength;
+        public double ratio;
+        public object operation;
+
+        public unsafe delegate List<string> GetToReadValueHandler(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack);
+        public event GetToReadValueHandler OnGetToRead;
+        public event ExecuteValueHandler OnSetReadData;
+
         private List<int> _editorIDList;
         private int _subGroupIndex;
         private int _captionID;
@@ -45,6 +61,24 @@ namespace Zaltetra.Config
         public ConfigParametr(int CaptionID, ParameterAccessType ParamType, int SubGroupIndex)
         {
             Init(CaptionID, ParamType, SubGroupIndex);
+        }
+
+        public ConfigParametr(int CaptionID, byte ParamType, int SubGroupIndex)
+        {
+            Init(CaptionID, (ParameterAccessType)ParamType, SubGroupIndex);
+        }
+
+        public ConfigParametr(int CaptionID, byte ParamType, int SubGroupIndex, String paramName, double ratio = 1)
+        {
+            Init(CaptionID, (ParameterAccessType)ParamType, SubGroupIndex);
+            this.paramName = paramName;
+            this.ratio = ratio;
+        }
+
+        public ConfigParametr(int CaptionID, byte ParamType, int SubGroupIndex, String paramName, object operation)
+            : this(CaptionID, ParamType, SubGroupIndex, paramName)
+        {
+            this.operation = operation;
         }
 
         /// <summary>
@@ -128,6 +162,29 @@ namespace Zaltetra.Config
             if (OnBeforeRead != null)
             {
                 OnBeforeRead(this, Session2, configRequest, pProcessCallBack);
+            }
+        }
+        /// <summary>
+        /// The names the meter is asked for this parameter; none without a handler.
+        /// </summary>
+        public unsafe List<string> GetToRead(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (OnGetToRead != null)
+            {
+                return OnGetToRead(this, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+            }
+            return new List<string>();
+        }
+        /// <summary>
+        /// Hands the meter's answer to the names from GetToRead on to the handler, which fills the
+        /// parameter's values.
+        /// </summary>
+        public unsafe void SetReadData(SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            ConfigRequest configRequest = new ConfigRequest(ConfigID, GroupID, ParameterID, cValueList);
+            if (OnSetReadData != null)
+            {
+                OnSetReadData(this, Session, configRequest, pProcessCallBack);
             }
         }
         /// <summary>

@@ -6,6 +6,13 @@ namespace Zaltetra.Config
 		private double minLimit;
 		private double maxLimit;
 		private string format;
+
+		public DoubleEditor(double minLimit, double maxLimit, string format)
+		{
+			this.minLimit = minLimit;
+			this.maxLimit = maxLimit;
+			this.format = format;
+		}
 		/// <summary>
 		/// ViewerType 1 for double values, with the format passed as wide text.
 		/// </summary>

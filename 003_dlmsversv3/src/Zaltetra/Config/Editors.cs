@@ -142,7 +142,7 @@ namespace Zaltetra.Config
 	internal class aa : ListEditor { }
 	internal class ad : ListEditor { }
 	internal class ae : ListEditor { }
-	internal class p : ListEditor { }
+	internal class p : CheckListEditor { public void AddItem(long captionID, long value) { AddItem((int)captionID, value); } }
 	internal class Ccfg_Grps : ListEditor { }
 	internal class Ccfg_WTR : ListEditor { }
 	internal class EditorYesNo : ListEditor { }
@@ -153,7 +153,56 @@ namespace Zaltetra.Config
 	internal class Range : IntegerEditor { public Range(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class EditorIntNum : IntegerEditor { public EditorIntNum(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class NumEditor : IntegerEditor { public NumEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class r : IntegerEditor { public r(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } public r() { } }
+
+	/// <summary>
+	/// A number between two limits, or, once items are added, a choice of captioned values.
+	/// </summary>
+	internal class r : IntegerEditor
+	{
+		private ListEditor list = new ListEditor();
+		private int count;
+
+		public r(long minLimit, long maxLimit) : base(minLimit, maxLimit)
+		{
+		}
+
+		public r()
+		{
+		}
+
+		public void AddItem(int captionID, long value)
+		{
+			list.AddItem(captionID, value);
+			count++;
+		}
+
+		public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
+		{
+			if (count > 0)
+				list.GetEditorDesc(pDesc);
+			else
+				base.GetEditorDesc(pDesc);
+		}
+
+		public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+		{
+			list.GetEditorItemDesc(itemID, pDesc);
+		}
+
+		public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
+		{
+			if (count > 0)
+				list.GetViewerDesc(pDesc);
+			else
+				base.GetViewerDesc(pDesc);
+		}
+
+		public override unsafe void GetViewerItemDesc(int itemID, int* pCaptionID)
+		{
+			list.GetViewerItemDesc(itemID, pCaptionID);
+		}
+	}
+
 	internal class v : IntegerEditor { public v(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class w : IntegerEditor { public w(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class o : IntegerEditor { public o(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } public o(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }

@@ -31,6 +31,12 @@ namespace Zaltetra.Config
             }
         }
 
+        public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->CaptionID = items[itemID].captionID;
+            Tools.StrToWchar(items[itemID].value.ToString(), pDesc->ValueBuffer);
+        }
+
         public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             unsafe
@@ -75,6 +81,12 @@ namespace Zaltetra.Config
                 ptr->type = 1;
                 ptr->tableCount = (UInt32)(items.Count);
             }
+        }
+
+        public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->CaptionID = items[itemID].captionID;
+            Tools.StrToWchar(items[itemID].value.ToString(), pDesc->ValueBuffer);
         }
 
         public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)

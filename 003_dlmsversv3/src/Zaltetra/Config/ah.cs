@@ -20,6 +20,12 @@ namespace Zaltetra.Config
 			pDesc->type = EditorType.Enum;
 			pDesc->enumCount = items.Count;
 		}
+		public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+		{
+			pDesc->CaptionID = items[itemID].captionID;
+			Tools.StrToWchar(items[itemID].value.ToString(), pDesc->ValueBuffer);
+		}
+
 		public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
 		{
 			pDesc->type = ViewerType.Text;

@@ -24,6 +24,52 @@ namespace Zaltetra.Information
         }
         public InfoItem()
         { }
+
+        // The v1 form: the meter's name to read ("SNUMB()"), a format, and the handler that makes
+        // the text shown of the meter's answer.
+        protected string param;
+        protected string format;
+        public delegate void SetReadValueHandler(string readValue, ref string showValue);
+        public event SetReadValueHandler OnSetReadValue;
+
+        public InfoItem(int captionID, string param)
+        {
+            this.captionID = captionID;
+            this.param = param;
+        }
+        public InfoItem(int captionID, string param, string format)
+        {
+            this.captionID = captionID;
+            this.param = param;
+            this.format = format;
+        }
+
+        public static void OnSetReadValueSimple(string readValue, ref string showValue)
+        {
+            showValue = readValue;
+        }
+
+        /// <summary>
+        /// The text shown is the meter's answer as the OnSetReadValue handler makes it.
+        /// </summary>
+        public unsafe void SetReadValue(string readValue, char* pDesc)
+        {
+            string showValue = readValue;
+            if (OnSetReadValue != null)
+            {
+                OnSetReadValue(readValue, ref showValue);
+            }
+            Tools.StrToWchar(showValue, pDesc);
+        }
+
+        /// <summary>
+        /// Writes the item's text for the host; the items that read their value themselves
+        /// override it, the others give the value read with the group (SetReadParam).
+        /// </summary>
+        public virtual unsafe void GetInfo(SESSION Session, char* pDesc)
+        {
+            SetReadParam(pDesc);
+        }
         public int GetCaptionID()
         {
             return this.captionID;
@@ -61,7 +107,8 @@ namespace Zaltetra.Information
 
         public virtual void GetReadParam(ref string val)
         {
-
+            if (param != null)
+                val = param;
         }
         /// <summary>
         /// The base class returns false, meaning the parameter was not accepted.

@@ -42,6 +42,46 @@ namespace Zaltetra.Journal
             TextValue = textValue;
         }
 
+        // The v1 journals' events: the end of the event, its identification, content and switch
+        // reason, or the cache record it was read from.
+        public DateTime DTEnd;
+        public UInt32 Identification;
+        public UInt32 Event_or_content;
+        public UInt64 Switch_reason;
+        public UInt32 Cashhex;
+        public Int32 RecordNumber;
+        public Int32 Hex8;
+        public String Hex32;
+
+        public JournalEvent(DateTime dt, Int32 numbVal, DateTime dtEnd, UInt32 identification, UInt32 event_or_content, UInt64 switch_reason)
+            : this(dt, numbVal, "")
+        {
+            DTEnd = dtEnd;
+            Identification = identification;
+            Event_or_content = event_or_content;
+            Switch_reason = switch_reason;
+        }
+
+        public JournalEvent(UInt32 cashhex, Int32 journalNumber, DateTime dt, Int32 recordNumber, Int32 hex8, String hex32)
+            : this(dt, journalNumber, hex32)
+        {
+            Cashhex = cashhex;
+            RecordNumber = recordNumber;
+            Hex8 = hex8;
+            Hex32 = hex32;
+        }
+
+        public DateTime GetDT() { return DT; }
+        public DateTime GetDTEnd() { return DTEnd; }
+        public Int32 GetNumbVal() { return NumbVal; }
+        public UInt32 GetIdentification() { return Identification; }
+        public UInt32 GetEvent_or_content() { return Event_or_content; }
+        public UInt64 GetSwitch_reason() { return Switch_reason; }
+        public UInt32 GetCashhex() { return Cashhex; }
+        public Int32 GetRecordNumber() { return RecordNumber; }
+        public Int32 Gethex8() { return Hex8; }
+        public String Gethex32() { return Hex32; }
+
         /// <summary>
         /// Both ends are inclusive.
         /// </summary>
@@ -84,6 +124,26 @@ namespace Zaltetra.Journal
             }
         }
 
+        /// <summary>
+        /// The v1 forms: the record number first; the second also keeps the journal read and the
+        /// milliseconds of the start.
+        /// </summary>
+        public JournalEventDifU(Int32 index, DateTime startDT, DateTime endDT, Double[] values)
+            : this(startDT, endDT, values)
+        {
+            Index = index;
+        }
+
+        public Int32 JournalIndex;
+        public Int32 MSec;
+
+        public JournalEventDifU(Int32 index, DateTime startDT, Int32 journalIndex, Int32 msec, Double[] values)
+            : this(startDT, index, values)
+        {
+            JournalIndex = journalIndex;
+            MSec = msec;
+        }
+
         public JournalEventDifU(DateTime startDT, DateTime endDT)
         {
             StartDT = startDT;
@@ -124,6 +184,16 @@ namespace Zaltetra.Journal
         {
         }
 
+        public Int32 Index;
+        public String Description;
+
+        public JournalEventYearBreak(Int32 index, DateTime date, Int64 breakTime, Int64 breakCount, String description)
+            : this(date, breakTime, breakCount)
+        {
+            Index = index;
+            Description = description;
+        }
+
         public Boolean InInterval(DateTime StartDT, DateTime EndDT)
         {
             return Dt >= StartDT && Dt <= EndDT;
@@ -153,6 +223,20 @@ namespace Zaltetra.Journal
         public void AddEvent(DateTime dt, Int32 numbVal, List<Int64> valuesArray, List<Double> floatValuesArray, String textValue)
         {
             eventsList.Add(new JournalEvent(dt, numbVal, valuesArray, floatValuesArray, textValue));
+        }
+
+        /// <summary>
+        /// Each event read counts in *pCount.
+        /// </summary>
+        public unsafe void AddEvent(DateTime dt, Int32 numbVal, DateTime dtEnd, UInt32 identification, UInt32 event_or_content, UInt64 switch_reason, UInt32* pCount, void* pProcessCallBack)
+        {
+            eventsList.Add(new JournalEvent(dt, numbVal, dtEnd, identification, event_or_content, switch_reason));
+            (*pCount)++;
+        }
+
+        public void AddEvent(UInt32 cashhex, Int32 journalNumber, DateTime dt, Int32 recordNumber, Int32 hex8, String hex32)
+        {
+            eventsList.Add(new JournalEvent(cashhex, journalNumber, dt, recordNumber, hex8, hex32));
         }
 
         /// <summary>

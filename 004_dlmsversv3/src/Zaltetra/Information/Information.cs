@@ -50,6 +50,40 @@ namespace Zaltetra.Information
             *pCount = ConfigItemList.Count;
         }
 
+        public unsafe void GetInfoDesc(int InfoID, int* pCaptionID)
+        {
+            *pCaptionID = ConfigItemList[InfoID].GetCaptionID();
+        }
+
+        /// <summary>
+        /// The names the items read with one group request.
+        /// </summary>
+        public List<string> GetReadParams()
+        {
+            List<string> names = new List<string>();
+            foreach (InfoItem item in ConfigItemList.Values)
+            {
+                string name = null;
+                item.GetReadParam(ref name);
+                if (name != null)
+                    names.Add(name);
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// The host's request: the OnGetGetInformation handler runs first (a module that reads the
+        /// items' names as a group does it there), then each entry gets its item's text.
+        /// </summary>
+        public unsafe void GetInformation(SESSION Session, INFO_DESC* pInfo, uint Count, void* pProcessCallBack)
+        {
+            raise_OnGetGetInformation(Session, pInfo, Count, pProcessCallBack);
+            for (uint i = 0; i < Count; i++)
+            {
+                ConfigItemList[pInfo[i].InfoID].GetInfo(Session, pInfo[i].Desc);
+            }
+        }
+
         // Events
         public event GetInformationEventHandler OnGetGetInformation
         {

@@ -16,6 +16,11 @@ namespace Zaltetra.Config
 			pDesc->type = (sbyte)(EDITOR_TYPE.EDITOR_SL);
 			pDesc->netocount = items.Count;
 		}
+		public override unsafe void GetEditorItemDesc( int itemID, EDITOR_ITEM_DESC* pDesc )
+		{
+			pDesc->CaptionID = this.items[ itemID ].captionID;
+			Tools.StrToWchar( this.items[ itemID ].value.ToString(), pDesc->ValueBuffer );
+		}
 		public override unsafe void GetViewerDesc( VIEWER_DESC* pDesc )
 		{
 			pDesc->type = (sbyte)VIEWER_TYPE.VIEWER_SL;

@@ -12,6 +12,11 @@ namespace Zaltetra.Config
 			pDesc->type = (sbyte)Zaltetra.Config.EDITOR_TYPE.EDITOR_SL64;
 			pDesc->netocount = this.items.Count;
 		}
+		public override unsafe void GetEditorItemDesc( int itemID, EDITOR_ITEM_DESC* pDesc )
+		{
+			pDesc->CaptionID = this.items[ itemID ].captionID;
+			Tools.StrToWchar( this.items[ itemID ].value.ToString(), pDesc->ValueBuffer );
+		}
 		public unsafe override void GetViewerDesc( VIEWER_DESC* pDesc )
 		{
 			pDesc->type = (sbyte)Zaltetra.Config.VIEWER_TYPE.VIEWER_SL;

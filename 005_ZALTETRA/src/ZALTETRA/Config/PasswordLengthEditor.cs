@@ -5,6 +5,12 @@ namespace Zaltetra.Config
 		private long minLimit;
 		private long maxLimit;
 		private string format;
+
+		public PasswordLengthEditor(long minLimit, long maxLimit)
+		{
+			this.minLimit = minLimit;
+			this.maxLimit = maxLimit;
+		}
 		
 		public unsafe override void GetViewerDesc( VIEWER_DESC* pDesc )
 		{

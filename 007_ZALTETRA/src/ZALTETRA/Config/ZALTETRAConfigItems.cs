@@ -15,6 +15,12 @@ namespace Zaltetra.Config
         long maxLimit;
         String format;
 
+        public RangeEditor(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
+
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 2;
@@ -27,6 +33,12 @@ namespace Zaltetra.Config
         long maxLimit;
         String format;
 
+        public SpinEditor(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
+
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
             pDesc->type = 2;
@@ -38,6 +50,12 @@ namespace Zaltetra.Config
         long minLimit;
         long maxLimit;
         String format;
+
+        public ToggleEditor(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
         {
@@ -58,6 +76,12 @@ namespace Zaltetra.Config
         {
             pDesc->type = 10;
             pDesc->ItemCount = items.Count;
+        }
+
+        public override void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->CaptionID = items[itemID].captionID;
+            Tools.StrToWchar(items[itemID].value.ToString(), pDesc->ValueBuffer);
         }
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)
@@ -91,6 +115,12 @@ namespace Zaltetra.Config
             // Same layout as ChoiceListEditor, but with editor type 1 instead of 10.
             pDesc->type = 1;
             pDesc->ItemCount = items.Count;
+        }
+
+        public override void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+        {
+            pDesc->CaptionID = items[itemID].captionID;
+            Tools.StrToWchar(items[itemID].value.ToString(), pDesc->ValueBuffer);
         }
 
         public override void GetViewerDesc(VIEWER_DESC* pDesc)

@@ -39,6 +39,13 @@ namespace Config
         {
             Init(itemID, captionID, visible, ItemType.PAGE, SectionType.CONFIG);
         }
+        /// <summary>
+        /// The value of the batch with these four IDs, as ConfigSection gives it.
+        /// </summary>
+        protected static VALUE* GetValueFomDict(Dictionary<String, IntPtr> values, Int32 ConfigID, Int32 GroupID, Int32 ParameterID, Int32 ValueID)
+        {
+            return ConfigSection.GetValueFomDict(values, ConfigID, GroupID, ParameterID, ValueID);
+        }
         public void SetParentId(int ParentID)
         {
             this.parentID = ParentID;

@@ -221,9 +221,17 @@ namespace Zaltetra
 		[FieldOffset(8)] public int ParameterID;
 		[FieldOffset(12)] public int ValueID;
 		[FieldOffset(16)] public byte VType;
+		[FieldOffset(16)] public byte ucTypeValue;
+		[FieldOffset(16)] public byte bufType;
 		[FieldOffset(20)] public uint VSize;
+		[FieldOffset(20)] public uint BitCount;
 		[FieldOffset(24)] public byte State;
+		[FieldOffset(24)] public byte HaveValue;
+		[FieldOffset(24)] public byte isShow;
 		[FieldOffset(32)] public void* VBuffer;
+		[FieldOffset(32)] public void* buffer;
+		[FieldOffset(32)] public void* data;
+		[FieldOffset(32)] public byte* ValueServicePart;
 
 		/// <summary>
 		/// The value as an integer, read from its buffer.
@@ -317,6 +325,8 @@ namespace Zaltetra
 		[FieldOffset(4)] public byte ResFlags;
 		[FieldOffset(5)] public byte Cnt;
 		[FieldOffset(5)] public byte FClassIC;
+		[FieldOffset(5)] public byte Type;
+		[FieldOffset(5)] public byte DateFormat;
 		[FieldOffset(6)] public short FStartDate;
 		[FieldOffset(6)] public short Time;
 		[FieldOffset(6)] public short Interval;
@@ -426,6 +436,25 @@ namespace Zaltetra
 		public int Page;
 		public int Group;
 		public int Type;
+	}
+
+	/// <summary>
+	/// The answer to one state page request: page, group and the state found.
+	/// </summary>
+	public struct STATE_REPLY_STRUCT
+	{
+		public int Page;
+		public int Group;
+		public int State;
+	}
+
+	/// <summary>
+	/// The host's protocol settings (PROTOCOL_DLL_INFO_PARAMS).
+	/// </summary>
+	public unsafe struct SET_PROTOCOL_PARAMS
+	{
+		public byte Use7E1;
+		public byte* Reserv;
 	}
 
 	/// <summary>

@@ -63,6 +63,11 @@ namespace Zaltetra.Config
             Init(CaptionID, ParamType, SubGroupIndex);
         }
 
+        public ConfigParametr(int CaptionID, ParameterAccessType ParamType)
+        {
+            Init(CaptionID, ParamType, -1);
+        }
+
         public ConfigParametr(int CaptionID, byte ParamType, int SubGroupIndex)
         {
             Init(CaptionID, (ParameterAccessType)ParamType, SubGroupIndex);

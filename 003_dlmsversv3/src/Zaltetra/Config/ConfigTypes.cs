@@ -24,7 +24,8 @@ namespace Zaltetra.Config
 		read_write = ReadWrite,
 		accCombobox = ReadWrite,
 		accMemo = ReadWrite,
-		Custom = ReadWrite
+		Custom = ReadWrite,
+		@internal = ReadWrite
 	}
 
 	/// <summary>

@@ -55,7 +55,7 @@ namespace Zaltetra.Config
 
 	/// <summary>
 	/// A number between two limits, shown with a format (editor type 5 for integers, 6 for reals;
-	/// viewer type 0 or 1).
+	/// viewer type 0 or 1); once items are added, a choice of captioned values instead.
 	/// </summary>
 	internal class IntegerEditor : ConfigEditor
 	{
@@ -64,6 +64,14 @@ namespace Zaltetra.Config
 		protected string minLimit;
 		protected string maxLimit;
 		protected string format;
+		private ListEditor list = new ListEditor();
+		private int count;
+
+		public void AddItem(int captionID, long value)
+		{
+			list.AddItem(captionID, value);
+			count++;
+		}
 
 		public IntegerEditor(long minLimit, long maxLimit, string format)
 		{
@@ -82,6 +90,11 @@ namespace Zaltetra.Config
 
 		public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
 		{
+			if (count > 0)
+			{
+				list.GetEditorDesc(pDesc);
+				return;
+			}
 			pDesc->type = editorType;
 			Tools.StrToWchar(format, pDesc->Format);
 			Tools.StrToWchar(minLimit, pDesc->MinLimit);
@@ -89,11 +102,26 @@ namespace Zaltetra.Config
 			pDesc->ItemCount = 0;
 		}
 
+		public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
+		{
+			list.GetEditorItemDesc(itemID, pDesc);
+		}
+
 		public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
 		{
+			if (count > 0)
+			{
+				list.GetViewerDesc(pDesc);
+				return;
+			}
 			pDesc->type = viewerType;
 			Tools.StrToWchar(format, pDesc->Format);
 			pDesc->ItemCount = 0;
+		}
+
+		public override unsafe void GetViewerItemDesc(int itemID, int* pCaptionID)
+		{
+			list.GetViewerItemDesc(itemID, pCaptionID);
 		}
 	}
 
@@ -153,56 +181,7 @@ namespace Zaltetra.Config
 	internal class Range : IntegerEditor { public Range(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class EditorIntNum : IntegerEditor { public EditorIntNum(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class NumEditor : IntegerEditor { public NumEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-
-	/// <summary>
-	/// A number between two limits, or, once items are added, a choice of captioned values.
-	/// </summary>
-	internal class r : IntegerEditor
-	{
-		private ListEditor list = new ListEditor();
-		private int count;
-
-		public r(long minLimit, long maxLimit) : base(minLimit, maxLimit)
-		{
-		}
-
-		public r()
-		{
-		}
-
-		public void AddItem(int captionID, long value)
-		{
-			list.AddItem(captionID, value);
-			count++;
-		}
-
-		public override unsafe void GetEditorDesc(EDITOR_DESC* pDesc)
-		{
-			if (count > 0)
-				list.GetEditorDesc(pDesc);
-			else
-				base.GetEditorDesc(pDesc);
-		}
-
-		public override unsafe void GetEditorItemDesc(int itemID, EDITOR_ITEM_DESC* pDesc)
-		{
-			list.GetEditorItemDesc(itemID, pDesc);
-		}
-
-		public override unsafe void GetViewerDesc(VIEWER_DESC* pDesc)
-		{
-			if (count > 0)
-				list.GetViewerDesc(pDesc);
-			else
-				base.GetViewerDesc(pDesc);
-		}
-
-		public override unsafe void GetViewerItemDesc(int itemID, int* pCaptionID)
-		{
-			list.GetViewerItemDesc(itemID, pCaptionID);
-		}
-	}
-
+	internal class r : IntegerEditor { public r(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } public r() { } }
 	internal class v : IntegerEditor { public v(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class w : IntegerEditor { public w(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class o : IntegerEditor { public o(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } public o(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
@@ -213,5 +192,5 @@ namespace Zaltetra.Config
 	internal class z : NumericEditor { public z(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public z() { } }
 	internal class ConfigEditorIP : StringEditor { public ConfigEditorIP(long minLength, long maxLength) : base(minLength, maxLength) { } }
 	internal class ConfigCustomEditorText : StringEditor { public ConfigCustomEditorText(long minLength, long maxLength) : base(minLength, maxLength) { } }
-	internal class ConfigCustomEditorStringV : StringEditor { }
+	internal class ConfigCustomEditorStringV : ListEditor { }
 }

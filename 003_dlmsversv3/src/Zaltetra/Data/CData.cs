@@ -30,6 +30,15 @@ namespace Zaltetra.Data
 			DT = Tools.ToDateTime(pData->DT);
 			DTbyEndDate = DT;
 		}
+
+		/// <summary>
+		/// The value in the host's record.
+		/// </summary>
+		public double Value
+		{
+			get { return ((DATA*)pdata)->Value; }
+			set { ((DATA*)pdata)->Value = value; }
+		}
 	}
 
 	/// <summary>
@@ -53,6 +62,12 @@ namespace Zaltetra.Data
 			TariffID = pData->TariffID;
 			DT = ToDateTime(pData->CDT);
 			DTbyEndDate = ToDateTime(pData->DDT);
+		}
+
+		public double Value
+		{
+			get { return ((DATA_EX*)pdata)->Value; }
+			set { ((DATA_EX*)pdata)->Value = value; }
 		}
 
 		static DateTime ToDateTime(DATETIME_EX dt)

@@ -201,6 +201,60 @@ namespace Zaltetra.Tests
 			Assert.False(read);
 		}
 
+		[Fact]
+		public void StateValuesReachTheirGroupAndTheSessionIsClosed()
+		{
+			List<string> calls = new List<string>();
+			ModuleSession.Close = s => calls.Add("close");
+			StateItem state = new StateItem(6, 105, true);
+			StateGroup stateGroup = new StateGroup(202);
+			stateGroup.OnGetGroupValue += (sender, session, values, cb, isOpenSes) =>
+			{
+				*isOpenSes = true;
+				foreach (IntPtr value in values)
+					calls.Add("value " + StateSection.GetValue(value)->ValueID);
+			};
+			state.AddGroup(new StateGroup(203));
+			state.AddGroup(stateGroup);
+			meter.AddItem(state);
+			VALUE* values = stackalloc VALUE[2];
+			values[0] = new VALUE { ConfigID = 6, GroupID = 1, ValueID = 0 };
+			values[1] = new VALUE { ConfigID = 6, GroupID = 1, ValueID = 1 };
+
+			meter.State.GetStateValue(new SESSION(), values, 2, null);
+
+			Assert.Equal(new[] { "value 0", "value 1", "close" }, calls);
+		}
+
+		class CountingValue : CommandValue
+		{
+			public int Count;
+			public CountingValue() : base(1001, 0) { }
+			public override int Execute(SESSION Session, COMMAND_VALUE* pValue)
+			{
+				Count += *(int*)pValue->VBuffer;
+				return Count > 5 ? 3 : 0;
+			}
+		}
+
+		[Fact]
+		public void CommandRunsItsValuesAndStopsAtTheFirstFailure()
+		{
+			CommandItem command = new CommandItem(7, 106, true);
+			CountingValue value = new CountingValue();
+			command.AddValue(value);
+			meter.AddItem(command);
+			int buffer = 4;
+			COMMAND_VALUE* values = stackalloc COMMAND_VALUE[3];
+			for (int i = 0; i < 3; i++)
+				values[i] = new COMMAND_VALUE { ValueID = 0, VBuffer = &buffer };
+
+			int result = meter.Command.ExecuteCommand(new SESSION(), 7, values, 3);
+
+			Assert.Equal(3, result);
+			Assert.Equal(8, value.Count);
+		}
+
 		static string Describe(string action, ConfigParametr sender, ConfigRequest request)
 		{
 			VALUE* last = request.GetValue(1);

@@ -11,8 +11,9 @@ namespace Zaltetra
 		public static Action<SESSION> Open;
 		public static Action<SESSION> Close;
 		/// <summary>
-		/// Lets the protocol close its session when a read fails.
+		/// Lets the protocol close its session when a read fails; a protocol without that choice
+		/// leaves it as it is.
 		/// </summary>
-		public static Action SetCloseByError;
+		public static Action SetCloseByError = delegate { };
 	}
 }

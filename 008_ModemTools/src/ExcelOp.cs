@@ -55,12 +55,12 @@ namespace ModemTools
 				{
 					if (table.Caption != "")
 					{
-						ws.Cell(row, 1).Value = table.Caption;
+						ws.Cell(row, 1).SetValue(table.Caption);
 						ws.Cell(row++, 1).Style.Font.Bold = true;
 					}
 					for (int c = 0; c < table.Dt.Columns.Count; c++)
 					{
-						ws.Cell(row, c + 1).Value = table.Dt.Columns[c].Caption;
+						ws.Cell(row, c + 1).SetValue(table.Dt.Columns[c].Caption);
 						ws.Cell(row, c + 1).Style.Font.Bold = true;
 					}
 					row++;
@@ -68,7 +68,7 @@ namespace ModemTools
 					{
 						for (int c = 0; c < table.Dt.Columns.Count; c++)
 						{
-							ws.Cell(row, c + 1).Value = dr[c].ToString();
+							ws.Cell(row, c + 1).SetValue(dr[c].ToString());
 						}
 						row++;
 					}

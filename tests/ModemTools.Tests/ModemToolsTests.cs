@@ -1,0 +1,149 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using ModemTools;
+using Xunit;
+
+namespace Tests
+{
+	public class ModemToolsTests
+	{
+		static T Field<T>(object o, string name)
+		{
+			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		static fMain ShowMain()
+		{
+			fMain.Settings = new All_Settings();
+			fMain f = new fMain();
+			f.Show();
+			Application.DoEvents();
+			return f;
+		}
+
+		[Fact]
+		public void SettingsDialogValueIsKeptAcrossRestart()
+		{
+			All_Settings saved = new All_Settings();
+			bool hadSettings = ProgramSettings.LoadSettingsFromRegistry(ref saved);
+			try
+			{
+				fMain f = ShowMain();
+				uint value = fMain.Settings.WaitAnswerAddTimeOut + 123;
+				fSettings dlg = new fSettings();
+				dlg.Show();
+				Application.DoEvents();
+				Field<TextBox>(dlg, "Tb_WaitAnswerAddTimeOut").Text = value.ToString();
+				Field<Button>(dlg, "B_Ok").PerformClick();
+				f.Close();
+
+				fMain f2 = ShowMain();
+				Assert.Equal(value, fMain.Settings.WaitAnswerAddTimeOut);
+				f2.Close();
+			}
+			finally
+			{
+				if (hadSettings)
+				{
+					ProgramSettings.SaveSettingsToRegistry(saved);
+				}
+			}
+		}
+
+		[Fact]
+		public void ModemOperationWithNoModemEndsInNoAnswerMessage()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "mt" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			string cwd = Environment.CurrentDirectory;
+			Environment.CurrentDirectory = dir;
+			Process socat = Process.Start("socat", "pty,raw,echo=0,link=COM9 pty,raw,echo=0,link=far");
+			try
+			{
+				while (!File.Exists(Path.Combine(dir, "COM9")))
+				{
+					Thread.Sleep(50);
+				}
+				fMain f = ShowMain();
+				fMain.Settings.ComSettings.m_COMNumber = 9;
+				PortModem.SetPortSettings();
+
+				string status = null;
+				string caption = null;
+				System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
+				t.Tick += (s, e) =>
+				{
+					foreach (Form form in Application.OpenForms)
+					{
+						if (form != f)
+						{
+							caption = form.Text;
+							status = Field<ToolStripStatusLabel>(f, "SL_Status").Text;
+							form.Close();
+							return;
+						}
+					}
+				};
+				t.Start();
+
+				fMain.ModemOps.Reset();
+				fMain.ModemOps.Operations[(byte)ModemOpsIndex.STATUS].ExecuteFl = true;
+				Device.ExecuteModemCmd();
+				DateTime end = DateTime.Now.AddSeconds(60);
+				while ((caption == null) && (DateTime.Now < end))
+				{
+					Application.DoEvents();
+					Thread.Sleep(20);
+				}
+				t.Stop();
+				f.Close();
+
+				Assert.Equal(Main.ERROR_CAPTION, caption);
+				Assert.Contains(Main.ErModemNotResp, status);
+			}
+			finally
+			{
+				socat.Kill();
+				Environment.CurrentDirectory = cwd;
+			}
+		}
+
+		[Fact]
+		public void ExcelExportWritesCaptionHeaderAndRows()
+		{
+			DtTable table = new DtTable(ucModemNet.NetCols, 0, null, "Узлы сети");
+			DataRowAdd(table, "1", "000000000012", "1");
+			DataRowAdd(table, "2 !!!", "00000000AB34", "2");
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+
+			ExcelOp.ExportExcel(new DtTable[] { table }, table.Caption, ExcelOp.FillType.TABLE_POS_LIST,
+				ExcelOp.BookmarkExportTypes.Common, file);
+
+			using (XLWorkbook wb = new XLWorkbook(file))
+			{
+				IXLWorksheet ws = wb.Worksheet(1);
+				Assert.Equal("Узлы сети", ws.Cell(1, 1).GetString());
+				Assert.Equal("Идентификатор", ws.Cell(2, 2).GetString());
+				Assert.Equal("000000000012", ws.Cell(3, 2).GetString());
+				Assert.Equal("2 !!!", ws.Cell(4, 1).GetString());
+				Assert.Equal("00000000AB34", ws.Cell(4, 2).GetString());
+				Assert.Equal("2", ws.Cell(4, 3).GetString());
+			}
+			File.Delete(file);
+		}
+
+		static void DataRowAdd(DtTable table, params string[] cells)
+		{
+			System.Data.DataRow dr = table.AddNewRow();
+			for (int i = 0; i < cells.Length; i++)
+			{
+				dr[i] = cells[i];
+			}
+		}
+	}
+}

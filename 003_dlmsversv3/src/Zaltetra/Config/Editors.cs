@@ -179,7 +179,6 @@ namespace Zaltetra.Config
 	internal class Viewer : CheckListEditor { }
 	internal class EditorSelectItems : IntegerEditor { public EditorSelectItems(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class Range : IntegerEditor { public Range(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class EditorIntNum : IntegerEditor { public EditorIntNum(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class NumEditor : IntegerEditor { public NumEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class r : IntegerEditor { public r(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } public r() { } }
 	internal class v : IntegerEditor { public v(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
@@ -188,6 +187,7 @@ namespace Zaltetra.Config
 	internal class q : IntegerEditor { public q(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class ConfigCustomEditorHourDay : IntegerEditor { public ConfigCustomEditorHourDay(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class s : NumericEditor { public s(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public s(double minLimit, double maxLimit) : base(minLimit, maxLimit) { } }
+	internal class EditorIntNum : NumericEditor { public EditorIntNum(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class n : NumericEditor { public n(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class z : NumericEditor { public z(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public z() { } }
 	internal class ConfigEditorIP : StringEditor { public ConfigEditorIP(long minLength, long maxLength) : base(minLength, maxLength) { } }

@@ -22,6 +22,12 @@ namespace Zaltetra.Config
         /// </summary>
         string format;
 
+        public ar(long minLimit, long maxLimit)
+        {
+            this.minLimit = minLimit;
+            this.maxLimit = maxLimit;
+        }
+
         /// <summary>
         /// Базовый метод.
         /// Метод вызывается конфигуратором для получения информации о редакторе.

@@ -255,6 +255,23 @@ namespace Zaltetra.Tests
 			Assert.Equal(8, value.Count);
 		}
 
+		[Fact]
+		public void InformationGivesEachItemTheTextOfTheMetersAnswer()
+		{
+			InfoItem snumb = new InfoItem(1101, "SNUMB()");
+			snumb.OnSetReadValue += (string readValue, ref string showValue) => showValue = Tools.GetSnumbPart(readValue);
+			meter.Info.AddInfoItem(snumb);
+			meter.Info.ReadValue = name => name == "SNUMB()" ? "3HE22123=F*0410-B" : "ERR";
+			char* text = stackalloc char[32];
+			INFO_DESC* info = stackalloc INFO_DESC[1];
+			info[0] = new INFO_DESC { InfoID = 1, Desc = text };
+
+			meter.Info.GetInformation(new SESSION(), info, 1, null);
+
+			Assert.Equal("3HE22123", new string(text));
+			Assert.Equal(1, info[0].State);
+		}
+
 		static string Describe(string action, ConfigParametr sender, ConfigRequest request)
 		{
 			VALUE* last = request.GetValue(1);

@@ -72,15 +72,29 @@ namespace Zaltetra.Information
         }
 
         /// <summary>
+        /// The meter's answer to a name an item reads (GetReadParams), which a module that reads
+        /// the names as a group gives here.
+        /// </summary>
+        public Func<string, string> ReadValue;
+
+        /// <summary>
         /// The host's request: the OnGetGetInformation handler runs first (a module that reads the
-        /// items' names as a group does it there), then each entry gets its item's text.
+        /// items' names as a group does it there), then each entry gets its item's text, from the
+        /// answer to its name where ReadValue gives one, and is marked as handled (State 1).
         /// </summary>
         public unsafe void GetInformation(SESSION Session, INFO_DESC* pInfo, uint Count, void* pProcessCallBack)
         {
             raise_OnGetGetInformation(Session, pInfo, Count, pProcessCallBack);
             for (uint i = 0; i < Count; i++)
             {
-                ConfigItemList[pInfo[i].InfoID].GetInfo(Session, pInfo[i].Desc);
+                InfoItem item = ConfigItemList[pInfo[i].InfoID];
+                string name = null;
+                item.GetReadParam(ref name);
+                if (name != null && ReadValue != null)
+                    item.SetReadValue(ReadValue(name), pInfo[i].Desc);
+                else
+                    item.GetInfo(Session, pInfo[i].Desc);
+                pInfo[i].State = 1;
             }
         }
 

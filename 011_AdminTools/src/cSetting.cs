@@ -9,295 +9,413 @@ using System.Security.Cryptography;
 namespace AdminTools
 {
 	/// <summary>
-	/// Static facade over the native "setting", "print" and "users" modules plus the in-memory
+	/// Static facade over the "setting" layer (managed, cSetting.Modules.cs), the "print" and "users" modules plus the in-memory
 	/// lists of device, protocol, channel and storage modules that the UI trees are built from. All
 	/// state is static; the private constructor keeps the class from being instantiated.
 	/// </summary>
 	public partial class cSetting
 	{
-		/// <summary>
-		/// Two overloads bind the same native CheckFunction entry: this one passes the name as a
-		/// marshalled Unicode string with Cdecl, the IntPtr overload below expects a
-		/// caller-allocated BSTR.
-		/// </summary>
-		[DllImport("setting", EntryPoint = "CheckFunction", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern Int32 CheckFunction(Byte DllType, Byte DllKind, String FunctionName);
+		public static Int32 SetUserType(Byte UserType, String UserName, String UserPass)
+		{
+			return Device("SetUserType", UserType, UserName, UserPass);
+		}
 		
-		[DllImport("setting", EntryPoint = "SetUserType", CharSet = CharSet.Unicode)]
-		public static extern Int32 SetUserType(Byte UserType, String UserName, String UserPass);
+		public static Int32 SetSettingLanguage([In] ptrGetCaptionText fGetCaptionText)
+		{
+			return Device("SetLanguage", fGetCaptionText);
+		}
 		
-		[DllImport("setting", EntryPoint = "SetLanguage", CharSet = CharSet.Unicode)]
-		public static extern Int32 SetSettingLanguage([In] ptrGetCaptionText fGetCaptionText);
+		public unsafe static Int32 GetDllCount(Byte DllType, Int32* pCount)
+		{
+			return GetDllCount34(DllType, pCount, 0, IntPtr.Zero);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetDllCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetDllCount(Byte DllType, Int32* pCount);
+		public unsafe static Int32 GetDeviceDescription(Int32* CaptionID, Int32* SupportDeviceCount)
+		{
+			return Device("GetDeviceDescription", (IntPtr)CaptionID, (IntPtr)SupportDeviceCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetDllCount34", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetDllCount34(Byte DllType, Int32* pCount, Byte UseCustomPath, IntPtr pLibPath);
+		public unsafe static Int32 GetSupportDeviceDescription(Int32 Index, SUPPORT_DEVICE_DESCRIPTION* Description)
+		{
+			return Device("GetSupportDeviceDescription", Index, (IntPtr)Description);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetDllDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetDllDesc(Byte DllType, Int32 Index, DESC* Desc);
-		
-		[DllImport("setting", EntryPoint = "GetDeviceDescription", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetDeviceDescription(Int32* CaptionID, Int32* SupportDeviceCount);
-		
-		[DllImport("setting", EntryPoint = "GetSupportDeviceDescription", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetSupportDeviceDescription(Int32 Index, SUPPORT_DEVICE_DESCRIPTION* Description);
-		
-		[DllImport("setting", EntryPoint = "LoadDll", CharSet = CharSet.Unicode)]
-		public static extern Int32 LoadDll(Byte DllType, Byte DllKind, IntPtr pDllPath);
-		
-		[DllImport("setting", EntryPoint = "FreeDll", CharSet = CharSet.Unicode)]
-		public static extern Int32 FreeDll(Byte DllType, Byte DllKind);
-		
-		[DllImport("setting", EntryPoint = "CheckFunction", CharSet = CharSet.Unicode)]
-		public static extern Int32 CheckFunction(Byte DllType, Byte DllKind, IntPtr pFunctionName);
-		
-		[DllImport("setting", EntryPoint = "GetErrorDescription", CharSet = CharSet.Unicode)]
-		public static extern Int32 GetErrorDescription(Int32 ErrorCode, IntPtr pDescription, Byte Length);
-		
-		[DllImport("setting", EntryPoint = "GetCaptionDescription", CharSet = CharSet.Unicode)]
-		public static extern Int32 GetCaptionDescription(Byte DllType, Byte DllKind, Int32 CaptionID, IntPtr pDescription, Byte Length);
-		
-		[DllImport("setting", EntryPoint = "ShowSetting", CharSet = CharSet.Unicode)]
-		public static extern Int32 ShowSetting(Byte DllType, Byte DllKind, IntPtr pApp, IntPtr pMainHWND);
+		public static Int32 ShowSetting(Byte DllType, Byte DllKind, IntPtr pApp, IntPtr pMainHWND)
+		{
+			return Call(DllType, DllKind, "ShowSetting", pApp, pMainHWND);
+		}
 
-		[DllImport("setting", EntryPoint = "DeviceSetProtocol", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceSetProtocol(IntPtr pFileName);
+		public static Int32 DeviceSetProtocol(IntPtr pFileName)
+		{
+			return Device("SetProtocol", pFileName);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceSetCommunications", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceSetCommunications(IntPtr pFileName);
+		public static Int32 DeviceSetCommunications(IntPtr pFileName)
+		{
+			return Device("SetCommunications", pFileName);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetItemsCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetItemsCount(Int32 DeviceID, Byte SectionType, Int32* pItemCount);
+		public unsafe static Int32 DeviceGetItemsCount(Int32 DeviceID, Byte SectionType, Int32* pItemCount)
+		{
+			return Device("GetItemsCount", DeviceID, SectionType, (IntPtr)pItemCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetItemDescription", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetItemDescription(Int32 DeviceID, Byte SectionType, Int32 ItemID, ITEM_DESC* pItemDesc);
+		public unsafe static Int32 DeviceGetItemDescription(Int32 DeviceID, Byte SectionType, Int32 ItemID, ITEM_DESC* pItemDesc)
+		{
+			return Device("GetItemDescription", DeviceID, SectionType, ItemID, (IntPtr)pItemDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetItemDescription40", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetItemDescription40(Int32 DeviceID, Byte SectionType, Int32 ItemID, ITEM_DESC_40* pItemDesc);
+		public unsafe static Int32 GetItemDescription40(Int32 DeviceID, Byte SectionType, Int32 ItemID, ITEM_DESC_40* pItemDesc)
+		{
+			return Device("GetItemDescription40", DeviceID, SectionType, ItemID, (IntPtr)pItemDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetDeviceDllInfo", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public unsafe static extern Int32 GetDeviceDllInfo(Byte* pDeviceType);
+		public unsafe static Int32 GetDeviceDllInfo(Byte* pDeviceType)
+		{
+			return Device("GetDeviceDllInfo", (IntPtr)pDeviceType);
+		}
 
-		[DllImport("setting", EntryPoint = "GetDeviceDllInfo41", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public unsafe static extern Int32 GetDeviceDllInfo41(Byte* pDeviceType, ref DEVICE_DLL_INFO_PARAMS pars);
+		public unsafe static Int32 GetDeviceDllInfo41(Byte* pDeviceType, ref DEVICE_DLL_INFO_PARAMS pars)
+		{
+			Object[] Args = { (IntPtr)pDeviceType, pars };
+			Int32 Result = Device("GetDeviceDllInfo41", Args);
+			pars = (DEVICE_DLL_INFO_PARAMS)Args[1];
+			return Result;
+		}
 
 
-		[DllImport("setting", EntryPoint = "DeviceGetInfoCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetInfoCount(Int32 DeviceID, Int32* pCount);
+		public unsafe static Int32 DeviceGetInfoCount(Int32 DeviceID, Int32* pCount)
+		{
+			return Device("GetInfoCount", DeviceID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetInfoDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetInfoDesc(Int32 DeviceID, Int32 InfoID, Int32* pCaptionID);
+		public unsafe static Int32 DeviceGetInfoDesc(Int32 DeviceID, Int32 InfoID, Int32* pCaptionID)
+		{
+			return Device("GetInfoDesc", DeviceID, InfoID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetCommandEditorCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetCommandEditorCount(Int32 DeviceID, Int32 CommandID, Int32* pCount);
+		public unsafe static Int32 DeviceGetCommandEditorCount(Int32 DeviceID, Int32 CommandID, Int32* pCount)
+		{
+			return Device("GetCommandEditorCount", DeviceID, CommandID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetCommandEditorDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetCommandEditorDesc(Int32 DeviceID, Int32 CommandID, Int32 EditorID, COMMAND_EDITOR_DESC* pDesc);
+		public unsafe static Int32 DeviceGetCommandEditorDesc(Int32 DeviceID, Int32 CommandID, Int32 EditorID, COMMAND_EDITOR_DESC* pDesc)
+		{
+			return Device("GetCommandEditorDesc", DeviceID, CommandID, EditorID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetCommandEditorItemDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetCommandEditorItemDesc(Int32 DeviceID, Int32 CommandID, Int32 EditorID, Int32 ItemID, COMMAND_EDITOR_ITEM_DESC* pDesc);
+		public unsafe static Int32 DeviceGetCommandEditorItemDesc(Int32 DeviceID, Int32 CommandID, Int32 EditorID, Int32 ItemID, COMMAND_EDITOR_ITEM_DESC* pDesc)
+		{
+			return Device("GetCommandEditorItemDesc", DeviceID, CommandID, EditorID, ItemID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetCommandValueCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetCommandValueCount(Int32 DeviceID, Int32 CommandID, Int32* pCount);
+		public unsafe static Int32 DeviceGetCommandValueCount(Int32 DeviceID, Int32 CommandID, Int32* pCount)
+		{
+			return Device("GetCommandValueCount", DeviceID, CommandID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetCommandValueDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetCommandValueDesc(Int32 DeviceID, Int32 CommandID, Int32 ValueID, COMMAND_VALUE_DESC* pDesc);
+		public unsafe static Int32 DeviceGetCommandValueDesc(Int32 DeviceID, Int32 CommandID, Int32 ValueID, COMMAND_VALUE_DESC* pDesc)
+		{
+			return Device("GetCommandValueDesc", DeviceID, CommandID, ValueID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceExecuteCommand", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceExecuteCommand(	SESSION Session, Int32 DeviceID, Int32 CommandID,
-															COMMAND_VALUE* pValue, UInt32 Count);
+		public unsafe static Int32 DeviceExecuteCommand(	SESSION Session, Int32 DeviceID, Int32 CommandID,
+															COMMAND_VALUE* pValue, UInt32 Count)
+		{
+			return Device("ExecuteCommand", Session, DeviceID, CommandID, (IntPtr)pValue, Count);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEditorCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEditorCount(Int32 DeviceID, Int32 ConfigID, Int32* pCount);
+		public unsafe static Int32 DeviceGetEditorCount(Int32 DeviceID, Int32 ConfigID, Int32* pCount)
+		{
+			return Device("GetEditorCount", DeviceID, ConfigID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEditorDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEditorDesc(Int32 DeviceID, Int32 ConfigID, Int32 EditorID, EDITOR_DESC* pDesc);
+		public unsafe static Int32 DeviceGetEditorDesc(Int32 DeviceID, Int32 ConfigID, Int32 EditorID, EDITOR_DESC* pDesc)
+		{
+			return Device("GetEditorDesc", DeviceID, ConfigID, EditorID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEditorItemDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEditorItemDesc(Int32 DeviceID, Int32 ConfigID, Int32 EditorID,
-																Int32 ItemID, EDITOR_ITEM_DESC* pDesc);
+		public unsafe static Int32 DeviceGetEditorItemDesc(Int32 DeviceID, Int32 ConfigID, Int32 EditorID,
+																Int32 ItemID, EDITOR_ITEM_DESC* pDesc)
+		{
+			return Device("GetEditorItemDesc", DeviceID, ConfigID, EditorID, ItemID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetConfigDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetConfigDesc(Int32 DeviceID, Int32 ConfigID, CONFIG_DESC* pDesc);
+		public unsafe static Int32 DeviceGetConfigDesc(Int32 DeviceID, Int32 ConfigID, CONFIG_DESC* pDesc)
+		{
+			return Device("GetConfigDesc", DeviceID, ConfigID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetGroupDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetGroupDesc(Int32 DeviceID, Int32 ConfigID, Int32 GroupID, GROUP_DESC* pDesc);
+		public unsafe static Int32 DeviceGetGroupDesc(Int32 DeviceID, Int32 ConfigID, Int32 GroupID, GROUP_DESC* pDesc)
+		{
+			return Device("GetGroupDesc", DeviceID, ConfigID, GroupID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetParameterDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetParameterDesc(Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
-																Int32 ParameterID, PARAMETER_DESC* pDesc);
+		public unsafe static Int32 DeviceGetParameterDesc(Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
+																Int32 ParameterID, PARAMETER_DESC* pDesc)
+		{
+			return Device("GetParameterDesc", DeviceID, ConfigID, GroupID, ParameterID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetParameterSubGroupIndex", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetParameterSubGroupIndex(Int32 DeviceID, Int32 ConfigID,
-																			Int32 GroupID, Int32 ParameterID, Int32* SubGroupIndex);
+		public unsafe static Int32 DeviceGetParameterSubGroupIndex(Int32 DeviceID, Int32 ConfigID,
+																			Int32 GroupID, Int32 ParameterID, Int32* SubGroupIndex)
+		{
+			return Device("GetParameterSubGroupIndex", DeviceID, ConfigID, GroupID, ParameterID, (IntPtr)SubGroupIndex);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetValueDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetValueDesc(	Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
-																Int32 ValueID, Int32* pCaptionID);
+		public unsafe static Int32 DeviceGetValueDesc(	Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
+																Int32 ValueID, Int32* pCaptionID)
+		{
+			return Device("GetValueDesc", DeviceID, ConfigID, GroupID, ValueID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetValueEditor", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetValueEditor(	Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
-																Int32 ParameterID, Int32 ValueID, Int32* pEditorID);
+		public unsafe static Int32 DeviceGetValueEditor(	Int32 DeviceID, Int32 ConfigID, Int32 GroupID,
+																Int32 ParameterID, Int32 ValueID, Int32* pEditorID)
+		{
+			return Device("GetValueEditor", DeviceID, ConfigID, GroupID, ParameterID, ValueID, (IntPtr)pEditorID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetViewerCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetViewerCount(Int32 DeviceID, Int32 StateID, Int32* pCount);
+		public unsafe static Int32 DeviceGetViewerCount(Int32 DeviceID, Int32 StateID, Int32* pCount)
+		{
+			return Device("GetViewerCount", DeviceID, StateID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetViewerDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetViewerDesc(Int32 DeviceID, Int32 StateID, Int32 ViewerID, VIEWER_DESC* pDesc);
+		public unsafe static Int32 DeviceGetViewerDesc(Int32 DeviceID, Int32 StateID, Int32 ViewerID, VIEWER_DESC* pDesc)
+		{
+			return Device("GetViewerDesc", DeviceID, StateID, ViewerID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetViewerItemDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetViewerItemDesc(Int32 DeviceID, Int32 StateID, Int32 ViewerID,
-																	Int32 ItemID, Int32* pCaptionID);
+		public unsafe static Int32 DeviceGetViewerItemDesc(Int32 DeviceID, Int32 StateID, Int32 ViewerID,
+																	Int32 ItemID, Int32* pCaptionID)
+		{
+			return Device("GetViewerItemDesc", DeviceID, StateID, ViewerID, ItemID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateGroupCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateGroupCount(Int32 DeviceID, Int32 StateID, Int32* pCount);
+		public unsafe static Int32 DeviceGetStateGroupCount(Int32 DeviceID, Int32 StateID, Int32* pCount)
+		{
+			return Device("GetStateGroupCount", DeviceID, StateID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateGroupDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateGroupDesc(Int32 DeviceID, Int32 StateID, Int32 GroupID,
-																	STATE_GROUP_DESC* pDesc);
+		public unsafe static Int32 DeviceGetStateGroupDesc(Int32 DeviceID, Int32 StateID, Int32 GroupID,
+																	STATE_GROUP_DESC* pDesc)
+		{
+			return Device("GetStateGroupDesc", DeviceID, StateID, GroupID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateParameterDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateParameterDesc(	Int32 DeviceID, Int32 StateID, Int32 GroupID,
-																		Int32 ParameterID, Int32* pCaptionID);
+		public unsafe static Int32 DeviceGetStateParameterDesc(	Int32 DeviceID, Int32 StateID, Int32 GroupID,
+																		Int32 ParameterID, Int32* pCaptionID)
+		{
+			return Device("GetStateParameterDesc", DeviceID, StateID, GroupID, ParameterID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateParameterSubGroupIndex", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateParameterSubGroupIndex(	Int32 DeviceID, Int32 StateID,
+		public unsafe static Int32 DeviceGetStateParameterSubGroupIndex(	Int32 DeviceID, Int32 StateID,
 																				Int32 GroupID, Int32 ParameterID,
-																				Int32* SubGroupIndex);
+																				Int32* SubGroupIndex)
+		{
+			return Device("GetStateParameterSubGroupIndex", DeviceID, StateID, GroupID, ParameterID, (IntPtr)SubGroupIndex);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateValueDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateValueDesc(	Int32 DeviceID, Int32 StateID, Int32 GroupID,
-																	Int32 ValueID, Int32* pCaptionID);
+		public unsafe static Int32 DeviceGetStateValueDesc(	Int32 DeviceID, Int32 StateID, Int32 GroupID,
+																	Int32 ValueID, Int32* pCaptionID)
+		{
+			return Device("GetStateValueDesc", DeviceID, StateID, GroupID, ValueID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetStateValueViewer", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateValueViewer(Int32 DeviceID, Int32 StateID, Int32 GroupID,
-																	Int32 ParameterID, Int32 ValueID, Int32* pViewerID);
+		public unsafe static Int32 DeviceGetStateValueViewer(Int32 DeviceID, Int32 StateID, Int32 GroupID,
+																	Int32 ParameterID, Int32 ValueID, Int32* pViewerID)
+		{
+			return Device("GetStateValueViewer", DeviceID, StateID, GroupID, ParameterID, ValueID, (IntPtr)pViewerID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetDataDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetDataDesc(Int32 DeviceID, Int32 DataID, DATA_DESC* pDesc);
+		public unsafe static Int32 DeviceGetDataDesc(Int32 DeviceID, Int32 DataID, DATA_DESC* pDesc)
+		{
+			return Device("GetDataDesc", DeviceID, DataID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetMCDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetMCDesc(Int32 DeviceID, Int32 DataID, Int32 Index, MC_DESC* pDesc);
+		public unsafe static Int32 DeviceGetMCDesc(Int32 DeviceID, Int32 DataID, Int32 Index, MC_DESC* pDesc)
+		{
+			return Device("GetMCDesc", DeviceID, DataID, Index, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetTariffDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetTariffDesc(Int32 DeviceID, Int32 DataID, Int32 Index, TARIFF_DESC* pDesc);
+		public unsafe static Int32 DeviceGetTariffDesc(Int32 DeviceID, Int32 DataID, Int32 Index, TARIFF_DESC* pDesc)
+		{
+			return Device("GetTariffDesc", DeviceID, DataID, Index, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetAPCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetAPCount(Int32 DeviceID, Int32 DataID, Int32* pCount);
+		public unsafe static Int32 DeviceGetAPCount(Int32 DeviceID, Int32 DataID, Int32* pCount)
+		{
+			return Device("GetAPCount", DeviceID, DataID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetAPDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetAPDesc(Int32 DeviceID, Int32 DataID, Int32 Index, AP_DESC* pDesc);
+		public unsafe static Int32 DeviceGetAPDesc(Int32 DeviceID, Int32 DataID, Int32 Index, AP_DESC* pDesc)
+		{
+			return Device("GetAPDesc", DeviceID, DataID, Index, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetJournalSourceCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetJournalSourceCount(Int32 DeviceID, Int32 JournalID, Int32* pCount);
+		public unsafe static Int32 DeviceGetJournalSourceCount(Int32 DeviceID, Int32 JournalID, Int32* pCount)
+		{
+			return Device("GetJournalSourceCount", DeviceID, JournalID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetJournalSourceDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetJournalSourceDesc(Int32 DeviceID, Int32 JournalID, Int32 Index,
-																	JOURNAL_SOURCE_DESC* pDesc);
+		public unsafe static Int32 DeviceGetJournalSourceDesc(Int32 DeviceID, Int32 JournalID, Int32 Index,
+																	JOURNAL_SOURCE_DESC* pDesc)
+		{
+			return Device("GetJournalSourceDesc", DeviceID, JournalID, Index, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEventValueCount", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEventValueCount(Int32 DeviceID, Int32 JournalID,
-																	Int32* pCount);
+		public unsafe static Int32 DeviceGetEventValueCount(Int32 DeviceID, Int32 JournalID,
+																	Int32* pCount)
+		{
+			return Device("GetEventValueCount", DeviceID, JournalID, (IntPtr)pCount);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEventValueDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEventValueDesc(Int32 DeviceID, Int32 JournalID,
-																	Int32 ValueID, EVENT_VALUE_DESC* pDesc);
+		public unsafe static Int32 DeviceGetEventValueDesc(Int32 DeviceID, Int32 JournalID,
+																	Int32 ValueID, EVENT_VALUE_DESC* pDesc)
+		{
+			return Device("GetEventValueDesc", DeviceID, JournalID, ValueID, (IntPtr)pDesc);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetEventValueItemDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetEventValueItemDesc(Int32 DeviceID, Int32 JournalID,
+		public unsafe static Int32 DeviceGetEventValueItemDesc(Int32 DeviceID, Int32 JournalID,
 																		Int32 ValueID, Int32 ItemID,
-																		Int32* pCaptionID);
+																		Int32* pCaptionID)
+		{
+			return Device("GetEventValueItemDesc", DeviceID, JournalID, ValueID, ItemID, (IntPtr)pCaptionID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceSearch", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceSearch(SESSION Session, Int32 DeviceID, IntPtr pSerialNumber, Byte Length);
+		public static Int32 DeviceSearch(SESSION Session, Int32 DeviceID, IntPtr pSerialNumber, Byte Length)
+		{
+			return Device("Search", Session, DeviceID, pSerialNumber, Length);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceConnect", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceConnect(SESSION Session, Int32 DeviceID);
+		public static Int32 DeviceConnect(SESSION Session, Int32 DeviceID)
+		{
+			return Device("Connect", Session, DeviceID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceSearchEx", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceSearchEx(SESSION Session, DEVICE_INFORMATION* DeviceInformation);
+		public unsafe static Int32 DeviceSearchEx(SESSION Session, DEVICE_INFORMATION* DeviceInformation)
+		{
+			return Device("SearchEx", Session, (IntPtr)DeviceInformation);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceConnectEx", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceConnectEx(SESSION Session, DEVICE_INFORMATION* DeviceInformation);
+		public unsafe static Int32 DeviceConnectEx(SESSION Session, DEVICE_INFORMATION* DeviceInformation)
+		{
+			return Device("ConnectEx", Session, (IntPtr)DeviceInformation);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceDisconnect", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceDisconnect(SESSION Session, Int32 DeviceID);
+		public static Int32 DeviceDisconnect(SESSION Session, Int32 DeviceID)
+		{
+			return Device("Disconnect", Session, DeviceID);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetDateTime", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetDateTime(	SESSION Session, Int32 DeviceID, DEV_DT* pGMT,
-																DEV_DT* pLocal, Byte* pTimeZone, Byte* pDst);
+		public unsafe static Int32 DeviceGetDateTime(	SESSION Session, Int32 DeviceID, DEV_DT* pGMT,
+																DEV_DT* pLocal, Byte* pTimeZone, Byte* pDst)
+		{
+			return Device("GetDateTime", Session, DeviceID, (IntPtr)pGMT, (IntPtr)pLocal, (IntPtr)pTimeZone, (IntPtr)pDst);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceSetDateTime", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeviceSetDateTime(	SESSION Session, Int32 DeviceID,
-														DATETIME GMT, DATETIME Local);
+		public static Int32 DeviceSetDateTime(	SESSION Session, Int32 DeviceID,
+														DATETIME GMT, DATETIME Local)
+		{
+			return Device("SetDateTime", Session, DeviceID, GMT, Local);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceTimeCorrection", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceTimeCorrection(SESSION Session, Int32 DeviceID, CORRECTION* Сorrection);
+		public unsafe static Int32 DeviceTimeCorrection(SESSION Session, Int32 DeviceID, CORRECTION* Сorrection)
+		{
+			return Device("TimeCorrection", Session, DeviceID, (IntPtr)Сorrection);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetInformation", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetInformation(	SESSION Session, Int32 DeviceID, INFO_DESC* pInfo,
-																UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetInformation(	SESSION Session, Int32 DeviceID, INFO_DESC* pInfo,
+																UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetInformation", Session, DeviceID, (IntPtr)pInfo, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceExecuteValue", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceExecuteValue(	SESSION Session, Int32 DeviceID, Byte Action, REQ_VALUE* Value,
-																UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceExecuteValue(	SESSION Session, Int32 DeviceID, Byte Action, REQ_VALUE* Value,
+																UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("ExecuteValue", Session, DeviceID, Action, (IntPtr)Value, Count, fProcessCallBack);
+		}
 
-		[DllImport("setting", EntryPoint = "ExecuteValue41", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public unsafe static extern Int32 ExecuteValue41(SESSION Session, Int32 DeviceID, Byte Action, REQ_VALUE* Value,
-																UInt32 Count, ptrProcessCallBack fProcessCallBack, ref REFRESH_VIEW pView, ref EXECUTE_VALUE41_PARAMS pPars);
+		public unsafe static Int32 ExecuteValue41(SESSION Session, Int32 DeviceID, Byte Action, REQ_VALUE* Value,
+																UInt32 Count, ptrProcessCallBack fProcessCallBack, ref REFRESH_VIEW pView, ref EXECUTE_VALUE41_PARAMS pPars)
+		{
+			Object[] Args = { Session, DeviceID, Action, (IntPtr)Value, Count, fProcessCallBack, pView, pPars };
+			Int32 Result = Device("ExecuteValue41", Args);
+			pView = (REFRESH_VIEW)Args[6];
+			pPars = (EXECUTE_VALUE41_PARAMS)Args[7];
+			return Result;
+		}
 
 
-		[DllImport("setting", EntryPoint = "DeviceGetStateValue", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetStateValue(	SESSION Session, Int32 DeviceID, REQ_VALUE* Value,
-																UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetStateValue(	SESSION Session, Int32 DeviceID, REQ_VALUE* Value,
+																UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetStateValue", Session, DeviceID, (IntPtr)Value, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetDataInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetDataInfo(SESSION Session, Int32 DeviceID, DATA_INFO* pDataInfo,
-															UInt32 Count);
+		public unsafe static Int32 DeviceGetDataInfo(SESSION Session, Int32 DeviceID, DATA_INFO* pDataInfo,
+															UInt32 Count)
+		{
+			return Device("GetDataInfo", Session, DeviceID, (IntPtr)pDataInfo, Count);
+		}
 		
 
-		[DllImport("setting", EntryPoint = "DeviceGetSeasonInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetSeasonInfo(	SESSION Session, Int32 DeviceID, Byte* SeasonChange,
-																SEASON_CHANGE_DT* SeasonChangeDT, UInt32 Count);
+		public unsafe static Int32 DeviceGetSeasonInfo(	SESSION Session, Int32 DeviceID, Byte* SeasonChange,
+																SEASON_CHANGE_DT* SeasonChangeDT, UInt32 Count)
+		{
+			return Device("GetSeasonInfo", Session, DeviceID, (IntPtr)SeasonChange, (IntPtr)SeasonChangeDT, Count);
+		}
 		
 		[DllImport("setting", EntryPoint = "DeviceGetMeasuringPeriodInfo", CharSet = CharSet.Unicode)]
 		public unsafe static extern Int32 DeviceGetMeasuringPeriodInfo(	SESSION Session, Int32 DeviceID,
 																		MESURING_PERIOD* pMeasuringPeriod,
 																		UInt32 Count);
 		
-		[DllImport("setting", EntryPoint = "DeviceGetMCInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetMCInfo(	SESSION Session, Int32 DeviceID, MC_INFO* pMCInfo,
-															UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetMCInfo(	SESSION Session, Int32 DeviceID, MC_INFO* pMCInfo,
+															UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetMCInfo", Session, DeviceID, (IntPtr)pMCInfo, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetMCDevice", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetMCDevice(SESSION Session, Int32 DeviceID,
+		public unsafe static Int32 DeviceGetMCDevice(SESSION Session, Int32 DeviceID,
 															MC_DEVICE* pMCDevice, UInt32 Count,
-															ptrProcessCallBack fProcessCallBack);
+															ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetMCDevice", Session, DeviceID, (IntPtr)pMCDevice, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetAPInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetAPInfo(	SESSION Session, Int32 DeviceID, AP_INFO* pAPInfo,
-															UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetAPInfo(	SESSION Session, Int32 DeviceID, AP_INFO* pAPInfo,
+															UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetAPInfo", Session, DeviceID, (IntPtr)pAPInfo, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetData", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetData(SESSION Session, Int32 DeviceID, REQ_DATA* pReqData,
-														UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetData(SESSION Session, Int32 DeviceID, REQ_DATA* pReqData,
+														UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetData", Session, DeviceID, (IntPtr)pReqData, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetDataEx", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetDataEx(	SESSION Session, Int32 DeviceID, REQ_DATA_EX* pReqData ,
-															UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 DeviceGetDataEx(	SESSION Session, Int32 DeviceID, REQ_DATA_EX* pReqData ,
+															UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetDataEx", Session, DeviceID, (IntPtr)pReqData, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetJournalEvents", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetJournalEvents(	SESSION Session, Int32 DeviceID, Int32 JournalID,
+		public unsafe static Int32 DeviceGetJournalEvents(	SESSION Session, Int32 DeviceID, Int32 JournalID,
 																	Int32 SourceID, DATETIME StartDT,
 																	DATETIME EndDT, UInt32* pCount,
-																	ptrProcessCallBack fProcessCallBack);
+																	ptrProcessCallBack fProcessCallBack)
+		{
+			return Device("GetJournalEvents", Session, DeviceID, JournalID, SourceID, StartDT, EndDT, (IntPtr)pCount, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeviceGetJournalEventDesc", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 DeviceGetJournalEventDesc(	Int32 DeviceID, Int32 JournalID, Int32 SourceID,
+		public unsafe static Int32 DeviceGetJournalEventDesc(	Int32 DeviceID, Int32 JournalID, Int32 SourceID,
 																		Int32 EventID, DATETIME* pEventDT,
-																		EVENT_VALUE* pValue, UInt32 Count);
+																		EVENT_VALUE* pValue, UInt32 Count)
+		{
+			return Device("GetJournalEventDesc", DeviceID, JournalID, SourceID, EventID, (IntPtr)pEventDT, (IntPtr)pValue, Count);
+		}
 		
 		[DllImport("setting", EntryPoint = "SplashDialogBox")]
 		public static extern Int32 SplashDialogBox(IntPtr ParentHWND);
@@ -308,118 +426,178 @@ namespace AdminTools
 		[DllImport("setting", EntryPoint = "DestroySplashDialog")]
 		public static extern Int32 DestroySplashDialog();
 		
-		[DllImport("setting", EntryPoint = "SetExchangeMonitorCallBack", CharSet = CharSet.Unicode)]
-		public static extern Int32 SetExchangeMonitorCallBack(Byte DllType, [In] ptrMonitorCallBack pExchangeMonitorCallBack);
+		public static Int32 SetExchangeMonitorCallBack(Byte DllType, [In] ptrMonitorCallBack pExchangeMonitorCallBack)
+		{
+			return Call(DllType, cGroup.MAIN_DLL, "SetExchangeMonitorCallBack", pExchangeMonitorCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "GetConnectionState", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 GetConnectionState(Byte DllType, Byte* pState);
+		public unsafe static Int32 GetConnectionState(Byte DllType, Byte* pState)
+		{
+			return Call(DllType, cGroup.MAIN_DLL, "GetConnectionState", (IntPtr)pState);
+		}
 		
-		[DllImport("setting", EntryPoint = "ActivateConnection", CharSet = CharSet.Unicode)]
-		public static extern Int32 ActivateConnection(Byte DllType, IntPtr ParentHWND);
+		public static Int32 ActivateConnection(Byte DllType, IntPtr ParentHWND)
+		{
+			return Call(DllType, cGroup.MAIN_DLL, "Activate", ParentHWND);
+		}
 		
-		[DllImport("setting", EntryPoint = "DeActivateConnection", CharSet = CharSet.Unicode)]
-		public static extern Int32 DeActivateConnection(Byte DllType);
+		public static Int32 DeActivateConnection(Byte DllType)
+		{
+			return Call(DllType, cGroup.MAIN_DLL, "DeActivate");
+		}
 		
-		[DllImport("setting", EntryPoint = "CommConnectToDevice", CharSet = CharSet.Unicode)]
-		public static extern Int32 CommConnectToDevice(Byte Action, SESSION Session, IntPtr ParentHWND);
+		public static Int32 CommConnectToDevice(Byte Action, SESSION Session, IntPtr ParentHWND)
+		{
+			return Call(cGroup.COMMCHAN_TYPE, cGroup.MAIN_DLL, "ConnectToDevice", Action, Session, ParentHWND);
+		}
 		
-		[DllImport("setting", EntryPoint = "ExecuteSetting", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 ExecuteSetting(Byte DllType, Byte DllKind, Byte Action, Byte[] SettingStruct,
-															UInt32* SizeOfSetting);
+		public unsafe static Int32 ExecuteSetting(Byte DllType, Byte DllKind, Byte Action, Byte[] SettingStruct,
+															UInt32* SizeOfSetting)
+		{
+			return Call(DllType, DllKind, "ExecuteSetting", Action, SettingStruct, (IntPtr)SizeOfSetting);
+		}
 
-		[DllImport("setting", CallingConvention = CallingConvention.Cdecl)]
-		public static extern int CommGetSetting(
+		public static int CommGetSetting(
 			byte DllType,
 			ref ceCommChanDllSettings setting
-			);
+			)
+		{
+			Object[] Args = { setting };
+			Int32 Result = Call(cGroup.COMMCHAN_TYPE, DllType, "GetSetting", Args);
+			setting = (ceCommChanDllSettings)Args[0];
+			return Result;
+		}
 
-		[DllImport("setting", CallingConvention = CallingConvention.Cdecl)]
-		public static extern int CommSetSetting(
+		public static int CommSetSetting(
 			byte dllKind,
 			ceCommChanDllSettings settings
-			);
+			)
+		{
+			return Call(cGroup.COMMCHAN_TYPE, dllKind, "SetSetting", settings);
+		}
 
-		[DllImport("setting", EntryPoint = "SetSpecSettings", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern int SetSpecSettings(
+		public static int SetSpecSettings(
 			ref COMMCHAN_SPECSETIINGS_PARAMS pars
-		);
+		)
+		{
+			Object[] Args = { pars };
+			Int32 Result = Call(cGroup.COMMCHAN_TYPE, cGroup.MAIN_DLL, "SetSpecSettings", Args);
+			pars = (COMMCHAN_SPECSETIINGS_PARAMS)Args[0];
+			return Result;
+		}
 
 
 
 
-		[DllImport("setting", EntryPoint = "StorageLoadDevice", CharSet = CharSet.Unicode)]
-		public static extern Int32 StorageLoadDevice(IntPtr pFileName);
+		public static Int32 StorageLoadDevice(IntPtr pFileName)
+		{
+			return Storage("LoadDevice", pFileName);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageFreeDevice", CharSet = CharSet.Unicode)]
-		public static extern Int32 StorageFreeDevice();
+		public static Int32 StorageFreeDevice()
+		{
+			return Storage("FreeDevice");
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteDeviceInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteDeviceInfo(Byte Action, STORAGE_DEVICE StorageDevice,
-																	DEVICE_INFORMATION* pInfo);
+		public unsafe static Int32 StorageExecuteDeviceInfo(Byte Action, STORAGE_DEVICE StorageDevice,
+																	DEVICE_INFORMATION* pInfo)
+		{
+			return Storage("ExecuteDeviceInfo", Action, StorageDevice, (IntPtr)pInfo);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteInformation", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteInformation(Byte Action, STORAGE_DEVICE StorageDevice,
+		public unsafe static Int32 StorageExecuteInformation(Byte Action, STORAGE_DEVICE StorageDevice,
 																	INFO_DESC* pInfoDesc, UInt32 Count,
-																	ptrProcessCallBack fProcessCallBack);
+																	ptrProcessCallBack fProcessCallBack)
+		{
+			return Storage("ExecuteInformation", Action, StorageDevice, (IntPtr)pInfoDesc, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteValue", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteValue(	Byte Action, STORAGE_DEVICE StorageDevice, REQ_VALUE* Value,
-																UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 StorageExecuteValue(	Byte Action, STORAGE_DEVICE StorageDevice, REQ_VALUE* Value,
+																UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Storage("ExecuteValue", Action, StorageDevice, (IntPtr)Value, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteState", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteState(Byte Action, STORAGE_DEVICE StorageDevice,
+		public unsafe static Int32 StorageExecuteState(Byte Action, STORAGE_DEVICE StorageDevice,
 																REQ_VALUE* Value, UInt32 Count,
-																ptrProcessCallBack fProcessCallBack);
+																ptrProcessCallBack fProcessCallBack)
+		{
+			return Storage("ExecuteState", Action, StorageDevice, (IntPtr)Value, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteDataInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteDataInfo(	Byte Action, STORAGE_DEVICE StorageDevice,
-																	DATA_INFO* pDataInfo, UInt32 Count);
+		public unsafe static Int32 StorageExecuteDataInfo(	Byte Action, STORAGE_DEVICE StorageDevice,
+																	DATA_INFO* pDataInfo, UInt32 Count)
+		{
+			return Storage("ExecuteDataInfo", Action, StorageDevice, (IntPtr)pDataInfo, Count);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteMCInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteMCInfo(	Byte Action, STORAGE_DEVICE StorageDevice,
-																MC_INFO* pMCInfo, UInt32 Count);
+		public unsafe static Int32 StorageExecuteMCInfo(	Byte Action, STORAGE_DEVICE StorageDevice,
+																MC_INFO* pMCInfo, UInt32 Count)
+		{
+			return Storage("ExecuteMCInfo", Action, StorageDevice, (IntPtr)pMCInfo, Count);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteMCDevice", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteMCDevice(	Byte Action, STORAGE_DEVICE StorageDevice,
-																	MC_DEVICE* pMCDevice, UInt32 Count);
+		public unsafe static Int32 StorageExecuteMCDevice(	Byte Action, STORAGE_DEVICE StorageDevice,
+																	MC_DEVICE* pMCDevice, UInt32 Count)
+		{
+			return Storage("ExecuteMCDevice", Action, StorageDevice, (IntPtr)pMCDevice, Count);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageSaveTariffInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageSaveTariffInfo(STORAGE_DEVICE StorageDevice,
-																STORAGE_TARIFF_DESC* pDesc, UInt32 Count);
+		public unsafe static Int32 StorageSaveTariffInfo(STORAGE_DEVICE StorageDevice,
+																STORAGE_TARIFF_DESC* pDesc, UInt32 Count)
+		{
+			return Storage("SaveTariffInfo", StorageDevice, (IntPtr)pDesc, Count);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteData", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteData(	Byte Action, STORAGE_DEVICE StorageDevice,
+		public unsafe static Int32 StorageExecuteData(	Byte Action, STORAGE_DEVICE StorageDevice,
 																REQ_DATA* pReqData, UInt32 Count,
-																ptrProcessCallBack fProcessCallBack);
+																ptrProcessCallBack fProcessCallBack)
+		{
+			return Storage("ExecuteData", Action, StorageDevice, (IntPtr)pReqData, Count, fProcessCallBack);
+		}
 		
-		[DllImport("setting", EntryPoint = "StorageExecuteJournalEvents", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 StorageExecuteJournalEvents(	STORAGE_DEVICE StorageDevice,
+		public unsafe static Int32 StorageExecuteJournalEvents(	STORAGE_DEVICE StorageDevice,
 																		Int32 JournalID, Int32 SourceIndex,
 																		DATETIME EventDT, EVENT_VALUE* RValue,
-																		Boolean IsLast);
+																		Boolean IsLast)
+		{
+			return Storage("ExecuteJournalEvents", StorageDevice, JournalID, SourceIndex, EventDT, (IntPtr)RValue, IsLast);
+		}
 		
 		[DllImport("print", EntryPoint = "ShowSetting", CharSet = CharSet.Unicode)]
 		public static extern Int32 PrintShowSetting(IntPtr App, IntPtr MainHWND);
 		
-		[DllImport("print", EntryPoint = "Activate", CharSet = CharSet.Unicode)]
-		public static extern Int32 PrintActivate(IntPtr ParentHWND);
+		public static Int32 PrintActivate(IntPtr ParentHWND)
+		{
+			return Print("Activate", ParentHWND);
+		}
 		
-		[DllImport("print", EntryPoint = "DeActivate", CharSet = CharSet.Unicode)]
-		public static extern Int32 PrintDeActivate();
+		public static Int32 PrintDeActivate()
+		{
+			return Print("DeActivate");
+		}
 		
-		[DllImport("print", EntryPoint = "LoadDevice", CharSet = CharSet.Unicode)]
-		public static extern Int32 PrintLoadDevice(IntPtr pFileName);
+		public static Int32 PrintLoadDevice(IntPtr pFileName)
+		{
+			return Print("LoadDevice", pFileName);
+		}
 		
-		[DllImport("print", EntryPoint = "FreeDevice", CharSet = CharSet.Unicode)]
-		public static extern Int32 PrintFreeDevice();
+		public static Int32 PrintFreeDevice()
+		{
+			return Print("FreeDevice");
+		}
 		
-		[DllImport("print", EntryPoint = "ExecuteDeviceInfo", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 PrintExecuteDeviceInfo(Byte Action, STORAGE_DEVICE StorageDevice,
-																	DEVICE_INFORMATION* pInfo);
+		public unsafe static Int32 PrintExecuteDeviceInfo(Byte Action, STORAGE_DEVICE StorageDevice,
+																	DEVICE_INFORMATION* pInfo)
+		{
+			return Print("ExecuteDeviceInfo", Action, StorageDevice, (IntPtr)pInfo);
+		}
 		
-		[DllImport("print", EntryPoint = "ExecuteValue", CharSet = CharSet.Unicode)]
-		public unsafe static extern Int32 PrintExecuteValue(Byte Action, STORAGE_DEVICE StorageDevice, REQ_VALUE* Value,
-															UInt32 Count, ptrProcessCallBack fProcessCallBack);
+		public unsafe static Int32 PrintExecuteValue(Byte Action, STORAGE_DEVICE StorageDevice, REQ_VALUE* Value,
+															UInt32 Count, ptrProcessCallBack fProcessCallBack)
+		{
+			return Print("ExecuteValue", Action, StorageDevice, (IntPtr)Value, Count, fProcessCallBack);
+		}
 		
 		[DllImport("users", EntryPoint = "AccessDialogBox", CharSet = CharSet.Unicode)]
 		public unsafe static extern Int32 AccessDialogBox(IntPtr MainHWND, String AppName, ACCOUNT* Account);
@@ -445,14 +623,23 @@ namespace AdminTools
 		public unsafe static extern Int32 ProtocolGetPackage(Byte[] lpBuf, UInt32 Length,
 																									UInt32* ReceiveCount);
 
-		[DllImport("setting", EntryPoint = "ProtocolGetDllInfo", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-		public static extern Int32 ProtocolGetDllInfo(ref PROTOCOL_DLL_INFO_PARAMS pars);
+		public static Int32 ProtocolGetDllInfo(ref PROTOCOL_DLL_INFO_PARAMS pars)
+		{
+			Object[] Args = { pars };
+			Int32 Result = Call(cGroup.PROTOCOL_TYPE, cGroup.MAIN_DLL, "GetDllInfo", Args);
+			pars = (PROTOCOL_DLL_INFO_PARAMS)Args[0];
+			return Result;
+		}
 
-		[DllImport("setting", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int CommGetString(byte[] pBuf, UInt32 length, UInt32* pReceiveCount);
+		public static unsafe int CommGetString(byte[] pBuf, UInt32 length, UInt32* pReceiveCount)
+		{
+			return Call(cGroup.COMMCHAN_TYPE, cGroup.MAIN_DLL, "GetString", pBuf, length, (IntPtr)pReceiveCount);
+		}
 
-		[DllImport("setting", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int CommSendString(byte[] pBuf, UInt32 length, UInt32* pSendCount);
+		public static unsafe int CommSendString(byte[] pBuf, UInt32 length, UInt32* pSendCount)
+		{
+			return Call(cGroup.COMMCHAN_TYPE, cGroup.MAIN_DLL, "SendString", pBuf, length, (IntPtr)pSendCount);
+		}
 
 
 		/// <summary>

@@ -7,16 +7,13 @@ using System.Windows.Forms;
 using DevExpress.Export;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.LookAndFeel;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 
 using DevExpress.XtraBars;
 
-using DevExpress.Data;
 
 
 namespace ModemTools

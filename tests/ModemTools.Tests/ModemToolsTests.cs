@@ -10,8 +10,28 @@ using Xunit;
 
 namespace Tests
 {
-	public class ModemToolsTests
+	/// <summary>
+	/// The window saves its settings in the user's registry on closing: each test puts back what
+	/// was there.
+	/// </summary>
+	public class ModemToolsTests : IDisposable
 	{
+		readonly All_Settings saved = new All_Settings();
+		readonly bool hadSettings;
+
+		public ModemToolsTests()
+		{
+			hadSettings = ProgramSettings.LoadSettingsFromRegistry(ref saved);
+		}
+
+		public void Dispose()
+		{
+			if (hadSettings)
+			{
+				ProgramSettings.SaveSettingsToRegistry(saved);
+			}
+		}
+
 		static T Field<T>(object o, string name)
 		{
 			return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -29,30 +49,18 @@ namespace Tests
 		[Fact]
 		public void SettingsDialogValueIsKeptAcrossRestart()
 		{
-			All_Settings saved = new All_Settings();
-			bool hadSettings = ProgramSettings.LoadSettingsFromRegistry(ref saved);
-			try
-			{
-				fMain f = ShowMain();
-				uint value = fMain.Settings.WaitAnswerAddTimeOut + 123;
-				fSettings dlg = new fSettings();
-				dlg.Show();
-				Application.DoEvents();
-				Field<TextBox>(dlg, "Tb_WaitAnswerAddTimeOut").Text = value.ToString();
-				Field<Button>(dlg, "B_Ok").PerformClick();
-				f.Close();
+			fMain f = ShowMain();
+			uint value = fMain.Settings.WaitAnswerAddTimeOut + 123;
+			fSettings dlg = new fSettings();
+			dlg.Show();
+			Application.DoEvents();
+			Field<TextBox>(dlg, "Tb_WaitAnswerAddTimeOut").Text = value.ToString();
+			Field<Button>(dlg, "B_Ok").PerformClick();
+			f.Close();
 
-				fMain f2 = ShowMain();
-				Assert.Equal(value, fMain.Settings.WaitAnswerAddTimeOut);
-				f2.Close();
-			}
-			finally
-			{
-				if (hadSettings)
-				{
-					ProgramSettings.SaveSettingsToRegistry(saved);
-				}
-			}
+			fMain f2 = ShowMain();
+			Assert.Equal(value, fMain.Settings.WaitAnswerAddTimeOut);
+			f2.Close();
 		}
 
 		[Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq.Expressions;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
@@ -154,17 +156,8 @@ namespace AdminTools
 				return Marshal.PtrToStringUni(Address(Value, Pinned));
 			if (typeof(Delegate).IsAssignableFrom(T))
 			{
-				Delegate D = Value as Delegate;
-				if (D == null)
-					return Marshal.GetDelegateForFunctionPointer(Address(Value, Pinned), T);
-				try
-				{
-					return Delegate.CreateDelegate(T, D.Target, D.Method);
-				}
-				catch (ArgumentException)
-				{
-					return Marshal.GetDelegateForFunctionPointer(Marshal.GetFunctionPointerForDelegate(D), T);
-				}
+				Delegate D = Value as Delegate ?? Marshal.GetDelegateForFunctionPointer(Address(Value, Pinned), T);
+				return T.IsInstanceOfType(D) ? D : Adapter(D, T);
 			}
 			if (T.IsEnum)
 				return Enum.ToObject(T, Value);
@@ -188,6 +181,16 @@ namespace AdminTools
 			return H.AddrOfPinnedObject();
 		}
 
+		private static Boolean HasArray(Type T)
+		{
+			foreach (FieldInfo F in T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (F.FieldType.IsArray)
+					return true;
+			}
+			return false;
+		}
+
 		// Структура хоста в структуру модуля того же размещения и обратно: через память, а если
 		// структура содержит массив, то поле за полем по порядку
 		private static Object CopyStruct(Object Value, Type T, List<GCHandle> Pinned)
@@ -195,6 +198,8 @@ namespace AdminTools
 			IntPtr Mem = IntPtr.Zero;
 			try
 			{
+				if (HasArray(T) || HasArray(Value.GetType()))
+					throw new NotSupportedException();
 				Int32 Size = Math.Max(Marshal.SizeOf(T), Marshal.SizeOf(Value));
 				Mem = Marshal.AllocHGlobal(Size);
 				for (Int32 I = 0; I < Size; I++)
@@ -210,7 +215,13 @@ namespace AdminTools
 				FieldInfo[] From = Value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				FieldInfo[] To = T.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				for (Int32 I = 0; I < From.Length && I < To.Length; I++)
-					To[I].SetValue(R, Pass(From[I].GetValue(Value), To[I].FieldType, Pinned));
+				{
+					Object V = Pass(From[I].FieldType.IsPointer ? PointerField(Value, From[I], null) : From[I].GetValue(Value), To[I].FieldType, Pinned);
+					if (To[I].FieldType.IsPointer)
+						PointerField(R, To[I], V);
+					else
+						To[I].SetValue(R, V);
+				}
 				return R;
 			}
 			finally
@@ -218,6 +229,62 @@ namespace AdminTools
 				if (Mem != IntPtr.Zero)
 					Marshal.FreeHGlobal(Mem);
 			}
+		}
+
+		// A callback of the module's delegate type that hands its arguments on to the host's
+		private static Delegate Adapter(Delegate D, Type T)
+		{
+			MethodInfo Invoke = T.GetMethod("Invoke");
+			List<ParameterExpression> P = new List<ParameterExpression>();
+			List<Expression> Args = new List<Expression>();
+			foreach (ParameterInfo I in Invoke.GetParameters())
+			{
+				P.Add(Expression.Parameter(I.ParameterType));
+				Args.Add(Expression.Convert(P[P.Count - 1], typeof(Object)));
+			}
+			Expression Body = Expression.Call(typeof(cSetting).GetMethod("Forward", BindingFlags.Static | BindingFlags.NonPublic),
+				Expression.Constant(D, typeof(Delegate)), Expression.NewArrayInit(typeof(Object), Args), Expression.Constant(Invoke.ReturnType, typeof(Type)));
+			if (Invoke.ReturnType != typeof(void))
+				Body = Expression.Convert(Body, Invoke.ReturnType);
+			return Expression.Lambda(T, Body, P).Compile();
+		}
+
+		private static Object Forward(Delegate D, Object[] Args, Type Return)
+		{
+			ParameterInfo[] P = D.GetType().GetMethod("Invoke").GetParameters();
+			List<GCHandle> Pinned = new List<GCHandle>();
+			try
+			{
+				for (Int32 I = 0; I < Args.Length; I++)
+					Args[I] = Pass(Args[I], P[I].ParameterType, Pinned);
+				Object R = D.DynamicInvoke(Args);
+				return Return == typeof(void) ? null : Pass(R, Return, Pinned);
+			}
+			finally
+			{
+				foreach (GCHandle H in Pinned)
+					H.Free();
+			}
+		}
+
+		// Reads (Value null) or writes a pointer field of a boxed structure as IntPtr: Mono's
+		// FieldInfo takes the address of the boxed IntPtr for a pointer field
+		private static Object PointerField(Object Box, FieldInfo F, Object Value)
+		{
+			DynamicMethod D = new DynamicMethod("", typeof(IntPtr), new Type[] { typeof(Object), typeof(IntPtr) }, typeof(cSetting).Module, true);
+			ILGenerator G = D.GetILGenerator();
+			G.Emit(OpCodes.Ldarg_0);
+			G.Emit(OpCodes.Unbox, F.DeclaringType);
+			if (Value == null)
+				G.Emit(OpCodes.Ldfld, F);
+			else
+			{
+				G.Emit(OpCodes.Ldarg_1);
+				G.Emit(OpCodes.Stfld, F);
+				G.Emit(OpCodes.Ldarg_1);
+			}
+			G.Emit(OpCodes.Ret);
+			return D.Invoke(null, new Object[] { Box, Value ?? IntPtr.Zero });
 		}
 
 		// Строка в буфер вызывающего длиной Length символов, с нулём в конце

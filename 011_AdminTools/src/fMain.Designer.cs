@@ -11,7 +11,7 @@ namespace AdminTools
 	{
 		private Panel pnlTop;
 		private Label lblLanguage;
-		private ComboBox cbLanguage;
+		public ComboBox cbLanguage;
 		private Label lblUser;
 		private ComboBox cbUserType;
 		private CheckBox chkMonitor;
@@ -134,17 +134,18 @@ namespace AdminTools
 			// Задания
 			this.pnlTask = NewPanel();
 			this.pnlTask.Dock = DockStyle.Top;
-			this.pnlTask.Height = 70;
+			this.pnlTask.Height = 100;
 			this.txtDevType = new TextBox();
 			this.txtDevType.Width = 200;
 			this.txtCaption = new TextBox();
 			this.txtCaption.Width = 200;
 			this.cbActionType = NewCombo(160);
-			this.pnlTask.Controls.AddRange(new Control[] { NewLabel(17), this.txtDevType, NewButton(32, this.btnLoadTasks_Click),
-				NewButton(33, this.btnNewTask_Click), NewButton(34, this.btnDeleteTask_Click), NewButton(39, this.btnSaveTask_Click),
-				NewButton(40, this.btnExecuteTask_Click), NewLabel(10), this.txtCaption, this.cbActionType,
+			this.pnlTask.Controls.AddRange(new Control[] { NewLabel(17), this.txtDevType, NewLabel(10), this.txtCaption,
+				NewButton(32, this.btnLoadTasks_Click), NewButton(33, this.btnNewTask_Click), NewButton(34, this.btnDeleteTask_Click),
+				NewButton(39, this.btnSaveTask_Click), NewButton(40, this.btnExecuteTask_Click), this.cbActionType,
 				NewButton(35, this.btnAddAction_Click), NewButton(36, this.btnDeleteAction_Click),
 				NewButton(37, this.btnUp_Click), NewButton(38, this.btnDown_Click) });
+			this.pnlTask.SetFlowBreak(this.pnlTask.Controls[8], true);
 			this.lbTasks = new ListBox();
 			this.lbTasks.Dock = DockStyle.Left;
 			this.lbTasks.Width = 300;

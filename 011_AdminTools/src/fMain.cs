@@ -119,6 +119,8 @@ namespace AdminTools
 			AddTypeModules(cGroup.PROTOCOL_TYPE, cSetting.ProtocolDllList);
 			AddTypeModules(cGroup.COMMCHAN_TYPE, cSetting.CommDllList);
 			AddTypeModules(cGroup.STORAGE_TYPE, cSetting.StorageDllList);
+			if (cbModules.Items.Count > 0)
+				cbModules.SelectedIndex = 0;
 
 			cSetting.FillDeviceTree(tvDevices, true);
 		}
@@ -220,7 +222,8 @@ namespace AdminTools
 
 		private void dgvObjects_SelectionChanged(object sender, EventArgs e)
 		{
-			FillDevices();
+			if (!Disposing)
+				FillDevices();
 		}
 
 		private void dgvObjects_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -681,18 +684,18 @@ namespace AdminTools
 			FillActions();
 		}
 
-		public void SelectTask(string TaskFile)
+		public void SelectTask(uint TaskID)
 		{
 			btnLoadTasks_Click(null, null);
 			for (int i = 0; i < cTask.Tasks.Length; i++)
-				if (cTask.Tasks[i].FileName == TaskFile)
+				if (cTask.Tasks[i].ID == TaskID)
 					lbTasks.SelectedIndex = i;
 		}
 
 		public void btnNewTask_Click(object sender, EventArgs e)
 		{
 			if (cTask.AddNewTask(txtDevType.Text, txtCaption.Text))
-				SelectTask(cTask.ActiveTask.Desc.FileName);
+				SelectTask(cTask.ActiveTask.Desc.ID);
 		}
 
 		public void btnDeleteTask_Click(object sender, EventArgs e)
@@ -705,7 +708,7 @@ namespace AdminTools
 		public void btnSaveTask_Click(object sender, EventArgs e)
 		{
 			if (cTask.SaveTaskSettingToFile(txtDevType.Text, cTask.ActiveTask.Desc.FileName))
-				SelectTask(cTask.ActiveTask.Desc.FileName);
+				SelectTask(cTask.ActiveTask.Desc.ID);
 		}
 
 		public void btnExecuteTask_Click(object sender, EventArgs e)

@@ -45,9 +45,9 @@ namespace AdminTools
 		private void Start()
 		{
 			cMain.GetPlatformID();
-			foreach (string Folder in new string[] { cMain.TMP_FOLDER, cMain.SETTING_FOLDER, cMain.TASK_FOLDER, cMain.LANGUAGE_FOLDER,
-				cMain.PROG_FOLDER + @"\" + cMain.ModulesPaths[cGroup.DEVICE_TYPE], cMain.PROG_FOLDER + @"\" + cMain.ModulesPaths[cGroup.PROTOCOL_TYPE],
-				cMain.PROG_FOLDER + @"\" + cMain.ModulesPaths[cGroup.COMMCHAN_TYPE], cMain.PROG_FOLDER + @"\" + cMain.ModulesPaths[cGroup.STORAGE_TYPE] })
+			foreach (string Folder in cMain.ModulesPaths)
+				Directory.CreateDirectory(cMain.PROG_FOLDER + @"\" + Folder);
+			foreach (string Folder in new string[] { cMain.TMP_FOLDER, cMain.SETTING_FOLDER, cMain.TASK_FOLDER })
 				Directory.CreateDirectory(Folder);
 
 			cMain.ParentControl = this;

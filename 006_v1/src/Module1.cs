@@ -232,7 +232,7 @@ internal partial class Module1
 	/// <summary>
 	/// Number of distinct MCID values; empty input gives 0.
 	/// </summary>
-	internal static int CountChannels(List<ZALTETRA.Data.CData> datas)
+	internal static int CountChannels(List<Zaltetra.Data.CData> datas)
 	{
 		List<int> list = new List<int>();
 		for (int i = 0; i < datas.Count; i++)
@@ -250,7 +250,7 @@ internal partial class Module1
 	/// <summary>
 	/// Number of distinct TariffID values; empty input gives 0.
 	/// </summary>
-	internal static int CountTariffs(List<ZALTETRA.Data.CData> datas)
+	internal static int CountTariffs(List<Zaltetra.Data.CData> datas)
 	{
 		List<int> list = new List<int>();
 		for (int i = 0; i < datas.Count; i++)
@@ -270,9 +270,9 @@ internal partial class Module1
 	/// so tariff 11 lands at index 13, leaving indices 10–12 unused. The array's length comes from
 	/// IntToBinArray, and an ID past its end throws.
 	/// </summary>
-	internal static byte[] GetTariffBits(List<ZALTETRA.Data.CData40> datas)
+	internal static byte[] GetTariffBits(List<Zaltetra.Data.CData40> datas)
 	{
-		byte[] array = ZALTETRA.Tools.IntToBinArray(0U);
+		byte[] array = Zaltetra.Tools.IntToBinArray(0U);
 		for (int i = 0; i < datas.Count; i++)
 		{
 			int tariffID = datas[i].TariffID;
@@ -291,9 +291,9 @@ internal partial class Module1
 		return array;
 	}
 
-	internal unsafe static List<ZALTETRA.Data.CData> FilterByTime(List<ZALTETRA.Data.CData> datas, DateTime dt, int mcid)
+	internal unsafe static List<Zaltetra.Data.CData> FilterByTime(List<Zaltetra.Data.CData> datas, DateTime dt, int mcid)
 	{
-		List<ZALTETRA.Data.CData> list = new List<ZALTETRA.Data.CData>();
+		List<Zaltetra.Data.CData> list = new List<Zaltetra.Data.CData>();
 		for (int i = 0; i < datas.Count; i++)
 		{
 			// Only records whose int at offset 12 of pdata equals int.MinValue are kept; the same
@@ -306,9 +306,9 @@ internal partial class Module1
 		return list;
 	}
 
-	internal unsafe static List<ZALTETRA.Data.CData> FilterByDay(List<ZALTETRA.Data.CData> datas, DateTime dt, int mcid, int taver)
+	internal unsafe static List<Zaltetra.Data.CData> FilterByDay(List<Zaltetra.Data.CData> datas, DateTime dt, int mcid, int taver)
 	{
-		List<ZALTETRA.Data.CData> list = new List<ZALTETRA.Data.CData>();
+		List<Zaltetra.Data.CData> list = new List<Zaltetra.Data.CData>();
 		for (int i = 0; i < datas.Count; i++)
 		{
 			if (*(int*)((byte*)datas[i].pdata + 12) == int.MinValue && datas[i].MCID == mcid)
@@ -409,11 +409,11 @@ internal partial class Module1
 	/// Returns -1 when no record has an MCID in [min, max], 0 when the span max - min is 0, and
 	/// otherwise a bit mask of the channels present among records carrying the int.MinValue marker.
 	/// </summary>
-	internal unsafe static int GetChannelMask(int min, int max, List<ZALTETRA.Data.CData> datas)
+	internal unsafe static int GetChannelMask(int min, int max, List<Zaltetra.Data.CData> datas)
 	{
 		ReadDataTools.minMC = min;
 		ReadDataTools.maxMC = max;
-		List<ZALTETRA.Data.CData> list = datas.FindAll(ReadDataTools.FindMCIDbyInterval);
+		List<Zaltetra.Data.CData> list = datas.FindAll(ReadDataTools.FindMCIDbyInterval);
 		if (list.Count == 0)
 		{
 			return -1;
@@ -466,7 +466,7 @@ internal partial class Module1
 				array[num2] = 1;
 			}
 		}
-		return (int)ZALTETRA.Tools.BitsToInt(array);
+		return (int)Zaltetra.Tools.BitsToInt(array);
 	}
 
 	/// <summary>
@@ -474,7 +474,7 @@ internal partial class Module1
 	/// fits the packet: each value takes maxlength + 2 bytes plus 4 bytes of overhead. For lpack 64
 	/// and maxlength 10, (64 - 4) / 12 = 5 channels per request.
 	/// </summary>
-	internal static void AddGroupRequests(string paramName, int min, int max, int maxlength, int lpack, ref GroupIecOld.OldGroupReading read, List<ZALTETRA.Data.CData> datas)
+	internal static void AddGroupRequests(string paramName, int min, int max, int maxlength, int lpack, ref GroupIecOld.OldGroupReading read, List<Zaltetra.Data.CData> datas)
 	{
 		int num = GetChannelMask(min, max, datas);
 		if (num >= 0)
@@ -487,10 +487,10 @@ internal partial class Module1
 			int num2 = maxlength + 2;
 			// lpack smaller than maxlength + 6 gives 0 per pack, so num5 never equals num3 and the
 			// whole mask goes out as one final request.
-			int num3 = Math.Min((lpack - 4) / num2, ZALTETRA.Tools.GetSetBitsCount(num));
+			int num3 = Math.Min((lpack - 4) / num2, Zaltetra.Tools.GetSetBitsCount(num));
 			int num4 = 0;
 			int num5 = 0;
-			byte[] array = ZALTETRA.Tools.IntToBits((ulong)((long)num));
+			byte[] array = Zaltetra.Tools.IntToBits((ulong)((long)num));
 			for (int i = 0; i < array.Length; i++)
 			{
 				if (array[i] == 1)
@@ -515,7 +515,7 @@ internal partial class Module1
 	internal static string FormatStartTime(string hex32)
 	{
 		// The hex value is seconds counted from 2000-01-01 00:00.
-		return ZALTETRA.Tools.GetCaption(5030) + " " + new DateTime(2000, 1, 1, 0, 0, 0).AddSeconds(ZALTETRA.Tools.HexParse(hex32));
+		return Zaltetra.Tools.GetCaption(5030) + " " + new DateTime(2000, 1, 1, 0, 0, 0).AddSeconds(Zaltetra.Tools.HexParse(hex32));
 	}
 
 	internal static string FormatFlags(byte hex8, string hex32, int capt_V0, int capt_none)
@@ -523,7 +523,7 @@ internal partial class Module1
 		string text = "";
 		if (hex8 == 0)
 		{
-			text = ZALTETRA.Tools.GetCaption(capt_none);
+			text = Zaltetra.Tools.GetCaption(capt_none);
 		}
 		else
 		{
@@ -536,7 +536,7 @@ internal partial class Module1
 			{
 				if (array[i])
 				{
-					string caption = ZALTETRA.Tools.GetCaption(i + capt_V0);
+					string caption = Zaltetra.Tools.GetCaption(i + capt_V0);
 					if (caption != " ")
 					{
 						if (text != "")
@@ -564,9 +564,9 @@ internal partial class Module1
 	{
 		if (hex32 != "")
 		{
-			return ZALTETRA.Tools.GetCaption((int)hex8 + capt_V0) + "; " + hex32;
+			return Zaltetra.Tools.GetCaption((int)hex8 + capt_V0) + "; " + hex32;
 		}
-		return ZALTETRA.Tools.GetCaption((int)hex8 + capt_V0);
+		return Zaltetra.Tools.GetCaption((int)hex8 + capt_V0);
 	}
 
 	internal static string FormatPhaseCounter(byte hex8, string hex32)
@@ -575,21 +575,21 @@ internal partial class Module1
 		// value is printed as a decimal counter after caption 5121.
 		int num = (int)(hex8 & 3);
 		bool flag = (hex8 & 4) > 0;
-		string text = ZALTETRA.Tools.GetCaption(num + 5113);
+		string text = Zaltetra.Tools.GetCaption(num + 5113);
 		if (flag)
 		{
 			if (text != "")
 			{
 				text += "; ";
 			}
-			text += ZALTETRA.Tools.GetCaption(5117);
+			text += Zaltetra.Tools.GetCaption(5117);
 		}
 		if (text != "")
 		{
 			text += "; ";
 		}
-		text += ZALTETRA.Tools.GetCaption(5121);
-		return text + ": " + ZALTETRA.Tools.HexParse(hex32);
+		text += Zaltetra.Tools.GetCaption(5121);
+		return text + ": " + Zaltetra.Tools.HexParse(hex32);
 	}
 
 	internal static string FormatStatusCode(byte hex8)
@@ -602,21 +602,21 @@ internal partial class Module1
 			hex8 &= 127;
 			if (hex8 == 64)
 			{
-				return ZALTETRA.Tools.GetCaption(5365);
+				return Zaltetra.Tools.GetCaption(5365);
 			}
 			if (hex8 == 0)
 			{
-				return ZALTETRA.Tools.GetCaption(5359);
+				return Zaltetra.Tools.GetCaption(5359);
 			}
-			return ZALTETRA.Tools.GetCaption(5360) + ": " + ZALTETRA.Tools.GetCaption((int)(hex8 + 5600));
+			return Zaltetra.Tools.GetCaption(5360) + ": " + Zaltetra.Tools.GetCaption((int)(hex8 + 5600));
 		}
 		else
 		{
 			if (hex8 == 64)
 			{
-				return ZALTETRA.Tools.GetCaption(5366);
+				return Zaltetra.Tools.GetCaption(5366);
 			}
-			return ZALTETRA.Tools.GetCaption((int)(hex8 + 5361));
+			return Zaltetra.Tools.GetCaption((int)(hex8 + 5361));
 		}
 	}
 
@@ -633,15 +633,15 @@ internal partial class Module1
 		// between 7853 and 7854.
 		if (ce308.Prot.dll.Info.Skop.V4 >= 6)
 		{
-			text += ZALTETRA.Tools.GetCaption(7854);
+			text += Zaltetra.Tools.GetCaption(7854);
 		}
 		else if ((hex8 & 1) > 0)
 		{
-			text += ZALTETRA.Tools.GetCaption(7853);
+			text += Zaltetra.Tools.GetCaption(7853);
 		}
 		else
 		{
-			text += ZALTETRA.Tools.GetCaption(7854);
+			text += Zaltetra.Tools.GetCaption(7854);
 		}
 		string text2;
 		if (hex32 == "")
@@ -650,7 +650,7 @@ internal partial class Module1
 		}
 		else
 		{
-			text2 = text + "; " + ZALTETRA.Tools.GetCaption(7865) + " " + FormatDuration((ulong)ZALTETRA.Tools.HexParse(hex32));
+			text2 = text + "; " + Zaltetra.Tools.GetCaption(7865) + " " + FormatDuration((ulong)Zaltetra.Tools.HexParse(hex32));
 		}
 		return text2;
 	}
@@ -660,7 +660,7 @@ internal partial class Module1
 		string text = "";
 		if (hex8 == 0)
 		{
-			text = ZALTETRA.Tools.GetCaption(capt_none);
+			text = Zaltetra.Tools.GetCaption(capt_none);
 		}
 		else
 		{
@@ -690,7 +690,7 @@ internal partial class Module1
 				case 4:
 					if (num >= 0)
 					{
-						string caption = ZALTETRA.Tools.GetCaption(num);
+						string caption = Zaltetra.Tools.GetCaption(num);
 						if (caption != " ")
 						{
 							if (text != "")
@@ -706,7 +706,7 @@ internal partial class Module1
 				default:
 					if (array[i])
 					{
-						string caption2 = ZALTETRA.Tools.GetCaption(i + capt_V0);
+						string caption2 = Zaltetra.Tools.GetCaption(i + capt_V0);
 						if (caption2 != " ")
 						{
 							if (text != "")
@@ -738,14 +738,14 @@ internal partial class Module1
 		// unmasked, which still gives 0–3 for a byte.
 		return string.Format("{0}: {1}; {2}: {3}; {4}: {5}; {6}: {7}", new object[]
 		{
-			ZALTETRA.Tools.GetCaption(1211),
-			ZALTETRA.Tools.GetCaption((int)((hex8 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1212),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1213),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(2441),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 6) + 7840))
+			Zaltetra.Tools.GetCaption(1211),
+			Zaltetra.Tools.GetCaption((int)((hex8 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1212),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1213),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(2441),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 6) + 7840))
 		});
 	}
 
@@ -753,18 +753,18 @@ internal partial class Module1
 	{
 		return string.Format("{0}: {1}; {2}: {3}; {4}: {5}", new object[]
 		{
-			ZALTETRA.Tools.GetCaption(1211),
-			ZALTETRA.Tools.GetCaption((int)((hex8 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1212),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1213),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840))
+			Zaltetra.Tools.GetCaption(1211),
+			Zaltetra.Tools.GetCaption((int)((hex8 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1212),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1213),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840))
 		});
 	}
 
 	internal static string FormatStartTimeV2(string hex32)
 	{
-		return ZALTETRA.Tools.GetCaption(5030) + " " + new DateTime(2000, 1, 1, 0, 0, 0).AddSeconds(ZALTETRA.Tools.HexParse(hex32));
+		return Zaltetra.Tools.GetCaption(5030) + " " + new DateTime(2000, 1, 1, 0, 0, 0).AddSeconds(Zaltetra.Tools.HexParse(hex32));
 	}
 
 	internal static string FormatFlagsV2(int hex8, string hex32, int capt_V0, int capt_none)
@@ -772,7 +772,7 @@ internal partial class Module1
 		string text = "";
 		if (hex8 == 0)
 		{
-			text = ZALTETRA.Tools.GetCaption(capt_none);
+			text = Zaltetra.Tools.GetCaption(capt_none);
 		}
 		else
 		{
@@ -783,7 +783,7 @@ internal partial class Module1
 			{
 				if (array[i])
 				{
-					string caption = ZALTETRA.Tools.GetCaption(i + capt_V0);
+					string caption = Zaltetra.Tools.GetCaption(i + capt_V0);
 					if (caption != " ")
 					{
 						if (text != "")
@@ -811,30 +811,30 @@ internal partial class Module1
 	{
 		if (hex32 != "")
 		{
-			return ZALTETRA.Tools.GetCaption(hex8 + capt_V0) + "; " + hex32;
+			return Zaltetra.Tools.GetCaption(hex8 + capt_V0) + "; " + hex32;
 		}
-		return ZALTETRA.Tools.GetCaption(hex8 + capt_V0);
+		return Zaltetra.Tools.GetCaption(hex8 + capt_V0);
 	}
 
 	internal static string FormatPhaseCounterV2(int hex8, string hex32)
 	{
 		int num = hex8 & 3;
 		bool flag = (hex8 & 4) > 0;
-		string text = ZALTETRA.Tools.GetCaption(num + 5113);
+		string text = Zaltetra.Tools.GetCaption(num + 5113);
 		if (flag)
 		{
 			if (text != "")
 			{
 				text += "; ";
 			}
-			text += ZALTETRA.Tools.GetCaption(5117);
+			text += Zaltetra.Tools.GetCaption(5117);
 		}
 		if (text != "")
 		{
 			text += "; ";
 		}
-		text += ZALTETRA.Tools.GetCaption(5121);
-		return text + ": " + ZALTETRA.Tools.HexParse(hex32);
+		text += Zaltetra.Tools.GetCaption(5121);
+		return text + ": " + Zaltetra.Tools.HexParse(hex32);
 	}
 
 	internal static string FormatStatusCodeV2(int hex8)
@@ -844,21 +844,21 @@ internal partial class Module1
 			hex8 &= 127;
 			if (hex8 == 64)
 			{
-				return ZALTETRA.Tools.GetCaption(5365);
+				return Zaltetra.Tools.GetCaption(5365);
 			}
 			if (hex8 == 0)
 			{
-				return ZALTETRA.Tools.GetCaption(5359);
+				return Zaltetra.Tools.GetCaption(5359);
 			}
-			return ZALTETRA.Tools.GetCaption(5360) + ": " + ZALTETRA.Tools.GetCaption(hex8 + 5600);
+			return Zaltetra.Tools.GetCaption(5360) + ": " + Zaltetra.Tools.GetCaption(hex8 + 5600);
 		}
 		else
 		{
 			if (hex8 == 64)
 			{
-				return ZALTETRA.Tools.GetCaption(5366);
+				return Zaltetra.Tools.GetCaption(5366);
 			}
-			return ZALTETRA.Tools.GetCaption(hex8 + 5361);
+			return Zaltetra.Tools.GetCaption(hex8 + 5361);
 		}
 	}
 
@@ -884,15 +884,15 @@ internal partial class Module1
 			// On V4 version 6 and up, hex8 holds hundredths of a second; multiplying by 10 gives
 			// milliseconds, e.g. 45 gives ".450".
 			num = hex8 * 10;
-			text += ZALTETRA.Tools.GetCaption(7854);
+			text += Zaltetra.Tools.GetCaption(7854);
 		}
 		else if ((hex8 & 1) > 0)
 		{
-			text += ZALTETRA.Tools.GetCaption(7853);
+			text += Zaltetra.Tools.GetCaption(7853);
 		}
 		else
 		{
-			text += ZALTETRA.Tools.GetCaption(7854);
+			text += Zaltetra.Tools.GetCaption(7854);
 		}
 		string text2;
 		if (hex32 == "")
@@ -901,7 +901,7 @@ internal partial class Module1
 		}
 		else
 		{
-			text2 = text + "; " + ZALTETRA.Tools.GetCaption(7865) + " " + FormatDurationV2((ulong)ZALTETRA.Tools.HexParse(hex32), (ulong)((long)num));
+			text2 = text + "; " + Zaltetra.Tools.GetCaption(7865) + " " + FormatDurationV2((ulong)Zaltetra.Tools.HexParse(hex32), (ulong)((long)num));
 		}
 		return text2;
 	}
@@ -933,7 +933,7 @@ internal partial class Module1
 		string text = "";
 		if (hex8 == 0)
 		{
-			text = ZALTETRA.Tools.GetCaption(capt_none);
+			text = Zaltetra.Tools.GetCaption(capt_none);
 		}
 		else
 		{
@@ -961,7 +961,7 @@ internal partial class Module1
 				case 4:
 					if (num >= 0)
 					{
-						string caption = ZALTETRA.Tools.GetCaption(num);
+						string caption = Zaltetra.Tools.GetCaption(num);
 						if (caption != " ")
 						{
 							if (text != "")
@@ -977,7 +977,7 @@ internal partial class Module1
 				default:
 					if (array[i])
 					{
-						string caption2 = ZALTETRA.Tools.GetCaption(i + capt_V0);
+						string caption2 = Zaltetra.Tools.GetCaption(i + capt_V0);
 						if (caption2 != " ")
 						{
 							if (text != "")
@@ -1007,14 +1007,14 @@ internal partial class Module1
 	{
 		return string.Format("{0}: {1}; {2}: {3}; {4}: {5}; {6}: {7}", new object[]
 		{
-			ZALTETRA.Tools.GetCaption(1211),
-			ZALTETRA.Tools.GetCaption((int)((hex8 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1212),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1213),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(2441),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 6) + 7840))
+			Zaltetra.Tools.GetCaption(1211),
+			Zaltetra.Tools.GetCaption((int)((hex8 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1212),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1213),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(2441),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 6) + 7840))
 		});
 	}
 
@@ -1022,16 +1022,16 @@ internal partial class Module1
 	{
 		return string.Format("{0}: {1}; {2}: {3}; {4}: {5}", new object[]
 		{
-			ZALTETRA.Tools.GetCaption(1211),
-			ZALTETRA.Tools.GetCaption((int)((hex8 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1212),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
-			ZALTETRA.Tools.GetCaption(1213),
-			ZALTETRA.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840))
+			Zaltetra.Tools.GetCaption(1211),
+			Zaltetra.Tools.GetCaption((int)((hex8 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1212),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 2 & 3) + 7840)),
+			Zaltetra.Tools.GetCaption(1213),
+			Zaltetra.Tools.GetCaption((int)((hex8 >> 4 & 3) + 7840))
 		});
 	}
 
-	internal static ZALTETRA.Data.DataSection GetDataSection(int DeviceID)
+	internal static Zaltetra.Data.DataSection GetDataSection(int DeviceID)
 	{
 		return SupportMeters.GetMeter(DeviceID).Meter.Data;
 	}

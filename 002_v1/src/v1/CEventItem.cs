@@ -1,7 +1,7 @@
 namespace v1
 {
     using System;
-    using ZALTETRA.Config;
+    using Zaltetra.Config;
 
     /// <summary>
     /// Settings item listing the meter's event records. Each record gets a date editor and two

@@ -1,7 +1,7 @@
 namespace v1
 {
     using System;
-    using ZALTETRA.Config;
+    using Zaltetra.Config;
 
     /// <summary>
     /// Event page variant that attaches only the date editor to each record and to the reset entry,

@@ -1,4 +1,4 @@
-using ce308.Prot.dll;
+using static ce308.Prot;
 
 namespace v1
 {
@@ -9,7 +9,7 @@ namespace v1
         {
             this.Init(CaptionID, SourceID);
 
-            this.list = new ZALTETRA.Journal.JournalEventList();
+            this.list = new Zaltetra.Journal.JournalEventList();
             this.list.ClearList();
 
             this.logNumber = logNumber;
@@ -32,7 +32,7 @@ namespace v1
             ulong min = (sec - hours * 3600) / 60;
             ulong s = sec - (sec / 60) * 60;
             // ms is printed only when Info.Skop.V4 is at least 6; otherwise it is ignored.
-            if (Info.Skop.V4 >= 6)
+            if (dll.Info.Skop.V4 >= 6)
             {
                 return string.Format("{0}:{1:D2}:{2:D2}.{3:D3}", hours, min, s, ms);
             }

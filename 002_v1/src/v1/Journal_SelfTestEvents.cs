@@ -12,8 +12,8 @@ namespace v1
 		public Journal_SelfTestEvents(int CaptionID, int SourceID, int logNumber, int capt_V0, bool isWriteJournal, int capt_none, int maxCount)
 		{
 			Init(CaptionID, SourceID);
-			list = new ZALTETRA.Journal.JournalEventList();
-			((ZALTETRA.Journal.JournalEventList)list).ClearList();
+			list = new Zaltetra.Journal.JournalEventList();
+			((Zaltetra.Journal.JournalEventList)list).ClearList();
 			this.logNumber = logNumber;
 			this.capt_V0 = capt_V0;
 			this.isWriteJournal = isWriteJournal;
@@ -24,8 +24,8 @@ namespace v1
 		public Journal_SelfTestEvents(int CaptionID, int SourceID, int logNumber, int capt_V0, bool isWriteJournal, int maxCount)
 		{
 			Init(CaptionID, SourceID);
-			list = new ZALTETRA.Journal.JournalEventList();
-			((ZALTETRA.Journal.JournalEventList)list).ClearList();
+			list = new Zaltetra.Journal.JournalEventList();
+			((Zaltetra.Journal.JournalEventList)list).ClearList();
 			this.logNumber = logNumber;
 			this.capt_V0 = capt_V0;
 			this.isWriteJournal = isWriteJournal;

@@ -1,4 +1,4 @@
-using ZALTETRA.Config;
+using Zaltetra.Config;
 
 namespace v1
 {

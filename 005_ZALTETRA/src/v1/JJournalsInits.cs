@@ -1,6 +1,6 @@
 using System;
-using ZALTETRA;
-using ZALTETRA.Journal;
+using Zaltetra;
+using Zaltetra.Journal;
 
 namespace v1
 {

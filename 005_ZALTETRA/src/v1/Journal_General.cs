@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ZALTETRA;
-using ZALTETRA.Journal;
+using Zaltetra;
+using Zaltetra.Journal;
 
 
 namespace v1
@@ -107,7 +107,7 @@ namespace v1
      		// EventID must be an index that list holds; it comes from events added through
      		// SetReadData.
      		DateTime dt = list.GetEvent(EventID).GetDT();
-     		ZALTETRA.Tools.SetDateToBuffer(pEventDT, dt);
+     		Zaltetra.Tools.SetDateToBuffer(pEventDT, dt);
         	
 			*pCode = (uint)(SourceID << 8);//вид события     	
 

@@ -1,5 +1,5 @@
 using System;
-using ZALTETRA;
+using Zaltetra;
 
 namespace v1
 {

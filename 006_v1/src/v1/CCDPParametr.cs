@@ -8,7 +8,7 @@ namespace v1
     /// </summary>
     unsafe class CCDPParametr
     {
-        static public unsafe List<string> GetToReadParam(ZALTETRA.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static public unsafe List<string> GetToReadParam(Zaltetra.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> strCmdAll = new List<string>();
 
@@ -16,7 +16,7 @@ namespace v1
             // still falls through to the lookup.
             if (ParameterID > 0)
                 return strCmdAll;
-            if (*((Byte*)(ZALTETRA.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
                 return strCmdAll;
 
             // The index is zero-padded to two digits, so paramIndex0 = 3 gives "CDP03()".

@@ -9,13 +9,13 @@ namespace v1
     /// </summary>
     unsafe class CDTParametr
     {
-        static public unsafe List<string> GetToReadParam(ZALTETRA.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static public unsafe List<string> GetToReadParam(Zaltetra.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> strCmdAll = new List<string>();
 
             // The skip flag is tested before the ParameterID check, so the lookup runs for every
             // index.
-            if (*((Byte*)(ZALTETRA.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
                 return strCmdAll;
             // Only parameter index 0 emits "TSUWI()". Every other index returns an empty list.
             if (ParameterID != 0)

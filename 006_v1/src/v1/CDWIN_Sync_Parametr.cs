@@ -8,12 +8,12 @@ namespace v1
     /// </summary>
     unsafe class CDWIN_Sync_Parametr
     {
-        static public unsafe List<string> GetToReadParam(ZALTETRA.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static public unsafe List<string> GetToReadParam(Zaltetra.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> strCmdAll = new List<string>();
 
             // Dereferences the lookup result directly, so a value must exist for these IDs.
-            if (*((Byte*)(ZALTETRA.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
                 return strCmdAll;
             strCmdAll.Add(String.Format("{0}()", sender.paramName));
             return strCmdAll;

@@ -9,12 +9,12 @@ namespace v1
     /// </summary>
     unsafe class CDoubleDeConfigParametr
     {
-        static public unsafe List<string> GetToReadParam(ZALTETRA.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static public unsafe List<string> GetToReadParam(Zaltetra.Config.ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> strCmdAll = new List<string>();
 
             // Any flag value other than 1 still causes the read.
-            if (*((Byte*)(ZALTETRA.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
                 return strCmdAll;
 
             strCmdAll.Add(String.Format("{0}()", sender.paramName));

@@ -1,5 +1,5 @@
 using System;
-using ZALTETRA.Config;
+using Zaltetra.Config;
 
 namespace v1
 {

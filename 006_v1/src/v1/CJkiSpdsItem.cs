@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA.Config;
-using ZALTETRA;
+using Zaltetra.Config;
+using Zaltetra;
 using ce308;
 
 namespace v1

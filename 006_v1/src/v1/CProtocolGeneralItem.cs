@@ -1,6 +1,6 @@
 using System;
-using ZALTETRA.Config;
-using ZALTETRA;
+using Zaltetra.Config;
+using Zaltetra;
 
 namespace v1
 {

@@ -1,7 +1,4 @@
-using ZALTETRA.Config;
-using ZALTETRA.Protections;
-
-
+using Zaltetra.Config;
 namespace v1
 {
     class CReleLoadSpodesItem : ConfigItem

@@ -1,7 +1,7 @@
 namespace v1
 {
-  using ZALTETRA;
-  using ZALTETRA.Config;
+  using Zaltetra;
+  using Zaltetra.Config;
 
   /// <summary>
   /// Configuration item for one relay output, built around the relay number passed in. Groups for

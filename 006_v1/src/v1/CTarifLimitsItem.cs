@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA;
+using Zaltetra;
 using System.Windows.Forms;
-using ZALTETRA.Config;
-using ce308.Prot;
+using Zaltetra.Config;
+using static ce308.Prot;
 
 namespace v1
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA.Config;
-using ZALTETRA.Protections;
-
+using Zaltetra.Config;
 namespace v1
 {
     partial class CUchetSpodesItem : ConfigItem

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA;
-using ZALTETRA.State;
-using ZALTETRA.Config;
+using Zaltetra;
+using Zaltetra.State;
+using Zaltetra.Config;
 using System.Windows.Forms;
 using v1;
 using System.IO.Ports;

@@ -1,5 +1,5 @@
 using System;
-using ZALTETRA.Journal;
+using Zaltetra.Journal;
 
 namespace v1
 {

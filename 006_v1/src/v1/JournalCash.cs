@@ -1,13 +1,13 @@
 using System;
 using System.Windows.Forms;
-using ZALTETRA.Journal;
-using ZALTETRA;
-using ZALTETRA.Config;
-using ce308.Prot;
+using Zaltetra.Journal;
+using Zaltetra;
+using Zaltetra.Config;
+using static ce308.Prot;
 using ce308;
 namespace v1
 {
-    partial class JournalCash : ZALTETRA.Journal.JSource
+    partial class JournalCash : Zaltetra.Journal.JSource
     {
         /// <summary>
         /// Read cursor and counters used by the journal-reading methods of this partial class.
@@ -15,7 +15,7 @@ namespace v1
         protected uint lastIndex = 0,
             IndexXX = 0,
             COUNTXX = 0;
-        protected ZALTETRA.Journal.JournalEventList list;
+        protected Zaltetra.Journal.JournalEventList list;
 
         /// <summary>
         /// Builds the event code as hex8 plus SourceID * 256. For example, with SourceID 2 and hex8
@@ -23,7 +23,7 @@ namespace v1
         /// </summary>
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
         {
-            ZALTETRA.Journal.JournalEvent ev = list.GetEvent(EventID);
+            Zaltetra.Journal.JournalEvent ev = list.GetEvent(EventID);
             DateTime dt = ev.GetDT();
             Tools.SetDateToBuffer(pEventDT, dt);
             *pCode = ((UInt32)ev.Gethex8() + SourceID * 256);
@@ -223,7 +223,7 @@ namespace v1
                     return ModuleCash.ff(hex8, hex32, 3550);
 
                 case 3:
-                    return ZALTETRA.Tools.GetCaption(5342);
+                    return Zaltetra.Tools.GetCaption(5342);
 
                 case 4:
                     return ModuleCash.ff(hex8, hex32, 5380);
@@ -297,7 +297,7 @@ namespace v1
                     return ModuleCash.ff(hex8, hex32, 3575);
 
                 case 0x1f:
-                    return ZALTETRA.Tools.GetCaption(5342);
+                    return Zaltetra.Tools.GetCaption(5342);
 
                 case 0x20:
                     return ModuleCash.fe(hex8, hex32, 5377, 100);
@@ -306,7 +306,7 @@ namespace v1
                 case 0x22:
                     // The top two bits of hex8 select one of the captions starting at 0x1389, the
                     // same range as the six ListBox items built in GetWiteJournal and GetJournal.
-                    return ZALTETRA.Tools.GetCaption((hex8 >> 6) + 0x1389);
+                    return Zaltetra.Tools.GetCaption((hex8 >> 6) + 0x1389);
             }
             return "";
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA;
-using ZALTETRA.Config;
+using Zaltetra;
+using Zaltetra.Config;
 
 namespace v1
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using ZALTETRA;
-using ZALTETRA.Data;
+using Zaltetra;
+using Zaltetra.Data;
 using ce308;
 
 namespace v1

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ZALTETRA.Data;
+using Zaltetra.Data;
 
 namespace v1
 {

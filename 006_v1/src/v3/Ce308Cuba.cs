@@ -1,8 +1,7 @@
-using ZALTETRA;
-using ZALTETRA.Information;
-using ZALTETRA.Config;
-using ZALTETRA.Data;
-using v0;
+using Zaltetra;
+using Zaltetra.Information;
+using Zaltetra.Config;
+using Zaltetra.Data;
 using v1;
 
 namespace v3

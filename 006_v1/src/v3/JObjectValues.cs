@@ -1,13 +1,13 @@
 using System;
-using ZALTETRA.Journal;
-using ZALTETRA;
+using Zaltetra.Journal;
+using Zaltetra;
 using System.Windows.Forms;
 
 namespace v3
 {
-    partial class JournalDifU : ZALTETRA.Journal.JSource
+    partial class JournalDifU : Zaltetra.Journal.JSource
     {
-        protected ZALTETRA.Journal.JournalEventDiffList _list;
+        protected Zaltetra.Journal.JournalEventDiffList _list;
         protected unsafe void GetOneJournal(SESSION Session, int index, DateTime start, void* pProcessCallBack)
         {
             // Group-capable links read the whole journal at once. Otherwise the batch size depends
@@ -57,11 +57,11 @@ namespace v3
             _list.AddEvent(jedu);
         }
     }
-    partial class JournalUpUBreakU : ZALTETRA.Journal.JSource
+    partial class JournalUpUBreakU : Zaltetra.Journal.JSource
     {
         protected string param;
         protected bool IsLLQ07;
-        protected ZALTETRA.Journal.JournalEventDiffList _list;
+        protected Zaltetra.Journal.JournalEventDiffList _list;
 
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
         {
@@ -111,10 +111,10 @@ namespace v3
             _list.AddEvent(jedu);
         }
     }
-    partial class JournalMonthsViolation : ZALTETRA.Journal.JSource
+    partial class JournalMonthsViolation : Zaltetra.Journal.JSource
     {
         protected string _param;
-        protected ZALTETRA.Journal.JournalEventYearBreakList _list;
+        protected Zaltetra.Journal.JournalEventYearBreakList _list;
         protected int _jrnType;
         public override unsafe void GetJournalEventCode(int EventID, DATETIME* pEventDT, Int64* pCode)
         {

@@ -1,9 +1,9 @@
 namespace v3
 {
-  using ce308.Prot;
+  using static ce308.Prot;
   using System;
-  using ZALTETRA;
-  using ZALTETRA.Journal;
+  using Zaltetra;
+  using Zaltetra.Journal;
 
   internal partial class JournalCashSpodes : JSource
   {

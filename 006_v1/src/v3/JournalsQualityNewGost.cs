@@ -1,7 +1,7 @@
 namespace v3
 {
-  using ZALTETRA;
-  using ZALTETRA.Journal;
+  using Zaltetra;
+  using Zaltetra.Journal;
 
   /// <summary>
   /// Builds the power-quality journal definitions. The order in which values are added is the

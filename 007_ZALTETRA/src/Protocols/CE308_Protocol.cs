@@ -1,8 +1,8 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ZALTETRA;
-using ZALTETRA.Config;
+using Zaltetra;
+using Zaltetra.Config;
 using v1;
 
 namespace Protocols
@@ -54,7 +54,7 @@ namespace Protocols
 
         public void ReadMAKAddress(char* pIdentifier)
         {
-            ZALTETRA.Tools.StrToWchar(GetCEAddress(), pIdentifier);
+            Zaltetra.Tools.StrToWchar(GetCEAddress(), pIdentifier);
         }
         public String ReadToString(char* pIdentifier, byte* param, [MarshalAs(UnmanagedType.U1)] bool isoterwise)
         {

@@ -5,6 +5,6 @@ namespace v1
     /// </summary>
     internal class Info_v1
     {
-        public ZALTETRA.Information.Info iSection;
+        public Zaltetra.Information.Info iSection;
     }
 }

@@ -5,21 +5,13 @@ using System.Runtime.InteropServices;
 
 using CE901_TELTAVAN;
 using Protocols;
-using ZALTETRA.Command;
-using ZALTETRA.Config;
-using ZALTETRA.Information;
-using ZALTETRA.Journal;
-using ZALTETRA.Key;
-using ZALTETRA.ManagerProt;
-using ZALTETRA.ObjectGeneral;
-using ZALTETRA.State;
-using ZALTETRA;
-using ZALTETRA.ManagerLanguage;
-using ZALTETRA.ZaltetraDataBaseManager;
+using Zaltetra.Command;
+using Zaltetra.Config;
+using Zaltetra.Information;
+using Zaltetra.Journal;
+using Zaltetra.State;
+using Zaltetra;
 using System.Collections;
-using CeD400_DLS_001;
-using ZALTETRA.TimeParam;
-
 namespace v1
 {
     unsafe class Config_v1

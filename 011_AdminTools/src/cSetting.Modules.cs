@@ -129,7 +129,11 @@ namespace AdminTools
 
 				for (Int32 I = 0; I < A.Length; I++)
 				{
-					if (P[I].ParameterType.IsByRef && Args[I] != null)
+					if (!P[I].ParameterType.IsByRef || Args[I] == null)
+						continue;
+					if (Args[I] is IntPtr && !(A[I] is IntPtr))
+						Marshal.StructureToPtr(A[I], (IntPtr)Args[I], false);
+					else
 						Args[I] = Pass(A[I], Args[I].GetType(), Pinned);
 				}
 				return R == null ? cError.OK : Convert.ToInt32(R);
@@ -163,6 +167,9 @@ namespace AdminTools
 				return Enum.ToObject(T, Value);
 			if (T.IsPrimitive)
 				return Convert.ChangeType(Value, T);
+			// A structure the export takes by reference where the host hands its address
+			if (T.IsValueType && (Value is IntPtr || Value is Pointer))
+				return Marshal.PtrToStructure(Address(Value, Pinned), T);
 			if (T.IsValueType)
 				return CopyStruct(Value, T, Pinned);
 			return Value;

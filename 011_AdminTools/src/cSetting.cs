@@ -9,9 +9,10 @@ using System.Security.Cryptography;
 namespace AdminTools
 {
 	/// <summary>
-	/// Static facade over the "setting" layer (managed, cSetting.Modules.cs), the "print" and "users" modules plus the in-memory
-	/// lists of device, protocol, channel and storage modules that the UI trees are built from. All
-	/// state is static; the private constructor keeps the class from being instantiated.
+	/// Static facade over the "setting" layer (managed: cSetting.Modules.cs), the "print" and
+	/// "users" modules plus the in-memory lists of device, protocol, channel and storage modules
+	/// that the UI trees are built from. All state is static; the private constructor keeps the
+	/// class from being instantiated.
 	/// </summary>
 	public partial class cSetting
 	{

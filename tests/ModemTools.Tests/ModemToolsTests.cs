@@ -145,6 +145,42 @@ namespace Tests
 			File.Delete(file);
 		}
 
+		[Fact]
+		public void NetTableExportsItsRowsToXlsx()
+		{
+			fMain f = ShowMain();
+			TabControl tabs = Field<TabControl>(f, "TC_Main");
+			tabs.SelectedTab = Field<TabPage>(f, "TP_NetTable");
+			Application.DoEvents();
+
+			System.Data.DataTable net = new System.Data.DataTable();
+			Cstr.DataTableNetSetColumns(ref net);
+			net.Rows.Add(1, "000000000012", "1", "", "", "", "0064", "869000", "", "");
+			net.Rows.Add(2, "00000000AB34", "2", "", "", "", "0064", "869000", "", "000000000012");
+			ucNetTable.SetNet(net);
+			Application.DoEvents();
+
+			DevExpress.XtraGrid.GridControl grid = Field<DevExpress.XtraGrid.GridControl>(Field<ucNetTable>(f, "ucNetTable1"), "Grid_NetTable");
+			string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+			grid.ExportToXlsx(file, new DevExpress.XtraPrinting.XlsxExportOptionsEx { ExportType = DevExpress.Export.ExportType.WYSIWYG });
+			f.Close();
+
+			using (XLWorkbook wb = new XLWorkbook(file))
+			{
+				IXLWorksheet ws = wb.Worksheet(1);
+				Assert.Equal(Cstr.Number, ws.Cell(1, 1).GetString());
+				Assert.Equal(Cstr.ModuleId, ws.Cell(1, 2).GetString());
+				Assert.Equal(Cstr.NodeRote, ws.Cell(1, 10).GetString());
+				Assert.Equal("1", ws.Cell(2, 1).GetString());
+				Assert.Equal("000000000012", ws.Cell(2, 2).GetString());
+				Assert.Equal("00000000AB34", ws.Cell(3, 2).GetString());
+				Assert.Equal("869000", ws.Cell(3, 8).GetString());
+				Assert.Equal("000000000012", ws.Cell(3, 10).GetString());
+				Assert.True(ws.Cell(4, 2).IsEmpty());
+			}
+			File.Delete(file);
+		}
+
 		static void DataRowAdd(DtTable table, params string[] cells)
 		{
 			System.Data.DataRow dr = table.AddNewRow();

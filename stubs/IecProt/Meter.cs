@@ -19,7 +19,7 @@ namespace IecProt
 		public static bool PLC = false;
 		public static Dictionary<string, string> Table = new Dictionary<string, string>();
 
-		static readonly Regex Request = new Regex(@"([^()]+)\(([^)]*)\)");
+		static readonly Regex Request = new Regex(@"([^()]+)(?:\(([^)]*)\))?");
 
 		static Meter()
 		{
@@ -48,9 +48,10 @@ namespace IecProt
 		}
 
 		/// <summary>
-		/// Answers each "NAME(args)" of the request in turn: a read with the table's answer to that
-		/// request, a write (with the password) by storing "(args)" as the answer to "NAME()" and an
-		/// acknowledgement; "NAME(ERR)" for a request the table lacks or a write without the password.
+		/// Answers each "NAME(args)" of the request (a bare "NAME" as "NAME()") in turn: a read with
+		/// the table's answer to that request, a write (with the password) by storing "(args)" as the
+		/// answer to "NAME()" and an acknowledgement; "NAME(ERR)" for a request the table lacks or a
+		/// write without the password.
 		/// </summary>
 		public static string Answer(string request, bool write, bool withPassword)
 		{
@@ -65,7 +66,7 @@ namespace IecProt
 					Table[name + "()"] = "(" + m.Groups[2].Value + ")";
 					answer.Append('\u0006');
 				}
-				else if (Table.TryGetValue(m.Value, out value))
+				else if (Table.TryGetValue(name + "(" + m.Groups[2].Value + ")", out value))
 					answer.Append(name).Append(value);
 				else
 					answer.Append(name).Append("(ERR)");

@@ -4,74 +4,10 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
+using Zaltetra;
 
 internal partial class Module1
 {
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern void delete(void* p0);
-
-    [SuppressUnmanagedCodeSecurity]
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern void* memmove(void* p0, void* p1, uint p2);
-
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern int VerQueryValueW(void* p0, char* p1, void** p2, uint* p3);
-
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern int GetFileVersionInfoW(char* p0, uint p1, uint p2, void* p3);
-
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern void* @new(uint p0);
-
-    [SuppressUnmanagedCodeSecurity]
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern uint GetFileVersionInfoSizeW(char* p0, uint* p1);
-
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    internal unsafe static extern uint GetModuleFileNameW(HINSTANCE__* p0, char* p1, uint p2);
-
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern int wcscpy_s(char* p0, uint p1, char* p2);
-
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-    internal unsafe static extern int memcpy_s(void* p0, uint p1, void* p2, uint p3);
-
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    internal unsafe static extern int LoadStringW(HINSTANCE__* p0, uint p1, char* p2, int p3);
-
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern HINSTANCE__* LoadLibraryW(char* p0);
-
-    [SuppressUnmanagedCodeSecurity]
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal unsafe static extern int FreeLibrary(HINSTANCE__* p0);
-
-    [DllImport("", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
-    [SuppressUnmanagedCodeSecurity]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    internal static extern void Sleep(uint p0);
-
     /// <summary>
     /// Always returns 0 without any action on the session.
     /// </summary>
@@ -87,9 +23,8 @@ internal partial class Module1
         DLMSClasses* dLMSClasses = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(session, obis, 70, 2);
         if (dLMSClasses != null)
         {
-            // The relay state comes from the byte at offset 18074 of the returned class block:
-            // zero gives 258, any other value gives 257.
-            int num = ((*(sbyte*)((IntPtr)dLMSClasses + 18074).ToPointer() == 0) ? 258 : 257);
+            // The relay's output state: off gives 258, on gives 257.
+            int num = ((dLMSClasses->Disconnect.OutputState == 0) ? 258 : 257);
             int num2 = num;
             *(int*)releyState = num2;
         }

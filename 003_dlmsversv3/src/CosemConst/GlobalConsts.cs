@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
 using dlms_vers;
-using dlms_vers.Classes;
 using dlms_vers_v3;
 
 namespace CosemConst

@@ -2,8 +2,7 @@ using System.Windows.Forms;
 using Zaltetra;
 using Zaltetra.Config;
 using dlms_vers;
-using dlms_vers.Prot;
-using dlms_vers.Classes;
+using static dlms_vers.Prot;
 using Zaltetra.State;
 
 namespace dlms_vers_v3

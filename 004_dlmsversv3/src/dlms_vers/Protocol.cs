@@ -29,8 +29,6 @@ namespace dlms_vers
     
         private static unsafe HINSTANCE__*  hProt = null;
 
-        private const int RegisterValueOffset = 52;
-
         public  static bool     CloseByError = true;
         public  MeterInfo       Info;     
         public  List<string>    commandArr;
@@ -265,14 +263,10 @@ namespace dlms_vers
             return new VARVALUE_CS(dlms_un->VarValue).Display(true);
         }
 
-        /// <summary>
-        /// The register value sits RegisterValueOffset bytes into the returned class structure, not
-        /// in VarValue, so every IC3 reader must use the same offset.
-        /// </summary>
         public unsafe Double dlms_ReaIC3(SESSION Session, string obis)
         {
             DLMSClasses* dlms_un = dlms_GetData(Session, obis, 3, 2);
-            return new VARVALUE_CS(*(VarValue*)((byte*)dlms_un + RegisterValueOffset)).DoubleValue;
+            return new VARVALUE_CS(dlms_un->VarValue).DoubleValue;
         }
 
         public void ClearPush()
@@ -287,7 +281,7 @@ namespace dlms_vers
         public unsafe Single dlms_ReaIC3_Float(SESSION Session, string obis)
         {
             DLMSClasses* dlms_un = dlms_GetData(Session, obis, 3, 2);
-            return new VARVALUE_CS(*(VarValue*)((byte*)dlms_un + RegisterValueOffset)).FloatValue;
+            return new VARVALUE_CS(dlms_un->VarValue).FloatValue;
         }
 
         /// <summary>
@@ -300,15 +294,13 @@ namespace dlms_vers
             int         scale;
 
             DLMSClasses* dlms_un = dlms_GetData(Session, obis, 3, 2);
-            double res = new VARVALUE_CS(*(VarValue*)((byte*)dlms_un + RegisterValueOffset)).DoubleValue;
+            double res = new VARVALUE_CS(dlms_un->VarValue).DoubleValue;
 
             dlms_un = dlms_GetData(Session, obis, 3, 3);
 
             retVal = 1;
 
-            // Byte 4 of the scaler-unit data is the scaler. Casting to sbyte keeps negative
-            // exponents, so 0xFE reads as -2 and not 254.
-            scale = (sbyte)dlms_un->Ser[4];
+            scale = dlms_un->dlms_un.dlms_value.scalerunits.scaler;
 
             if (scale != 0)
             {

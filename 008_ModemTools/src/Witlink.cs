@@ -281,7 +281,7 @@ namespace ModemTools
                     case InPackPrcState.SearchEndByte:
                         // A 0x16 that arrives before the expected length is reached is stored as
                         // ordinary data instead of ending the frame.
-                        if (inbuf[i] != EndByteVal)
+                        if (inbuf[i] != EndByteVal || (3 + outBufDataLen + 1) < InPackPrcInPackLen)
                         {
                             // When the collected data would exceed the declared length, the parser
                             // drops back to header search, but outBufDataLen is not reset here.

@@ -276,12 +276,12 @@ namespace ModemTools
                     a++;
                     ucWNet.ThisObj.SetNewNodeData(node);
                 }
-                // Paging stops once the next start number reaches the total the device reports.
+                // Paging stops once the next start number passes the total the device reports.
                 // The following page asks for at most 10 nodes, or fewer if fewer remain.
                 fromN += currN;
-                if (fromN >=totalN)
+                if (fromN > totalN)
                     break;
-                MaxNodesRequest = (byte)ComFunc.Min(totalN - fromN, 10);
+                MaxNodesRequest = (byte)ComFunc.Min(totalN - fromN + 1, 10);
             } while (true);
         }
 

@@ -87,6 +87,8 @@ namespace DlmsProt
 			value = Objects.TryGetValue(obis, out o) && o.Ic == ic ? Read(obis, attr) : null;
 			if (value == null)
 				return Result.ObjectUndefined;
+			if (ic == 15 && attr == 7)
+				return Result.ReadWriteDenied;
 			if (ic == 7 && attr == 2 && sel != null && sel->Selector != 0)
 			{
 				List<Val> rows = value.Items;

@@ -189,6 +189,17 @@ namespace dlms_vers
         }
 
         /// <summary>
+        /// Runs method number method of the object, with param (null for none); throws when the
+        /// meter refuses it.
+        /// </summary>
+        public unsafe void dlms_ExecuteAction(SESSION Session, string obis, byte ic, byte method, VarValue* param)
+        {
+            byte* code = stackalloc byte[6];
+            ObisBytes(obis, code);
+            Check(Session, ((delegate* unmanaged[Cdecl]<SESSION*, byte*, ushort, byte, VarValue*, int>)fDLMS_ExecuteAction)(&Session, code, ic, method, param));
+        }
+
+        /// <summary>
         /// The time of a clock object (class 8 attribute 2, a 12-byte date-time).
         /// </summary>
         public unsafe DateTime dlms_ReaIC8(SESSION Session, string obis)

@@ -7,7 +7,7 @@ namespace v1
     /// Settings item listing the meter's event records. Each record gets a date editor and two
     /// event-parameter editors, and a reset entry follows the records.
     /// </summary>
-    internal class CEventItem : ConfigItem
+    internal unsafe class CEventItem : ConfigItem
     {
         int group;
 

@@ -7,7 +7,7 @@ namespace v1
     /// Event page variant that attaches only the date editor to each record and to the reset entry,
     /// with its own read and write handlers.
     /// </summary>
-    internal class CEventItemCuba : ConfigItem
+    internal unsafe class CEventItemCuba : ConfigItem
     {
         int group;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 
 namespace v1
 {
@@ -16,7 +17,7 @@ namespace v1
             // still falls through to the lookup.
             if (ParameterID > 0)
                 return strCmdAll;
-            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
 
             // The index is zero-padded to two digits, so paramIndex0 = 3 gives "CDP03()".

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 
 namespace v1
 {
@@ -15,7 +16,7 @@ namespace v1
 
             // The skip flag is tested before the ParameterID check, so the lookup runs for every
             // index.
-            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
             // Only parameter index 0 emits "TSUWI()". Every other index returns an empty list.
             if (ParameterID != 0)

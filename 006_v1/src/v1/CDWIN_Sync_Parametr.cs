@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 
 namespace v1
 {
@@ -13,7 +14,7 @@ namespace v1
             List<string> strCmdAll = new List<string>();
 
             // Dereferences the lookup result directly, so a value must exist for these IDs.
-            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
             strCmdAll.Add(String.Format("{0}()", sender.paramName));
             return strCmdAll;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 
 namespace v1
 {
@@ -14,7 +15,7 @@ namespace v1
             List<string> strCmdAll = new List<string>();
 
             // Any flag value other than 1 still causes the read.
-            if (*((Byte*)(Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (Zaltetra.Config.ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
 
             strCmdAll.Add(String.Format("{0}()", sender.paramName));

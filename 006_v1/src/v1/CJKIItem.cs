@@ -1,4 +1,5 @@
 using System;
+using Zaltetra;
 using Zaltetra.Config;
 
 namespace v1
@@ -26,6 +27,26 @@ namespace v1
                     base.Dispose(true);
                 }
             }
+        }
+        /// <summary>
+        /// The season change group: whether the meter changes to summer and winter time, CDWIN
+        /// 0 (no) or 1 (yes).
+        /// </summary>
+        private unsafe void AddCDWinGr()
+        {
+            r editor = new r();
+            editor.AddItem(0x1692, 0L);
+            editor.AddItem(0x1693, 1L);
+            ConfigGroup group = new ConfigGroup(0x1690);
+            group.AddValue(0x1772);
+            ConfigParametr cdwinParametr = new ConfigParametr(0x1691, 2, -1, "CDWIN", -1);
+            cdwinParametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
+            cdwinParametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
+            cdwinParametr.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDWIN_Sync_Parametr.GetToReadParam);
+            cdwinParametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
+            cdwinParametr.AddEditor(base.AddEditor(editor));
+            group.AddParametr(cdwinParametr);
+            base.AddGroup(group);
         }
         /// <summary>
         /// Builds the DEP group of five hex-edited parameters. The order in which they are added is

@@ -126,12 +126,32 @@ namespace v1
 
             // The byte at offset 24 of the value block acts as a skip flag. GetValueFomDict must
             // return a valid pointer, because a null result would be dereferenced.
-            if (*((Byte*)(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
             strCmdAll.Add(String.Format("{0}()", sender.paramName));
             return strCmdAll;
         }
 
+        /// <summary>
+        /// The season change group: whether the meter changes to summer and winter time, CDWIN
+        /// 0 (no) or 1 (yes).
+        /// </summary>
+        private unsafe void AddCDWinGr()
+        {
+            r editor = new r();
+            editor.AddItem(0x1692, 0L);
+            editor.AddItem(0x1693, 1L);
+            ConfigGroup group = new ConfigGroup(0x1690);
+            group.AddValue(0x1772);
+            ConfigParametr cdwinParametr = new ConfigParametr(0x1691, 2, -1, "CDWIN", -1);
+            cdwinParametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
+            cdwinParametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
+            cdwinParametr.OnGetToRead += new ConfigParametr.GetToReadValueHandler(GetToReadParamCDWIN);
+            cdwinParametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
+            cdwinParametr.AddEditor(AddEditor(editor));
+            group.AddParametr(cdwinParametr);
+            AddGroup(group);
+        }
         /// <summary>
         /// Mirrors CJKIItem.AddDEPGR, with the same IDs, ranges and add order (DEP01, 02, 03, 06,
         /// 05). Some variable names do not match the parameter they hold.
@@ -298,6 +318,25 @@ namespace v1
         }
 
         /// <summary>
+        /// The language of the meter's display, CDAUX 0 or 1.
+        /// </summary>
+        static unsafe void ReadValueCDAUX(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.Read(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static unsafe void SetReadValueCDAUX(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.SetField(configRequest.GetValue(0), sender.paramName, 0);
+        }
+
+        static unsafe void WriteValueCDAUX(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            ParamValue.Write(value, string.Format("{0}({1})", sender.paramName, ParamValue.GetNumber(value)));
+        }
+
+        /// <summary>
         /// Same logic as GetToReadParamCDWIN. It returns "CDAUX()" unless the flag byte at offset
         /// 24 is 1.
         /// </summary>
@@ -305,7 +344,7 @@ namespace v1
         {
             List<string> strCmdAll = new List<string>();
 
-            if (*((Byte*)(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0) + 24)) == 1)
+            if (ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0)->State == 1)
                 return strCmdAll;
             strCmdAll.Add(String.Format("{0}()", sender.paramName));
             return strCmdAll;

@@ -171,9 +171,10 @@ namespace v1
         /// Fills Limits from the grouped LENTR reply and then applies the over-limit value. If
         /// Limits is already partly filled, it applies straight from the cache.
         /// </summary>
-        static unsafe void SetReadValueOver(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID,
-            Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static unsafe void SetReadValueOver(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
+            int ConfigID = configRequest.ConfigID, GroupID = configRequest.GroupID, ParameterID = configRequest.ParameterID;
+            Dictionary<string, IntPtr> cValueList = configRequest.ValueList;
             string[] strArr = null;
             List<string> CommandsToRead0 = new List<string>();
 
@@ -204,7 +205,7 @@ namespace v1
                         // not mix with the new one.
                         dll.groupValues.Clear();
                         dll.ReadGroup(Session, string.Format("LENTR({0},{1},{2})", kindNumb, ReadCount + 1, 15 - ReadCount));
-                        SetReadValue(sender, Session, ConfigID, GroupID, ParameterID, cValueList, pProcessCallBack);
+                        SetReadValue(sender, Session, configRequest, pProcessCallBack);
                         continue;
                     }
                     // Every entry without "ERR" goes into the next slot of Limits. There is no
@@ -218,8 +219,7 @@ namespace v1
         /// <summary>
         /// Runs before any limit or over-limit read and restarts the shared counter.
         /// </summary>
-        static unsafe void BeforeReadValue(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID,
-            Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static unsafe void BeforeReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
             ReadCount = 0;
 
@@ -228,12 +228,91 @@ namespace v1
         /// Before a write, empties all 16 cached limits and resets the counter, so the next read
         /// starts fresh.
         /// </summary>
-        static unsafe void BeforeWrite(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID,
-            Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        static unsafe void BeforeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
             ReadCount = 0;
             for (int i = 0; i < 16; ++i)
                 Limits[i] = new LimTarifValue();
+        }
+
+        /// <summary>
+        /// Reads the list once in a read (ReadCount 0) and gives the parameter its entry: entry 0
+        /// is the over-limit price, the limit parameters follow.
+        /// </summary>
+        static unsafe void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            if (ReadCount == 0)
+                ReadLimits(Session, sender.paramIndex0);
+            ApplyReadValue(configRequest);
+        }
+
+        /// <summary>
+        /// Takes the LENTR entries of the last group read that do not hold "ERR" into Limits, then
+        /// gives the parameter its entry.
+        /// </summary>
+        static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string[] strArr;
+            if (dll.groupValues.TryGetValue("LENTR", out strArr))
+            {
+                for (int i = 0; i < strArr.Length && ReadCount < 16; i++)
+                {
+                    if (!strArr[i].Contains("ERR"))
+                        Limits[ReadCount++] = new LimTarifValue(strArr[i]);
+                }
+            }
+            ApplyReadValue(configRequest);
+        }
+
+        /// <summary>
+        /// The three values of limit parameter n: its entry n + 1's use, limit and price.
+        /// </summary>
+        static unsafe void ApplyReadValue(ConfigRequest configRequest)
+        {
+            LimTarifValue limit = Limits[configRequest.ParameterID + 1];
+            if (limit == null)
+                return;
+            ParamValue.SetNumber(configRequest.GetValue(0), limit.Used ? 1 : 0);
+            ParamValue.SetNumber(configRequest.GetValue(1), limit.Lim);
+            ParamValue.SetText(configRequest.GetValue(2), limit.Price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        static unsafe void ReadValueOver(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            if (ReadCount == 0)
+                ReadLimits(Session, sender.paramIndex0);
+            ApplyReadValueOver(configRequest.ConfigID, configRequest.GroupID, configRequest.ParameterID, configRequest.ValueList, pProcessCallBack);
+        }
+
+        static unsafe void ApplyReadValueOver(int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
+        {
+            if (Limits[0] != null)
+                ParamValue.SetText(ConfigSection.GetValueFomDict(cValueList, ConfigID, GroupID, ParameterID, 0), Limits[0].Price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Writes entry n of the list: LENTR(list,n,limit,price in hundredths), list 1 for the
+        /// first tariff list and 0 for the second, as the reads name them.
+        /// </summary>
+        static unsafe void WriteLimit(ConfigParametr sender, VALUE* value, int n, int lim, double price)
+        {
+            ParamValue.Write(value, string.Format("LENTR({0},{1},{2},{3})", sender.paramIndex0 == 0 ? 1 : 0, n, lim, (int)Math.Round(price * 100)));
+        }
+
+        static unsafe void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* used = configRequest.GetValue(0);
+            int lim = (used == null || ParamValue.GetNumber(used) != 0) ? (int)ParamValue.GetNumber(configRequest.GetValue(1)) : 0;
+            WriteLimit(sender, configRequest.GetValue(1), configRequest.ParameterID + 2, lim, double.Parse(ParamValue.GetText(configRequest.GetValue(2)), System.Globalization.CultureInfo.InvariantCulture));
+            if (used != null)
+                used->State = 1;
+            configRequest.GetValue(2)->State = 1;
+        }
+
+        static unsafe void WriteValueOver(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            WriteLimit(sender, value, 1, 0, double.Parse(ParamValue.GetText(value), System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>

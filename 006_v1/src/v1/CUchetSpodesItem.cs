@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 using Zaltetra.Config;
 namespace v1
 {
-    partial class CUchetSpodesItem : ConfigItem
+    unsafe partial class CUchetSpodesItem : ConfigItem
     {
         public CUchetSpodesItem(int idItem)
         {
@@ -263,6 +264,36 @@ namespace v1
                 return pValue->VALInt == 1 ? false : true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// The field of CDUSE(source,connection,balance,L1L2,L2L3) that the parameter holds, by its
+        /// caption.
+        /// </summary>
+        static int CDUSEField(ConfigParametr sender)
+        {
+            return Array.IndexOf(new int[] { 951, 9527, 9533, 954, 957 }, ParamValue.Caption(sender));
+        }
+
+        static private unsafe void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.Read(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static private unsafe void SetReadValueCDUSE(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.SetField(configRequest.GetValue(0), "CDUSE", CDUSEField(sender));
+        }
+
+        static private unsafe void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            ParamValue.WriteField(value, "CDUSE", CDUSEField(sender), ParamValue.GetText(value));
+        }
+
+        static private unsafe void WriteValueFSC(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            СFSCParametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
         }
 
         /// Если значение параметра не равно 1, добавляем в список чтения команду CDUSE()

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Zaltetra;
 using Zaltetra.Config;
+using static ce308.Prot;
 
 namespace v1
 {
-    partial class PrfSpdsItem : ConfigItem
+    unsafe partial class PrfSpdsItem : ConfigItem
     {
         private int group;
 
@@ -25,6 +26,30 @@ namespace v1
         /// Builds the single TAVER parameter (ID 4305) whose read, write and parse handlers all
         /// come from CPRF_TAVER_Parametr, not from this class.
         /// </summary>
+        /// <summary>
+        /// The page's editors and groups: the averaging period, and the six profiles, each with the
+        /// number of the value it records, its phase and whether it records.
+        /// </summary>
+        private void InitBuff()
+        {
+            ComboBoxEditor taverEditor = new ComboBoxEditor();
+            int[] minutes = { 1, 3, 5, 10, 15, 30, 60 };
+            for (int i = 0; i < minutes.Length; i++)
+                taverEditor.AddItem(4306 + i, minutes[i]);
+            int eTAVER = AddEditor(taverEditor);
+            int eNameProf = AddEditor(new o(0, 255));
+            ComboBoxEditor phaseEditor = new ComboBoxEditor();
+            for (int i = 0; i < 4; i++)
+                phaseEditor.AddItem(4365 + i, i);
+            int eIdFaz = AddEditor(phaseEditor);
+            ComboBoxEditor condEditor = new ComboBoxEditor();
+            condEditor.AddItem(4369, 0);
+            condEditor.AddItem(4370, 1);
+            int eCondProf = AddEditor(condEditor);
+            AddGroup(CreateGroupTAVER(eTAVER));
+            AddGroup(CreateGroupPRF(eNameProf, eIdFaz, eCondProf));
+        }
+
         private ConfigGroup CreateGroupTAVER(int eTAVER_ID)
         {
             ConfigParametr cTAVER = new ConfigParametr(4305/*ID_PRF_SPODES_TAVER_ParmID*/, (byte)((group != 0) ? 0 : 2), -1, "TAVER", (group != 0) ? 1 : 0);
@@ -88,6 +113,44 @@ namespace v1
         /// Returns the meter commands needed to read this parameter; an empty list means nothing
         /// has to be requested.
         /// </summary>
+        static unsafe void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.Read(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// Profile n is entry n of PROFI()'s answer, "(value,phase,state)(...)"; read alone when
+        /// the group read did not hold it.
+        /// </summary>
+        static unsafe void SetReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string[] entries;
+            if (!dll.groupValues.TryGetValue("PROFI", out entries))
+            {
+                dll.Read("PROFI()");
+                entries = dll.valuesArr.ToArray();
+                dll.groupValues["PROFI"] = entries;
+            }
+            if (configRequest.ParameterID >= entries.Length)
+                return;
+            string[] fields = entries[configRequest.ParameterID].Split(',');
+            for (int i = 0; i < 3 && i < fields.Length; i++)
+                ParamValue.SetText(configRequest.GetValue(i), fields[i]);
+        }
+
+        /// <summary>
+        /// Writes profile n as PROFI(n,value,phase,state), n from 1.
+        /// </summary>
+        static unsafe void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string[] fields = new string[3];
+            for (int i = 0; i < 3; i++)
+                fields[i] = ParamValue.GetText(configRequest.GetValue(i));
+            ParamValue.Write(configRequest.GetValue(0), string.Format("PROFI({0},{1})", configRequest.ParameterID + 1, string.Join(",", fields)));
+            configRequest.GetValue(1)->State = 1;
+            configRequest.GetValue(2)->State = 1;
+        }
+
         static unsafe List<string> GetToReadParam(ConfigParametr sender, SESSION Session, int ConfigID, int GroupID, int ParameterID, Dictionary<string, IntPtr> cValueList, void* pProcessCallBack)
         {
             List<string> prfObj = new List<string>();

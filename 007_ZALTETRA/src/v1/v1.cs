@@ -115,16 +115,78 @@ namespace v1
         }
         #endregion
     }
+    /// <summary>
+    /// A number the meter holds under the parameter's name: "NAME(decimal)".
+    /// </summary>
     unsafe class CIntParametr
     {
+        public static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.SetText(configRequest.GetValue(0), ParamValue.ReadFields(sender.paramName)[0]);
+        }
+
+        public static void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            ParamValue.Write(value, string.Format("{0}({1})", sender.paramName, ParamValue.GetText(value)));
+        }
     }
 
+    /// <summary>
+    /// A text the meter holds under the parameter's name, and the checks before the protected
+    /// settings are written: the session must hold the password, and an identifier has the
+    /// parameter's length in hexadecimal digits.
+    /// </summary>
     unsafe class CWriteStringParametr
     {
+        public static void BeforeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.CheckPassword(Session, sender.paramName);
+        }
+
+        public static void BeforeWriteIdent(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.CheckPassword(Session, sender.paramName);
+            VALUE* value = configRequest.GetValue(0);
+            long ident;
+            if (value != null && (ParamValue.GetText(value).Length != sender.paramLength || !long.TryParse(ParamValue.GetText(value), System.Globalization.NumberStyles.HexNumber, null, out ident)))
+                throw new ArgumentException(string.Format("{0}: an identifier is {1} hexadecimal digits", sender.paramName, sender.paramLength));
+        }
+
+        public static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ParamValue.SetText(configRequest.GetValue(0), ParamValue.ReadFields(sender.paramName)[0]);
+        }
+
+        public static void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            ParamValue.Write(value, string.Format("{0}({1})", sender.paramName, ParamValue.GetText(value)));
+        }
     }
 
+   /// <summary>
+   /// The display settings: each parameter is one bit of the hexadecimal register the parameters
+   /// name, the bit of the parameter's place in its group.
+   /// </summary>
    unsafe class CShowParametr
     {
+        public static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int register = Convert.ToInt32(ParamValue.ReadFields(sender.paramName)[0], 16);
+            ParamValue.SetNumber(configRequest.GetValue(0), GetBittArray(register)[configRequest.ParameterID] ? 1 : 0);
+        }
+
+        public static void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            BitArray bits = GetBittArray(Convert.ToInt32(ParamValue.ReadFields(sender.paramName)[0], 16));
+            bits[configRequest.ParameterID] = ParamValue.GetNumber(value) != 0;
+            int[] register = new int[1];
+            bits.CopyTo(register, 0);
+            ParamValue.Write(value, string.Format("{0}({1:X})", sender.paramName, register[0]));
+        }
+
         /// <summary>
         /// Возвращает массив битов из байта, начиная с нулевого
         /// </summary>
@@ -329,6 +391,26 @@ namespace v1
             /* добавление группы WND*/
             CreateGroupWND(1016, eMAK, eFRAME, eREP_TIME, eREP, eREP_TIME_CTRH, eInterface);
 
+        }
+
+        /// <summary>
+        /// The network settings the module shows: address, number of devices, longest period and
+        /// physical address, numbers at 04.00.03.F5 to F8.
+        /// </summary>
+        public void CreateGroupShow(int CaptionID, int eADDR_ID, int eAMOUNT_ID, int eMAX_PERIOD_ID, int ePHYSICAL_ADDR_ID)
+        {
+            ConfigGroup group = new ConfigGroup(CaptionID);
+            group.AddValue(1003);
+            int[] edit_id = { eADDR_ID, eAMOUNT_ID, eMAX_PERIOD_ID, ePHYSICAL_ADDR_ID };
+            for (int i = 0; i < 4; i++)
+            {
+                ConfigParametr Parametr = new ConfigParametr(CaptionID + 1 + i, 2, -1, string.Format("04.00.03.F{0}", 5 + i));
+                Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CIntParametr.ReadValue);
+                Parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CIntParametr.WriteValue);
+                Parametr.AddEditor(edit_id[i]);
+                group.AddParametr(Parametr);
+            }
+            AddGroup(group);
         }
 
         public void CreateGroupWND(int CaptionID, int eFaze_ID, int eFazeSum_ID, int eTar_ID, int eCheck_ID, int eTar1_ID, int eTarSum_ID)

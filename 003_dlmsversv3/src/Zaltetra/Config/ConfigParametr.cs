@@ -78,6 +78,9 @@ namespace Zaltetra.Config
             Init(CaptionID, (ParameterAccessType)ParamType, SubGroupIndex);
             this.paramName = paramName;
             this.ratio = ratio;
+            // The v1 items pass the parameter's index in the same place (PSW0 1 or 2, the relay,
+            // the tariff list), which the handlers read as paramIndex0.
+            this.paramIndex0 = (int)ratio;
         }
 
         public ConfigParametr(int CaptionID, byte ParamType, int SubGroupIndex, String paramName, object operation)

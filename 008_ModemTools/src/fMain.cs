@@ -63,6 +63,10 @@ namespace ModemTools
 			PortModem.SetPortSettings();
 			B_Stop.Enabled = false;
 			SL_Status.Text = "";
+			// The modem operations of every panel write their node results into the network
+			// table's service, which the table panel sets up on loading: it is loaded at start.
+			TC_Main.SelectedTab = TP_NetTable;
+			TC_Main.SelectedTab = TP_Modem;
 		}
 
 		private void fMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -6,7 +6,8 @@
 # Usage: python3 witlink.py --link COM1 [--state FILE.json] [--version WTLK-241125-1211]
 #        [--channels 470100,470300,...] [--channel N] [--netid N] [--power N] [--id N] [--area N]
 #        [--node ADDRESS12[:LEVEL[:off]]]...
-# FILE.json holds the same names: {"version": ..., "channels": [...], "nodes": ["ADDRESS:LEVEL:off"]}.
+# (a member marked off is not online). FILE.json holds the same names, e.g. witlink_node.json.
+# modem_sim.py --mode witlink hands over to main() here.
 import json, sys
 from ptyserve import serve, option, options
 

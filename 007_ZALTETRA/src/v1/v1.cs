@@ -134,8 +134,8 @@ namespace v1
 
     /// <summary>
     /// A text the meter holds under the parameter's name, and the checks before the protected
-    /// settings are written: the session must hold the password, and an identifier has the
-    /// parameter's length in hexadecimal digits.
+    /// settings are written: the session must hold the password, and an identifier has the length
+    /// in hexadecimal digits that the item gives in the parameter's index.
     /// </summary>
     unsafe class CWriteStringParametr
     {
@@ -149,8 +149,8 @@ namespace v1
             ParamValue.CheckPassword(Session, sender.paramName);
             VALUE* value = configRequest.GetValue(0);
             long ident;
-            if (value != null && (ParamValue.GetText(value).Length != sender.paramLength || !long.TryParse(ParamValue.GetText(value), System.Globalization.NumberStyles.HexNumber, null, out ident)))
-                throw new ArgumentException(string.Format("{0}: an identifier is {1} hexadecimal digits", sender.paramName, sender.paramLength));
+            if (value != null && (ParamValue.GetText(value).Length != sender.paramIndex0 || !long.TryParse(ParamValue.GetText(value), System.Globalization.NumberStyles.HexNumber, null, out ident)))
+                throw new ArgumentException(string.Format("{0}: an identifier is {1} hexadecimal digits", sender.paramName, sender.paramIndex0));
         }
 
         public static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)

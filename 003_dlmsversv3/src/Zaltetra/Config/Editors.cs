@@ -170,7 +170,7 @@ namespace Zaltetra.Config
 	internal class aa : ListEditor { }
 	internal class ad : ListEditor { }
 	internal class ae : ListEditor { }
-	internal class p : CheckListEditor { public void AddItem(long captionID, long value) { AddItem((int)captionID, value); } }
+	internal class p : CheckListEditor { public void AddItem(long captionID, long value) { base.AddItem((int)captionID, value); } }
 	internal class Ccfg_Grps : ListEditor { }
 	internal class Ccfg_WTR : ListEditor { }
 	internal class EditorYesNo : ListEditor { }

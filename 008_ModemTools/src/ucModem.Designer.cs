@@ -156,6 +156,14 @@ namespace ModemTools
 			B_RegnodeExecute.Text = "Выполнить";
 			L_RegnodeNodesList.Text = "Адреса модулей в счётчиках:";
 
+			// Управление сетью
+			GrB_Net.Text = CstrNet;
+			B_DelNodes.Text = CstrDelete;
+			B_StartNet.Text = CstrStartNet;
+			B_StopNet.Text = CstrStopNet;
+			GrB_NetStatus.Text = CstNetStatus;
+			B_ReadNetStatus.Text = CstrReadNetStatus;
+
 			// Форматирование GrB_Ver
 			GrB_Ver.Text = "Версия";
 			B_Ver.Text = CstrReadNetStatus;
@@ -292,6 +300,11 @@ namespace ModemTools
 		{
 			fMain.SetVisualData(ref CB_Freq, ModemOpsIndex.FREQ, SetDataVisual.ModemNet);
 			fMain.SetVisualData(ref TB_NetId, ModemOpsIndex.NET_ID, SetDataVisual.ModemNet);
+
+			if (fMain.ModemOps.Operations[(byte)ModemOpsIndex.STATUS].ExecuteFl)
+			{
+				TB_NetStatus.Text = NetStatus[fMain.ModemOps.Operations[(byte)ModemOpsIndex.STATUS].Val];
+			}
 
 			ModemPar mp = fMain.ModemOps.Operations[(byte)ModemOpsIndex.VER_INFO];
 			if ((mp.ExecuteFl) && (mp.SetVisual == SetDataVisual.Enable))
@@ -487,6 +500,13 @@ namespace ModemTools
 		private void InitializeComponent()
 		{
 			this.P_Main = new System.Windows.Forms.Panel();
+			this.GrB_Net = new System.Windows.Forms.GroupBox();
+			this.B_DelNodes = new System.Windows.Forms.Button();
+			this.B_StartNet = new System.Windows.Forms.Button();
+			this.B_StopNet = new System.Windows.Forms.Button();
+			this.GrB_NetStatus = new System.Windows.Forms.GroupBox();
+			this.TB_NetStatus = new System.Windows.Forms.TextBox();
+			this.B_ReadNetStatus = new System.Windows.Forms.Button();
 			this.GrB_Ver = new System.Windows.Forms.GroupBox();
 			this.B_Ver = new System.Windows.Forms.Button();
 			this.RTB_Ver = new System.Windows.Forms.RichTextBox();
@@ -520,6 +540,8 @@ namespace ModemTools
 			this.B_CoomonWrite = new System.Windows.Forms.Button();
 			this.L_DataRate = new System.Windows.Forms.Label();
 			this.P_Main.SuspendLayout();
+			this.GrB_Net.SuspendLayout();
+			this.GrB_NetStatus.SuspendLayout();
 			this.GrB_Ver.SuspendLayout();
 			this.GrB_Regnode.SuspendLayout();
 			this.GrB_Power.SuspendLayout();
@@ -529,6 +551,7 @@ namespace ModemTools
 			// 
 			// P_Main
 			// 
+			this.P_Main.Controls.Add(this.GrB_Net);
 			this.P_Main.Controls.Add(this.GrB_Ver);
 			this.P_Main.Controls.Add(this.GrB_Regnode);
 			this.P_Main.Controls.Add(this.GrB_Power);
@@ -540,6 +563,78 @@ namespace ModemTools
 			this.P_Main.Size = new System.Drawing.Size(978, 580);
 			this.P_Main.TabIndex = 0;
 			this.P_Main.Resize += new System.EventHandler(this.P_Main_Resize);
+			// 
+			// GrB_Net
+			// 
+			this.GrB_Net.Controls.Add(this.B_DelNodes);
+			this.GrB_Net.Controls.Add(this.B_StartNet);
+			this.GrB_Net.Controls.Add(this.B_StopNet);
+			this.GrB_Net.Controls.Add(this.GrB_NetStatus);
+			this.GrB_Net.Location = new System.Drawing.Point(866, 3);
+			this.GrB_Net.Name = "GrB_Net";
+			this.GrB_Net.Size = new System.Drawing.Size(260, 250);
+			this.GrB_Net.TabIndex = 8;
+			this.GrB_Net.TabStop = false;
+			this.GrB_Net.Text = "GrB_Net";
+			// 
+			// B_DelNodes
+			// 
+			this.B_DelNodes.Location = new System.Drawing.Point(10, 25);
+			this.B_DelNodes.Name = "B_DelNodes";
+			this.B_DelNodes.Size = new System.Drawing.Size(238, 33);
+			this.B_DelNodes.TabIndex = 0;
+			this.B_DelNodes.Text = "B_DelNodes";
+			this.B_DelNodes.UseVisualStyleBackColor = true;
+			this.B_DelNodes.Click += new System.EventHandler(this.B_DelNodes_click);
+			// 
+			// B_StartNet
+			// 
+			this.B_StartNet.Location = new System.Drawing.Point(10, 64);
+			this.B_StartNet.Name = "B_StartNet";
+			this.B_StartNet.Size = new System.Drawing.Size(238, 33);
+			this.B_StartNet.TabIndex = 1;
+			this.B_StartNet.Text = "B_StartNet";
+			this.B_StartNet.UseVisualStyleBackColor = true;
+			this.B_StartNet.Click += new System.EventHandler(this.B_StartNet_Click);
+			// 
+			// B_StopNet
+			// 
+			this.B_StopNet.Location = new System.Drawing.Point(10, 103);
+			this.B_StopNet.Name = "B_StopNet";
+			this.B_StopNet.Size = new System.Drawing.Size(238, 33);
+			this.B_StopNet.TabIndex = 2;
+			this.B_StopNet.Text = "B_StopNet";
+			this.B_StopNet.UseVisualStyleBackColor = true;
+			this.B_StopNet.Click += new System.EventHandler(this.B_StopNet_Click);
+			// 
+			// GrB_NetStatus
+			// 
+			this.GrB_NetStatus.Controls.Add(this.TB_NetStatus);
+			this.GrB_NetStatus.Controls.Add(this.B_ReadNetStatus);
+			this.GrB_NetStatus.Location = new System.Drawing.Point(10, 142);
+			this.GrB_NetStatus.Name = "GrB_NetStatus";
+			this.GrB_NetStatus.Size = new System.Drawing.Size(238, 100);
+			this.GrB_NetStatus.TabIndex = 3;
+			this.GrB_NetStatus.TabStop = false;
+			this.GrB_NetStatus.Text = "GrB_NetStatus";
+			// 
+			// TB_NetStatus
+			// 
+			this.TB_NetStatus.Location = new System.Drawing.Point(10, 25);
+			this.TB_NetStatus.Name = "TB_NetStatus";
+			this.TB_NetStatus.ReadOnly = true;
+			this.TB_NetStatus.Size = new System.Drawing.Size(218, 22);
+			this.TB_NetStatus.TabIndex = 0;
+			// 
+			// B_ReadNetStatus
+			// 
+			this.B_ReadNetStatus.Location = new System.Drawing.Point(10, 55);
+			this.B_ReadNetStatus.Name = "B_ReadNetStatus";
+			this.B_ReadNetStatus.Size = new System.Drawing.Size(218, 33);
+			this.B_ReadNetStatus.TabIndex = 1;
+			this.B_ReadNetStatus.Text = "B_ReadNetStatus";
+			this.B_ReadNetStatus.UseVisualStyleBackColor = true;
+			this.B_ReadNetStatus.Click += new System.EventHandler(this.B_ReadNetStatus_Click);
 			// 
 			// GrB_Ver
 			// 
@@ -870,6 +965,9 @@ namespace ModemTools
 			this.Size = new System.Drawing.Size(978, 580);
 			this.Load += new System.EventHandler(this.ucModem_Load);
 			this.P_Main.ResumeLayout(false);
+			this.GrB_Net.ResumeLayout(false);
+			this.GrB_NetStatus.ResumeLayout(false);
+			this.GrB_NetStatus.PerformLayout();
 			this.GrB_Ver.ResumeLayout(false);
 			this.GrB_Regnode.ResumeLayout(false);
 			this.GrB_Regnode.PerformLayout();
@@ -917,6 +1015,13 @@ namespace ModemTools
 		private System.Windows.Forms.Button B_Ver;
 		private System.Windows.Forms.RichTextBox RTB_Ver;
 		private System.Windows.Forms.ComboBox CB_Freq;
+		private System.Windows.Forms.GroupBox GrB_Net;
+		private System.Windows.Forms.Button B_DelNodes;
+		private System.Windows.Forms.Button B_StartNet;
+		private System.Windows.Forms.Button B_StopNet;
+		private System.Windows.Forms.GroupBox GrB_NetStatus;
+		private System.Windows.Forms.TextBox TB_NetStatus;
+		private System.Windows.Forms.Button B_ReadNetStatus;
 
 		#endregion
 	}

@@ -146,6 +146,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ModemPanelShowsTheStatusOfBuildingItStarted()
+		{
+			UserControl p = Start("TP_Modem", "ucModem1", Net);
+
+			Assert.Equal(Success, Click(p, "B_StartNet"));
+			Assert.Equal(Success, Click(p, "B_ReadNetStatus"));
+
+			Assert.Equal(ucModem.NetStatus[0], Text(p, "TB_NetStatus"));
+			Assert.Equal("on", State("building"));
+		}
+
+		[Fact]
 		public void DeleteAllEmptiesTheModemsNodeTable()
 		{
 			UserControl p = Start("TP_ModemNet", "ucModemNet1", Net);

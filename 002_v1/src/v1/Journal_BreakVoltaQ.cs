@@ -38,5 +38,14 @@ namespace v1
             }
             return string.Format("{0}:{1:D2}:{2:D2}", hours, min, s);
         }
+
+        /// <summary>
+        /// The kind of the outage and, after caption 7865, its duration: hex32 seconds and, from
+        /// V4 version 6, hex8 hundredths.
+        /// </summary>
+        protected override string GetText(Zaltetra.Journal.JournalEvent ev)
+        {
+            return Module1.FormatOutage((byte)ev.Gethex8(), "") + "; " + ce308.Service.GetCaption(7865) + " " + SecToDT((ulong)Zaltetra.Tools.HexParse(ev.Gethex32()), (ulong)ev.Gethex8() * 10);
+        }
     }
 }

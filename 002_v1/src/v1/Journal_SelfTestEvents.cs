@@ -34,5 +34,10 @@ namespace v1
 			capt_none = 5341;
 			this.maxCount = maxCount;
 		}
+
+		protected override string GetText(Zaltetra.Journal.JournalEvent ev)
+		{
+			return Module1.FormatFlagsMerged((byte)ev.Gethex8(), ev.Gethex32(), capt_V0, capt_none);
+		}
 	}
 }

@@ -11,13 +11,12 @@ namespace v1
 		}
 
 		/// <summary>
-		/// Writes the event end time to the destination given by the value stored at byte offset 28
-		/// of pValue.
+		/// Writes the event end time to the buffer of the second value of pValue.
 		/// </summary>
 		private unsafe void SetDTEndToOneGetEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			DateTime dtend = ev.GetDTEnd();
-			Tools.SetDateToBuffer(*(int*)((long)pValue + 28L), dtend);
+			Tools.SetDateToBuffer((DATETIME*)pValue[1].VBuffer, dtend);
 		}
 
 		/// <summary>
@@ -34,18 +33,18 @@ namespace v1
 			// Bits 0 and 1 of the event content go into two consecutive flag bytes, each 0 or 1,
 			// and higher bits are dropped. Content 3 gives 1,1 and content 2 gives 0,1.
 			num = (int)ev.GetEvent_or_content();
-			ptr = (byte*)(*(int*)((long)pValue + 28L));
+			ptr = (byte*)pValue[1].VBuffer;
 			*(sbyte*)ptr = (sbyte)((byte)num & 1);
 			*(sbyte*)(ptr + 1) = (sbyte)(num >> 1 & 1);
 		}
 
 		/// <summary>
-		/// Writes a caption to the offset-28 destination and the end time, prefixed by caption
-		/// 4009, to the offset-44 destination.
+		/// Writes a caption to the second value and the end time, prefixed by caption
+		/// 4009, to the third value.
 		/// </summary>
 		private unsafe void SetDTEndVoltageNegativeEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(4118), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(ce308.Service.GetCaption(4118), pValue[1].s);
 			object[] array = new object[7];
 			array[0] = ce308.Service.GetCaption(4009);
 			array[1] = ev.GetDTEnd().Day;
@@ -56,14 +55,14 @@ namespace v1
 			array[6] = ev.GetDTEnd().Second;
 			// Day, month, hour, minute and second are padded to two digits and the year is written
 			// as is. An end of 5 March 2021 14:07:09 gives "<caption>: 05.03.2021 14:07:09".
-			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 		}
 
 		private unsafe void SetDTEndLossPhase1EventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(767), *(int*)((long)pValue + 28L));
-			// If the end date falls in year 2000, only the caption is written and the offset-44
-			// destination keeps its previous contents.
+			Tools.StrToWchar(ce308.Service.GetCaption(767), pValue[1].s);
+			// If the end date falls in year 2000, only the caption is written and the third value
+			// keeps its previous contents.
 			if (ev.GetDTEnd().Year != 2000)
 			{
 				object[] array = new object[7];
@@ -74,13 +73,13 @@ namespace v1
 				array[4] = ev.GetDTEnd().Hour;
 				array[5] = ev.GetDTEnd().Minute;
 				array[6] = ev.GetDTEnd().Second;
-				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 			}
 		}
 
 		private unsafe void SetDTEndLossPhase2EventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(768), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(ce308.Service.GetCaption(768), pValue[1].s);
 			// Same year-2000 rule as phase 1.
 			if (ev.GetDTEnd().Year != 2000)
 			{
@@ -92,13 +91,13 @@ namespace v1
 				array[4] = ev.GetDTEnd().Hour;
 				array[5] = ev.GetDTEnd().Minute;
 				array[6] = ev.GetDTEnd().Second;
-				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 			}
 		}
 
 		private unsafe void SetDTEndLossPhase3EventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(769), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(ce308.Service.GetCaption(769), pValue[1].s);
 			// Same year-2000 rule as phase 1.
 			if (ev.GetDTEnd().Year != 2000)
 			{
@@ -110,7 +109,7 @@ namespace v1
 				array[4] = ev.GetDTEnd().Hour;
 				array[5] = ev.GetDTEnd().Minute;
 				array[6] = ev.GetDTEnd().Second;
-				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 			}
 		}
 
@@ -119,7 +118,7 @@ namespace v1
 		/// </summary>
 		private unsafe void SetDTEndLossZeroEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(4106), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(ce308.Service.GetCaption(4106), pValue[1].s);
 			object[] array = new object[7];
 			array[0] = ce308.Service.GetCaption(4009);
 			array[1] = ev.GetDTEnd().Day;
@@ -128,7 +127,7 @@ namespace v1
 			array[4] = ev.GetDTEnd().Hour;
 			array[5] = ev.GetDTEnd().Minute;
 			array[6] = ev.GetDTEnd().Second;
-			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 		}
 
 		/// <summary>
@@ -136,7 +135,7 @@ namespace v1
 		/// </summary>
 		private unsafe void SetDTEndNegaVolta(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
-			Tools.StrToWchar(ce308.Service.GetCaption(4112), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(ce308.Service.GetCaption(4112), pValue[1].s);
 			object[] array = new object[7];
 			array[0] = ce308.Service.GetCaption(4009);
 			array[1] = ev.GetDTEnd().Day;
@@ -145,7 +144,7 @@ namespace v1
 			array[4] = ev.GetDTEnd().Hour;
 			array[5] = ev.GetDTEnd().Minute;
 			array[6] = ev.GetDTEnd().Second;
-			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 44L));
+			Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[2].s);
 		}
 
 		private unsafe void Journal_PowerOffInfoGetEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
@@ -166,13 +165,13 @@ namespace v1
 				}
 				stringBuilder.Append(ce308.Service.GetCaption(4181));
 			}
-			Tools.StrToWchar(stringBuilder.ToString(), *(int*)((long)pValue + 28L));
+			Tools.StrToWchar(stringBuilder.ToString(), pValue[1].s);
 		}
 
 		private unsafe void SetDTEndMagnToOneGetEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			// Only the exact moment 2000-01-01 00:00:00 is skipped, while the phase handlers skip
-			// any year-2000 end. The text goes to offset 28, not 44.
+			// any year-2000 end. The text goes to the second value, not the third.
 			DateTime dateTime = new DateTime(2000, 1, 1, 0, 0, 0);
 			if (ev.GetDTEnd() != dateTime)
 			{
@@ -184,21 +183,21 @@ namespace v1
 				array[4] = ev.GetDTEnd().Hour;
 				array[5] = ev.GetDTEnd().Minute;
 				array[6] = ev.GetDTEnd().Second;
-				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), *(int*)((long)pValue + 28L));
+				Tools.StrToWchar(string.Format("{0}: {1:D2}.{2:D2}.{3} {4:D2}:{5:D2}:{6:D2}", array), pValue[1].s);
 			}
 		}
 
 		/// <summary>
 		/// Writes the same two flag bytes as the power-off handler, then writes the end time to the
-		/// offset-44 destination.
+		/// third value.
 		/// </summary>
 		private unsafe void Journal_OpenTerminalCoverGetEventDesc(JournalEvent ev, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
 		{
 			int num = (int)ev.GetEvent_or_content();
-			byte* ptr = (byte*)(*(int*)((long)pValue + 28L));
+			byte* ptr = (byte*)pValue[1].VBuffer;
 			*(sbyte*)ptr = (sbyte)((byte)num & 1);
 			*(sbyte*)(ptr + 1) = (sbyte)(num >> 1 & 1);
-			Tools.SetDateToBuffer(*(int*)((long)pValue + 44L), ev.GetDTEnd());
+			Tools.SetDateToBuffer((DATETIME*)pValue[2].VBuffer, ev.GetDTEnd());
 		}
 
 		private bool OnOnEqualSkopEvent(int v4)

@@ -31,5 +31,22 @@ namespace v1
             VALUE* value = configRequest.GetValue(0);
             ParamValue.Write(value, string.Format("{0}({1})", sender.paramName, ParamValue.GetText(value)));
         }
+
+        /// <summary>
+        /// A group of one such parameter, read and written.
+        /// </summary>
+        public static ConfigGroup CreateGroup(int groupCaptionID, int captionID, string name, int editorID)
+        {
+            ConfigGroup group = new ConfigGroup(groupCaptionID);
+            group.AddValue(6002);
+            ConfigParametr parametr = new ConfigParametr(captionID, (byte)GroupType.GT_sparity, -1, name, -1);
+            parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValue);
+            parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValue);
+            parametr.OnGetToRead += new ConfigParametr.GetToReadValueHandler(GetToReadParam);
+            parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(SetReadValue);
+            parametr.AddEditor(editorID);
+            group.AddParametr(parametr);
+            return group;
+        }
     }
 }

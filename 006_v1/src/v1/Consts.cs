@@ -84,7 +84,8 @@ namespace v1
     }
 
     /// <summary>
-    /// Bits of a profile record's quality: the record's corrections and the reasons it was not read.
+    /// Bits of a profile record's quality: the record's corrections and the reasons it was not
+    /// read.
     /// </summary>
     enum PRF_QUALITY
     {

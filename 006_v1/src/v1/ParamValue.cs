@@ -11,9 +11,9 @@ namespace v1
     /// What the v1 parameter handlers share. A parameter is read by asking the meter, in one group
     /// read, for the names its GetToRead gives; its SetReadData then takes the answers
     /// ("NAME(f0,f1,...)"). A parameter that gives no names takes them from the group read before
-    /// it (the first parameter of a group reads for the others). A value's buffer has the host's layout by VType: 0 integer (long),
-    /// 1 real (double), 2 date (DATETIME), 3 text (UTF-16, VSize bytes), 4 one byte per flag.
-    /// A value that is read or written is marked done (State 1).
+    /// it (the first parameter of a group reads for the others). A value's buffer has the host's
+    /// layout by VType: 0 integer (long), 1 real (double), 2 date (DATETIME), 3 text (UTF-16,
+    /// VSize bytes), 4 one byte per flag. A value that is read or written is marked done (State 1).
     /// </summary>
     static unsafe class ParamValue
     {

@@ -6,7 +6,7 @@
 #
 # State lines (a file given with --net, or options "--KEY VALUE" on the command line):
 #   id 000000000001   freq 434000   netid 100   datarate 1200   rate 9600   iodelay 05
-#   power 3   building off   version CE831 radio modem 1.0   hop 0.2 (seconds of radio a level)
+#   power 3   building off   version RF modem 1.0   hop 0.2 (seconds of radio a level)
 #   node ID [via=ID,ID] [freq=N] [netid=N] [silent]
 # A node's routing level is 1 + the number of nodes it is reached through; it has the modem's
 # frequency and net ID unless set, and is in the node table from the start when they match.
@@ -20,7 +20,7 @@ SERIAL_RATES = ["9600", "19200", "38400", "57600", "115200"]
 IO_DELAYS = ["05", "10", "15", "20", "25", "30", "35", "40"]
 DEFAULTS = [("id", "000000000001"), ("freq", "434000"), ("netid", "1"), ("datarate", "1200"),
             ("rate", "9600"), ("iodelay", "05"), ("power", "3"), ("building", "off"),
-            ("version", "CE831 radio modem 1.0"), ("hop", "0.2")]
+            ("version", "RF modem 1.0"), ("hop", "0.2")]
 REGNODE_MAX, TEST_BYTES_MAX = 8, 180
 READ_NODES_END = "F FFFFFFFFFFFF"
 
@@ -150,7 +150,7 @@ class Modem:
         return "OK " + self.p["netid"] + "\r\n"
 
     def cmd_WRNETID(self, value):
-        return self.set_from("netid", str(int(value)), [value] if value.isdigit() and int(value) <= 65535 else [])
+        return self.set_from("netid", value, [value] if value.isdigit() and int(value) <= 65535 else [])
 
     def cmd_VER(self):
         return self.p["version"] + "\r\nID " + self.p["id"] + "\r\n"

@@ -1,10 +1,9 @@
 using Zaltetra;
 using Zaltetra.Config;
 
-using CallBackDefine;
 
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v3
 {
@@ -49,7 +48,32 @@ namespace dlms_vers_v3
             ConfigCustomEditorHourDay cDay = new ConfigCustomEditorHourDay(6, 6);
             return AddEditor(cDay);
         }
-        private void AddGroupBlePsw(int dayEditorr_ID)
+        /// <summary>
+        /// The BLE access code: six characters of a data object (class 1, attribute 2).
+        /// </summary>
+        private static unsafe void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC1StringParametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private static unsafe void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC1StringParametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// The code must have six characters of those a password may hold.
+        /// </summary>
+        private static unsafe void BeforeWriteBlePsw(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null && (CfgValue.GetText(value).Length != 6 || !CCommsParametr.IsUTF7String(CfgValue.GetText(value))))
+            {
+                throw new System.Exception("Пароль BLE должен содержать 6 символов");
+            }
+        }
+
+        private unsafe void AddGroupBlePsw(int dayEditorr_ID)
         {
             ConfigParametr confPar_ENERGY_P_PLUS;
             ConfigGroup confGr_ENERGY = new ConfigGroup(20937);

@@ -1,3 +1,4 @@
+using Zaltetra;
 using System.Runtime.InteropServices;
 using Zaltetra.Config;
 
@@ -80,6 +81,33 @@ namespace dlms_vers_v3
             editorData.AddItem(20350, 1);
             editorData.AddItem(20351, 0);
             return item.AddEditor(editorData);
+        }
+
+        /// <summary>
+        /// The port the meter sends its push messages on (a data object, 0 to 3).
+        /// </summary>
+        private static unsafe void PortReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
+        }
+
+        private static unsafe void PortWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// Each filter parameter is one bit of the filter word, the parameter's index its number.
+        /// </summary>
+        private static unsafe void FilterReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue >> configRequest.ParameterID & 1);
+        }
+
+        private static unsafe void FilterWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long mask = CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue & ~(1L << configRequest.ParameterID);
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, mask | (CfgValue.GetLong(configRequest.GetValue(0)) & 1) << configRequest.ParameterID);
         }
     }
 }

@@ -1,6 +1,7 @@
+using Zaltetra;
 using System;
 using System.Runtime.InteropServices;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 using Zaltetra.Config;
 using System.Windows.Forms;
 
@@ -52,6 +53,22 @@ namespace dlms_vers_v3
             tmpParam.OnWrite += this.WriteSelfLogSaveEveryDay;
             tmpParam.AddEditor(lookupTableCode);
             tmpGroup.AddParametr(tmpParam);
+        }
+
+        /// <summary>
+        /// Whether the meter saves its self-diagnostic log every day: a data object (class 1) of
+        /// the manufacturer's range holding 0 or 1, written in the type the meter holds.
+        /// </summary>
+        const string SelfLogSaveEveryDayObis = "0.0.96.128.0.255";
+
+        private unsafe void ReadSelfLogSaveEveryDay(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, SelfLogSaveEveryDayObis, 1, 2).IntValue);
+        }
+
+        private unsafe void WriteSelfLogSaveEveryDay(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, SelfLogSaveEveryDayObis, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
+using Zaltetra;
 using System;
 using System.Runtime.InteropServices;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3
@@ -55,6 +56,19 @@ namespace dlms_vers_v3
             } while (offset >= -720);
 
             return this.AddEditor(editorLookupTable);
+        }
+
+        /// <summary>
+        /// The clock's time zone (attribute 3, minutes), stored as the editor's offset.
+        /// </summary>
+        private unsafe void TimeZoneReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 8, 3).IntValue);
+        }
+
+        private unsafe void TimeZoneWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.Write(Session, sender.ObisCode, 8, 3, dlms_vers.DLMS_TYPE.Long, CfgValue.GetLong(configRequest.GetValue(0)));
         }
     }
 }

@@ -4,9 +4,8 @@ using Zaltetra;
 using Zaltetra.Config;
 using dlms_vers_v3;
 using Zaltetra.Journal;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using dlms_vers;
-using dlms_vers.Classes;
 using CosemConst;
 
     namespace dlms_vers_v3
@@ -88,6 +87,32 @@ using CosemConst;
             {
                 CheckWritePassw(configRequest);
             }
+
+            /// <summary>
+            /// A password to write must be of the characters IsUTF7String accepts; otherwise the
+            /// write stops here, before the meter is asked.
+            /// </summary>
+            unsafe static void CheckWritePassw(ConfigRequest configRequest)
+            {
+                VALUE* value = configRequest.GetValue(0);
+                if (value != null && !IsUTF7String(CfgValue.GetText(value)))
+                {
+                    throw new Exception("Пароль содержит недопустимые символы");
+                }
+            }
+
+            /// <summary>
+            /// The same check for the text of an identification point.
+            /// </summary>
+            unsafe static public void BeforeWriteIdpas(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                VALUE* value = configRequest.GetValue(0);
+                if (value != null && !IsUTF7String(CfgValue.GetText(value)))
+                {
+                    throw new Exception("Текст содержит недопустимые символы");
+                }
+            }
         }
 
         partial class СUserPointItem : ConfigItem
@@ -131,6 +156,11 @@ using CosemConst;
                 p.OnBeforeExecute += CCommsParametr.BeforeWriteIdpas;
                 p.AddEditor(ePoinr_ID);
                 cg.AddParametr(p);
+            }
+
+            unsafe private static void WriteUserPointValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                IC1StringParametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
             }
 
             private Int32 CreatePointEditor()

@@ -1,3 +1,4 @@
+using Zaltetra;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3
@@ -69,6 +70,68 @@ namespace dlms_vers_v3
             }
             while (limitCounter < 6);
         }
+
+		/// <summary>
+		/// The six limiters, by parameter, and the relays' register-monitor masks by flag (load
+		/// relay, S1 to S3).
+		/// </summary>
+		static readonly CosemConst.CosemObjectM[] Limiters = { CeX07_Obises.CeX07.LIMITER1, CeX07_Obises.CeX07.LIMITER2, CeX07_Obises.CeX07.LIMITER3, CeX07_Obises.CeX07.LIMITER4, CeX07_Obises.CeX07.LIMITER5, CeX07_Obises.CeX07.LIMITER6 };
+		static readonly CosemConst.CosemObjectM[] Monitors = { CeX07_Obises.CeX07.REGISTR_MONITOR_REL_LOAD, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S1, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S2, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S3 };
+
+		/// <summary>
+		/// The limiter's actions (class 71, attribute 11): over and under the threshold, each the
+		/// relay script table it runs (0.0.10.0.200+n.255 gives n), -1 for none.
+		/// </summary>
+		private static unsafe void ReadValueLimiter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			CosemConst.CosemObjectM limiter = Limiters[configRequest.ParameterID];
+			string obis = limiter.Obis.ToString();
+			dlms_vers.VARVALUE_CS actions = CfgValue.Read(Session, obis, 71, 11);
+			for (int i = 0; i < 2; i++)
+			{
+				byte[] script = actions.Items[i].Items[0].Bytes;
+				CfgValue.SetLong(configRequest.GetValue(i), script[2] == 10 && script[4] >= 200 && script[4] <= 205 ? script[4] - 200 : -1);
+			}
+		}
+
+		private static unsafe void WriteValueLimiter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			CosemConst.CosemObjectM limiter = Limiters[configRequest.ParameterID];
+			string obis = limiter.Obis.ToString();
+			dlms_vers.VARVALUE_CS actions = CfgValue.Read(Session, obis, 71, 11);
+			for (int i = 0; i < 2; i++)
+			{
+				VALUE* value = configRequest.GetValue(i);
+				if (value == null)
+					continue;
+				long n = CfgValue.GetLong(value);
+				actions.Items[i].Items[0].Bytes = n < 0 ? new byte[6] : new byte[] { 0, 0, 10, 0, (byte)(200 + n), 255 };
+				actions.Items[i].Items[1].IntValue = n < 0 ? 0 : 1;
+			}
+			System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+			CfgValue.Write(Session, obis, 71, 11, CfgValue.Copy(actions, memory), memory);
+		}
+
+		/// <summary>
+		/// Register monitor n (the parameter) acts on the relays whose mask holds bit n.
+		/// </summary>
+		private static unsafe void ReadValueRegisterMonitor(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			long flags = 0;
+			for (int j = 0; j < Monitors.Length; j++)
+				flags |= (CfgValue.Read(Session, Monitors[j].Obis.ToString(), (byte)Monitors[j].Ic, 2).IntValue >> configRequest.ParameterID & 1) << j;
+			CfgValue.SetLong(configRequest.GetValue(0), flags);
+		}
+
+		private static unsafe void WriteValueRegisterMonitor(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			long flags = CfgValue.GetLong(configRequest.GetValue(0));
+			for (int j = 0; j < Monitors.Length; j++)
+			{
+				long mask = CfgValue.Read(Session, Monitors[j].Obis.ToString(), (byte)Monitors[j].Ic, 2).IntValue & ~(1L << configRequest.ParameterID);
+				CfgValue.WriteSameType(Session, Monitors[j].Obis.ToString(), (byte)Monitors[j].Ic, 2, mask | (flags >> j & 1) << configRequest.ParameterID);
+			}
+		}
 		private unsafe void AddGroupRegisterMonitor(bool egypt)
 		{
 			ConfigParametr pp;

@@ -217,90 +217,90 @@ namespace v1
             switch (journalID)
             {
                 case 1:
-                    return ModuleCash.fl(hex8, hex32, 3560, 5341);
+                    return Module1.FormatFlagsMerged(hex8, hex32, 3560, 5341);
 
                 case 2:
-                    return ModuleCash.ff(hex8, hex32, 3550);
+                    return Module1.FormatCaption(hex8, hex32, 3550);
 
                 case 3:
                     return Zaltetra.Tools.GetCaption(5342);
 
                 case 4:
-                    return ModuleCash.ff(hex8, hex32, 5380);
+                    return Module1.FormatCaption(hex8, hex32, 5380);
 
                 case 5:
-                    return ModuleCash.ff(hex8, hex32, 7830);
+                    return Module1.FormatCaption(hex8, hex32, 7830);
 
                 case 6:
-                    return ModuleCash.fe(hex8, hex32, 7800, 100);
+                    return Module1.FormatFlags(hex8, hex32, 7800, 100);
 
                 case 7:
-                    return ModuleCash.ff(hex8, hex32, 7810);
+                    return Module1.FormatCaption(hex8, hex32, 7810);
 
                 case 8:
-                    return ModuleCash.fm(hex8);
+                    return Module1.FormatLineStates(hex8);
 
                 case 9:
-                    return ModuleCash.fn(hex8);
+                    return Module1.FormatPhaseStates(hex8);
 
                 case 10:
-                    return ModuleCash.fe(hex8, hex32, 7844, 7849);
+                    return Module1.FormatFlags(hex8, hex32, 7844, 7849);
 
                 case 11:
-                    return ModuleCash.fk(hex8, hex32, 7865, 7857);
+                    return Module1.FormatLimitDuration(hex8, hex32, 7865, 7857);
 
                 case 12:
-                    return ModuleCash.fk(hex8, hex32, 7865, 7858);
+                    return Module1.FormatLimitDuration(hex8, hex32, 7865, 7858);
 
                 case 13:
-                    return ModuleCash.fj(hex8, hex32);
+                    return Module1.FormatOutage(hex8, hex32);
 
                 case 14:
-                    return ModuleCash.ff(hex8, hex32, 7830);
+                    return Module1.FormatCaption(hex8, hex32, 7830);
 
                 case 15:
                 case 0x10:
-                    return ModuleCash.ff(hex8, hex32, 5350);
+                    return Module1.FormatCaption(hex8, hex32, 5350);
 
                 case 0x11:
-                    return ModuleCash.ff(hex8, hex32, 7880);
+                    return Module1.FormatCaption(hex8, hex32, 7880);
 
                 case 0x12:
-                    return ModuleCash.fe(hex8, hex32, 7870, 100);
+                    return Module1.FormatFlags(hex8, hex32, 7870, 100);
 
                 case 0x13:
-                    return ModuleCash.fe(hex8, hex32, 7860, 7859);
+                    return Module1.FormatFlags(hex8, hex32, 7860, 7859);
 
                 case 20:
-                    return ModuleCash.ff(hex8, hex32, 5351);
+                    return Module1.FormatCaption(hex8, hex32, 5351);
 
                 case 0x15:
-                    return ModuleCash.ff(hex8, hex32, 5350);
+                    return Module1.FormatCaption(hex8, hex32, 5350);
 
                 case 0x16:
-                    return ModuleCash.ff(hex8, hex32, 3570);
+                    return Module1.FormatCaption(hex8, hex32, 3570);
 
                 case 0x17:
-                    return ModuleCash.ff(hex8, hex32, 5370);
+                    return Module1.FormatCaption(hex8, hex32, 5370);
 
                 case 0x18:
                 case 0x19:
                 case 0x1a:
                 case 0x1b:
-                    return ModuleCash.fh(hex8);
+                    return Module1.FormatStatusCode(hex8);
 
                 case 0x1c:
                 case 0x1d:
-                    return ModuleCash.fg(hex8, hex32);
+                    return Module1.FormatPhaseCounter(hex8, hex32);
 
                 case 30:
-                    return ModuleCash.ff(hex8, hex32, 3575);
+                    return Module1.FormatCaption(hex8, hex32, 3575);
 
                 case 0x1f:
                     return Zaltetra.Tools.GetCaption(5342);
 
                 case 0x20:
-                    return ModuleCash.fe(hex8, hex32, 5377, 100);
+                    return Module1.FormatFlags(hex8, hex32, 5377, 100);
 
                 case 0x21:
                 case 0x22:

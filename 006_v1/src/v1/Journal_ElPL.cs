@@ -144,17 +144,25 @@ namespace v1
         /// </summary>
         internal static List<string> ReadRecords(SESSION Session, string name, DateTime start)
         {
-            List<string> records = new List<string>();
             if (dll.IsGroupRead)
-            {
-                dll.groupValues.Clear();
-                dll.ReadGroup(Session, name + "()");
-                string[] values;
-                if (dll.groupValues.TryGetValue(name, out values))
-                    AddRecords(records, new List<string>(values), start);
-                return records;
-            }
-            int batch = dll.IsPLC ? 10 : 50;
+                return ReadGroupRecords(Session, name, start);
+            return ReadNormalRecords(dll.IsPLC ? 10 : 50, name, start);
+        }
+
+        internal static List<string> ReadGroupRecords(SESSION Session, string name, DateTime start)
+        {
+            List<string> records = new List<string>();
+            string[] values;
+            dll.groupValues.Clear();
+            dll.ReadGroup(Session, name + "()");
+            if (dll.groupValues.TryGetValue(name, out values))
+                AddRecords(records, new List<string>(values), start);
+            return records;
+        }
+
+        internal static List<string> ReadNormalRecords(int batch, string name, DateTime start)
+        {
+            List<string> records = new List<string>();
             for (int i = 1; ; i += batch)
             {
                 dll.ReadAllWithError(string.Format("{0}({1},{2})", name, i, batch));

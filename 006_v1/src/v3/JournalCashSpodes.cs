@@ -214,90 +214,90 @@ namespace v3
       switch (journalID)
       {
         case 1:
-          return Module1.fy((byte) hex8, hex32, 0xde8, 0x14dd);
+          return Module1.FormatFlagsMergedV2((byte) hex8, hex32, 0xde8, 0x14dd);
 
         case 2:
-          return Module1.fr(hex8, hex32, 0xdde);
+          return Module1.FormatCaptionV2(hex8, hex32, 0xdde);
 
         case 3:
           return Tools.GetCaption(0x14de);
 
         case 4:
-          return Module1.fr(hex8, hex32, 0x1504);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x1504);
 
         case 5:
-          return Module1.fr(hex8, hex32, 0x1e96);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x1e96);
 
         case 6:
-          return Module1.fq(hex8, hex32, 0x1e78, 0x14dd);
+          return Module1.FormatFlagsV2(hex8, hex32, 0x1e78, 0x14dd);
 
         case 7:
-          return Module1.fr(hex8, hex32, 0x1e82);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x1e82);
 
         case 8:
-          return Module1.fz((byte) hex8);
+          return Module1.FormatLineStatesV2((byte) hex8);
 
         case 9:
-          return Module1.ga((byte) hex8);
+          return Module1.FormatPhaseStatesV2((byte) hex8);
 
         case 10:
-          return Module1.fq(hex8, hex32, 0x1ea4, 0x1ea9);
+          return Module1.FormatFlagsV2(hex8, hex32, 0x1ea4, 0x1ea9);
 
         case 11:
-          return Module1.fx(hex8, hex32, 0x1eb9, 0x1eb1);
+          return Module1.FormatLimitDurationV2(hex8, hex32, 0x1eb9, 0x1eb1);
 
         case 12:
-          return Module1.fx(hex8, hex32, 0x1eb9, 0x1eb2);
+          return Module1.FormatLimitDurationV2(hex8, hex32, 0x1eb9, 0x1eb2);
 
         case 13:
-          return Module1.fv(hex8, hex32);
+          return Module1.FormatOutageV2(hex8, hex32);
 
         case 14:
-          return Module1.fr(hex8, hex32, 0x1e96);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x1e96);
 
         case 15:
         case 0x10:
-          return Module1.fr(hex8, hex32, 0x14e6);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x14e6);
 
         case 0x11:
-          return Module1.fr(hex8, hex32, 0x1ec8);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x1ec8);
 
         case 0x12:
-          return Module1.fq(hex8, hex32, 0x1ebe, 0x14dd);
+          return Module1.FormatFlagsV2(hex8, hex32, 0x1ebe, 0x14dd);
 
         case 0x13:
-          return Module1.fq(hex8, hex32, 0x1eb4, 0x1eb3);
+          return Module1.FormatFlagsV2(hex8, hex32, 0x1eb4, 0x1eb3);
 
         case 20:
-          return Module1.fr(hex8, hex32, 0x14e7);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x14e7);
 
         case 0x15:
-          return Module1.fr(hex8, hex32, 0x14e6);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x14e6);
 
         case 0x16:
-          return Module1.fr(hex8, hex32, 0xdf2);
+          return Module1.FormatCaptionV2(hex8, hex32, 0xdf2);
 
         case 0x17:
-          return Module1.fr(hex8, hex32, 0x14fa);
+          return Module1.FormatCaptionV2(hex8, hex32, 0x14fa);
 
         case 0x18:
         case 0x19:
         case 0x1a:
         case 0x1b:
-          return Module1.ft(hex8);
+          return Module1.FormatStatusCodeV2(hex8);
 
         case 0x1c:
         case 0x1d:
-          return Module1.fs(hex8, hex32);
+          return Module1.FormatPhaseCounterV2(hex8, hex32);
 
         case 30:
-          return Module1.fr(hex8, hex32, 0xdf7);
+          return Module1.FormatCaptionV2(hex8, hex32, 0xdf7);
 
         case 0x1f:
           return Tools.GetCaption(0x14de);
 
         case 0x20:
-          return Module1.fq(hex8, hex32, 0x1501, 0x14dd);
+          return Module1.FormatFlagsV2(hex8, hex32, 0x1501, 0x14dd);
 
         case 0x21:
         case 0x22:

@@ -1,5 +1,6 @@
+using Zaltetra;
 using System.Runtime.InteropServices;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 using Zaltetra.Config;
 
 namespace dlms_vers_v1
@@ -80,5 +81,75 @@ namespace dlms_vers_v1
             return group;
         }
 
+        /// <summary>
+        /// The activity calendar; its attribute 10 is the time the passive calendar becomes active.
+        /// </summary>
+        const string CalendarObis = "0.0.13.0.0.255";
+
+        /// <summary>
+        /// Mode 1 with the date set in attribute 10, mode 2 when the meter leaves it open.
+        /// </summary>
+        unsafe void ReadActivateValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            byte[] time = dlms_vers_v3.CfgValue.Read(Session, CalendarObis, 20, 10).Bytes;
+            bool open = time[0] == 0xFF && time[1] == 0xFF;
+            dlms_vers_v3.CfgValue.SetLong(configRequest.GetValue(0), open ? 2 : 1);
+            if (!open)
+                dlms_vers_v3.CfgValue.SetDate(configRequest.GetValue(1), dlms_vers_v3.CfgValue.ToDate(time));
+        }
+
+        unsafe void ReadDataLastActivateValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers_v3.CfgValue.SetDate(configRequest.GetValue(0), dlms_vers_v3.CfgValue.ToDate(dlms_vers_v3.CfgValue.Read(Session, CalendarObis, 20, 10).Bytes));
+        }
+
+        /// <summary>
+        /// Activation at a date needs the date.
+        /// </summary>
+        unsafe void BeforeWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* mode = configRequest.GetValue(0);
+            if (mode != null && dlms_vers_v3.CfgValue.GetLong(mode) == 1 && configRequest.GetValue(1) == null)
+                throw new System.Exception("Не задана дата активации тарифного расписания");
+        }
+
+        /// <summary>
+        /// Mode 0 activates the passive calendar now (method 1), 1 sets the date of activation,
+        /// 2 leaves it open.
+        /// </summary>
+        unsafe void WriteActivateValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long mode = dlms_vers_v3.CfgValue.GetLong(configRequest.GetValue(0));
+            if (mode == 0)
+            {
+                VarValue param = dlms_vers_v3.CfgValue.Num(dlms_vers.DLMS_TYPE.Integer, 0);
+                dlms_vers.Prot.dll.dlms_ExecuteAction(Session, CalendarObis, 20, 1, &param);
+                return;
+            }
+            WriteActivateTime(Session, mode == 1 ? dlms_vers_v3.CfgValue.FromDate(dlms_vers_v3.CfgValue.GetDate(configRequest.GetValue(1))) : OpenTime());
+        }
+
+        /// <summary>
+        /// The older meters have no activation method: "now" is the meter's present time.
+        /// </summary>
+        unsafe void WriteActivateValueDlmsV1(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long mode = dlms_vers_v3.CfgValue.GetLong(configRequest.GetValue(0));
+            if (mode == 0)
+                WriteActivateTime(Session, dlms_vers_v3.CfgValue.FromDate(dlms_vers.Prot.dll.dlms_ReaIC8(Session, "0.0.1.0.0.255")));
+            else
+                WriteActivateTime(Session, mode == 1 ? dlms_vers_v3.CfgValue.FromDate(dlms_vers_v3.CfgValue.GetDate(configRequest.GetValue(1))) : OpenTime());
+        }
+
+        static byte[] OpenTime()
+        {
+            return new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x80, 0x00, 0xFF };
+        }
+
+        static void WriteActivateTime(SESSION Session, byte[] time)
+        {
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            dlms_vers_v3.CfgValue.Write(Session, CalendarObis, 20, 10, dlms_vers_v3.CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, time, memory), memory);
+        }
     }
 }

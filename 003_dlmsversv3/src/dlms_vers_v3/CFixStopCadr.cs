@@ -1,3 +1,4 @@
+using Zaltetra;
 using Zaltetra.Config;
 using System.Runtime.InteropServices;
 
@@ -109,6 +110,71 @@ namespace dlms_vers_v3
                 if (!error)
                     Dispose(true);
             }
+        }
+
+        /// <summary>
+        /// The fix-stop frame's schedule (class 22): attribute 2 names the script it runs, selector
+        /// 0 for none; attribute 4 holds when, as month day, weekday, month, year and time.
+        /// </summary>
+        const string ScheduleObis = "0.0.15.0.128.255";
+
+        private static unsafe void ReadValuOn(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, ScheduleObis, 22, 2).Items[1].IntValue != 0 ? 1 : 0);
+        }
+
+        private static unsafe void WriteValueOff(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            VarValue script = CfgValue.Items(dlms_vers.DLMS_TYPE.Structure, new VarValue[] { CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, new byte[] { 0, 0, 10, 0, 128, 255 }, memory), CfgValue.Num(dlms_vers.DLMS_TYPE.LongUnsigned, CfgValue.GetLong(configRequest.GetValue(0))) }, memory);
+            CfgValue.Write(Session, ScheduleObis, 22, 2, script, memory);
+        }
+
+        private static unsafe void ReadValuCFixStopCadr(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS entry = CfgValue.Read(Session, ScheduleObis, 22, 4).Items[0];
+            byte[] t = entry.Items[0].Bytes, d = entry.Items[1].Bytes;
+            CfgValue.SetLong(configRequest.GetValue(0), d[3]);
+            CfgValue.SetLong(configRequest.GetValue(1), d[4]);
+            CfgValue.SetLong(configRequest.GetValue(2), d[2]);
+            CfgValue.SetLong(configRequest.GetValue(3), d[0] << 8 | d[1]);
+            CfgValue.SetDate(configRequest.GetValue(4), new System.DateTime(2000, 1, 1, t[0] > 23 ? 0 : t[0], t[1] > 59 ? 0 : t[1], 0));
+        }
+
+        /// <summary>
+        /// A day of a month given by number must exist in that month.
+        /// </summary>
+        private static unsafe void BeforeWriteValueCFixStopCadr(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* day = configRequest.GetValue(0), month = configRequest.GetValue(2);
+            if (day != null && month != null && CfgValue.GetLong(month) >= 1 && CfgValue.GetLong(month) <= 12
+                && CfgValue.GetLong(day) <= 31 && CfgValue.GetLong(day) > System.DateTime.DaysInMonth(2000, (int)CfgValue.GetLong(month)))
+            {
+                throw new System.Exception("Такого дня нет в выбранном месяце");
+            }
+        }
+
+        private static unsafe void WriteValueCFixStopCadr(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS schedule = CfgValue.Read(Session, ScheduleObis, 22, 4);
+            byte[] t = schedule.Items[0].Items[0].Bytes, d = schedule.Items[0].Items[1].Bytes;
+            VALUE* value;
+            if ((value = configRequest.GetValue(0)) != null) d[3] = (byte)CfgValue.GetLong(value);
+            if ((value = configRequest.GetValue(1)) != null) d[4] = (byte)CfgValue.GetLong(value);
+            if ((value = configRequest.GetValue(2)) != null) d[2] = (byte)CfgValue.GetLong(value);
+            if ((value = configRequest.GetValue(3)) != null)
+            {
+                d[0] = (byte)(CfgValue.GetLong(value) >> 8);
+                d[1] = (byte)CfgValue.GetLong(value);
+            }
+            if ((value = configRequest.GetValue(4)) != null)
+            {
+                t[0] = (byte)CfgValue.GetDate(value).Hour;
+                t[1] = (byte)CfgValue.GetDate(value).Minute;
+                t[2] = 0;
+            }
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            CfgValue.Write(Session, ScheduleObis, 22, 4, CfgValue.Copy(schedule, memory), memory);
         }
     }
 }

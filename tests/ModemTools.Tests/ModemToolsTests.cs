@@ -145,6 +145,40 @@ namespace Tests
 			File.Delete(file);
 		}
 
+		static PnpParams ShowPnpParams()
+		{
+			PnpParams dlg = new PnpParams(ref fMain.Settings.PnpExecutePars);
+			dlg.Show();
+			Application.DoEvents();
+			return dlg;
+		}
+
+		[Fact]
+		public void PnpParamsKeepProtocolOrderOnOffAndAddressFlagAcrossRestart()
+		{
+			fMain f = ShowMain();
+			PnpParams dlg = ShowPnpParams();
+			DevExpress.XtraEditors.CheckedListBoxControl list = Field<DevExpress.XtraEditors.CheckedListBoxControl>(dlg, "ChListBoxControl_Protocols");
+			Assert.Equal((int)PNP_METERS_PROTOCOLS.MAK, Convert.ToInt32(list.Items[1].Value));
+			list.SetItemChecked(1, true);
+			list.SelectedIndex = 1;
+			Field<Button>(dlg, "B_PriorityUp").PerformClick();
+			Field<CheckBox>(dlg, "ChEdit_MeterAddr").Checked = false;
+			Field<Button>(dlg, "B_OK").PerformClick();
+			f.Close();
+
+			f = ShowMain();
+			dlg = ShowPnpParams();
+			list = Field<DevExpress.XtraEditors.CheckedListBoxControl>(dlg, "ChListBoxControl_Protocols");
+			Assert.Equal(PNP_METERS_PROTOCOLS.MAK, list.Items[0].Value);
+			Assert.Equal(PNP_METERS_PROTOCOLS.TELTAVAN, list.Items[1].Value);
+			Assert.Equal(CheckState.Checked, list.Items[0].CheckState);
+			Assert.Equal(CheckState.Checked, list.Items[1].CheckState);
+			Assert.False(Field<CheckBox>(dlg, "ChEdit_MeterAddr").Checked);
+			dlg.Close();
+			f.Close();
+		}
+
 		[Fact]
 		public void NetTableExportsItsRowsToXlsx()
 		{

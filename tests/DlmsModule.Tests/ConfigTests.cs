@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using DlmsProt;
 using dlms_vers;
@@ -106,6 +107,42 @@ namespace DlmsModule.Tests
 			Exception e = Assert.Throws<Exception>(() => Execute(item, 1, "87654321", Val(0, 0, 0, 0, "0")));
 			Assert.Contains("password", e.Message);
 			Assert.Equal("i16 60", meter.Show("0.0.1.0.0.255", 3));
+		}
+	
+
+		[Fact]
+		public void TariffPagesReadCalendarAndWritePassiveTables()
+		{
+			meter.Set("0.0.13.0.0.255", 20, 3, "array(struct(oct \"1\", hex FFFF0301FF000000FF8000FF, oct \"1\"))");
+			meter.Set("0.0.13.0.0.255", 20, 4, "array(struct(oct \"1\", u8 1, u8 1, u8 1, u8 1, u8 1, u8 2, u8 2))");
+			meter.Set("0.0.13.0.0.255", 20, 5, "array(struct(u8 1, array(struct(hex 07000000, hex 00000A0064FF, u16 1), struct(hex 17000000, hex 00000A0064FF, u16 2))))");
+			meter.Set("0.0.13.0.0.255", 20, 7, "array()");
+			meter.Set("0.0.13.0.0.255", 20, 8, "array()");
+			meter.Set("0.0.13.0.0.255", 20, 9, "array()");
+			meter.Set("0.0.13.0.0.255", 20, 10, "hex FFFFFFFFFFFFFFFFFF8000FF");
+
+			// the active seasons with the days of their week, and a day's switches
+			Assert.Equal(new[] { "1", "2000-03-01 00:00", "1", "2", "0" }, Execute(new dlms_vers_v1.CSesonsItem(1, 0), 0, null,
+				Val(0, 0, 0), Val(0, 0, 1, 2), Val(0, 0, 2), Val(0, 0, 8), Val(0, 1, 0)));
+			Assert.Equal(new[] { "07:00", "1", "23:00", "2", "0" }, Execute(new dlms_vers_v1.CGrfItem(1, 0), 0, null,
+				Val(0, 0, 0, 2), Val(0, 0, 1), Val(0, 0, 2, 2), Val(0, 0, 3), Val(0, 0, 5)).Select(t => t.Length > 5 ? t.Substring(11) : t).ToArray());
+
+			// the passive day, season and week written and read back; the activation date set
+			ConfigItem grf = new dlms_vers_v1.CGrfItem(1, 1), seasons = new dlms_vers_v1.CSesonsItem(2, 1, true);
+			Execute(grf, 1, "12345678", Val(0, 0, 0, 2, "2000-01-01 08:30"), Val(0, 0, 1, 0, "3"));
+			Assert.Equal("array(struct(u8 1, array(struct(hex 081E0000, hex 00000A0064FF, u16 3))))", meter.Show("0.0.13.0.0.255", 9));
+			V[] season = { Val(0, 0, 0, 0, "1"), Val(0, 0, 1, 2, "2000-04-15 00:00"), Val(0, 0, 2, 0, "1"), Val(0, 0, 3, 0, "1"), Val(0, 0, 4, 0, "1"), Val(0, 0, 5, 0, "1"), Val(0, 0, 6, 0, "1"), Val(0, 0, 7, 0, "1"), Val(0, 0, 8, 0, "1") };
+			Execute(seasons, 1, "12345678", season);
+			Assert.Equal("array(struct(hex 31, u8 1, u8 1, u8 1, u8 1, u8 1, u8 1, u8 1))", meter.Show("0.0.13.0.0.255", 8));
+			Assert.Equal(new[] { "1", "2000-04-15 00:00" }, Execute(seasons, 0, null, Val(0, 0, 0), Val(0, 0, 1, 2)));
+			Execute(new dlms_vers_v1.CActivateTarifItem(3, true), 1, "12345678", Val(0, 0, 0, 0, "1"), Val(0, 0, 1, 2, "2027-01-01 00:00"));
+			Assert.Equal(new[] { "1", "2027-01-01 00:00" }, Execute(new dlms_vers_v1.CActivateTarifItem(3, true), 0, null, Val(0, 0, 0), Val(0, 0, 1, 2)));
+
+			// a season without a day profile, and two tariffs at one time, stop before the meter is asked
+			season[8] = Val(0, 0, 8, 0, "0");
+			Assert.Contains("суточное", Assert.Throws<Exception>(() => Execute(seasons, 1, "12345678", season)).Message);
+			Assert.Contains("тариф", Assert.Throws<Exception>(() => Execute(grf, 1, "12345678", Val(0, 0, 0, 2, "2000-01-01 08:30"), Val(0, 0, 1, 0, "3"), Val(0, 0, 2, 2, "2000-01-01 08:30"), Val(0, 0, 3, 0, "4"))).Message);
+			Assert.Equal("array(struct(u8 1, array(struct(hex 081E0000, hex 00000A0064FF, u16 3))))", meter.Show("0.0.13.0.0.255", 9));
 		}
 	}
 }

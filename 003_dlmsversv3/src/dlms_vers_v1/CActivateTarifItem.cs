@@ -10,6 +10,13 @@ namespace dlms_vers_v1
         /// <summary>
         /// isSpodes only decides which write handler the activation parameter uses.
         /// </summary>
+        /// <summary>
+        /// The form the meters that are not SPODES call.
+        /// </summary>
+        public CActivateTarifItem(int ID) : this(ID, false)
+        {
+        }
+
         public CActivateTarifItem(int ID, [MarshalAs(UnmanagedType.U1)]bool isSpodes)
         {
             bool bDispose = false;

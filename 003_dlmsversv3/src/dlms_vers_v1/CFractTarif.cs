@@ -1,7 +1,8 @@
+using Zaltetra;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 using Zaltetra.Config;
 using System.Windows.Forms;
 
@@ -37,6 +38,18 @@ namespace dlms_vers_v1
         }
 
         public GRAF() {
+        }
+
+        /// <summary>
+        /// The hour and minute of the time value and the tariff of the other; a value the host
+        /// does not give counts as 0.
+        /// </summary>
+        public unsafe void GetFromValue(VALUE* tariff, VALUE* time)
+        {
+            DateTime t = time == null ? DateTime.MinValue : dlms_vers_v3.CfgValue.GetDate(time);
+            this.hh = t.Hour;
+            this.mm = t.Minute;
+            this.tt = tariff == null ? 0 : (int)dlms_vers_v3.CfgValue.GetLong(tariff);
         }
 
         /// <summary>
@@ -170,6 +183,41 @@ namespace dlms_vers_v1
             }
             return true;
         }
+        /// <summary>
+        /// Day profile p: its 16 switches.
+        /// </summary>
+        public static unsafe void ReadActivValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            Calendar.ShowSwitches(Calendar.Switches(Calendar.Read(Session, 5), configRequest.ParameterID), configRequest, configRequest.ParameterID, 0);
+        }
+
+        public static unsafe void ReadPasivValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            Calendar.ShowSwitches(Calendar.Switches(Calendar.Read(Session, 9), configRequest.ParameterID), configRequest, configRequest.ParameterID, 0);
+        }
+
+        /// <summary>
+        /// A switch with a time and no tariff, or two tariffs at one time, stop the write.
+        /// </summary>
+        public static unsafe void BeforeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CheckSwitches(Calendar.TakeSwitches(configRequest, 0), configRequest.ParameterID);
+        }
+
+        public static void CheckSwitches(List<GRAF> switches, int parameterID)
+        {
+            if (switches.Exists(g => g.isError()) || IsErrorInGrf(switches))
+                throw new Exception(String.Format("Суточное расписание {0}: ошибка в тарифах", parameterID + 1));
+        }
+
+        /// <summary>
+        /// Day profile p (day number p + 1) into the passive calendar.
+        /// </summary>
+        public static unsafe void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            List<GRAF> switches = Calendar.TakeSwitches(configRequest, 0);
+            Calendar.WriteEntry(Session, 9, configRequest.ParameterID, m => Calendar.Day(configRequest.ParameterID + 1, switches, m));
+        }
     }
 
 
@@ -264,6 +312,13 @@ namespace dlms_vers_v1
     {
         int tarificationNumb;
 
+
+        /// <summary>
+        /// The form the meters that are not SPODES call.
+        /// </summary>
+        public CSesonsItem(int ID, int tarificationNumb) : this(ID, tarificationNumb, false)
+        {
+        }
 
         public unsafe CSesonsItem(int ID, int tarificationNumb, [MarshalAs(UnmanagedType.U1)]bool isSpodes)
         {

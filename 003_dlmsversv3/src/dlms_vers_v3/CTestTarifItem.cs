@@ -1,7 +1,9 @@
+using Zaltetra;
+
 namespace dlms_vers_v3
 {
     using dlms_vers;
-    using dlms_vers.Prot;
+    using static dlms_vers.Prot;
     using dlms_vers_v1;
     using Zaltetra.Config;
 
@@ -83,7 +85,7 @@ namespace dlms_vers_v3
             return base.AddEditor(editor);
         }
 
-        private void AddGrfGroup()
+        private unsafe void AddGrfGroup()
         {
             int timeEditor = this.CreateEditorTimeDaylySwitch();
             int tarifEditor = this.CreateEditorTarifDaylySwitch();
@@ -135,7 +137,7 @@ namespace dlms_vers_v3
             }
         }
 
-        private void AddSesSheduleGroup()
+        private unsafe void AddSesSheduleGroup()
         {
             int checkEditor = base.AddEditor(new CheckEditor());
             int dateEditor = base.AddEditor(new DateTimeEditor("dd.MM"));
@@ -177,7 +179,7 @@ namespace dlms_vers_v3
             }
         }
 
-        private void AddWeekSheduleGroup()
+        private unsafe void AddWeekSheduleGroup()
         {
             int checkEditor = base.AddEditor(new CheckEditor());
             int nameEditor = base.AddEditor(new v(0L, 20L));
@@ -291,6 +293,99 @@ namespace dlms_vers_v3
                 }
                 while (idx < 12);
             }
+        }
+
+        /// <summary>
+        /// Season idx: in use, its start, the name of its week.
+        /// </summary>
+        private static unsafe void ApplyReadSeson(int idx, SesonDlmsValue seson, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(idx, 0), seson.IsNull ? 0 : 1);
+            if (seson.IsNull)
+                return;
+            CfgValue.SetDate(configRequest.GetValue(idx, 1), new System.DateTime(2000, seson.Month, seson.Day));
+            CfgValue.SetText(configRequest.GetValue(idx, 2), seson.WeekName.ToString());
+        }
+
+        /// <summary>
+        /// Week idx: in use, its name, the day profiles of Monday to Sunday.
+        /// </summary>
+        private static unsafe void ApplyReadWeek(int idx, WeekSheduleValue week, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(idx, 0), week.IsNull() ? 0 : 1);
+            if (week.IsNull())
+                return;
+            CfgValue.SetText(configRequest.GetValue(idx, 1), week.WeekName.ToString());
+            for (int i = 0; i < 7; i++)
+                CfgValue.SetLong(configRequest.GetValue(idx, i + 2), week.DailyShedules[i]);
+        }
+
+        /// <summary>
+        /// Day profile p: its number, then 16 time and tariff pairs.
+        /// </summary>
+        private static unsafe void ReadGrfValue(SESSION Session, ConfigRequest configRequest, byte attr)
+        {
+            dlms_vers.VARVALUE_CS[] days = Calendar.Read(Session, attr);
+            int p = configRequest.ParameterID;
+            CfgValue.SetLong(configRequest.GetValue(0), p < days.Length ? days[p].Items[0].IntValue : 0);
+            Calendar.ShowSwitches(Calendar.Switches(days, p), configRequest, p, 1);
+        }
+
+        private static unsafe void ReadActivGrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadGrfValue(Session, configRequest, 5);
+        }
+
+        private static unsafe void ReadPassiveGrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadGrfValue(Session, configRequest, 9);
+        }
+
+        /// <summary>
+        /// Day profile p into the passive calendar, under its number (p + 1 when none is given).
+        /// </summary>
+        private unsafe void WriteGrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            VALUE* number = configRequest.GetValue(0);
+            int dayId = number == null ? p + 1 : (int)CfgValue.GetLong(number);
+            System.Collections.Generic.List<GRAF> switches = Calendar.TakeSwitches(configRequest, 1);
+            CGrfParameter.CheckSwitches(switches, p);
+            Calendar.WriteEntry(Session, 9, p, m => Calendar.Day(dayId, switches, m));
+        }
+
+        /// <summary>
+        /// Season p into the passive calendar (removed when not in use).
+        /// </summary>
+        private unsafe void WriteSesValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            if (CfgValue.GetLong(configRequest.GetValue(0)) == 0)
+            {
+                Calendar.WriteEntry(Session, 7, p, null);
+                return;
+            }
+            System.DateTime start = CfgValue.GetDate(configRequest.GetValue(1));
+            byte[] week = System.Text.Encoding.ASCII.GetBytes(CfgValue.GetText(configRequest.GetValue(2)));
+            Calendar.WriteEntry(Session, 7, p, m => Calendar.Season(p, start, week, m));
+        }
+
+        /// <summary>
+        /// Week p into the passive calendar (removed when not in use).
+        /// </summary>
+        private unsafe void WriteWeekValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            if (CfgValue.GetLong(configRequest.GetValue(0)) == 0)
+            {
+                Calendar.WriteEntry(Session, 8, p, null);
+                return;
+            }
+            byte[] name = System.Text.Encoding.ASCII.GetBytes(CfgValue.GetText(configRequest.GetValue(1)));
+            int[] days = new int[7];
+            for (int i = 0; i < 7; i++)
+                days[i] = (int)CfgValue.GetLong(configRequest.GetValue(i + 2));
+            Calendar.WriteEntry(Session, 8, p, m => Calendar.Week(name, days, m));
         }
     }
 }

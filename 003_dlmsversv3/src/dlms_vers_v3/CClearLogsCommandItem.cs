@@ -1,7 +1,5 @@
 using Zaltetra.Command;
 using System.Runtime.InteropServices;
-using Zaltetra.Dll;
-using Zaltetra.Device.Utils;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3

@@ -1,8 +1,6 @@
 using Zaltetra.Command;
 using Zaltetra.Config;
 using System.Runtime.InteropServices;
-using Zaltetra.Dll;
-using Zaltetra.Device.Utils;
 using System.Windows.Forms;
 
 
@@ -11,6 +9,11 @@ namespace dlms_vers_v3
     //команда "очистка регистров- мониторинг"
     class ClearRegisterMonitorCommandItem : CommandItem
     {
+        public static CommandItem CreateItem(int id, int captionID)
+        {
+            return CreateItem(id, captionID, true);
+        }
+
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
             //информация - сообщение

@@ -6,6 +6,11 @@ namespace dlms_vers_v3
 {
     class CommandItemCounterReset : CommandItem
     {
+        public static CommandItem CreateItem(int id, int captionID)
+        {
+            return CreateItem(id, captionID, true);
+        }
+
         /// <summary>
         /// Builds the counter reset command with a single value that holds a two-choice editor.
         /// </summary>

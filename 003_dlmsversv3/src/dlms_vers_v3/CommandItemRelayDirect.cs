@@ -9,6 +9,11 @@ namespace dlms_vers_v3
     /// </summary>
     internal class CommandItemRelayDirect : CommandItem
     {
+        public static CommandItem CreateItem(int id, int captionID, int realeyNumb)
+        {
+            return CreateItem(id, captionID, realeyNumb, true);
+        }
+
         public static CommandItem CreateItem(int id, int captionID, int realeyNumb, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
             var realeyCollection = new ListEditor();

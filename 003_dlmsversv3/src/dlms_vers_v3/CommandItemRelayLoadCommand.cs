@@ -6,6 +6,11 @@ namespace dlms_vers_v3
 {
     class CommandItemRelayLoadCommand : CommandItem
     {
+        public static CommandItem CreateItem(int id, int captionID)
+        {
+            return CreateItem(id, captionID, true);
+        }
+
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
             var commandItem = new CommandItem(id, captionID, visible);

@@ -6,6 +6,11 @@ namespace dlms_vers_v3
 {
     class ResetArbitratorCommandItem : CommandItem
     {
+        public static CommandItem CreateItem(int id, int captionID, int relayNumber)
+        {
+            return CreateItem(id, captionID, relayNumber, true);
+        }
+
         /// <summary>
         /// The relay number is passed straight to the command value, so one factory serves each
         /// relay.

@@ -478,6 +478,7 @@ namespace ModemTools
             fMain.ModemOps.Reset();
             fMain.ModemOps.Operations[(int)ModemOp.Path].ExecuteFl = true;
             fMain.ModemOps.Operations[(int)ModemOp.Path].StrVal = TB_PathAddr.Text;
+            fMain.ModemOps.Operations[(int)ModemOp.Path].SetVisual = SetDataVisual.ModemNet;
             Device.ExecuteModemCmd(-1);
         }
 

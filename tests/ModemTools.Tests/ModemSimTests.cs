@@ -230,6 +230,8 @@ namespace Tests
 		{
 			UserControl p = Start("TP_ModemNet", "ucModemNet1", Net);
 			Field<TextBox>(p, "TB_PathAddr").Text = "000000000078";
+			// as the network table's route job leaves it
+			fMain.ModemOps.Operations[(int)ModemOpsIndex.PATH].SetVisual = SetDataVisual.NetTable;
 
 			Assert.Equal(Success, Click(p, "B_Path"));
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 using Zaltetra.Data;
 
 namespace dlms_vers_v1
@@ -174,11 +175,10 @@ namespace dlms_vers_v1
             List<int> returnIndex = new List<int>();
             for (int i = 0; i < datas.Count; i++)
             {
-                // Reads an int at pdata + 40. The pointer is cast through int, so this assumes a
-                // 32-bit process and a block at least 44 bytes long.
-                uint secondindex = (uint)*(int*)((int)datas[i].pdata + 40);
+                // Reads an int at pdata + 40 of a block at least 44 bytes long.
+                uint secondindex = (uint)*(int*)((byte*)datas[i].pdata + 40);
                 if (returnIndex.IndexOf((int)secondindex) < 0)
-                    returnIndex.Add(*(int*)((int)datas[i].pdata + 40));
+                    returnIndex.Add(*(int*)((byte*)datas[i].pdata + 40));
             }
             return returnIndex;
         }
@@ -196,7 +196,7 @@ namespace dlms_vers_v1
         {
             for(int i=0;i<datas.Count;i++)
             {
-                if (*(int*)((int)datas[i].pdata + 40) == index && datas[i].MCID == mcif &&
+                if (*(int*)((byte*)datas[i].pdata + 40) == index && datas[i].MCID == mcif &&
                      datas[i].TariffID == tarifid)
                 {
                     return i;
@@ -327,14 +327,14 @@ namespace dlms_vers_v1
         }
 
         /// <summary>
-        /// Matches records whose day, with the time dropped, equals dtFind and whose int at pdata +
-        /// 12 equals int.MinValue. Despite the method name, there is no "greater than" test.
+        /// Matches records whose day, with the time dropped, equals dtFind and whose State equals
+        /// int.MinValue. Despite the method name, there is no "greater than" test.
         /// </summary>
         public unsafe static bool FindByMoreThenDtAndNothing(CData entity)
         {
             DateTime dtmin = entity.DT;
             DateTime dtMinInt = new DateTime(dtmin.Year, dtmin.Month, dtmin.Day, 0, 0, 0);
-            if (dtMinInt == dtFind && *(int*)((int)entity.pdata + 12) == int.MinValue)
+            if (dtMinInt == dtFind && entity.pdata->State == int.MinValue)
                 return true;
             return false;
         }

@@ -405,6 +405,7 @@ namespace Zaltetra
 		[FieldOffset(4)] public int MCID;
 		[FieldOffset(8)] public int TariffID;
 		[FieldOffset(12)] public int State;
+		[FieldOffset(12)] public int Status;
 		[FieldOffset(16)] public double Value;
 		[FieldOffset(24)] public DATETIME DT;
 		/// <summary>

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zaltetra;
-using Zaltetra.Prot;
-using Zaltetra.Comm;
-using Zaltetra.Device;
 using Zaltetra.Data;
-using Zaltetra.Properties;
 
 namespace dlms_vers_v3
 {
@@ -529,7 +525,7 @@ namespace dlms_vers_v3
 
         private unsafe int GetProfileEntriesInUse(SESSION Session, string obis)
         {
-            return dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7)->Prof_EntriesInUse;
+            return (int)dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7)->Prof_EntriesInUse;
         }
 
         private DateTime FindMinTime(List<CData> datas)

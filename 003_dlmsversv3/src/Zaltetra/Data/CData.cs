@@ -14,7 +14,7 @@ namespace Zaltetra.Data
 		/// </summary>
 		public const int s_CData_HEADER = 16;
 
-		public void* pdata;
+		public DATA* pdata;
 		public int DataID;
 		public int MCID;
 		public int TariffID;
@@ -36,8 +36,8 @@ namespace Zaltetra.Data
 		/// </summary>
 		public double Value
 		{
-			get { return ((DATA*)pdata)->Value; }
-			set { ((DATA*)pdata)->Value = value; }
+			get { return pdata->Value; }
+			set { pdata->Value = value; }
 		}
 	}
 

@@ -1,3 +1,4 @@
+using Zaltetra;
 using Zaltetra.Journal;
 
 namespace dlms_vers_v3

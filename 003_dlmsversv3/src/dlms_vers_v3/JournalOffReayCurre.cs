@@ -40,13 +40,13 @@ namespace dlms_vers_v3
             // block.
             if ((numberEvent >= 1) && (numberEvent <= MaxEvent))
 			{
-                Tools.StrToWchar(Tools.GetCaption(numberEvent + CaptEventId - 1), &pValue->ContentDesc);
+                Tools.StrToWchar(Tools.GetCaption(numberEvent + CaptEventId - 1), pValue[0].s);
 			}
 			else
-				Tools.StrToWchar(numberEvent.ToString(), &pValue->ContentDesc);
+				Tools.StrToWchar(numberEvent.ToString(), pValue[0].s);
         
             //Источник события - Время события
-            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[1]), &pValue->ValueDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[1]), pValue[1].s);
         
         }
 

@@ -1,5 +1,6 @@
+using Zaltetra;
 using Zaltetra.Journal;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3
@@ -58,16 +59,16 @@ namespace dlms_vers_v3
             {
                 string reason = Zaltetra.Tools.GetCaption(nEv + this.CaptEventId - 1);
                 if (string.IsNullOrEmpty(reason))
-                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
                 else
-                    Zaltetra.Tools.StrToWchar(reason, pValue->VALUE_8);
+                    Zaltetra.Tools.StrToWchar(reason, pValue[0].s);
             }
             else
             {
-                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
             }                       
 
-            Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), pValue->VALUE_11);
+            Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[1]), pValue[1].s);
         }
 
         // чтение кода

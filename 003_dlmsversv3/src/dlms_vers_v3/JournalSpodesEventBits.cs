@@ -1,5 +1,6 @@
+using Zaltetra;
 using Zaltetra.Journal;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3

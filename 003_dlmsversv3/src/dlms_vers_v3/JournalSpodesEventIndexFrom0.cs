@@ -1,5 +1,6 @@
+using Zaltetra;
 using Zaltetra.Journal;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3
@@ -44,16 +45,16 @@ namespace dlms_vers_v3
                 // Event 0 maps to the caption at CaptEventId itself, with no minus one offset.
                 string reason = Zaltetra.Tools.GetCaption(this.CaptEventId + nEv);
                 if (string.IsNullOrEmpty(reason))
-                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
                 else
-                    Zaltetra.Tools.StrToWchar(reason, pValue->VALUE_8);
+                    Zaltetra.Tools.StrToWchar(reason, pValue[0].s);
             }
             else
             {
-                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                    Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
             }
 
-            Zaltetra.Tools.StrToWchar(JournalSpodes.SecToDT(ev.Values[1]), pValue->VALUE_11);
+            Zaltetra.Tools.StrToWchar(JournalSpodes.SecToDT(ev.Values[1]), pValue[1].s);
         }
 
     }

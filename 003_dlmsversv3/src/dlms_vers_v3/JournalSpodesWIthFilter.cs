@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Zaltetra;
 using Zaltetra.Journal;
 
 namespace dlms_vers_v3

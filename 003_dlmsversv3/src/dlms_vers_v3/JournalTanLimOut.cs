@@ -38,10 +38,10 @@ namespace dlms_vers_v3
             double eventStart = journalEvent.FloatValues[0];
             // "F4" follows the current culture, so the decimal separator depends on the system
             // settings.
-            Tools.StrToWchar(eventStart.ToString("F4"), &pValue->ContentDesc);
+            Tools.StrToWchar(eventStart.ToString("F4"), pValue[0].s);
 
             //Источник события - Время события
-            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[1]), &pValue->ValueDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[1]), pValue[1].s);
 
         }
     }

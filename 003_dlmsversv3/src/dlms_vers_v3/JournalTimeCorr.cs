@@ -28,10 +28,10 @@ namespace dlms_vers_v3
             Tools.SetDateToBuffer(pEventDT, journalEvent.DT);
 
             // The stored text is shown as is; the time is read from Values[0].
-            Tools.StrToWchar(journalEvent.TextValue, &pValue->ContentDesc);
+            Tools.StrToWchar(journalEvent.TextValue, pValue[0].s);
          
             //Источник события - Время события
-            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[0]), &pValue->ValueDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[0]), pValue[1].s);
          
         
         }

@@ -1,6 +1,7 @@
 using System;
+using Zaltetra;
 using Zaltetra.Journal;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using dlms_vers;
 
 namespace dlms_vers_v3
@@ -26,11 +27,11 @@ namespace dlms_vers_v3
         /// </summary>
         static unsafe void SetAllNull(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {            
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_11);   // Загиб
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_14);   // Предел
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_17);   // Напряжение
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_20);   // Глубина
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_23);   // Длительность
+            Zaltetra.Tools.StrToWchar("----", pValue[1].s);   // Загиб
+            Zaltetra.Tools.StrToWchar("----", pValue[2].s);   // Предел
+            Zaltetra.Tools.StrToWchar("----", pValue[3].s);   // Напряжение
+            Zaltetra.Tools.StrToWchar("----", pValue[4].s);   // Глубина
+            Zaltetra.Tools.StrToWchar("----", pValue[5].s);   // Длительность
         }
 
         static unsafe void SetLimU(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
@@ -38,14 +39,14 @@ namespace dlms_vers_v3
             try
             {
                 double volta = GetVolta(ev);
-                Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue->VALUE_11);
+                Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue[1].s);
             }
             catch (Exception)
             {
                 // Each Set method writes its "0.00" fallback only when Count reaches past that
                 // column's position.
                 if (Count > 1)
-                    Zaltetra.Tools.StrToWchar("0.00", pValue->VALUE_11);
+                    Zaltetra.Tools.StrToWchar("0.00", pValue[1].s);
             }
         }
 
@@ -54,12 +55,12 @@ namespace dlms_vers_v3
             try
             {
                 double volta = GetLim(ev);
-                Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue->VALUE_14);
+                Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue[2].s);
             }
             catch (Exception)
             {
                 if (Count > 2)
-                    Zaltetra.Tools.StrToWchar("0.00", pValue->VALUE_14);
+                    Zaltetra.Tools.StrToWchar("0.00", pValue[2].s);
             }
         }
 
@@ -68,12 +69,12 @@ namespace dlms_vers_v3
             try
             {
                 double valueU = GetVolta(ev);
-                Zaltetra.Tools.StrToWchar(valueU.ToString("F4"), pValue->VALUE_17);
+                Zaltetra.Tools.StrToWchar(valueU.ToString("F4"), pValue[3].s);
             }
             catch (Exception)
             {
                 if (Count > 3)
-                    Zaltetra.Tools.StrToWchar("0.00", pValue->VALUE_17);
+                    Zaltetra.Tools.StrToWchar("0.00", pValue[3].s);
             }
         }
 
@@ -82,12 +83,12 @@ namespace dlms_vers_v3
             try
             {
                 double depth = GetLim(ev);
-                Zaltetra.Tools.StrToWchar(depth.ToString("F4"), pValue->VALUE_20);
+                Zaltetra.Tools.StrToWchar(depth.ToString("F4"), pValue[4].s);
             }
             catch (Exception)
             {
                 if (Count > 4)
-                    Zaltetra.Tools.StrToWchar("0.00", pValue->VALUE_20);
+                    Zaltetra.Tools.StrToWchar("0.00", pValue[4].s);
             }
         }
 
@@ -96,12 +97,12 @@ namespace dlms_vers_v3
             try
             {
                 double time = GetDuration(ev);
-                Zaltetra.Tools.StrToWchar(time.ToString("F2"), pValue->VALUE_23);
+                Zaltetra.Tools.StrToWchar(time.ToString("F2"), pValue[5].s);
             }
             catch (Exception)
             {
                 if (Count > 5)
-                    Zaltetra.Tools.StrToWchar("0.00", pValue->VALUE_23);
+                    Zaltetra.Tools.StrToWchar("0.00", pValue[5].s);
             }
         }
 
@@ -148,10 +149,10 @@ namespace dlms_vers_v3
 
             // Codes outside 1 to MaxEvent are shown as the bare number instead of a caption.
             if (nEv >= 1 && nEv <= MaxEvent)
-                Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(nEv + CaptEventId - 1), pValue->VALUE_8);
+                Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(nEv + CaptEventId - 1), pValue[0].s);
             else
             {
-                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
             }
 
             SetAllNull(ev, pValue, Count);
@@ -202,7 +203,7 @@ namespace dlms_vers_v3
             SetTime(ev, pValue, Count);
         // The working time is written for every event code.
         OUT:
-            Zaltetra.Tools.StrToWchar(SecToDT(GetWorkTime(ev)), pValue->VALUE_26);
+            Zaltetra.Tools.StrToWchar(SecToDT(GetWorkTime(ev)), pValue[6].s);
 
         }
     }

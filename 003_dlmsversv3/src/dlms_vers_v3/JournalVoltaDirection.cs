@@ -58,14 +58,14 @@ namespace dlms_vers_v3
             // numbers.
             if ((v >= 1) && (v <= MaxEvent))
 			{
-                Tools.StrToWchar(Tools.GetCaption(v + CaptEventId - 1), &pValue->ContentDesc);
+                Tools.StrToWchar(Tools.GetCaption(v + CaptEventId - 1), pValue[0].s);
 			}
 			else
-				Tools.StrToWchar(v.ToString(), &pValue->ContentDesc);
+				Tools.StrToWchar(v.ToString(), pValue[0].s);
             
 
             // Values[4] must exist, so records need at least five values.
-            Tools.StrToWchar(JournalSpodes.SecToDT(p.Values[4]), &pValue->ValueDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(p.Values[4]), pValue[1].s);
         }
 
     }

@@ -46,15 +46,15 @@ namespace dlms_vers_v3
             {
                 // Codes start at 1, so code 1 maps to CaptEventId itself; for example, CaptEventId
                 // 5000 and code 3 give caption 5002.
-                Tools.StrToWchar(Tools.GetCaption(numberEvent + CaptEventId - 1), &pValue->ContentDesc);
+                Tools.StrToWchar(Tools.GetCaption(numberEvent + CaptEventId - 1), pValue[0].s);
             }
             else
             {
-                Tools.StrToWchar(numberEvent.ToString(), &pValue->ContentDesc);
+                Tools.StrToWchar(numberEvent.ToString(), pValue[0].s);
             }
         
             //Источник события - Время события
-            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[4]), &pValue->ValueDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[4]), pValue[1].s);
         
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Zaltetra;
 using Zaltetra.Journal;
 
 namespace dlms_vers_v3
@@ -26,40 +27,40 @@ namespace dlms_vers_v3
 
         static unsafe void SetAllNull(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_11);
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_14);
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_17);
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_20);
-            Zaltetra.Tools.StrToWchar("----", pValue->VALUE_23);
+            Zaltetra.Tools.StrToWchar("----", pValue[1].s);
+            Zaltetra.Tools.StrToWchar("----", pValue[2].s);
+            Zaltetra.Tools.StrToWchar("----", pValue[3].s);
+            Zaltetra.Tools.StrToWchar("----", pValue[4].s);
+            Zaltetra.Tools.StrToWchar("----", pValue[5].s);
         }
 
         static unsafe void SetLimU(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
             double volta = ev.FloatValues[1];
-            Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue->VALUE_11);
+            Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue[1].s);
         }
 
         static unsafe void SetLim(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
             double volta = ev.FloatValues[2];
-            Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue->VALUE_14);
+            Zaltetra.Tools.StrToWchar(volta.ToString("F4"), pValue[2].s);
         }
         static unsafe void SetValueU(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
             double valueU = ev.FloatValues[1];
-            Zaltetra.Tools.StrToWchar(valueU.ToString("F4"), pValue->VALUE_17);
+            Zaltetra.Tools.StrToWchar(valueU.ToString("F4"), pValue[3].s);
         }
 
         static unsafe void SetDepth(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
             double depth = ev.FloatValues[2];
-            Zaltetra.Tools.StrToWchar(depth.ToString("F4"), pValue->VALUE_20);
+            Zaltetra.Tools.StrToWchar(depth.ToString("F4"), pValue[4].s);
         }
 
         static unsafe void SetTime(JournalEvent ev, EVENT_VALUE* pValue, uint Count)
         {
             double time = ev.FloatValues[3];
-            Zaltetra.Tools.StrToWchar(time.ToString("F2"), pValue->VALUE_23);
+            Zaltetra.Tools.StrToWchar(time.ToString("F2"), pValue[5].s);
         }
 
         static double GetVolta(JournalEvent ev)
@@ -93,10 +94,10 @@ namespace dlms_vers_v3
             int nEv = (int)ev.Values[0]; // Поэтому получаем напрямую через ev.Value[0]
 
             if (nEv >= 1 && nEv <= MaxEvent)
-                Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(nEv + CaptEventId - 1), pValue->VALUE_8);
+                Zaltetra.Tools.StrToWchar(Zaltetra.Tools.GetCaption(nEv + CaptEventId - 1), pValue[0].s);
             else
             {
-                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue->VALUE_8);
+                Zaltetra.Tools.StrToWchar(nEv.ToString(), pValue[0].s);
             }
 
             SetAllNull(ev, pValue, Count);
@@ -143,7 +144,7 @@ namespace dlms_vers_v3
             SetDepth(ev, pValue, Count);
             SetTime(ev, pValue, Count);
         OUT:
-            Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[4]), pValue->VALUE_26 );
+            Zaltetra.Tools.StrToWchar(SecToDT(ev.Values[4]), pValue[6].s );
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

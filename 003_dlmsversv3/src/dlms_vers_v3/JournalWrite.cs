@@ -38,11 +38,11 @@ namespace dlms_vers_v3
             // mapping.
             if (numberEvent == 1024)
             {
-                Tools.StrToWchar(Tools.GetCaption(23960), &pValue->ContentDesc);
+                Tools.StrToWchar(Tools.GetCaption(23960), pValue[0].s);
             }
             else if (numberEvent == 0)
             {
-                Tools.StrToWchar(Tools.GetCaption(23499), &pValue->ContentDesc);
+                Tools.StrToWchar(Tools.GetCaption(23499), pValue[0].s);
             }
             else if (numberEvent >= 1)
             {
@@ -55,11 +55,11 @@ namespace dlms_vers_v3
                         string ss = Tools.GetCaption(numberEvent + 11099);
                         if (!string.IsNullOrEmpty(ss))
                         {
-                            Tools.StrToWchar(ss, &pValue->ContentDesc);
+                            Tools.StrToWchar(ss, pValue[0].s);
                         }
                         else
                         {
-                            Tools.StrToWchar(numberEvent.ToString(), &pValue->ContentDesc);
+                            Tools.StrToWchar(numberEvent.ToString(), pValue[0].s);
                         }
                     }
                     else
@@ -69,17 +69,17 @@ namespace dlms_vers_v3
                         if ((numberEvent >= 55)
                             && (numberEvent <= 69))
                         {
-                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 23425), &pValue->ContentDesc);
+                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 23425), pValue[0].s);
                         }
                         else
                         {
-                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 11099), &pValue->ContentDesc);
+                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 11099), pValue[0].s);
                         }
                         // Codes 148 and 149 overwrite the text just written, using an offset one
                         // higher.
                         if ((numberEvent == 148) || (numberEvent == 149))
                         {
-                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 11100), &pValue->ContentDesc);
+                            Tools.StrToWchar(Tools.GetCaption(numberEvent + 11100), pValue[0].s);
                         }
                     }
                 }
@@ -87,7 +87,7 @@ namespace dlms_vers_v3
                 // ContentDesc as it is for codes 1 and up.
                 if ((SpdsVers == 3) || (SpdsVers <= 1))
                 {
-                    Tools.StrToWchar(Tools.GetCaption(numberEvent + 11099), &pValue->ContentDesc);
+                    Tools.StrToWchar(Tools.GetCaption(numberEvent + 11099), pValue[0].s);
                 }
             }
 
@@ -96,14 +96,14 @@ namespace dlms_vers_v3
             // A positive source gets a caption; source 0 with code 69 under version 2 has its own
             // text; anything else shows "---".
             if (sourceEvent > 0)
-                Tools.StrToWchar(Tools.GetCaption(sourceEvent + 4109), &pValue->ValueDesc);
+                Tools.StrToWchar(Tools.GetCaption(sourceEvent + 4109), pValue[1].s);
             else if ((sourceEvent == 0) && (numberEvent == 69) && (SpdsVers == 2))
-                Tools.StrToWchar(Tools.GetCaption(7971), &pValue->ValueDesc);
+                Tools.StrToWchar(Tools.GetCaption(7971), pValue[1].s);
             else
-                Tools.StrToWchar("---", &pValue->ValueDesc);
+                Tools.StrToWchar("---", pValue[1].s);
 
             // The time goes to LinkDesc, because ValueDesc already holds the source.
-            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[2]), &pValue->LinkDesc);
+            Tools.StrToWchar(JournalSpodes.SecToDT(journalEvent.Values[2]), pValue[2].s);
         }
 
     }

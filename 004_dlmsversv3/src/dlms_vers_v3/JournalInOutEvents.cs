@@ -1,7 +1,6 @@
 using System;
 using Zaltetra.Journal;
 using Zaltetra;
-using Zaltetra.UStruct;
 
 namespace dlms_vers_v3
 {
@@ -29,13 +28,13 @@ namespace dlms_vers_v3
             Int32 val0 = (Int32)res.Values[0];
             // Each state fills a pair of flags: the first is 1 when the bit is clear, the second
             // is its opposite.
-            byte* pTmp = pValue[3].line;
+            byte* pTmp = (byte*)pValue[3].line;
             *pTmp = (byte)(((val0 & 0x0100) == 0) ? 1 : 0);
             *(pTmp + 1) = (byte)((((val0 & 0x0100) == 0) ? 1 : 0) == 0 ? 1 : 0);
-            byte* pTmp2 = pValue[4].line;
+            byte* pTmp2 = (byte*)pValue[4].line;
             *pTmp2 = (byte)(((val0 & 0x0200) == 0) ? 1 : 0);
             *(pTmp2 + 1) = (byte)((((val0 & 0x0200) == 0) ? 1 : 0) == 0 ? 1 : 0);
-            byte* pTmp3 = pValue[5].line;
+            byte* pTmp3 = (byte*)pValue[5].line;
             *pTmp3 = (byte)(((val0 & 0x0400) == 0) ? 1 : 0);
             *(pTmp3 + 1) = (byte)((((val0 & 0x0400) == 0) ? 1 : 0) == 0 ? 1 : 0);
           

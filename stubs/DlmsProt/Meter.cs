@@ -26,7 +26,7 @@ namespace DlmsProt
 		public DateTime SetAt;
 	}
 
-	public class Meter
+	public partial class Meter
 	{
 		public uint Address;
 		public string Password;
@@ -135,7 +135,8 @@ namespace DlmsProt
 		/// <summary>
 		/// Runs a method: disconnect/reconnect (class 70: 1, 2), reset of a register or a profile
 		/// (class 3, 4: 1; class 7: 1), shift of the clock by seconds (class 8: 6), activation of
-		/// the passive calendar (class 20: 1), a new password (class 15: 2).
+		/// the passive calendar (class 20: 1), a new password (class 15: 2), a script (class 9: 1),
+		/// reset of an arbitrator (class 68, and the module's arbitrators of class 12: 2).
 		/// </summary>
 		public Result Execute(string obis, int ic, int method, Val param)
 		{
@@ -167,8 +168,38 @@ namespace DlmsProt
 				case 1502:
 					Password = System.Text.Encoding.ASCII.GetString(param.Bytes);
 					return Result.Ok;
+				case 901:
+					return RunScript(o, param.Int);
+				case 1202:
+				case 6802:
+					o.Attributes.Remove(5);
+					o.Attributes.Remove(6);
+					return Result.Ok;
 			}
 			return Result.NotSupported;
+		}
+	}
+
+	public partial class Meter
+	{
+		/// <summary>
+		/// Runs the script with this identifier of a script table (its scripts: attribute 2, an
+		/// array of structure(identifier, array of structure(service, class, logical name, index,
+		/// parameter))): service 1 writes the attribute, service 2 runs the method.
+		/// </summary>
+		Result RunScript(CosemObject table, long id)
+		{
+			Val script = table.Attributes.ContainsKey(2) ? table.Attributes[2].Items.FirstOrDefault(i => i.Items[0].Int == id) : null;
+			if (script == null)
+				return Result.ObjectUndefined;
+			foreach (Val a in script.Items[1].Items)
+			{
+				string obis = string.Join(".", a.Items[2].Bytes);
+				Result r = a.Items[0].Int == 1 ? Write(obis, (int)a.Items[1].Int, (int)a.Items[3].Int, a.Items[4]) : Execute(obis, (int)a.Items[1].Int, (int)a.Items[3].Int, a.Items[4]);
+				if (r != Result.Ok)
+					return r;
+			}
+			return Result.Ok;
 		}
 	}
 

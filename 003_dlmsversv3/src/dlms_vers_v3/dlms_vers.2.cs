@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
-using Tools = dlms_vers_v3.Tools;
-using meter_v3;
+using Tools = Zaltetra.Tools;
+using Zaltetra;
 using Config = Zaltetra.Config;
 using State = Zaltetra.State;
 
@@ -43,6 +43,11 @@ namespace dlms_vers_v3
 
     class FixStopCadrCommandItem : Zaltetra.Command.CommandItem
     {
+        public static Zaltetra.Command.CommandItem CreateItem(int id, int captionID)
+        {
+            return CreateItem(id, captionID, true);
+        }
+
         public static Zaltetra.Command.CommandItem CreateItem(int id, int captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
         {
             Zaltetra.Command.CommandItem item;

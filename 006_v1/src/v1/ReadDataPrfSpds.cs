@@ -140,7 +140,7 @@ namespace v1
         private static unsafe void SetValue(CData data, PrfValue val, DateTime DTcurr, void* pProcessCallBack)
         {
             //устанавливаем данные
-            ((DATA*)((byte*)data.pdata + CData.s_CData_HEADER))->d_data += val.Value;
+            ((DATA*)data.pdata)->Value += val.Value;
 
             //устанавливаем значение состояния
             if (!ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.ERR_DL) && !ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.ERR_l_))
@@ -166,19 +166,19 @@ namespace v1
             }
             if (ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.DIAP_CORR))
             {
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eFullDataLack;
+                ((DATA*)data.pdata)->State |= (int)StateMask.eFullDataLack;
             }
             if (ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.DIAP_CORRECT_Count))
             {
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eNonCorrectTimeDiapDamage;
+                ((DATA*)data.pdata)->State |= (int)StateMask.eNonCorrectTimeDiapDamage;
             }
             if (ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.DATE_CORRECT))
             {
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eTimeDamage;
+                ((DATA*)data.pdata)->State |= (int)StateMask.eTimeDamage;
             }
             if (ReadDataPrf.IsStateBitSet((uint)val.State, (uint)PRF_QUALITY.CORR_CURR_DATE))
             {
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eCorrectCurTimeDamage;
+                ((DATA*)data.pdata)->State |= (int)StateMask.eCorrectCurTimeDamage;
             }
 
             // Both timestamps are cut to midnight so the check compares calendar days.
@@ -190,14 +190,14 @@ namespace v1
             {
                 if (data.DT >= DTcurr)
                 {
-                    (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eTimeDamage;
-                    (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eFullDataLack;
+                    ((DATA*)data.pdata)->State |= (int)StateMask.eTimeDamage;
+                    ((DATA*)data.pdata)->State |= (int)StateMask.eFullDataLack;
                 }
             }
             else if (data.DT > DTcurr)
             {
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) = (int)StateMask.eNonRelevance;
-                (*(int*)((byte*)data.pdata + CData.s_CData_HEADER - sizeof(Int32)) /*StateLow*/) |= (int)StateMask.eTimeDamage;
+                ((DATA*)data.pdata)->State = (int)StateMask.eNonRelevance;
+                ((DATA*)data.pdata)->State |= (int)StateMask.eTimeDamage;
             }
         }
 

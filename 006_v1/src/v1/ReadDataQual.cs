@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using Zaltetra;
 using Zaltetra.Data;
 
 namespace v1
 {
-	internal partial class ReadDataQual
+	internal unsafe partial class ReadDataQual
 	{
 		/// <summary>
 		/// Set only by the 208 factories; the other factories leave whatever value an earlier call
@@ -76,6 +77,7 @@ namespace v1
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualData_308spds);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetQualData40_308spds);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndex);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 
@@ -111,6 +113,7 @@ namespace v1
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualData_208);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetQualData40_208);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndex);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 
@@ -146,6 +149,7 @@ namespace v1
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualData_208spds);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetQualData40_208spds);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndex);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 
@@ -189,6 +193,7 @@ namespace v1
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualData);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetQualData40);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndex);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 
@@ -220,6 +225,7 @@ namespace v1
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualDataAsymmetry);
 			dataItem.OnGetData40 += new GetDataItem40EventHandler(GetQualData40Asymmetry);
 			dataItem.OnGetDataLastIndex += new GetDataLastIndexEventHandler(GetDataLastIndex);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 
@@ -238,6 +244,7 @@ namespace v1
 			dataItem.AddMC(new DataMC(10838, 3, 0, 0, false));
 			dataItem.AddMC(new DataMC(10839, 3, 0, 0, false));
 			dataItem.OnGetData += new GetDataItemEventHandler(GetQualDataQualUF);
+			this.items[id] = dataItem;
 			return dataItem;
 		}
 

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using IecProt;
 using Xunit;
 using Zaltetra;
+using Zaltetra.Data;
 using Zaltetra.Journal;
 using static ce308.Prot;
 
@@ -173,6 +174,96 @@ namespace V1Module.Tests
 				Events(527, 0, D(3, 1), D(3, 6)));
 			Assert.Equal(new[] { "01.03.2021 00:00:00|2|C20026 15.02.2021 00:00 C20027 15.03.2021 00:00|3" }, Events(530, 0, D(2, 1), D(3, 6)));
 			Assert.Empty(Events(527, 0, D(3, 5), D(3, 6)));
+		}
+
+		/// <summary>
+		/// The values of channels × tariffs of a data page at one time, as the host asks for them
+		/// (state int.MinValue: not read), after the page's description.
+		/// </summary>
+		DATA[] Data(int dataID, DateTime dt, int[] channels, int tariffs)
+		{
+			DATA_DESC desc;
+			meter.Data.GetDataDesc(dataID, &desc);
+			DATA[] datas = new DATA[channels.Length * tariffs];
+			for (int i = 0; i < datas.Length; i++)
+				datas[i] = new DATA { DataID = dataID, MCID = channels[i / tariffs], TariffID = i % tariffs, State = int.MinValue, DT = H(dt) };
+			bool isOpen = false;
+			fixed (DATA* p = datas)
+				meter.Data.GetData(new SESSION(), p, (uint)datas.Length, null, &isOpen);
+			if (isOpen)
+				dll.CloseSes();
+			return datas;
+		}
+
+		static string Values(DATA[] datas)
+		{
+			List<string> values = new List<string>();
+			foreach (DATA d in datas)
+				values.Add(d.State == int.MinValue ? "-" : d.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + (d.State == 0 ? "" : "/" + d.State));
+			return string.Join(" ", values);
+		}
+
+		static string Answers(int first, int count)
+		{
+			string answer = "";
+			for (int i = 0; i < count; i++)
+				answer += "(" + (first + i) + ")";
+			return answer;
+		}
+
+		[Fact]
+		public void EnergiesCurrentArchivesAndMaxima()
+		{
+			Meter.Table["ECRPE()"] = "(100.5)(60.25)(40.25)";
+			Meter.Table["ECRQI()"] = "(7)";
+			Meter.Table["0010(0321,3)"] = Answers(0, 36);
+			Meter.Table["0011(050321,3)"] = Answers(100, 36);
+			Meter.Table["MXMPI(0321)"] = "(5.5)(3.5)";
+			meter.AddItem(new v1.ReadDataCurrent().CreateItemCuba(8, 1307));
+			v1.ReadDataArhiv archives = new v1.ReadDataArhiv();
+			meter.AddItem(archives.CreateItemCuba(9, 1301, 4, 3, true));
+			meter.AddItem(archives.CreateItemCuba(10, 1303, 5, 3, true));
+			meter.AddItem(new v1.ReadDataMax().CreateItemSPODES(15, 1306));
+
+			Assert.Equal("100.5 60.25 40.25 7 - -", Values(Data(8, D(3, 5), new[] { 0, 3 }, 3)));
+			Assert.Equal("0 1 18 19 27 28", Values(Data(9, D(3, 1), new[] { 0, 2, 3 }, 2)));
+			Assert.Equal("109 110", Values(Data(10, D(3, 5), new[] { 1 }, 2)));
+			Assert.Equal("- - 5.5 3.5", Values(Data(15, D(3, 1), new[] { 0, 1 }, 2)));
+			Assert.Equal("- -", Values(Data(9, D(4, 1), new[] { 0 }, 2)));
+		}
+
+		[Fact]
+		public void ProfileByIntervalsWithTheirQuality()
+		{
+			Meter.Table["PROFI()"] = "(1E:01.02.03.04.05.06)";
+			Meter.Table["PRF00(050321)"] = "(1.5)(2.5,2)";
+			meter.AddItem(new v1.ReadDataPrfSpds().CreateItem(18, 7910, true));
+			DATA[] taver = Data(18, D(3, 5, 1), new[] { 0 }, 1);
+			DATA[] first = Data(18, D(3, 5).AddMinutes(30), new[] { 1 }, 1);
+			DATA[] second = Data(18, D(3, 5, 1), new[] { 1 }, 1);
+			DATA[] missing = Data(18, D(3, 5, 2), new[] { 1 }, 1);
+			Assert.Equal("30 1.5 2.5/16 0/1", Values(new[] { taver[0], first[0], second[0], missing[0] }));
+
+			MC_INFO info = new MC_INFO { DataID = 18, MCID = 2 };
+			bool isOpen = false;
+			meter.Data.GetMCInfo(new SESSION(), &info, 1, null, &isOpen);
+			Assert.Equal(3, info.PQType);
+		}
+
+		[Fact]
+		public void QualityInOneGroupOrNameByName()
+		{
+			Meter.Table["Q2401()"] = "(230.5)";
+			Meter.Table["Q2402()"] = "(229.75)";
+			Meter.Table["Q10817()"] = "(49.9)";
+			v1.ReadDataQual quality = new v1.ReadDataQual();
+			meter.AddItem(quality.CreateItemCe308Spds(16));
+			meter.AddItem(quality.CreateQualityItem(30));
+
+			Meter.GroupRead = true;
+			Assert.Equal("230.5 229.75 -", Values(Data(16, D(3, 5), new[] { 0, 1, 2 }, 1)));
+			Meter.GroupRead = false;
+			Assert.Equal("49.9 -", Values(Data(30, D(3, 5), new[] { 0, 1 }, 1)));
 		}
 	}
 }

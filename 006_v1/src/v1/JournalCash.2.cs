@@ -9,7 +9,8 @@ namespace v1
     /// A whole log cache of the meter: numbCash 1 the write cache, 2 the event cache, 0 both in
     /// one. Record i (1 the newest) is read as GELUP(numbCash,i): "cash-log-rec,time,hex8,hex32"
     /// (see Journal_ElPL), an answer of one number ends the cache. Events are the records within
-    /// the range, each shown with its cash and record numbers, its log's caption and its content.
+    /// the range, each shown with its cash and record numbers, its log's caption and its content
+    /// (decoded by the meter's version, read first from SCSD_()).
     /// </summary>
     partial class JournalCash
     {
@@ -24,6 +25,8 @@ namespace v1
         {
             list.ClearList();
             OpenSession(Session);
+            dll.Read("SCSD_()");
+            dll.Info.Skop = new ce308.CSSD(dll.valuesArr[0]);
             DateTime start = Tools.ToDateTime(StartDT), end = Tools.ToDateTime(EndDT);
             for (int i = 1; ; i++)
             {

@@ -6,9 +6,9 @@ namespace v3
   using Zaltetra.Journal;
 
   /// <summary>
-  /// The SPODES log cache, read as v1.JournalCash reads its own but by GLLUP(numbCash,i); its one
-  /// journal shows the cash number, the log caption, the content, the record number, the writer
-  /// and the phase.
+  /// The SPODES log cache, read as v1.JournalCash reads its own (SCSD_() first) but by
+  /// GLLUP(numbCash,i); its one journal shows the cash number, the log caption, the content, the
+  /// record number, the writer and the phase.
   /// </summary>
   internal partial class JournalCashSpodes
   {
@@ -23,6 +23,8 @@ namespace v3
     {
       this.list.ClearList();
       this.OpenSession(Session);
+      dll.Read("SCSD_()");
+      dll.Info.Skop = new ce308.CSSD(dll.valuesArr[0]);
       DateTime start = Tools.ToDateTime(StartDT), end = Tools.ToDateTime(EndDT);
       for (int i = 1; ; i++)
       {

@@ -11,7 +11,8 @@ namespace v1
     /// the write cache, GELUP(1,i), or the event cache, GELUP(2,i), record i = 1 the newest. A
     /// record is "cash-log-rec,time,hex8,hex32": hex numbers, the time in seconds from 2000 as
     /// 32-bit hex; an answer of one number ends the cache. At most maxCount records of the log are
-    /// looked at. The first value of an event is its record number and the last its text; a
+    /// looked at; with IsReadCssd the meter's SCSD_() is read first, for the decodings that
+    /// depend on its V4. The first value of an event is its record number and the last its text; a
     /// write journal of four values shows the writer (hex8 >> 6) in its list. This class itself
     /// is the electricity plan journal: the plan of hex8 in its list (as FormatPhaseCounter) and
     /// the counter of hex32.

@@ -1,12 +1,12 @@
 using System;
-using Tools = dlms_vers_v3.Tools;
+using Tools = Zaltetra.Tools;
 
 namespace dlms_vers_v3
 {
    /// <summary>
    /// Info item that builds readable text for a meter model code from its bit flags.
    /// </summary>
-   class InfoSpodes : Zaltetra.Information.InfoItem
+   partial class InfoSpodes : Zaltetra.Information.InfoItem
    {
        string obis;
        InfoDateType valueType;

@@ -1,10 +1,36 @@
 using System;
+using Zaltetra;
 using System.Collections.Generic;
 
 namespace dlms_vers_x07
 {   
     partial class InfoSpodesx07 : Zaltetra.Information.InfoItem
     {
+        public InfoSpodesx07(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfoSimple);
+        }
+
+        protected InfoSpodesx07()
+        {
+        }
+
+        /// <summary>
+        /// The object's value (attribute 2), read in a session of its own.
+        /// </summary>
+        protected unsafe dlms_vers.VARVALUE_CS ReadInfoObis(SESSION session)
+        {
+            dlms_vers.Prot.dll.dlms_OpenSession(session);
+            try
+            {
+                return new dlms_vers.VARVALUE_CS(dlms_vers.Prot.dll.dlms_GetData(session, Obj.Obis.ToString(), (byte)Obj.Ic, 2)->VarValue);
+            }
+            finally
+            {
+                dlms_vers.Prot.dll.dlms_CloseSession(session);
+            }
+        }
+
         /// <summary>
         /// The read value is always shown through the attached converter. With no converter the
         /// text is empty.
@@ -76,19 +102,80 @@ namespace dlms_vers_x07
 
     class Infox07_Cssd : Zaltetra.Information.InfoItem
     {
+        public Infox07_Cssd(int captionID) : base(captionID)
+        {
+        }
+
         unsafe public override void GetInfo(SESSION session, char* pDesc)
         {
-            Zaltetra.Tools.StrToWchar(dlms_vers.Prot.dll.GetSkop(session).ToString(), pDesc);
+            dlms_vers.Prot.dll.dlms_OpenSession(session);
+            try
+            {
+                Zaltetra.Tools.StrToWchar(dlms_vers.Prot.dll.GetSkop(session).ToString(), pDesc);
+            }
+            finally
+            {
+                dlms_vers.Prot.dll.dlms_CloseSession(session);
+            }
         }
     }
 
-    class Infox07_DateNext : InfoSpodesx07
+    /// <summary>
+    /// A date (a date or date-time octet string, or text) shown as dd.MM.yyyy.
+    /// </summary>
+    class Infox07_Date : InfoSpodesx07
+    {
+        public Infox07_Date(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
+        protected Infox07_Date()
+        {
+        }
+
+        protected static DateTime ToDate(dlms_vers.VARVALUE_CS readValue)
+        {
+            byte[] b = readValue.Bytes;
+            if (readValue.Type == dlms_vers.DLMS_TYPE.OctetString && b.Length >= 4)
+            {
+                return new DateTime(b[0] << 8 | b[1], b[2], b[3]);
+            }
+            return DateTime.Parse(readValue.Display(true), System.Globalization.CultureInfo.GetCultureInfo("ru-RU"));
+        }
+
+        private static void OnOnConvertDataInfo(dlms_vers.VARVALUE_CS readValue, ref string showValue)
+        {
+            showValue = ToDate(readValue).ToString("dd.MM.yyyy");
+        }
+    }
+
+    /// <summary>
+    /// The date read, some years on (e.g. the next verification after the release date).
+    /// </summary>
+    class Infox07_DateNext : Infox07_Date
     {
         static int AddYear = 0;
+
+        public Infox07_DateNext(int captionID, CosemConst.CosemObjectM obj, int addYear)
+        {
+            AddYear = addYear;
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
+        private static void OnOnConvertDataInfo(dlms_vers.VARVALUE_CS readValue, ref string showValue)
+        {
+            showValue = ToDate(readValue).AddYears(AddYear).ToString("dd.MM.yyyy");
+        }
     }
 
     class Infox07_Hex : InfoSpodesx07
     {
+        public Infox07_Hex(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
         /// <summary>
         /// Shows the integer value in uppercase hex without a prefix. For example, 255 gives "FF".
         /// </summary>
@@ -101,6 +188,11 @@ namespace dlms_vers_x07
 
     class Infox07_SerialNumber : InfoSpodesx07
     {
+        public Infox07_SerialNumber(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
         private static void OnOnConvertDataInfo(dlms_vers.VARVALUE_CS readValue, ref string showValue)
         {
             string valueStr = readValue.Display(true);
@@ -110,6 +202,11 @@ namespace dlms_vers_x07
 
     class Infox07_TextType : InfoSpodesx07
     {
+        public Infox07_TextType(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
         /// <summary>
         /// Always shows the fixed text and ignores the read value.
         /// </summary>
@@ -121,6 +218,11 @@ namespace dlms_vers_x07
 
     class Infox07_FullSerialNumber : InfoSpodesx07
     {
+        public Infox07_FullSerialNumber(int captionID, CosemConst.CosemObjectM obj)
+        {
+            Init(captionID, obj, OnOnConvertDataInfo);
+        }
+
         private static void OnOnConvertDataInfo(dlms_vers.VARVALUE_CS readValue, ref string showValue)
         {
             string valueStr = readValue.Display(true);

@@ -66,6 +66,25 @@ namespace DlmsModule.Tests
 		}
 
 		[Fact]
+		public void CurrentEnergyByTariffAndPhase()
+		{
+			Register(meter, "1.0.1.8.0.255", 3, "u32 1234567", 0, 30);
+			Register(meter, "1.0.1.8.1.255", 3, "u32 1000000", 0, 30);
+			Register(meter, "1.0.21.8.0.255", 3, "u32 4000", 2, 30);
+			Register(meter, "1.0.2.8.0.255", 3, "u32 77", 0, 30);
+			DateTime now = new DateTime(2026, 12, 14, 12, 0, 0);
+			DATA[] reqs = { Req(5, 0, 0, now), Req(5, 0, 1, now), Req(5, 0, 6, now), Req(5, 1, 0, now), Req(5, 0, 2, now) };
+
+			Read(new ReadDataCurrent1_9().CreateItem(5, 8709, true), reqs);
+
+			Assert.Equal(1234.567, reqs[0].Value, 6);
+			Assert.Equal(1000.0, reqs[1].Value, 6);
+			Assert.Equal(400.0, reqs[2].Value, 6);
+			Assert.Equal(0.077, reqs[3].Value, 6);
+			Assert.Equal(WRITING, reqs[4].State);
+		}
+
+		[Fact]
 		public void QualityValuesComeFromRegistersWithScalerAndMissingOnesStayUnread()
 		{
 			Register(meter, "1.0.9.7.0.255", 3, "u32 12345", 0, 27);

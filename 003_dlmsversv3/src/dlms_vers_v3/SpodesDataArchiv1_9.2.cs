@@ -30,6 +30,57 @@ namespace dlms_vers_v3
 
     partial class SpodesDataArchiv1_9
     {
+        // The meters' forms without visible: the item is shown.
+        public DataItem CreateItemMonth(int id, int captID)
+        {
+            return CreateItemMonth(id, captID, true);
+        }
+
+        public DataItem CreateItemMonthOther(int id, int captID)
+        {
+            return CreateItemMonthOther(id, captID, true);
+        }
+
+        public DataItem CreateItemDay(int id, int captID)
+        {
+            return CreateItemDay(id, captID, true);
+        }
+
+        public DataItem CreateItemPrf(int id, int captID)
+        {
+            return CreateItemPrf(id, captID, true);
+        }
+
+        public DataItem CreateItemMonthByTarifs(int id, int captID)
+        {
+            return CreateItemMonthByTarifs(id, captID, true);
+        }
+
+        public DataItem CreateItemDayByTarifs(int id, int captID)
+        {
+            return CreateItemDayByTarifs(id, captID, true);
+        }
+
+        public DataItem CreateItemPrfLast(int id, int captID)
+        {
+            return CreateItemPrfLast(id, captID, true);
+        }
+
+        public DataItem CreateItemMidPowep(int id, int captID)
+        {
+            return CreateItemMidPowep(id, captID, true);
+        }
+
+        public DataItem CreateItemMaxPowep(int id, int captID)
+        {
+            return CreateItemMaxPowep(id, captID, true);
+        }
+
+        public DataItem CreateItemMax(int id, int captID)
+        {
+            return CreateItemMax(id, captID, true);
+        }
+
         const string OBIS_PRF_MONTH = "1.0.98.1.0.255";
         const string OBIS_PRF_DAY = "1.0.98.2.0.255";
         const string OBIS_PRF_LOAD = "1.0.99.1.0.255";

@@ -9,6 +9,32 @@ namespace dlms_vers_v3
 {
     unsafe partial class SpodesDataQual1_9
     {
+        // The meters' forms without visible: the item is shown.
+        public DataItem CreateItem(int id, int captID)
+        {
+            return CreateItem(id, captID, true);
+        }
+
+        public DataItem CreateItem208(int id, int captID)
+        {
+            return CreateItem208(id, captID, true);
+        }
+
+        public DataItem CreateItemFixCadr(int id, int captID)
+        {
+            return CreateItemFixCadr(id, captID, true);
+        }
+
+        public DataItem CreateItemFixCadr207(int id, int captID)
+        {
+            return CreateItemFixCadr207(id, captID, true);
+        }
+
+        public DataItem CreateItemStrangeEgypt(int id, int captID)
+        {
+            return CreateItemStrangeEgypt(id, captID, true);
+        }
+
         /// <summary>
         /// Fills every value of the measuring channel mcid with the register obis (attribute 2
         /// times 10^scaler of attribute 3, divided by 10^kilo: 3 gives kW and kWh from W and Wh).

@@ -135,7 +135,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qo(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qo(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -144,7 +144,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qp(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qp(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -155,7 +155,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qq(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qq(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -164,7 +164,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qr(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qr(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -175,7 +175,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qs(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qs(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -190,7 +190,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qt(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qt(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -201,7 +201,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qu(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qu(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
@@ -216,7 +216,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qv(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qv(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -227,7 +227,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qw(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qw(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -238,7 +238,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qx(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qx(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -252,7 +252,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qy(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qy(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -265,7 +265,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qz(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal qz(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -283,7 +283,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal ra(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal ra(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));

@@ -7,6 +7,7 @@ using DlmsProt;
 using Xunit;
 using Zaltetra;
 using Zaltetra.Journal;
+using dlms_vers_v3;
 
 namespace DlmsModule.Tests
 {
@@ -104,7 +105,7 @@ namespace DlmsModule.Tests
 					zmeter.Journal.GetJournalEventDesc(id, source, k, &dt, values, (uint)n);
 					string line = Tools.ToDateTime(dt).ToString("dd.MM HH:mm");
 					for (int i = 0; i < n; i++)
-						line += "|" + (descs[i].type == (byte)JEventValue.ViewerTypes.ListBox ? Flags((byte*)values[i].VBuffer, descs[i].count) : new string((char*)values[i].VBuffer));
+						line += "|" + Show(descs[i], values[i].VBuffer);
 					events.Add(line);
 				}
 			}
@@ -115,12 +116,24 @@ namespace DlmsModule.Tests
 			return events;
 		}
 
-		static string Flags(byte* buffer, int count)
+		static string Show(EVENT_VALUE_DESC desc, void* buffer)
 		{
-			string s = "";
-			for (int i = 0; i < count; i++)
-				s += buffer[i];
-			return s;
+			switch ((JEventValue.ViewerTypes)desc.type)
+			{
+			case JEventValue.ViewerTypes.Int64TextBox:
+				return (*(long*)buffer).ToString();
+			case JEventValue.ViewerTypes.DoubleTextBox:
+				return (*(double*)buffer).ToString(new string(desc.DateFormat));
+			case JEventValue.ViewerTypes.DateTimePicker:
+				return Tools.ToDateTime(*(DATETIME*)buffer).ToString("dd.MM HH:mm:ss");
+			case JEventValue.ViewerTypes.ListBox:
+				string items = "";
+				for (int i = 0; i < desc.count; i++)
+					items += ((byte*)buffer)[i];
+				return items;
+			default:
+				return new string((char*)buffer);
+			}
 		}
 
 		[Fact]
@@ -205,6 +218,22 @@ namespace DlmsModule.Tests
 			Assert.Equal(new[] { "01.12 10:00|C20958|0:00:02" }, Events(Module1.qq(2040, 20957, true), 0, D(1), D(2)));
 			Assert.Equal(new[] { "01.12 10:00|01.12.2026 09:59:30|0:00:03" }, Events(Module1.CreateTimeCorrectionJournal(2010, 23106, true), 1, D(1), D(2)));
 			Assert.Equal(new[] { "01.12 10:00|0.7500|0:00:04" }, Events(Module1.CreateTanLimitJournal(2022, 20946, true), 1, D(1), D(2)));
+		}
+
+		[Fact]
+		public void QualityJournalsDecodeTheirEntries()
+		{
+			Profile("0.0.99.98.9.255", "2026-12-01T10:00:00, u8 3, u32 4", "2026-12-01T11:00:00, u8 0, u32 5");
+			Profile("0.0.99.98.26.255", "2026-12-01T10:00:00, dt 2026-12-01T10:00:30, u16 2305, u16 2290, u16 2310, u16 12, u16 30");
+			Profile("0.0.99.98.27.255", "2026-12-01T10:00:00, dt 2026-12-01T10:00:02");
+			Profile("0.0.99.98.28.255", "2026-12-01T00:00:00, u32 3725, u16 7");
+
+			Assert.Equal(new[] { "01.12 10:00|00010000000|0:00:04", "01.12 11:00|10000000000|0:00:05" }, Events(JournalQual.CreateJournal(2002), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 10:00|01.12 10:00:30|2305.000|2290.000|2310.000|12.000|30.00" }, Events(JournalsQualityNewGost.CreateJournalUpU(2004, 20001), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 10:00|01.12 10:00:02" }, Events(JournalsQualityNewGost.CreateJournalBreakU(2005, 20002), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 00:00|1:02:05" }, Events(JournalsQualityNewGost.CreateJournalBreakTimes(2007, 20036), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 00:00|7" }, Events(JournalsQualityNewGost.CreateJournalBreakCounts(2006, 20037), 0, D(1), D(2)));
+			Assert.Empty(Events(JournalsQualityNewGost.CreateJournalUpU(2014, 20001), 0, D(2), D(3)));
 		}
 	}
 }

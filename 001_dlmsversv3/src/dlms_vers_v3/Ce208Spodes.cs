@@ -178,17 +178,17 @@ namespace dlms_vers_v3
         public void CreateJournalSection()
         {
 
-            Meter.AddItem(JournalUprof.CreateJournal(2020));//Журнал пользователей
-            Meter.AddItem(JournalStOpen.CreateJournal(2021));//Журнал статусов прибора
-            Meter.AddItem(JournalPke.CreateJournal(2014));//Журнал ПКЭ
-            Meter.AddItem(JournalMagnit.CreateJournal(2008));//Журнал воздействий
-            Meter.AddItem(JournalNetVal.CreateJournal(2025));//Журнал токов нагрузки внешних подключений
-            Meter.AddItem(JournalStColumnCoverOpen.CreateJournal(2011));//Журнал открытия клеммной крышки
-            Meter.AddItem(JournalEnd.CreateJournal(2015));//Журнал отчетных периодов
-            Meter.AddItem(JournalChangeDate.CreateJournal(2016));//Журнал изменения даты/времени
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, 10000, true));//Журнал пользователей
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true));//Журнал статусов прибора
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true));//Журнал ПКЭ
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true));//Журнал воздействий
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true));//Журнал токов нагрузки внешних подключений
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 20934, true));//Журнал открытия клеммной крышки
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true));//Журнал отчетных периодов
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true));//Журнал изменения даты/времени
             Meter.AddItem(JournalQual.CreateJournal(2002));//Журнал повышения / понижения напряжения
-            Meter.AddItem(JournalZeroU.CreateJournal(2023));//Журнал фазировки
-            Meter.AddItem(JournalUProfMax.CreateJournal(2026));//Журнал максимальной мощностти профиля
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true));//Журнал фазировки
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 10010, true));//Журнал максимальной мощностти профиля
 
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_208(2003, 0x4e20, true));//Журнал несимметрии напряжени
             Meter.AddItem(JournalsQualityNewGost.CreateJournalUpU(2004, 0x4e21, true));//Журнал отклонений напряжения

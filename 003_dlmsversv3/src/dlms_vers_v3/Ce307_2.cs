@@ -303,39 +303,39 @@ namespace dlms_vers_v3
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakCounts(2006, 23103), treeJounalsQual1_8);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakTimes(2007, 23104), treeJounalsQual1_8);
             // The opening journal has no tree index, so it sits at the top level.
-            Meter.AddItem(new JournalOpen(2008, 10004)); //Журнал вскрытий
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true)); //Журнал вскрытий
 
             // This node also holds lost time and kank journals, besides the magnetic field ones.
             int treeMagnetic = Meter.AddTreeItem(2009, 20333, true, -1, SectionType.JOURNAL);
-            Meter.AddItem(new JournalLostTime(2012, 20935), treeMagnetic);
-            Meter.AddItem(new JournalMagneticU(2010, 23106),treeMagnetic );
-            Meter.AddItem(new JournalMagneticI(2011, 23107), treeMagnetic);
+            Meter.AddItem(Module1.CreateRelayJournal(2012, 20935, true), treeMagnetic);
+            Meter.AddItem(Module1.CreateTimeCorrectionJournal(2010, 23106, true),treeMagnetic );
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 23107, true), treeMagnetic);
             
-            Meter.AddItem(new JournalDiffKank(2040, 20957), treeMagnetic);
-            Meter.AddItem(new JournalKankOut(2033, 23120), treeMagnetic);
+            Meter.AddItem(Module1.CreateIndexedJournal18(2040, 20957, true), treeMagnetic);
+            Meter.AddItem(Module1.CreatePhaseErrorJournal(2033, 23120, true), treeMagnetic);
 
             int treeJournPures = Meter.AddTreeItem(2017, 20936, true, -1, SectionType.JOURNAL);
-            Meter.AddItem(new JournalAdChannel(2016, 10006), treeJournPures);
-            Meter.AddItem(new JournalBrushes(2015, 10005), treeJournPures);
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true), treeJournPures);
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true), treeJournPures);
 
             // Mixed group: phase, tariff, error, rotation and stop frame journals.
             int tree = Meter.AddTreeItem(2018, 20938, true, -1, SectionType.JOURNAL);
-            Meter.AddItem(new JournalFASE(2019, 23111), tree);
-            Meter.AddItem(new JournalJournTarif(2027, 20940), tree);
-            Meter.AddItem(new JournalErrUcso(2028, 20941), tree);
-            Meter.AddItem(new JournalQualSel(2030, 20943), tree);
-            Meter.AddItem(new JournalOborotsE(2023, 20945), tree);
-            Meter.AddItem(new JournalOborotsR(2022, 20946), tree);
-            Meter.AddItem(new JournalStopCadr(2014, 23112), tree);
-            Meter.AddItem(new JournalJournMagFstb(2036, 23113), tree);
-            Meter.AddItem(new JournalStopCadrFromEnergy(2020, 10000), tree);
-            Meter.AddItem(new JournalErrCounters(2021, 10001), tree);
+            Meter.AddItem(Module1.CreateBeginYearJournal(2019, 23111, true), tree);
+            Meter.AddItem(Module1.CreateDirectionJournal(2027, 20940, true), tree);
+            Meter.AddItem(Module1.CreateVoltageUpJournal(2028, 20941, true), tree);
+            Meter.AddItem(Module1.CreateRelayCurrentOffJournal(2030, 20943, true), tree);
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true), tree);
+            Meter.AddItem(Module1.CreateTanLimitJournal(2022, 20946, true), tree);
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 23112, true), tree);
+            Meter.AddItem(Module1.CreateEventBitsJournal(2036, 23113, true), tree);
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, 10000, true), tree);
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true), tree);
 
             // Switching, key valve state and flash out-of-cover journals.
             int treeSection = Meter.AddTreeItem(2024, 20939, true, -1, SectionType.JOURNAL);
-            Meter.AddItem(new JournalCommut(2025, 20947), treeSection);
-            Meter.AddItem(new JournalKeyValveState(2032, 20949), treeSection);
-            Meter.AddItem(new JournalFlashOutOfCoverUsed(2026, 23116), treeSection);
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true), treeSection);
+            Meter.AddItem(Module1.CreateIndexedJournal17(2032, 20949, true), treeSection);
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 23116, true), treeSection);
 
         }
         #endregion

@@ -34,12 +34,28 @@ namespace dlms_vers_v3
         protected unsafe void GetJournalEventsByRange(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
         {
             BeginRead(Session);
+            AddEntries(ReadRange(Session, obis, StartDT, EndDT), 1, StartDT, EndDT);
+            *pCount = (uint)list.GetCount();
+        }
+
+        // записи профиля за интервал дат; сеанс открывается, если журнал его еще не открыл
+        internal static unsafe VARVALUE_CS ReadRange(SESSION Session, string obis, DATETIME StartDT, DATETIME EndDT)
+        {
+            OpenSession(Session);
             ACCESS_SELECTOR sel = new ACCESS_SELECTOR();
             sel.Selector = 1;
             sel.From = StartDT;
             sel.To = EndDT;
-            AddEntries(new VARVALUE_CS(dll.dlms_GetData(Session, obis, 7, 2, &sel)->VarValue), 1, StartDT, EndDT);
-            *pCount = (uint)list.GetCount();
+            return new VARVALUE_CS(dll.dlms_GetData(Session, obis, 7, 2, &sel)->VarValue);
+        }
+
+        private static void OpenSession(SESSION Session)
+        {
+            if (!JournalSection.isOpenSes)
+            {
+                dll.dlms_OpenSession(Session);
+                JournalSection.isOpenSes = true;
+            }
         }
 
         // чтение журнала по номерам записей, от последней к первой, пока записи не старше начала интервала
@@ -66,11 +82,7 @@ namespace dlms_vers_v3
         private unsafe void BeginRead(SESSION Session)
         {
             list.ClearList();
-            if (!JournalSection.isOpenSes)
-            {
-                dll.dlms_OpenSession(Session);
-                JournalSection.isOpenSes = true;
-            }
+            OpenSession(Session);
             if (ReadSpdsVers)
                 SpdsVers = dll.GetSpdsVers(Session);
             if (ReadScop)

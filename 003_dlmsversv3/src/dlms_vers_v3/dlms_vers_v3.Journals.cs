@@ -101,6 +101,19 @@ namespace dlms_vers_v3
 
         }
 
+        // The parameter number (the first value) marks its item of the list: 1 to 10 the
+        // parameters 10400 to 10409, any other number item 0 (10419).
+        unsafe public override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent jEvent = this.list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, jEvent.DT);
+            long n = jEvent.Values[0];
+            byte* items = (byte*)pValue->VBuffer;
+            for (int i = 0; i <= 10; i++)
+                items[i] = (byte)(i == ((n >= 1 && n <= 10) ? n : 0) ? 1 : 0);
+            Tools.StrToWchar(JournalSpodes.SecToDT(jEvent.Values.Length > 1 ? jEvent.Values[1] : 0), (pValue + 1)->s);
+        }
+
         new public static JJournal CreateJournal(int idItem)
         {
             JJournal j = new JJournal(idItem, 10009, true);
@@ -130,7 +143,7 @@ namespace dlms_vers_v3
         /// This builds the same layout as CreateJournal, but the caption and visibility come from
         /// the caller instead of being fixed.
         /// </summary>
-        new public static JJournal CreateJournal_1_9(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        new public static JJournal CreateJournal_1_9(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             JJournal j = new JJournal(idItem, captID, visible);
 
@@ -156,7 +169,7 @@ namespace dlms_vers_v3
     class JournalsQualityNewGost
     {
 
-        public static JJournal CreateJournalDiffU_208(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalDiffU_208(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             string[] dbl = { "F2", "F3", "F3", "F3", "F3", "F3", "F2" };
             JJournal j = new JJournal(idItem, captID, visible);
@@ -180,7 +193,7 @@ namespace dlms_vers_v3
         }
 
 
-        public static JJournal CreateJournalDiffU_308(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalDiffU_308(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             string[] dbl = { "F2", "F3", "F3", "F3", "F3", "F3", "F2" };
             JJournal j = new JJournal(idItem, captID, visible);
@@ -211,7 +224,7 @@ namespace dlms_vers_v3
         }
 
 
-        public static JJournal CreateJournalUpU(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalUpU(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             string[] dbl = { "F3", "F3", "F3", "F3", "F3", "F2" };
             JJournal j = new JJournal(idItem, captID, visible);
@@ -230,7 +243,7 @@ namespace dlms_vers_v3
             return j;
         }
 
-        public static JJournal CreateJournalBreakU(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalBreakU(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             JJournal j = new JJournal(idItem, captID, visible);
 
@@ -241,7 +254,7 @@ namespace dlms_vers_v3
             return j;
         }
 
-        public static JJournal CreateJournalBreakTimes(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalBreakTimes(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
 
             JJournal j = new JJournal(idItem, captID, visible);
@@ -252,7 +265,7 @@ namespace dlms_vers_v3
             return j;
         }
 
-        public static JJournal CreateJournalBreakCounts(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static JJournal CreateJournalBreakCounts(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
 
             JJournal j = new JJournal(idItem, captID, visible);
@@ -273,6 +286,38 @@ namespace dlms_vers_v3
             Init(CaptionID, SourceID);
             _obis = obis;
             _list = new JournalEventDiffList();
+        }
+
+        // Each entry: its start, the time it ended (the first date-time column), then its values.
+        unsafe public override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            _list.ClearList();
+            dlms_vers.VARVALUE_CS rows = JournalSpodes.ReadRange(Session, _obis, StartDT, EndDT);
+            for (int i = rows.Items.Length - 1; i >= 0; i--)
+            {
+                dlms_vers.VARVALUE_CS[] cols = rows.Items[i].Items;
+                DateTime start = CfgValue.ToDate(cols[0].Bytes), end = start;
+                System.Collections.Generic.List<double> values = new System.Collections.Generic.List<double>();
+                for (int c = 1; c < cols.Length; c++)
+                {
+                    if (cols[c].Bytes == null)
+                        values.Add(cols[c].DoubleValue);
+                    else if (end == start)
+                        end = CfgValue.ToDate(cols[c].Bytes);
+                }
+                _list.AddEvent(new JournalEventDifU(start, end, values.ToArray()));
+            }
+            *pCount = (uint)_list.GetCount();
+        }
+
+        // The date column shows when the event ended, the others its values.
+        unsafe public override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEventDifU ev = this._list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, ev.StartDT);
+            Tools.SetDateToBuffer((DATETIME*)pValue->VBuffer, ev.EndDT);
+            for (int i = 1; i < Count; i++)
+                *(double*)pValue[i].VBuffer = ev.Values[i - 1];
         }
 
         unsafe public override void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)
@@ -297,6 +342,30 @@ namespace dlms_vers_v3
             _obis = obis;
             _id = id;
             _list = new JournalEventYearBreakList();
+        }
+
+        // Each entry: its time, the time the supply was off (seconds) and the number of breaks.
+        unsafe public override void GetJournalEvents(SESSION Session, DATETIME StartDT, DATETIME EndDT, uint* pCount, void* pProcessCallBack)
+        {
+            _list.ClearList();
+            dlms_vers.VARVALUE_CS rows = JournalSpodes.ReadRange(Session, _obis, StartDT, EndDT);
+            for (int i = rows.Items.Length - 1; i >= 0; i--)
+            {
+                dlms_vers.VARVALUE_CS[] cols = rows.Items[i].Items;
+                _list.AddEvent(new JournalEventYearBreak(CfgValue.ToDate(cols[0].Bytes), cols.Length > 1 ? cols[1].IntValue : 0, cols.Length > 2 ? cols[2].IntValue : 0));
+            }
+            *pCount = (uint)_list.GetCount();
+        }
+
+        // _id 0 shows the time off as hours, minutes and seconds, 1 the number of breaks.
+        unsafe public override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEventYearBreak jEvent = this._list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, jEvent.Dt);
+            if (_id == 0)
+                Tools.StrToWchar(JournalSpodes.SecToDT(jEvent.BreakTime), pValue->s);
+            else
+                *(long*)pValue->VBuffer = jEvent.BreakCount;
         }
 
         unsafe public override void GetJournalEventCode(int EventID, DATETIME* pEventDT, long* pCode)

@@ -1,12 +1,46 @@
+using Zaltetra;
 using System.Runtime.InteropServices;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3
 {
+    /// <summary>
+    /// The handlers of a limiter (class 71) bound by the parameter's ObisCode: its normal
+    /// threshold (attribute 4) as the meter holds it, and the least times over and under the
+    /// threshold (attributes 6 and 7, seconds) as the two values of one parameter.
+    /// </summary>
     partial class LimPParam
     {
         public LimPParam()
         { }
+
+        public static unsafe void ReadNormalValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 71, 4).IntValue);
+        }
+
+        public static unsafe void ReadNormalValueString(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetText(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 71, 4).Display(false));
+        }
+
+        public static unsafe void WriteNormalValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 71, 4, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        public static unsafe void ReadThresholdValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 71, 6).IntValue);
+            CfgValue.SetLong(configRequest.GetValue(1), CfgValue.Read(Session, sender.ObisCode, 71, 7).IntValue);
+        }
+
+        public static unsafe void WriteThresholdValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            for (int i = 0; i < 2; i++)
+                if (configRequest.GetValue(i) != null)
+                    CfgValue.Write(Session, sender.ObisCode, 71, (byte)(6 + i), dlms_vers.DLMS_TYPE.DoubleLongUnsigned, CfgValue.GetLong(configRequest.GetValue(i)));
+        }
     }
    
     partial class CLimUItem : ConfigItem 
@@ -137,6 +171,59 @@ namespace dlms_vers_v3
             grp.AddParametr(Zone);
         }
         
+        /// <summary>
+        /// The power limit: the limiter's normal threshold in watts shown in kilowatts.
+        /// </summary>
+        protected static unsafe void ReadLimP(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetDouble(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 71, 4).DoubleValue / 1000);
+        }
+
+        protected static unsafe void WriteLimP(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 71, 4, (long)System.Math.Round(CfgValue.GetDouble(configRequest.GetValue(0)) * 1000));
+        }
+
+        /// <summary>
+        /// The limits held in registers (class 3), with their scaler.
+        /// </summary>
+        protected static unsafe void ReadValueTan(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        protected static unsafe void WriteValueTan(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        protected static unsafe void FictReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        protected static unsafe void FictWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        protected static unsafe void ReadValueUI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        protected static unsafe void WriteValueUI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// The limiter's normal threshold as a number.
+        /// </summary>
+        protected static unsafe void ReaValueUILim(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetDouble(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 71, 4).DoubleValue);
+        }
     }
     partial class CLimUItem_spds2 : CLimUItem
     {

@@ -231,6 +231,21 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
+        /// One bit of a number the meter holds, and the number written back with that bit
+        /// changed.
+        /// </summary>
+        public static long ReadBit(SESSION Session, string obis, byte ic, byte attr, int bit)
+        {
+            return Read(Session, obis, ic, attr).IntValue >> bit & 1;
+        }
+
+        public static void WriteBit(SESSION Session, string obis, byte ic, byte attr, int bit, long value)
+        {
+            long number = Read(Session, obis, ic, attr).IntValue & ~(1L << bit);
+            WriteSameType(Session, obis, ic, attr, number | (value & 1) << bit);
+        }
+
+        /// <summary>
         /// Writes a number into the attribute, keeping the type the meter gives it.
         /// </summary>
         public static void WriteSameType(SESSION Session, string obis, byte ic, byte attr, long number)

@@ -9,7 +9,7 @@ using System.IO.Ports;
 
 namespace v1
 {
-    partial class CurrentStateItemSpds
+    unsafe partial class CurrentStateItemSpds
     {
         public static StateItem GetItemSpds(Int32 idItem)
         {
@@ -113,18 +113,18 @@ namespace v1
             return item;
         }
 
-        private static int CompareGRAFByTime(GRAF x, GRAF y)
+        private static int CompareGRAFByTime(dlms_vers_v1.GRAF x, dlms_vers_v1.GRAF y)
         {
             // Compares by minutes since midnight, so 07:30 (450) sorts before 12:05 (725); equal
             // times compare as 0 and keep no particular order in List.Sort.
             return (x.hh * 60 + x.mm).CompareTo(y.hh * 60 + y.mm);
         }
-        private static List<SesonValue> ConvertReadStringToSesons(List<string> list)
+        private static List<dlms_vers_v1.SesonValue> ConvertReadStringToSesons(List<string> list)
         {
-            List<SesonValue> list2 = new List<SesonValue>();
+            List<dlms_vers_v1.SesonValue> list2 = new List<dlms_vers_v1.SesonValue>();
             for (int num = 0; num < list.Count; num++)
             {
-                SesonValue item = new SesonValue(list[num]);
+                dlms_vers_v1.SesonValue item = new dlms_vers_v1.SesonValue(list[num]);
                 // Records for which isnull() is true are dropped, so the result may be shorter
                 // than the input. An empty input gives an empty list.
                 if (!item.isnull())

@@ -487,60 +487,6 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Forty-two numeric columns shown with four decimals, followed by the common final text
-    /// column. The source reads the start-of-year object.
-    /// </summary>
-    internal static Zaltetra.Journal.JJournal CreateBeginYearJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
-    {
-        Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20192, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20193, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20194, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20195, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20196, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20201, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20202, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20203, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20204, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20205, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20206, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20207, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20208, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20213, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20214, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20215, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20216, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20217, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20218, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20219, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20220, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20225, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20226, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20227, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20228, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20229, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20230, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20231, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20232, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20237, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20238, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20239, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20240, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20241, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20242, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20243, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20244, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20249, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20250, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20251, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20252, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(20253, "F4", Zaltetra.Journal.JEventValue.ViewerTypes.DoubleTextBox));
-        jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10204, "", Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
-        jJournal.AddJSource(new dlms_vers_v3.JournalOnBeginYear207(20191, 1, "0.0.99.98.14.255", 3, -1, 512));
-        return jJournal;
-    }
-
-    /// <summary>
     /// Throws or dereferences null if the device ID is not known to SupportMeters, because the
     /// result of GetMeter is used without a check.
     /// </summary>

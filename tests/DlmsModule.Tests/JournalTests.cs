@@ -235,5 +235,22 @@ namespace DlmsModule.Tests
 			Assert.Equal(new[] { "01.12 00:00|7" }, Events(JournalsQualityNewGost.CreateJournalBreakCounts(2006, 20037), 0, D(1), D(2)));
 			Assert.Empty(Events(JournalsQualityNewGost.CreateJournalUpU(2014, 20001), 0, D(2), D(3)));
 		}
+
+		[Fact]
+		public void BeginYearJournalPlacesEachObjectsValueByTheProfilesColumns()
+		{
+			CosemConst.MeterSettList.FileName = System.IO.Path.GetTempFileName();
+			CosemConst.MeterSettList.Settings.SList.Clear();
+			meter.Set("0.0.96.1.1.255", 1, 2, "oct \"Oblatia\"");
+			meter.Set("0.0.96.1.2.255", 1, 2, "oct \"CE2085:1\"");
+			meter.Set("1.0.1.8.0.255", 3, 3, "struct(i8 0, enum 30)");
+			meter.Set("1.0.1.8.1.255", 3, 3, "struct(i8 1, enum 30)");
+			meter.Set("0.0.99.98.14.255", 7, 3, "array(struct(u16 8, hex 0000010000FF, i8 2, u16 0), struct(u16 3, hex 0100010801FF, i8 2, u16 0), struct(u16 3, hex 0100010800FF, i8 2, u16 0), struct(u16 3, hex 0000600802FF, i8 2, u16 0))");
+			Profile("0.0.99.98.14.255", "2027-01-01T00:00:00, u32 5000, u32 1234567, u32 3725");
+
+			string[] columns = Events(Module1.CreateBeginYearJournal(2019, 23111, true), 1, new DateTime(2026, 12, 31), new DateTime(2027, 1, 2))[0].Split('|');
+			Assert.Equal(new[] { "01.01 00:00", "1234.5670", "50.0000", "0.0000" }, new[] { columns[0], columns[1], columns[2], columns[3] });
+			Assert.Equal("1:02:05", columns[43]);
+		}
 	}
 }

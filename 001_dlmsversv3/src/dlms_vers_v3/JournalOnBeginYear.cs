@@ -1,4 +1,5 @@
 using System;
+using Zaltetra;
 
 namespace dlms_vers_v3
 {
@@ -21,26 +22,22 @@ namespace dlms_vers_v3
 			Zaltetra.Journal.JournalEvent eve = list.GetEvent(EventID);
 			Zaltetra.Tools.SetDateToBuffer(pEventDT, eve.DT);
 
-			// Value cells are 16 bytes apart; the text buffer pointer of each cell is stored 12
-			// bytes into it, so cell i starts at 12 + 16*i.
-			byte* pv = (byte*)pValue + 12;
-			// Cells 1..66 take FloatValues[1..66]; FloatValues[0] is never shown here, and cells
+			// Cells 0..65 take FloatValues[1..66]; FloatValues[0] is never shown here, and cells
 			// past the array length show "---".
-			for (int i = 1; i < 67; pv += 16, i++)
+			for (int i = 1; i < 67; i++)
 			{
 				if (eve.FloatValues.Length > i)
 				{
 					// Raw values are scaled by 1/100000 and printed with four decimals, e.g.
 					// 123456789 becomes "1234.5679".
 					var value = eve.FloatValues[i] / 100000.0;
-					Zaltetra.Tools.StrToWchar(value.ToString("F4"), *(int*)pv);
+					Zaltetra.Tools.StrToWchar(value.ToString("F4"), pValue[i - 1].s);
 				}
 				else
-					Zaltetra.Tools.StrToWchar("---", *(int*)pv);
+					Zaltetra.Tools.StrToWchar("---", pValue[i - 1].s);
 			}
-			// Offset 1068 is cell 66 (12 + 66*16), right after the last value cell; it holds the
-			// time from Values[0].
-			Zaltetra.Tools.StrToWchar(SecToDT(eve.Values[0]), *(int*)((byte*)pValue + 1068));
+			// Cell 66, right after the last value cell, holds the time from Values[0].
+			Zaltetra.Tools.StrToWchar(SecToDT(eve.Values[0]), pValue[66].s);
         }
     }
 }

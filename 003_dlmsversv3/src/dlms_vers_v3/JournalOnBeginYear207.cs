@@ -36,6 +36,33 @@ namespace dlms_vers_v3
             this.scaler = 1;
         }
 
+        // загрузка объектов захвата профиля со множителями регистров
+        protected override void LoadCaptureObjects(SESSION Session)
+        {
+            prfObjs.LoadCaptureList(Session, ProfileObject(), true);
+        }
+
+        /// <summary>
+        /// Each item's value from the profile column that holds its object: the raw number scaled
+        /// by its register's scaler and divided by the item's divisor, 0 when the profile lacks
+        /// the object; the last item, the work time, is shown as hours, minutes and seconds.
+        /// </summary>
+        public unsafe override void GetJournalEventDesc(int EventID, DATETIME* pEventDT, EVENT_VALUE* pValue, uint Count)
+        {
+            JournalEvent ev = list.GetEvent(EventID);
+            Tools.SetDateToBuffer(pEventDT, ev.DT);
+            ItemWithCosemObj[] items = CreateOnEndYear207Obises();
+            for (int i = 0; i < items.Length && i < Count; i++)
+            {
+                int col = FindValueIdInJournalObises(prfObjs.captureList, items[i]);
+                double value = col >= 1 && col <= ev.FloatValues.Length ? ev.FloatValues[col - 1] * System.Math.Pow(10, prfObjs.captureList[col].Scaler) / items[i].Scaler : 0;
+                if (i < items.Length - 1)
+                    *(double*)pValue[i].VBuffer = value;
+                else
+                    Tools.StrToWchar(SecToDT((long)value), pValue[i].s);
+            }
+        }
+
         //инициализация объектов чтения журнала
         private ItemWithCosemObj[] CreateOnEndYear207Obises()
         {

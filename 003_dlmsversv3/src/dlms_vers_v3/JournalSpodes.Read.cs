@@ -49,7 +49,7 @@ namespace dlms_vers_v3
             return new VARVALUE_CS(dll.dlms_GetData(Session, obis, 7, 2, &sel)->VarValue);
         }
 
-        private static void OpenSession(SESSION Session)
+        internal static void OpenSession(SESSION Session)
         {
             if (!JournalSection.isOpenSes)
             {
@@ -91,6 +91,20 @@ namespace dlms_vers_v3
                 V0 = dll.Info.Skop.V0;
                 V1 = dll.Info.Skop.V1;
             }
+            if (NeedLoadCaptureObj)
+                LoadCaptureObjects(Session);
+        }
+
+        // журнал, которому нужны объекты захвата профиля, загружает их здесь
+        protected virtual void LoadCaptureObjects(SESSION Session)
+        {
+        }
+
+        // профиль журнала как объект COSEM (класс 7)
+        protected CosemConst.CosemObjectM ProfileObject()
+        {
+            string[] g = obis.Split('.');
+            return new CosemConst.CosemObjectM(7, new CosemConst.ObisCodeM(int.Parse(g[0]), int.Parse(g[1]), int.Parse(g[2]), int.Parse(g[3]), int.Parse(g[4]), int.Parse(g[5])), 0);
         }
 
         // Entries are taken from the last to the first and each put in front, so the list runs

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zaltetra;
-using Zaltetra.Prot;
-using Zaltetra.Comm;
-using Zaltetra.Device;
 using Zaltetra.Data;
-using Zaltetra.Properties;
 using CosemConst;
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v3
 {

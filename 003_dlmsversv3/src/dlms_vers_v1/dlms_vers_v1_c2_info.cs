@@ -46,24 +46,24 @@ namespace dlms_vers_v3 {
         /// ContructorGetItemSpds
         /// </summary>
         /// <param name="idItem"> индентификатор итема </param>
-        public static Zaltetra.State.StateItem GetItemSpds(int idItem, bool visible) {
+        public static unsafe Zaltetra.State.StateItem GetItemSpds(int idItem, bool visible) {
             Zaltetra.State.StateItem a1 = GetItem(idItem, GetStateEventExecuteSpds);
             a1.Visible = visible;
             return a1;
         }
-        public static Zaltetra.State.StateItem GetItem208SmpC2(int idItem) {
+        public static unsafe Zaltetra.State.StateItem GetItem208SmpC2(int idItem) {
             return GetItem(idItem, GetStateEventExecute208SmpC2);
         }
-        public static Zaltetra.State.StateItem GetItem208SmpS7(int idItem) {
+        public static unsafe Zaltetra.State.StateItem GetItem208SmpS7(int idItem) {
             return GetItem(idItem, GetStateEventExecute208SmpS7);
         }
-        public static Zaltetra.State.StateItem GetItem308Iec(int idItem) {
+        public static unsafe Zaltetra.State.StateItem GetItem308Iec(int idItem) {
             return GetItem(idItem, GetStateEventExecute308Iec);
         }
-        public static Zaltetra.State.StateItem GetItemDlms(int idItem) {
+        public static unsafe Zaltetra.State.StateItem GetItemDlms(int idItem) {
             return GetItem(idItem, GetStateEventExecuteDlms);
         }
-        public static Zaltetra.State.StateItem GetItem308Smp(int idItem) {
+        public static unsafe Zaltetra.State.StateItem GetItem308Smp(int idItem) {
             return GetItem(idItem, GetStateEventExecute308Smp);
         }
         /// <summary>
@@ -209,7 +209,7 @@ namespace dlms_vers_v3 {
         /// 10400..10407. Viewer indexes come from AddViewer, so the order in which viewers are
         /// added decides which list each parameter uses.
         /// </summary>
-        static void AddGroupQualState(Zaltetra.State.StateItem fixedState) {
+        static unsafe void AddGroupQualState(Zaltetra.State.StateItem fixedState) {
             Zaltetra.Config.z s = new Zaltetra.Config.z();
             s.AddItem(10419, 1);
             s.AddItem(20446, 1);
@@ -244,7 +244,7 @@ namespace dlms_vers_v3 {
         /// For the 208 port there is one parameter holding two values (20711 and 20712), so the
         /// same viewer is added twice, once per value.
         /// </summary>
-        static void AddGroupUState208(Zaltetra.State.StateItem fixedState) {
+        static unsafe void AddGroupUState208(Zaltetra.State.StateItem fixedState) {
             Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
             int s1 = fixedState.AddViewer(s0);
 
@@ -266,7 +266,7 @@ namespace dlms_vers_v3 {
         /// For the 308 port there is one parameter per phase, with captions 20714..20716, and each
         /// has two values.
         /// </summary>
-        static void AddGroupUState308(Zaltetra.State.StateItem fixedState) {
+        static unsafe void AddGroupUState308(Zaltetra.State.StateItem fixedState) {
             Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
 
             int s1 = fixedState.AddViewer(s0);
@@ -296,7 +296,7 @@ namespace dlms_vers_v3 {
         /// four single-value parameters, 23962..23965. The third holds two, 20793..20794. All of
         /// them use the same numeric viewer.
         /// </summary>
-        public static Zaltetra.State.StateItem GetItem(int idItem, int captId, bool visible) {
+        public static unsafe Zaltetra.State.StateItem GetItem(int idItem, int captId, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captId, visible);
 
             Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
@@ -342,7 +342,7 @@ namespace dlms_vers_v3 {
     #endregion
     #region Срабатывание встроенного реле
     partial class StateItemSpodesRele1_9 {
-        public static Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
+        public static unsafe Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
 
             Zaltetra.Config.z s = new Zaltetra.Config.z();
@@ -409,7 +409,7 @@ namespace dlms_vers_v3 {
             a.AddGroup(group3);
             return a;
         }
-        public static Zaltetra.State.StateItem GetItem_6_18(int idItem, int captID, bool visible) {
+        public static unsafe Zaltetra.State.StateItem GetItem_6_18(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
 
             Zaltetra.State.StateGroup HeadGroup;
@@ -485,7 +485,7 @@ namespace dlms_vers_v3 {
         /// Adds four parameters with consecutive captions, starting at firstParametrCaption, and
         /// each uses viewer 0. Viewer 0 is the 0..50 viewer that the item adds first.
         /// </summary>
-        public static Zaltetra.State.StateGroup GetGroup(int groupCaptionId, int firstParametrCaption) {
+        public static unsafe Zaltetra.State.StateGroup GetGroup(int groupCaptionId, int firstParametrCaption) {
             Zaltetra.State.StateGroup group = new Zaltetra.State.StateGroup(groupCaptionId);
             group.AddValue(6002);
             group.OnGetGroupValue += GetPeredEventExecute;
@@ -510,7 +510,7 @@ namespace dlms_vers_v3 {
     #endregion
     #region Переход на зимнее/летнее время
     partial class PushStateItem {
-        public static Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
+        public static unsafe Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
             Zaltetra.State.StateGroup group = new Zaltetra.State.StateGroup(20152);
             group.AddValue(6002);

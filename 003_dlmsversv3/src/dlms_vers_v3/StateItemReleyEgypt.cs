@@ -6,8 +6,7 @@ using dlms_vers;
 using CosemConst;
 using Zaltetra.Journal;
 using Zaltetra;
-using dlms_vers.Classes;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v3
 {
@@ -17,7 +16,12 @@ namespace dlms_vers_v3
         /// Builds the status item for one disconnect relay; relayNumber 0..3 selects which read
         /// handler fills the group, and any other value leaves the group with no handler.
         /// </summary>
-        public static StateItem GetItem(Int32 idItem, Int32 captID, int relayNumber, Boolean visible)
+        public static StateItem GetItem(Int32 idItem, Int32 captID, int relayNumber)
+        {
+            return GetItem(idItem, captID, relayNumber, true);
+        }
+
+        public static unsafe StateItem GetItem(Int32 idItem, Int32 captID, int relayNumber, Boolean visible)
         {
             StateGroup sg;
             var si = new StateItem(idItem, captID, visible);
@@ -102,6 +106,52 @@ namespace dlms_vers_v3
             return si;
         }
 
+        /// <summary>
+        /// Reads the relay's mode, output and control state (ReadOutputState; a relay whose
+        /// disconnect control the meter lacks is not available), the bits of its register
+        /// monitor and its output logic (bit relayNumb of 0.0.96.3.2.255), and fills the page's
+        /// five parameters: mode, output, logic, monitor bits, control state.
+        /// </summary>
+        static unsafe void GetReleState(object sender, Int32 relayNumb, SESSION Session, List<IntPtr> values, void* pProcessCallBack, Boolean* IsOpenSes)
+        {
+            CosemObjectM[] monitors = { CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S1, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S2, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S3, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S4 };
+            CosemObjectM[] pss = { CeX07_Obises.CeX07.DISCONNECT_CTRL_REL_S1, CeX07_Obises.CeX07.DISCONNECT_CTRL_REL_S2, CeX07_Obises.CeX07.DISCONNECT_CTRL_REL_S3, CeX07_Obises.CeX07.DISCONNECT_CTRL_REL_S4 };
+            StateValue.Open(Session, IsOpenSes);
+            Boolean releAvailable = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, pss[relayNumb], (Byte)2) != null;
+            Int32 modeTM, controlState, outputState;
+            ReadOutputState(Session, relayNumb, releAvailable, &modeTM, &controlState, &outputState);
+            VARVALUE_CS monitor = StateValue.Read(Session, monitors[relayNumb]);
+            VARVALUE_CS logic = StateValue.Read(Session, new CosemObjectM(1, new ObisCodeM(0, 0, 96, 3, 2, 255), 0));
+            foreach (IntPtr p in values)
+            {
+                VALUE* value = StateSection.GetValue(p);
+                Byte* buffer = (Byte*)value->VBuffer;
+                for (int i = 0; i < value->VSize && value->VType == 4; i++)
+                    buffer[i] = 0;
+                switch (value->ParameterID)
+                {
+                    case 0:
+                        SetOutputValue(modeTM, buffer);
+                        break;
+                    case 1:
+                        SetOutputValue(outputState, buffer);
+                        break;
+                    case 2:
+                        SetLogicValue(logic == null ? 2 : (Int32)(logic.IntValue >> relayNumb) & 1, buffer);
+                        break;
+                    case 3:
+                        if (monitor == null)
+                            continue;
+                        SetMonitorValue((UInt32)monitor.IntValue, buffer);
+                        break;
+                    case 4:
+                        CfgValue.SetLong(value, controlState);
+                        continue;
+                }
+                value->State = 1;
+            }
+        }
+
         static unsafe void GetReleState_1(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, Boolean* IsOpenSes)
         {
             GetReleState(sender, 0, Session, values, pProcessCallBack, IsOpenSes);
@@ -153,10 +203,8 @@ namespace dlms_vers_v3
                 else if (mdTM == 0)
                 {
                     *controlState = 3;
-                    // The output state is taken from a fixed byte offset in the returned block, so
-                    // this depends on the layout of the unmanaged result.
                     DLMSClasses* DLMS_out = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, pss[relayNumb], (Byte)2);
-                    *outputState = ((Byte*)DLMS_out)[18074];
+                    *outputState = DLMS_out->Disconnect.OutputState;
                 }
                 else if(mdTM == 255)
                 {
@@ -180,14 +228,13 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
-        /// Builds the logical name from the relay index, e.g. relay 2 gives "0.2.96.4.2.255"; the
-        /// value is read at byte offset 32 of the result block.
+        /// Builds the logical name from the relay index, e.g. relay 2 gives "0.2.96.4.2.255".
         /// </summary>
         static unsafe int ReadModeTm(SESSION Session, Int32 relayNumb)
         {
             string disconnectCtrl = "0." + relayNumb + ".96.4.2" + ".255";
             DLMSClasses* DLMS_outMode = dlms_vers.Prot.dll.dlms_GetData(Session, disconnectCtrl, 1, 2);
-            VARVALUE_CS mdTm = new VARVALUE_CS(*(VarValue*)((Byte*)DLMS_outMode + 32));
+            VARVALUE_CS mdTm = new VARVALUE_CS(DLMS_outMode->VarValue);
             return (int)mdTm.IntValue;
         }
 
@@ -204,13 +251,13 @@ namespace dlms_vers_v3
             pss[3] = CeX07_Obises.CeX07.DISCONNECT_CTRL_REL_S4;
 
             DLMSClasses* DLMS_out = dlms_vers.Prot.dll.dlms_GetData(Session, "0.0.96.4.4.255", 1, 2);
-            VARVALUE_CS onMode = new VARVALUE_CS(*(VarValue*)((Byte*)DLMS_out + 32));
+            VARVALUE_CS onMode = new VARVALUE_CS(DLMS_out->VarValue);
             Int32 onOffState = ((Int32)onMode.IntValue >> (int)relayNumb) & 1;
 
             DLMSClasses* DLMS_outLoc = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, pss[relayNumb], (Byte)2);
             // When the flag byte is 1 the control state follows the on/off bit directly; otherwise
             // it is inverted.
-            if (((Byte*)DLMS_outLoc)[18074] == 1)
+            if (DLMS_outLoc->Disconnect.OutputState == 1)
             {
                 Int32 valControlState = onOffState == 1 ? 1 : 0;
                 *controlState = valControlState;
@@ -221,9 +268,9 @@ namespace dlms_vers_v3
                 *controlState = valControlState;
             }
          
-            // A second read of attribute 3 supplies the output flag from the next byte offset.
+            // A second read, of attribute 3, supplies the control state.
             DLMS_outLoc = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, pss[relayNumb], (Byte)3);
-            *outputOn = ((Byte*)DLMS_outLoc)[18075];
+            *outputOn = DLMS_outLoc->Disconnect.ControlState;
         }
 
         /// <summary>

@@ -1,6 +1,10 @@
+using System;
+using System.Collections.Generic;
+using Zaltetra;
 using Zaltetra.Config;
 using Zaltetra.State;
 using dlms_vers;
+using CeX07 = CeX07_Obises.CeX07;
 
 namespace dlms_vers_v3
 {
@@ -56,6 +60,43 @@ namespace dlms_vers_v3
             stateGroup1.OnGetGroupValue += GetReleStateBlock6_18_EventExecute;
             stateItem.AddGroup(stateGroup1);
             return stateItem;
+        }
+
+        /// <summary>
+        /// The load relay's disconnect control: its control state (attribute 3: disconnected,
+        /// connected, ready for reconnection) for the first parameter, its control mode
+        /// (attribute 4) for the second, and for a third (the 1_9 page) the relay's operations
+        /// counted.
+        /// </summary>
+        protected static unsafe void GetReleState_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateValue.Open(Session, IsOpenSes);
+            foreach (IntPtr p in values)
+            {
+                int parametr = StateValue.Parametr(p);
+                VARVALUE_CS value = parametr == 2 ? StateValue.Read(Session, CeX07.LOAD_RELAY_COUNTER) : StateValue.Read(Session, CeX07.DISCONNECT_CTRL_REL_LOAD, (byte)(parametr + 3));
+                if (value == null)
+                    continue;
+                if (parametr == 2)
+                    CfgValue.SetLong(StateSection.GetValue(p), value.IntValue);
+                else
+                    StateValue.SetItem(p, value.IntValue);
+            }
+        }
+
+        /// <summary>
+        /// The block state of the load relay: the value of its register monitor's data object
+        /// (0.0.96.91.10.255), one item per state.
+        /// </summary>
+        protected static unsafe void GetReleStateBlock6_18_EventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateValue.Open(Session, IsOpenSes);
+            VARVALUE_CS value = StateValue.Read(Session, CeX07.REGISTR_MONITOR_REL_LOAD);
+            foreach (IntPtr p in values)
+            {
+                if (value != null)
+                    StateValue.SetItem(p, value.IntValue);
+            }
         }
     }
 }

@@ -178,6 +178,14 @@ namespace dlms_vers
         }
 
         /// <summary>
+        /// The form for an object of the module's tables (its class and logical name).
+        /// </summary>
+        public unsafe DLMSClasses* dlms_GetDataWithoutErrOnNullData(SESSION Session, CosemConst.CosemObjectM obj, byte attr)
+        {
+            return dlms_GetDataWithoutErrOnNullData(Session, obj.Obis.ToString(), (byte)obj.Ic, attr);
+        }
+
+        /// <summary>
         /// Writes the value of dlms_un to attribute attrIndex of the object; throws when the meter
         /// refuses it.
         /// </summary>

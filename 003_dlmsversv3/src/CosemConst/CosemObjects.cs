@@ -71,6 +71,11 @@ namespace CosemConst
             Obis = obis;
             Scaler = scaler;
         }
+
+        public CosemObjectM(ObisCodeM obis, int ic)
+            : this(ic, obis, 0)
+        {
+        }
     }
 
     /// <summary>

@@ -5,12 +5,13 @@ using System.Text.RegularExpressions;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
+using Zaltetra;
 using Zaltetra.Data;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3
 {
-	internal partial class DataPrfSpds2
+	internal unsafe partial class DataPrfSpds2
 	{
 		public DataItem CreateItemPrf(int id, int captID, bool visible)
 		{
@@ -32,7 +33,7 @@ namespace dlms_vers_v3
 				i++;
 			}
 			while (i < 6);
-			this.PrfDataObjectsArray = new PrfDataObject[6];
+			this.PrfDataObjectsArray = new PrfObject[6];
 			dataItem.OnGetDataInfo += new GetDataInfoEventHandler(this.GetProfDataInfo);
 			dataItem.OnGetData += new GetDataItemEventHandler(this.GetProfData);
 			return dataItem;
@@ -48,32 +49,31 @@ namespace dlms_vers_v3
 			return int.Parse(dlms_vers.Prot.dll.dlms_ReaIC1_Str(Session, "1.0.0.8.4.255")) / 60;
 		}
 
-		private void GetProfMCInfo(object sender, SESSION Session, ref bool IsOpenSes, ref MC_INFO pDesc)
+		private unsafe void GetProfMCInfo(object sender, SESSION Session, bool* IsOpenSes, MC_INFO* pDesc)
 		{
 			DataMC dataMC = (DataMC) sender;
 			if (!Module1.iu)
 			{
-                this.ReadCaptureObjects(Session, ref IsOpenSes);
+                this.ReadCaptureObjects(Session, ref *IsOpenSes);
 				Module1.iu = true;
 			}
-            pDesc.Pqtype = (int)this.PrfDataObjectsArray[dataMC.MCID].Pqtype;
-            pDesc.Group = (int)this.PrfDataObjectsArray[dataMC.MCID].Group;
-            pDesc.Kilo = (int)this.PrfDataObjectsArray[dataMC.MCID].Kilo;
+            pDesc->Pqtype = (int)this.PrfDataObjectsArray[dataMC.MCID].Pqtype;
+            pDesc->Group = (int)this.PrfDataObjectsArray[dataMC.MCID].Group;
+            pDesc->Kilo = (int)this.PrfDataObjectsArray[dataMC.MCID].Kilo;
 		}
 
-		private void GetProfDataInfo(SESSION Session, ref DATA_INFO pDataInfo, ref bool IsOpenSes)
+		private unsafe void GetProfDataInfo(SESSION Session, DATA_INFO* pDataInfo, bool* IsOpenSes)
 		{
 			Module1.iu = false;
-            int num = this.ReadTaver(Session, ref IsOpenSes);
-            pDataInfo.Interval = 1;
-            pDataInfo.IntervalTime = (short)num;
-            pDataInfo.DateFormat = 5;
+            int num = this.ReadTaver(Session, ref *IsOpenSes);
+            pDataInfo->ResFlags = 1;
+            pDataInfo->IntervalTime = (short)num;
+            pDataInfo->DateFormat = 5;
 		}
 
-		private int GetProfileEntriesInUse(SESSION Session, string obis)
+		private unsafe int GetProfileEntriesInUse(SESSION Session, string obis)
 		{
-			IntPtr data = dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7);
-            return Marshal.ReadInt32(data, 0x120);
+            return (int)dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7)->Prof_EntriesInUse;
 		}
 
 		private DateTime FindMinTime(List<CData> datas)
@@ -118,7 +118,7 @@ namespace dlms_vers_v3
 			return time;
 		}
 
-		private static PrfDataObject FindInArray(ObisCode ob, int classId, PrfDataObject[] arr)
+		private static PrfObject FindInArray(CosemConst.ObisCodeM ob, int classId, PrfObject[] arr)
 		{
 			CosemConst.CosemObjectM left = new CosemConst.CosemObjectM(ob, classId);
 			int num2 = arr.Length - 1;
@@ -201,159 +201,159 @@ namespace dlms_vers_v3
             }
 		}
 
-		private PrfDataObject[] GetObisFor208()
+		private PrfObject[] GetObisFor208()
 		{
-            PrfDataObject[] all0_PrfDataObject = new PrfDataObject[0];
-            return all0_PrfDataObject;
+            PrfObject[] all0_PrfObject = new PrfObject[0];
+            return all0_PrfObject;
 		}
 
-		private PrfDataObject[] GetObisFor308()
+		private PrfObject[] GetObisFor308()
 		{
-			PrfDataObject[] objArray = new PrfDataObject[140];
-			objArray[0] = PrfDataObjects.ENERGY_P_PLUS;
-            objArray[1] = PrfDataObjects.ENERGY_P_MINUS;
-            objArray[2] = PrfDataObjects.ENERGY_Q_PLUS;
-            objArray[3] = PrfDataObjects.ENERGY_Q_MINUS;
-            objArray[4] = PrfDataObjects.ENERGY_S_PLUS;
-            objArray[5] = PrfDataObjects.ENERGY_S_MINUS;
-            objArray[6] = PrfDataObjects.FREQU_MIN;
-            objArray[7] = PrfDataObjects.FREQU_MID;
-            objArray[8] = PrfDataObjects.FREQU_MID_KV;
-            objArray[9] = PrfDataObjects.FREQU_MAX;
-            objArray[10] = PrfDataObjects.VOLTA_MIN_L1;
-            objArray[11] = PrfDataObjects.VOLTA_MID_L1;
-            objArray[12] = PrfDataObjects.VOLTA_MID_KV_L1;
-            objArray[13] = PrfDataObjects.VOLTA_MAX_L1;
-            objArray[14] = PrfDataObjects.VOLTA_MIN_L2;
-            objArray[15] = PrfDataObjects.VOLTA_MID_L2;
-            objArray[0x10] = PrfDataObjects.VOLTA_MID_KV_L2;
-            objArray[0x11] = PrfDataObjects.VOLTA_MAX_L2;
-            objArray[0x12] = PrfDataObjects.VOLTA_MIN_L3;
-            objArray[0x13] = PrfDataObjects.VOLTA_MID_L3;
-            objArray[20] = PrfDataObjects.VOLTA_MID_KV_L3;
-            objArray[0x15] = PrfDataObjects.VOLTA_MAX_L3;
-            objArray[0x16] = PrfDataObjects.CURRE_MIN_L1;
-            objArray[0x17] = PrfDataObjects.CURRE_MID_L1;
-            objArray[0x18] = PrfDataObjects.CURRE_MID_KV_L1;
-            objArray[0x19] = PrfDataObjects.CURRE_MAX_L1;
-            objArray[0x1a] = PrfDataObjects.CURRE_MIN_L2;
-            objArray[0x1b] = PrfDataObjects.CURRE_MID_L2;
-            objArray[0x1c] = PrfDataObjects.CURRE_MID_KV_L2;
-            objArray[0x1d] = PrfDataObjects.CURRE_MAX_L2;
-            objArray[30] = PrfDataObjects.CURRE_MIN_L3;
-            objArray[0x1f] = PrfDataObjects.CURRE_MID_L3;
-            objArray[0x20] = PrfDataObjects.CURRE_MID_KV_L3;
-            objArray[0x21] = PrfDataObjects.CURRE_MAX_L3;
-            objArray[0x22] = PrfDataObjects.COS_MIN;
-            objArray[0x23] = PrfDataObjects.COS_MID;
-            objArray[0x24] = PrfDataObjects.COS_MID_KV;
-            objArray[0x25] = PrfDataObjects.COS_MAX;
-            objArray[0x26] = PrfDataObjects.COS_MIN_L1;
-            objArray[0x27] = PrfDataObjects.COS_MID_L1;
-            objArray[40] = PrfDataObjects.COS_MID_KV_L1;
-            objArray[0x29] = PrfDataObjects.COS_MAX_L1;
-            objArray[0x2a] = PrfDataObjects.COS_MIN_L2;
-            objArray[0x2b] = PrfDataObjects.COS_MID_L2;
-            objArray[0x2c] = PrfDataObjects.COS_MID_KV_L2;
-            objArray[0x2d] = PrfDataObjects.COS_MAX_L2;
-            objArray[0x2e] = PrfDataObjects.COS_MIN_L3;
-            objArray[0x2f] = PrfDataObjects.COS_MID_L3;
-            objArray[0x30] = PrfDataObjects.COS_MID_KV_L3;
-            objArray[0x31] = PrfDataObjects.COS_MAX_L3;
-            objArray[50] = PrfDataObjects.POWER_P_MIN;
-            objArray[0x33] = PrfDataObjects.POWER_P_MID;
-            objArray[0x34] = PrfDataObjects.POWER_P_MAX;
-            objArray[0x35] = PrfDataObjects.POWER_P_MID_KV;
-            objArray[0x36] = PrfDataObjects.POWER_P_MIN_L1;
-            objArray[0x37] = PrfDataObjects.POWER_P_MID_L1;
-            objArray[0x38] = PrfDataObjects.POWER_P_MID_KV_L1;
-            objArray[0x39] = PrfDataObjects.POWER_P_MAX_L1;
-            objArray[0x3a] = PrfDataObjects.POWER_P_MIN_L2;
-            objArray[0x3b] = PrfDataObjects.POWER_P_MID_L2;
-            objArray[60] = PrfDataObjects.POWER_P_MID_KV_L2;
-            objArray[0x3d] = PrfDataObjects.POWER_P_MAX_L2;
-            objArray[0x3e] = PrfDataObjects.POWER_P_MIN_L3;
-            objArray[0x3f] = PrfDataObjects.POWER_P_MID_L3;
-            objArray[0x40] = PrfDataObjects.POWER_P_MID_KV_L3;
-            objArray[0x41] = PrfDataObjects.POWER_P_MAX_L3;
-            objArray[0x42] = PrfDataObjects.POWER_Q_MIN;
-            objArray[0x43] = PrfDataObjects.POWER_Q_MID;
-            objArray[0x44] = PrfDataObjects.POWER_Q_MID_KV;
-            objArray[0x45] = PrfDataObjects.POWER_Q_MAX;
-            objArray[70] = PrfDataObjects.POWER_Q_MIN_L1;
-            objArray[0x47] = PrfDataObjects.POWER_Q_MID_L1;
-            objArray[0x48] = PrfDataObjects.POWER_Q_MID_KV_L1;
-            objArray[0x49] = PrfDataObjects.POWER_Q_MAX_L1;
-            objArray[0x4a] = PrfDataObjects.POWER_Q_MIN_L2;
-            objArray[0x4b] = PrfDataObjects.POWER_Q_MID_L2;
-            objArray[0x4c] = PrfDataObjects.POWER_Q_MID_KV_L2;
-            objArray[0x4d] = PrfDataObjects.POWER_Q_MAX_L2;
-            objArray[0x4e] = PrfDataObjects.POWER_Q_MIN_L3;
-            objArray[0x4f] = PrfDataObjects.POWER_Q_MID_L3;
-            objArray[80] = PrfDataObjects.POWER_Q_MID_KV_L3;
-            objArray[0x51] = PrfDataObjects.POWER_Q_MAX_L3;
-            objArray[0x52] = PrfDataObjects.POWER_FULL_MIN;
-            objArray[0x53] = PrfDataObjects.POWER_FULL_MID;
-            objArray[0x54] = PrfDataObjects.POWER_FULL_MAX;
-            objArray[0x55] = PrfDataObjects.POWER_FULL_MID_KV;
-            objArray[0x56] = PrfDataObjects.POWER_FULL_MIN_L1;
-            objArray[0x57] = PrfDataObjects.POWER_FULL_MID_L1;
-            objArray[0x58] = PrfDataObjects.POWER_FULL_MID_KV_L1;
-            objArray[0x59] = PrfDataObjects.POWER_FULL_MAX_L1;
-            objArray[90] = PrfDataObjects.POWER_FULL_MIN_L2;
-            objArray[0x5b] = PrfDataObjects.POWER_FULL_MID_L2;
-            objArray[0x5c] = PrfDataObjects.POWER_FULL_MID_KV_L2;
-            objArray[0x5d] = PrfDataObjects.POWER_FULL_MAX_L2;
-            objArray[0x5e] = PrfDataObjects.POWER_FULL_MIN_L3;
-            objArray[0x5f] = PrfDataObjects.POWER_FULL_MID_L3;
-            objArray[0x60] = PrfDataObjects.POWER_FULL_MID_KV_L3;
-            objArray[0x61] = PrfDataObjects.POWER_FULL_MAX_L3;
-            objArray[0x62] = PrfDataObjects.ENERGY_P_PLUS_L1;
-            objArray[0x63] = PrfDataObjects.ENERGY_P_PLUS_L2;
-            objArray[100] = PrfDataObjects.ENERGY_P_PLUS_L3;
-            objArray[0x65] = PrfDataObjects.ENERGY_P_MINUS_L1;
-            objArray[0x66] = PrfDataObjects.ENERGY_P_MINUS_L2;
-            objArray[0x67] = PrfDataObjects.ENERGY_P_MINUS_L3;
-            objArray[0x68] = PrfDataObjects.ENERGY_Q_PLUS_L1;
-            objArray[0x69] = PrfDataObjects.ENERGY_Q_PLUS_L2;
-            objArray[0x6a] = PrfDataObjects.ENERGY_Q_PLUS_L3;
-            objArray[0x6b] = PrfDataObjects.ENERGY_Q_MINUS_L1;
-            objArray[0x6c] = PrfDataObjects.ENERGY_Q_MINUS_L2;
-            objArray[0x6d] = PrfDataObjects.ENERGY_Q_MINUS_L3;
-            objArray[110] = PrfDataObjects.ENERGY_S_PLUS_L1;
-            objArray[0x6f] = PrfDataObjects.ENERGY_S_PLUS_L2;
-            objArray[0x70] = PrfDataObjects.ENERGY_S_PLUS_L3;
-            objArray[0x71] = PrfDataObjects.ENERGY_S_MINUS_L1;
-            objArray[0x72] = PrfDataObjects.ENERGY_S_MINUS_L2;
-            objArray[0x73] = PrfDataObjects.ENERGY_S_MINUS_L3;
-            objArray[0x74] = PrfDataObjects.POWER_P_FROM_EN;
-            objArray[0x75] = PrfDataObjects.POWER_P_MINUS_FROM_EN;
-            objArray[0x76] = PrfDataObjects.POWER_Q_FROM_EN;
-            objArray[0x77] = PrfDataObjects.POWER_Q_MINUS_FROM_EN;
-            objArray[120] = PrfDataObjects.POWER_S_PLUS;
-            objArray[0x79] = PrfDataObjects.POWER_S_MINUS;
-            objArray[0x7a] = PrfDataObjects.POWER_P_FROM_EN_L1;
-            objArray[0x7b] = PrfDataObjects.POWER_P_MINUS_FROM_EN_L1;
-            objArray[0x7c] = PrfDataObjects.POWER_Q_FROM_EN_L1;
-            objArray[0x7d] = PrfDataObjects.POWER_Q_MINUS_FROM_EN_L1;
-            objArray[0x7e] = PrfDataObjects.POWER_S_PLUS_L1;
-            objArray[0x7f] = PrfDataObjects.POWER_S_MINUS_L1;
-            objArray[0x80] = PrfDataObjects.POWER_P_FROM_EN_L2;
-            objArray[0x81] = PrfDataObjects.POWER_P_MINUS_FROM_EN_L2;
-            objArray[130] = PrfDataObjects.POWER_Q_FROM_EN_L2;
-            objArray[0x83] = PrfDataObjects.POWER_Q_MINUS_FROM_EN_L2;
-            objArray[0x84] = PrfDataObjects.POWER_S_PLUS_L2;
-            objArray[0x85] = PrfDataObjects.POWER_S_MINUS_L2;
-            objArray[0x86] = PrfDataObjects.POWER_P_FROM_EN_L3;
-            objArray[0x87] = PrfDataObjects.POWER_P_MINUS_FROM_EN_L3;
-            objArray[0x88] = PrfDataObjects.POWER_Q_FROM_EN_L3;
-            objArray[0x89] = PrfDataObjects.POWER_Q_MINUS_FROM_EN_L3;
-            objArray[0x8a] = PrfDataObjects.POWER_S_PLUS_L3;
-            objArray[0x8b] = PrfDataObjects.POWER_S_MINUS_L3;
+			PrfObject[] objArray = new PrfObject[140];
+			objArray[0] = PrfObjects.ENERGY_P_PLUS;
+            objArray[1] = PrfObjects.ENERGY_P_MINUS;
+            objArray[2] = PrfObjects.ENERGY_Q_PLUS;
+            objArray[3] = PrfObjects.ENERGY_Q_MINUS;
+            objArray[4] = PrfObjects.ENERGY_S_PLUS;
+            objArray[5] = PrfObjects.ENERGY_S_MINUS;
+            objArray[6] = PrfObjects.FREQU_MIN;
+            objArray[7] = PrfObjects.FREQU_MID;
+            objArray[8] = PrfObjects.FREQU_MID_KV;
+            objArray[9] = PrfObjects.FREQU_MAX;
+            objArray[10] = PrfObjects.VOLTA_MIN_L1;
+            objArray[11] = PrfObjects.VOLTA_MID_L1;
+            objArray[12] = PrfObjects.VOLTA_MID_KV_L1;
+            objArray[13] = PrfObjects.VOLTA_MAX_L1;
+            objArray[14] = PrfObjects.VOLTA_MIN_L2;
+            objArray[15] = PrfObjects.VOLTA_MID_L2;
+            objArray[0x10] = PrfObjects.VOLTA_MID_KV_L2;
+            objArray[0x11] = PrfObjects.VOLTA_MAX_L2;
+            objArray[0x12] = PrfObjects.VOLTA_MIN_L3;
+            objArray[0x13] = PrfObjects.VOLTA_MID_L3;
+            objArray[20] = PrfObjects.VOLTA_MID_KV_L3;
+            objArray[0x15] = PrfObjects.VOLTA_MAX_L3;
+            objArray[0x16] = PrfObjects.CURRE_MIN_L1;
+            objArray[0x17] = PrfObjects.CURRE_MID_L1;
+            objArray[0x18] = PrfObjects.CURRE_MID_KV_L1;
+            objArray[0x19] = PrfObjects.CURRE_MAX_L1;
+            objArray[0x1a] = PrfObjects.CURRE_MIN_L2;
+            objArray[0x1b] = PrfObjects.CURRE_MID_L2;
+            objArray[0x1c] = PrfObjects.CURRE_MID_KV_L2;
+            objArray[0x1d] = PrfObjects.CURRE_MAX_L2;
+            objArray[30] = PrfObjects.CURRE_MIN_L3;
+            objArray[0x1f] = PrfObjects.CURRE_MID_L3;
+            objArray[0x20] = PrfObjects.CURRE_MID_KV_L3;
+            objArray[0x21] = PrfObjects.CURRE_MAX_L3;
+            objArray[0x22] = PrfObjects.COS_MIN;
+            objArray[0x23] = PrfObjects.COS_MID;
+            objArray[0x24] = PrfObjects.COS_MID_KV;
+            objArray[0x25] = PrfObjects.COS_MAX;
+            objArray[0x26] = PrfObjects.COS_MIN_L1;
+            objArray[0x27] = PrfObjects.COS_MID_L1;
+            objArray[40] = PrfObjects.COS_MID_KV_L1;
+            objArray[0x29] = PrfObjects.COS_MAX_L1;
+            objArray[0x2a] = PrfObjects.COS_MIN_L2;
+            objArray[0x2b] = PrfObjects.COS_MID_L2;
+            objArray[0x2c] = PrfObjects.COS_MID_KV_L2;
+            objArray[0x2d] = PrfObjects.COS_MAX_L2;
+            objArray[0x2e] = PrfObjects.COS_MIN_L3;
+            objArray[0x2f] = PrfObjects.COS_MID_L3;
+            objArray[0x30] = PrfObjects.COS_MID_KV_L3;
+            objArray[0x31] = PrfObjects.COS_MAX_L3;
+            objArray[50] = PrfObjects.POWER_P_MIN;
+            objArray[0x33] = PrfObjects.POWER_P_MID;
+            objArray[0x34] = PrfObjects.POWER_P_MAX;
+            objArray[0x35] = PrfObjects.POWER_P_MID_KV;
+            objArray[0x36] = PrfObjects.POWER_P_MIN_L1;
+            objArray[0x37] = PrfObjects.POWER_P_MID_L1;
+            objArray[0x38] = PrfObjects.POWER_P_MID_KV_L1;
+            objArray[0x39] = PrfObjects.POWER_P_MAX_L1;
+            objArray[0x3a] = PrfObjects.POWER_P_MIN_L2;
+            objArray[0x3b] = PrfObjects.POWER_P_MID_L2;
+            objArray[60] = PrfObjects.POWER_P_MID_KV_L2;
+            objArray[0x3d] = PrfObjects.POWER_P_MAX_L2;
+            objArray[0x3e] = PrfObjects.POWER_P_MIN_L3;
+            objArray[0x3f] = PrfObjects.POWER_P_MID_L3;
+            objArray[0x40] = PrfObjects.POWER_P_MID_KV_L3;
+            objArray[0x41] = PrfObjects.POWER_P_MAX_L3;
+            objArray[0x42] = PrfObjects.POWER_Q_MIN;
+            objArray[0x43] = PrfObjects.POWER_Q_MID;
+            objArray[0x44] = PrfObjects.POWER_Q_MID_KV;
+            objArray[0x45] = PrfObjects.POWER_Q_MAX;
+            objArray[70] = PrfObjects.POWER_Q_MIN_L1;
+            objArray[0x47] = PrfObjects.POWER_Q_MID_L1;
+            objArray[0x48] = PrfObjects.POWER_Q_MID_KV_L1;
+            objArray[0x49] = PrfObjects.POWER_Q_MAX_L1;
+            objArray[0x4a] = PrfObjects.POWER_Q_MIN_L2;
+            objArray[0x4b] = PrfObjects.POWER_Q_MID_L2;
+            objArray[0x4c] = PrfObjects.POWER_Q_MID_KV_L2;
+            objArray[0x4d] = PrfObjects.POWER_Q_MAX_L2;
+            objArray[0x4e] = PrfObjects.POWER_Q_MIN_L3;
+            objArray[0x4f] = PrfObjects.POWER_Q_MID_L3;
+            objArray[80] = PrfObjects.POWER_Q_MID_KV_L3;
+            objArray[0x51] = PrfObjects.POWER_Q_MAX_L3;
+            objArray[0x52] = PrfObjects.POWER_FULL_MIN;
+            objArray[0x53] = PrfObjects.POWER_FULL_MID;
+            objArray[0x54] = PrfObjects.POWER_FULL_MAX;
+            objArray[0x55] = PrfObjects.POWER_FULL_MID_KV;
+            objArray[0x56] = PrfObjects.POWER_FULL_MIN_L1;
+            objArray[0x57] = PrfObjects.POWER_FULL_MID_L1;
+            objArray[0x58] = PrfObjects.POWER_FULL_MID_KV_L1;
+            objArray[0x59] = PrfObjects.POWER_FULL_MAX_L1;
+            objArray[90] = PrfObjects.POWER_FULL_MIN_L2;
+            objArray[0x5b] = PrfObjects.POWER_FULL_MID_L2;
+            objArray[0x5c] = PrfObjects.POWER_FULL_MID_KV_L2;
+            objArray[0x5d] = PrfObjects.POWER_FULL_MAX_L2;
+            objArray[0x5e] = PrfObjects.POWER_FULL_MIN_L3;
+            objArray[0x5f] = PrfObjects.POWER_FULL_MID_L3;
+            objArray[0x60] = PrfObjects.POWER_FULL_MID_KV_L3;
+            objArray[0x61] = PrfObjects.POWER_FULL_MAX_L3;
+            objArray[0x62] = PrfObjects.ENERGY_P_PLUS_L1;
+            objArray[0x63] = PrfObjects.ENERGY_P_PLUS_L2;
+            objArray[100] = PrfObjects.ENERGY_P_PLUS_L3;
+            objArray[0x65] = PrfObjects.ENERGY_P_MINUS_L1;
+            objArray[0x66] = PrfObjects.ENERGY_P_MINUS_L2;
+            objArray[0x67] = PrfObjects.ENERGY_P_MINUS_L3;
+            objArray[0x68] = PrfObjects.ENERGY_Q_PLUS_L1;
+            objArray[0x69] = PrfObjects.ENERGY_Q_PLUS_L2;
+            objArray[0x6a] = PrfObjects.ENERGY_Q_PLUS_L3;
+            objArray[0x6b] = PrfObjects.ENERGY_Q_MINUS_L1;
+            objArray[0x6c] = PrfObjects.ENERGY_Q_MINUS_L2;
+            objArray[0x6d] = PrfObjects.ENERGY_Q_MINUS_L3;
+            objArray[110] = PrfObjects.ENERGY_S_PLUS_L1;
+            objArray[0x6f] = PrfObjects.ENERGY_S_PLUS_L2;
+            objArray[0x70] = PrfObjects.ENERGY_S_PLUS_L3;
+            objArray[0x71] = PrfObjects.ENERGY_S_MINUS_L1;
+            objArray[0x72] = PrfObjects.ENERGY_S_MINUS_L2;
+            objArray[0x73] = PrfObjects.ENERGY_S_MINUS_L3;
+            objArray[0x74] = PrfObjects.POWER_P_FROM_EN;
+            objArray[0x75] = PrfObjects.POWER_P_MINUS_FROM_EN;
+            objArray[0x76] = PrfObjects.POWER_Q_FROM_EN;
+            objArray[0x77] = PrfObjects.POWER_Q_MINUS_FROM_EN;
+            objArray[120] = PrfObjects.POWER_S_PLUS;
+            objArray[0x79] = PrfObjects.POWER_S_MINUS;
+            objArray[0x7a] = PrfObjects.POWER_P_FROM_EN_L1;
+            objArray[0x7b] = PrfObjects.POWER_P_MINUS_FROM_EN_L1;
+            objArray[0x7c] = PrfObjects.POWER_Q_FROM_EN_L1;
+            objArray[0x7d] = PrfObjects.POWER_Q_MINUS_FROM_EN_L1;
+            objArray[0x7e] = PrfObjects.POWER_S_PLUS_L1;
+            objArray[0x7f] = PrfObjects.POWER_S_MINUS_L1;
+            objArray[0x80] = PrfObjects.POWER_P_FROM_EN_L2;
+            objArray[0x81] = PrfObjects.POWER_P_MINUS_FROM_EN_L2;
+            objArray[130] = PrfObjects.POWER_Q_FROM_EN_L2;
+            objArray[0x83] = PrfObjects.POWER_Q_MINUS_FROM_EN_L2;
+            objArray[0x84] = PrfObjects.POWER_S_PLUS_L2;
+            objArray[0x85] = PrfObjects.POWER_S_MINUS_L2;
+            objArray[0x86] = PrfObjects.POWER_P_FROM_EN_L3;
+            objArray[0x87] = PrfObjects.POWER_P_MINUS_FROM_EN_L3;
+            objArray[0x88] = PrfObjects.POWER_Q_FROM_EN_L3;
+            objArray[0x89] = PrfObjects.POWER_Q_MINUS_FROM_EN_L3;
+            objArray[0x8a] = PrfObjects.POWER_S_PLUS_L3;
+            objArray[0x8b] = PrfObjects.POWER_S_MINUS_L3;
 			return objArray;
 		}
 
-		private PrfDataObject[] PrfDataObjectsArray;
+		private PrfObject[] PrfDataObjectsArray;
 	}
     internal partial class CItem_x07_Wrapped : ConfigItem
 	{
@@ -441,7 +441,7 @@ namespace dlms_vers_v3
             return base.AddEditor(switchDstpEditor);
         }
     }
-    internal partial class ReadDataCurrent_x07
+    internal unsafe partial class ReadDataCurrent_x07
     {
         private CosemConst.CosemObjectM[] paramAPlus;
         private CosemConst.CosemObjectM[] paramAMinus;

@@ -1,7 +1,5 @@
 namespace dlms_vers_v3
 {
-    using Zaltetra.Utils;
-
     /// <summary>
     /// One entry of a load-profile definition: the COSEM object, its attribute index, and the
     /// caption, phase and condition used to show it.
@@ -33,6 +31,57 @@ namespace dlms_vers_v3
         {
             return new PrfObject { CosemObj = obj, Name = name, Phase = phase, Condition = condition, AttrIndex = attrIndex };
         }
+
+        /// <summary>
+        /// The host's description of a profile channel holding this object (MC_INFO): group 3,
+        /// kilo (10) for energies and powers, and the PQ type the data pages give the quantity and
+        /// its phase (energies A+ A- R+ R- 1 to 4; powers P 10-13, Q 14-17, S 6-9; voltages 31,
+        /// 34-36; currents 22, 27-29; cos 40, 19-21; frequency 30); 0 for none.
+        /// </summary>
+        public int Group
+        {
+            get { return 3; }
+        }
+
+        public int Kilo
+        {
+            get { return (Name <= PRF_CAPT.ENERGY_S_MINUS || Name >= PRF_CAPT.POWER_P) ? 10 : 0; }
+        }
+
+        public int Pqtype
+        {
+            get
+            {
+                int phase = (Phase >= PRF_PHASE.T0 && Phase <= PRF_PHASE.T3) ? (int)Phase : -1;
+                if (CosemObj.Obis.IsEqual(new CosemConst.ObisCodeM()))
+                    return 0;
+                if (Condition == PRF_COND.FROM_EN)
+                {
+                    if (phase < 0)
+                        return 0;
+                    if (Name == PRF_CAPT.ENERGY)
+                        return 10 + phase;
+                    if (Name == PRF_CAPT.ENERGY_Q_PLUS)
+                        return 14 + phase;
+                    return 0;
+                }
+                switch (Name)
+                {
+                    case PRF_CAPT.ENERGY: return 1;
+                    case PRF_CAPT.ENERGY_MINUS: return 2;
+                    case PRF_CAPT.ENERGY_Q_PLUS: return 3;
+                    case PRF_CAPT.ENERGY_Q_MINUS: return 4;
+                    case PRF_CAPT.POWER_P: return phase < 0 ? 0 : 10 + phase;
+                    case PRF_CAPT.POWER_Q: return phase < 0 ? 0 : 14 + phase;
+                    case PRF_CAPT.POWER_FULL: return phase < 0 ? 0 : 6 + phase;
+                    case PRF_CAPT.VOLTA: return phase < 0 ? 0 : (phase == 0 ? 31 : 33 + phase);
+                    case PRF_CAPT.CURRE: return phase < 0 ? 0 : (phase == 0 ? 22 : 26 + phase);
+                    case PRF_CAPT.COS: return phase < 0 ? 0 : (phase == 0 ? 40 : 18 + phase);
+                    case PRF_CAPT.FREQU: return 30;
+                }
+                return 0;
+            }
+        }
     }
 
     /// <summary>
@@ -51,165 +100,6 @@ namespace dlms_vers_v3
         public static PrfObjectSimple Create(CosemConst.CosemObjectM obj, int attrIndex)
         {
             return new PrfObjectSimple { CosemObj = obj, AttrIndex = attrIndex };
-        }
-    }
-
-    /// <summary>
-    /// Public static fields that start out null; nothing here assigns them, so each must be set
-    /// elsewhere before it is read.
-    /// </summary>
-    public class PrfSimpleObjects
-    {
-        /// <summary>
-        /// Entry that stands for the profile being turned off.
-        /// </summary>
-        public static PrfObjectSimple PRF_OFF;
-        public static PrfObjectSimple ENERGY_P_PLUS;
-        public static PrfObjectSimple ENERGY_P_MINUS;
-        public static PrfObjectSimple ENERGY_Q_PLUS;
-        public static PrfObjectSimple ENERGY_Q_MINUS;
-        public static PrfObjectSimple ENERGY_S_PLUS;
-        public static PrfObjectSimple ENERGY_S_MINUS;
-        public static PrfObjectSimple FREQU_MIN;
-        public static PrfObjectSimple FREQU_MID;
-        public static PrfObjectSimple FREQU_MID_KV;
-        public static PrfObjectSimple FREQU_MAX;
-        public static PrfObjectSimple VOLTA_MIN_L1;
-        public static PrfObjectSimple VOLTA_MID_L1;
-        public static PrfObjectSimple VOLTA_MID_KV_L1;
-        public static PrfObjectSimple VOLTA_MAX_L1;
-        public static PrfObjectSimple VOLTA_MIN_L2;
-        public static PrfObjectSimple VOLTA_MID_L2;
-        public static PrfObjectSimple VOLTA_MID_KV_L2;
-        public static PrfObjectSimple VOLTA_MAX_L2;
-        public static PrfObjectSimple VOLTA_MIN_L3;
-        public static PrfObjectSimple VOLTA_MID_L3;
-        public static PrfObjectSimple VOLTA_MID_KV_L3;
-        public static PrfObjectSimple VOLTA_MAX_L3;
-        public static PrfObjectSimple CURRE_MIN_L1;
-        public static PrfObjectSimple CURRE_MID_L1;
-        public static PrfObjectSimple CURRE_MID_KV_L1;
-        public static PrfObjectSimple CURRE_MAX_L1;
-        public static PrfObjectSimple CURRE_MIN_L2;
-        public static PrfObjectSimple CURRE_MID_L2;
-        public static PrfObjectSimple CURRE_MID_KV_L2;
-        public static PrfObjectSimple CURRE_MAX_L2;
-        public static PrfObjectSimple CURRE_MIN_L3;
-        public static PrfObjectSimple CURRE_MID_L3;
-        public static PrfObjectSimple CURRE_MID_KV_L3;
-        public static PrfObjectSimple CURRE_MAX_L3;
-        public static PrfObjectSimple COS_MIN;
-        public static PrfObjectSimple COS_MID;
-        public static PrfObjectSimple COS_MID_KV;
-        public static PrfObjectSimple COS_MAX;
-        public static PrfObjectSimple COS_MIN_L1;
-        public static PrfObjectSimple COS_MID_L1;
-        public static PrfObjectSimple COS_MID_KV_L1;
-        public static PrfObjectSimple COS_MAX_L1;
-        public static PrfObjectSimple COS_MIN_L2;
-        public static PrfObjectSimple COS_MID_L2;
-        public static PrfObjectSimple COS_MID_KV_L2;
-        public static PrfObjectSimple COS_MAX_L2;
-        public static PrfObjectSimple COS_MIN_L3;
-        public static PrfObjectSimple COS_MID_L3;
-        public static PrfObjectSimple COS_MID_KV_L3;
-        public static PrfObjectSimple COS_MAX_L3;
-        public static PrfObjectSimple POWER_P_MIN;
-        public static PrfObjectSimple POWER_P_MID;
-        public static PrfObjectSimple POWER_P_MAX;
-        public static PrfObjectSimple POWER_P_MID_KV;
-        public static PrfObjectSimple POWER_P_MIN_L1;
-        public static PrfObjectSimple POWER_P_MID_L1;
-        public static PrfObjectSimple POWER_P_MID_KV_L1;
-        public static PrfObjectSimple POWER_P_MAX_L1;
-        public static PrfObjectSimple POWER_P_MIN_L2;
-        public static PrfObjectSimple POWER_P_MID_L2;
-        public static PrfObjectSimple POWER_P_MID_KV_L2;
-        public static PrfObjectSimple POWER_P_MAX_L2;
-        public static PrfObjectSimple POWER_P_MIN_L3;
-        public static PrfObjectSimple POWER_P_MID_L3;
-        public static PrfObjectSimple POWER_P_MID_KV_L3;
-        public static PrfObjectSimple POWER_P_MAX_L3;
-        public static PrfObjectSimple POWER_Q_MIN;
-        public static PrfObjectSimple POWER_Q_MID;
-        public static PrfObjectSimple POWER_Q_MID_KV;
-        public static PrfObjectSimple POWER_Q_MAX;
-        public static PrfObjectSimple POWER_Q_MIN_L1;
-        public static PrfObjectSimple POWER_Q_MID_L1;
-        public static PrfObjectSimple POWER_Q_MID_KV_L1;
-        public static PrfObjectSimple POWER_Q_MAX_L1;
-        public static PrfObjectSimple POWER_Q_MIN_L2;
-        public static PrfObjectSimple POWER_Q_MID_L2;
-        public static PrfObjectSimple POWER_Q_MID_KV_L2;
-        public static PrfObjectSimple POWER_Q_MAX_L2;
-        public static PrfObjectSimple POWER_Q_MIN_L3;
-        public static PrfObjectSimple POWER_Q_MID_L3;
-        public static PrfObjectSimple POWER_Q_MID_KV_L3;
-        public static PrfObjectSimple POWER_Q_MAX_L3;
-        public static PrfObjectSimple POWER_FULL_MIN;
-        public static PrfObjectSimple POWER_FULL_MID;
-        public static PrfObjectSimple POWER_FULL_MAX;
-        public static PrfObjectSimple POWER_FULL_MID_KV;
-        public static PrfObjectSimple POWER_FULL_MIN_L1;
-        public static PrfObjectSimple POWER_FULL_MID_L1;
-        public static PrfObjectSimple POWER_FULL_MID_KV_L1;
-        public static PrfObjectSimple POWER_FULL_MAX_L1;
-        public static PrfObjectSimple POWER_FULL_MIN_L2;
-        public static PrfObjectSimple POWER_FULL_MID_L2;
-        public static PrfObjectSimple POWER_FULL_MID_KV_L2;
-        public static PrfObjectSimple POWER_FULL_MAX_L2;
-        public static PrfObjectSimple POWER_FULL_MIN_L3;
-        public static PrfObjectSimple POWER_FULL_MID_L3;
-        public static PrfObjectSimple POWER_FULL_MID_KV_L3;
-        public static PrfObjectSimple POWER_FULL_MAX_L3;
-        public static PrfObjectSimple ENERGY_P_PLUS_L1;
-        public static PrfObjectSimple ENERGY_P_PLUS_L2;
-        public static PrfObjectSimple ENERGY_P_PLUS_L3;
-        public static PrfObjectSimple ENERGY_P_MINUS_L1;
-        public static PrfObjectSimple ENERGY_P_MINUS_L2;
-        public static PrfObjectSimple ENERGY_P_MINUS_L3;
-        public static PrfObjectSimple ENERGY_Q_PLUS_L1;
-        public static PrfObjectSimple ENERGY_Q_PLUS_L2;
-        public static PrfObjectSimple ENERGY_Q_PLUS_L3;
-        public static PrfObjectSimple ENERGY_Q_MINUS_L1;
-        public static PrfObjectSimple ENERGY_Q_MINUS_L2;
-        public static PrfObjectSimple ENERGY_Q_MINUS_L3;
-        public static PrfObjectSimple ENERGY_S_PLUS_L1;
-        public static PrfObjectSimple ENERGY_S_PLUS_L2;
-        public static PrfObjectSimple ENERGY_S_PLUS_L3;
-        public static PrfObjectSimple ENERGY_S_MINUS_L1;
-        public static PrfObjectSimple ENERGY_S_MINUS_L2;
-        public static PrfObjectSimple ENERGY_S_MINUS_L3;
-        /// <summary>
-        /// The FROM_EN names take power from energy, unlike the MIN, MID and MAX entries above.
-        /// </summary>
-        public static PrfObjectSimple POWER_P_FROM_EN;
-        public static PrfObjectSimple POWER_P_MINUS_FROM_EN;
-        public static PrfObjectSimple POWER_Q_FROM_EN;
-        public static PrfObjectSimple POWER_Q_MINUS_FROM_EN;
-        public static PrfObjectSimple POWER_S_PLUS;
-        public static PrfObjectSimple POWER_S_MINUS;
-        public static PrfObjectSimple POWER_P_FROM_EN_L1;
-        public static PrfObjectSimple POWER_P_MINUS_FROM_EN_L1;
-        public static PrfObjectSimple POWER_Q_FROM_EN_L1;
-        public static PrfObjectSimple POWER_Q_MINUS_FROM_EN_L1;
-        public static PrfObjectSimple POWER_S_PLUS_L1;
-        public static PrfObjectSimple POWER_S_MINUS_L1;
-        public static PrfObjectSimple POWER_P_FROM_EN_L2;
-        public static PrfObjectSimple POWER_P_MINUS_FROM_EN_L2;
-        public static PrfObjectSimple POWER_Q_FROM_EN_L2;
-        public static PrfObjectSimple POWER_Q_MINUS_FROM_EN_L2;
-        public static PrfObjectSimple POWER_S_PLUS_L2;
-        public static PrfObjectSimple POWER_S_MINUS_L2;
-        public static PrfObjectSimple POWER_P_FROM_EN_L3;
-        public static PrfObjectSimple POWER_P_MINUS_FROM_EN_L3;
-        public static PrfObjectSimple POWER_Q_FROM_EN_L3;
-        public static PrfObjectSimple POWER_Q_MINUS_FROM_EN_L3;
-        public static PrfObjectSimple POWER_S_PLUS_L3;
-        public static PrfObjectSimple POWER_S_MINUS_L3;
-
-        public PrfSimpleObjects()
-        {
         }
     }
 }

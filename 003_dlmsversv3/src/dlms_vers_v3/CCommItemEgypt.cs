@@ -1,7 +1,8 @@
+using Zaltetra;
+
 namespace dlms_vers_v3
 {
     using Zaltetra.Config;
-    using Zaltetra.Utils;
     using System;
     using System.Runtime.InteropServices;
 
@@ -334,6 +335,106 @@ namespace dlms_vers_v3
         private static unsafe void ResetCommАvailability(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
             ReadАvailabilityComm = false;
+        }
+
+        /// <summary>
+        /// The port's protocol (IEC local port setup, class 19, attribute 2) or, for the profile
+        /// parameter, the port's bit in the word of HDLC (0) or wrapper (1) profiles.
+        /// </summary>
+        private unsafe void ReadProtValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 19, 2).IntValue);
+        }
+
+        private unsafe void HldcTcpReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, sender.Tag));
+        }
+
+        private unsafe void WriteProtValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long value = CfgValue.GetLong(configRequest.GetValue(0));
+            if (configRequest.ParameterID == 0)
+                CfgValue.WriteSameType(Session, sender.ObisCode, 19, 2, value);
+            else
+                CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, sender.Tag, value);
+        }
+
+        /// <summary>
+        /// The optical port (0) speaks only the first two protocols and no wrapper.
+        /// </summary>
+        private unsafe void BeforeWritePort(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null && sender.Tag == 0 && CfgValue.GetLong(value) > (configRequest.ParameterID == 0 ? 2 : 0))
+                throw new Exception("Оптический порт не поддерживает выбранный протокол");
+        }
+
+        /// <summary>
+        /// The HDLC setup of the port (class 23): its address (attribute 9), speed (2), largest
+        /// received frame (6) and inactivity time-out (8, seconds).
+        /// </summary>
+        private unsafe void ReadAddressValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 23, 9).IntValue);
+        }
+
+        private unsafe void WriteAddressValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 23, 9, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private unsafe void ReadBaudRateValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 23, 2).IntValue);
+        }
+
+        private unsafe void WriteBaudRateValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 23, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// The optical port and the first serial port go no faster than 19200 baud (6).
+        /// </summary>
+        private unsafe void WriteBaudRateValueOptoAndCom1(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            if (CfgValue.GetLong(configRequest.GetValue(0)) > 6)
+                throw new Exception("Порт не поддерживает выбранную скорость обмена");
+            WriteBaudRateValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private unsafe void MaxPduSizeReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 23, 6).IntValue);
+        }
+
+        private unsafe void MaxPduSizeWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 23, 6, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private unsafe void ReadTimeOutValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 23, 8).IntValue);
+        }
+
+        private unsafe void WriteTimeOutValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 23, 8, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// The TCP-UDP setup of the port (class 41): its inactivity time-out (attribute 6).
+        /// </summary>
+        private unsafe void TimeOutTcpReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 41, 6).IntValue);
+        }
+
+        private unsafe void TimeOutTcpWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 41, 6, CfgValue.GetLong(configRequest.GetValue(0)));
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Security;
 using System.Windows.Forms;
 using v1;
 using v2;
+using Zaltetra;
 
 internal partial class Module1
 {
@@ -28,53 +29,43 @@ internal partial class Module1
 		// for type 34; set gives 257, clear gives 258.
 		int num2 = (((b & 0x10) > 0) ? 257 : 258);
 		int num3 = (((b & 0x20) > 0) ? 257 : 258);
-		if (0 < count)
+		// Requests and replies are both records {page, group, type|state}; reply i answers
+		// request i.
+		for (int i = 0; i < count; i++)
 		{
-			// Requests and replies are both 12-byte records. The cursor starts 8 bytes into the
-			// reply array, and num4 is the distance from the reply array to the request array, so
-			// value + num4 lands on the request's type field and value + num4 - 4 on its group
-			// field.
-			STATE_REPLY_STRUCT* value = (STATE_REPLY_STRUCT*)((byte*)stateStruct + 8);
-			int num4 = (int)((byte*)reqStruct - (byte*)stateStruct);
-			int num5 = count;
-			while (num5 > 0)
+			if (reqStruct[i].Group == 1)
 			{
-				if (*(int*)((byte*)value + num4 - 4) == 1)
+				switch (reqStruct[i].Type)
 				{
-					switch (*(int*)((byte*)value + num4))
+				// Type 16 is answered from the status bit only when bit 3 of MODEL() is set,
+				// and with 260 otherwise; types 32 and 33 use the opposite test. For example,
+				// MODEL() = 8 gives num2 for type 16 and 260 for types 32/33.
+				case 16:
+					stateStruct[i].State = (((num & 8) != 0) ? num2 : 260);
+					break;
+				case 32:
+				case 33:
+					stateStruct[i].State = (((num & 8) == 0) ? num2 : 260);
+					break;
+				// Type 34 defaults to 260, and when bit 3 of MODEL() is clear the meter is
+				// also asked REL_2(); 260 is kept if that reply holds "ERR", otherwise the
+				// 0x20 bit decides.
+				case 34:
+					if ((num & 8) != 0)
 					{
-					// Type 16 is answered from the status bit only when bit 3 of MODEL() is set,
-					// and with 260 otherwise; types 32 and 33 use the opposite test. For example,
-					// MODEL() = 8 gives num2 for type 16 and 260 for types 32/33.
-					case 16:
-						*(int*)value = (((num & 8) != 0) ? num2 : 260);
-						break;
-					case 32:
-					case 33:
-						*(int*)value = (((num & 8) == 0) ? num2 : 260);
-						break;
-					// Type 34 defaults to 260, and when bit 3 of MODEL() is clear the meter is
-					// also asked REL_2(); 260 is kept if that reply holds "ERR", otherwise the
-					// 0x20 bit decides.
-					case 34:
-						if ((num & 8) != 0)
-						{
-							*(int*)value = 260;
-						}
-						else
-						{
-							*(int*)value = 260;
-							// ReadAllWithError is used here rather than Read, so an error reply
-							// comes back in valuesArr and is checked for "ERR" below instead of
-							// being handled by Read.
-							ce308.Prot.dll.ReadAllWithError("REL_2()");
-							*(int*)value = (ce308.Prot.dll.valuesArr[0].Contains("ERR") ? 260 : num3);
-						}
-						break;
+						stateStruct[i].State = 260;
 					}
+					else
+					{
+						stateStruct[i].State = 260;
+						// ReadAllWithError is used here rather than Read, so an error reply
+						// comes back in valuesArr and is checked for "ERR" below instead of
+						// being handled by Read.
+						ce308.Prot.dll.ReadAllWithError("REL_2()");
+						stateStruct[i].State = (ce308.Prot.dll.valuesArr[0].Contains("ERR") ? 260 : num3);
+					}
+					break;
 				}
-				value = (STATE_REPLY_STRUCT*)((byte*)value + 12);
-				num5--;
 			}
 		}
 	}
@@ -88,22 +79,12 @@ internal partial class Module1
 	{
 		ce308.Prot.dll.Read("STAT_()");
 		bool flag = (int.Parse(ce308.Prot.dll.valuesArr[0], NumberStyles.HexNumber) & 0x8000) > 0;
-		if (0 < count)
+		for (int i = 0; i < count; i++)
 		{
-			// Here the walk runs over the requests instead, starting at the type field (offset 8
-			// of each 12-byte record); num is the byte distance to the matching reply slot.
-			ST_PAGE_REQ* value = (ST_PAGE_REQ*)((byte*)reqStruct + 8);
-			int num = (int)((byte*)stateStruct - (byte*)reqStruct);
-			int num2 = count;
-			while (num2 > 0)
+			if (reqStruct[i].Group == 1 && reqStruct[i].Type == 16)
 			{
-				if (*(int*)((byte*)value - 4) == 1 && *(int*)value == 16)
-				{
-					int num3 = ((!flag) ? 258 : 257);
-					*(int*)(num + (byte*)value) = num3;
-				}
-				value = (ST_PAGE_REQ*)((byte*)value + 12);
-				num2--;
+				int num3 = ((!flag) ? 258 : 257);
+				stateStruct[i].State = num3;
 			}
 		}
 	}
@@ -138,9 +119,6 @@ internal partial class Module1
 		int num4 = 0;
 		if (0 < array.Length)
 		{
-			// The write cursor points at the type field (offset 8) of the first record, so page is
-			// written at -8 and group at -4.
-			ST_PAGE_REQ* value = (ST_PAGE_REQ*)((byte*)ST_Req + 8);
 			do
 			{
 				string[] array2 = array[num4].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -156,11 +134,10 @@ internal partial class Module1
 					}
 					else if (array2[0].Contains("Type"))
 					{
-						*(int*)((byte*)value - 8) = num;
-						*(int*)((byte*)value - 4) = num2;
-						*(int*)value = GetValueFromString(array2[1]);
+						ST_Req[num3].Page = num;
+						ST_Req[num3].Group = num2;
+						ST_Req[num3].Type = GetValueFromString(array2[1]);
 						num3++;
-						value = (ST_PAGE_REQ*)((byte*)value + 12);
 					}
 				}
 				num4++;
@@ -296,9 +273,9 @@ internal partial class Module1
 		List<Zaltetra.Data.CData> list = new List<Zaltetra.Data.CData>();
 		for (int i = 0; i < datas.Count; i++)
 		{
-			// Only records whose int at offset 12 of pdata equals int.MinValue are kept; the same
-			// marker is tested in FilterByDay and GetChannelMask.
-			if (*(int*)((byte*)datas[i].pdata + 12) == int.MinValue && datas[i].MCID == mcid && datas[i].DT == dt)
+			// Only records whose State equals int.MinValue are kept; the same marker is tested in
+			// FilterByDay and GetChannelMask.
+			if (datas[i].pdata->State == int.MinValue && datas[i].MCID == mcid && datas[i].DT == dt)
 			{
 				list.Add(datas[i]);
 			}
@@ -311,7 +288,7 @@ internal partial class Module1
 		List<Zaltetra.Data.CData> list = new List<Zaltetra.Data.CData>();
 		for (int i = 0; i < datas.Count; i++)
 		{
-			if (*(int*)((byte*)datas[i].pdata + 12) == int.MinValue && datas[i].MCID == mcid)
+			if (datas[i].pdata->State == int.MinValue && datas[i].MCID == mcid)
 			{
 				// Timestamps mark the end of an interval, so taver minutes are subtracted to find
 				// the day the interval starts in; with taver = 30, an interval ending 00:00 on the
@@ -421,7 +398,7 @@ internal partial class Module1
 		byte[] array = new byte[] { 0, 0, 0, 0, 0, 0 };
 		for (int i = 0; i < list.Count; i++)
 		{
-			if (*(int*)((byte*)list[i].pdata + 12) == int.MinValue)
+			if (list[i].pdata->State == int.MinValue)
 			{
 				int num = list[i].MCID - min;
 				int num2;

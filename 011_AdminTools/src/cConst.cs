@@ -171,11 +171,12 @@ namespace AdminTools
 		public const byte PERIOD_YEAR_INDEX = PER_YEAR;
 		public const byte PERIOD_LAST_INDEX = PER_ALL;
 
-		// Типы значений событий журнала
+		// Типы значений событий журнала: коды вида, которые модуль устройства отдаёт в
+		// EVENT_VALUE_DESC.type (JEventValue.GetViewerType)
 		public const byte TYPE_INTEGER = 0;
 		public const byte TYPE_DOUBLE = 1;
-		public const byte TYPE_PERIOD = 2;
-		public const byte TYPE_STRING = 3;
+		public const byte TYPE_STRING = 2;
+		public const byte TYPE_PERIOD = 3;
 		public const byte TYPE_STATE = 4;
 
 		// Состояния записи данных

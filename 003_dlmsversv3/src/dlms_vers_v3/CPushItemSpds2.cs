@@ -1,3 +1,4 @@
+using Zaltetra;
 using System.Runtime.InteropServices;
 using dlms_vers;
 using Zaltetra.Config;
@@ -246,6 +247,172 @@ namespace dlms_vers_v3
             configParametr2.OnWrite += FilterWriteValueEgypt;
             configParametr2.AddEditor(editorIndex);
             configGroup.AddParametr(configParametr2);
+        }
+
+        /// <summary>
+        /// The push setup (class 40): its objects (attribute 2), transport (3, the first of
+        /// the send destination), communication window (4), randomisation interval (5), retries
+        /// (6) and repetition delay (7).
+        /// </summary>
+        static unsafe void ReadNumber(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, byte attr)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 40, attr).IntValue);
+        }
+
+        static unsafe void WriteNumber(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, byte attr)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 40, attr, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void NumberOfRetriesReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadNumber(sender, Session, configRequest, 6);
+        }
+
+        private static unsafe void NumberOfRetriesWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            WriteNumber(sender, Session, configRequest, 6);
+        }
+
+        private static unsafe void RepetitionDelayReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadNumber(sender, Session, configRequest, 7);
+        }
+
+        private static unsafe void RepetitionDelayWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            WriteNumber(sender, Session, configRequest, 7);
+        }
+
+        private static unsafe void RandomisationStartIntervalReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadNumber(sender, Session, configRequest, 5);
+        }
+
+        private static unsafe void RandomisationStartIntervalWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            WriteNumber(sender, Session, configRequest, 5);
+        }
+
+        private static unsafe void TransportReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 40, 3).Items[0].IntValue);
+        }
+
+        private static unsafe void TransportWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VARVALUE_CS destination = CfgValue.Read(Session, sender.ObisCode, 40, 3);
+            destination.Items[0].IntValue = CfgValue.GetLong(configRequest.GetValue(0));
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 40, 3, CfgValue.Copy(destination, memory), memory);
+        }
+
+        /// <summary>
+        /// The objects a push may carry, one flag each: the push setup itself, the logical device
+        /// name and the clock.
+        /// </summary>
+        static readonly int[] PushClasses = { 40, 1, 8 };
+        static readonly byte[][] PushObjects = { new byte[] { 0, 0, 25, 9, 0, 255 }, new byte[] { 0, 0, 42, 0, 0, 255 }, new byte[] { 0, 0, 1, 0, 0, 255 } };
+
+        private static unsafe void PushObjectListReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long flags = 0;
+            foreach (VARVALUE_CS entry in CfgValue.Read(Session, sender.ObisCode, 40, 2).Items)
+                for (int j = 0; j < PushClasses.Length; j++)
+                    if (entry.Items[0].IntValue == PushClasses[j] && System.Linq.Enumerable.SequenceEqual(entry.Items[1].Bytes, PushObjects[j]))
+                        flags |= 1L << j;
+            CfgValue.SetLong(configRequest.GetValue(0), flags);
+        }
+
+        private static unsafe void PushObjectListWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long flags = CfgValue.GetLong(configRequest.GetValue(0));
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            System.Collections.Generic.List<VarValue> list = new System.Collections.Generic.List<VarValue>();
+            for (int j = 0; j < PushClasses.Length; j++)
+                if ((flags >> j & 1) != 0)
+                    list.Add(CfgValue.Items(DLMS_TYPE.Structure, new VarValue[] { CfgValue.Num(DLMS_TYPE.LongUnsigned, PushClasses[j]), CfgValue.Bytes(DLMS_TYPE.OctetString, PushObjects[j], memory), CfgValue.Num(DLMS_TYPE.Integer, PushClasses[j] == 40 ? 1 : 2), CfgValue.Num(DLMS_TYPE.LongUnsigned, 0) }, memory));
+            CfgValue.Write(Session, sender.ObisCode, 40, 2, CfgValue.Items(DLMS_TYPE.Array, list.ToArray(), memory), memory);
+        }
+
+        /// <summary>
+        /// The first communication window: parameters 0 to 3 its start (day, month, year, time),
+        /// 4 to 7 its end.
+        /// </summary>
+        private static unsafe void СommunicationWindowReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VARVALUE_CS windows = CfgValue.Read(Session, sender.ObisCode, 40, 4);
+            if (windows.Items.Length == 0)
+                return;
+            byte[] b = windows.Items[0].Items[configRequest.ParameterID / 4].Bytes;
+            VALUE* value = configRequest.GetValue(0);
+            switch (configRequest.ParameterID % 4)
+            {
+                case 0: CfgValue.SetLong(value, b[3]); break;
+                case 1: CfgValue.SetLong(value, b[2]); break;
+                case 2: CfgValue.SetLong(value, b[0] << 8 | b[1]); break;
+                default: CfgValue.SetDate(value, new System.DateTime(2000, 1, 1, b[5] > 23 ? 0 : b[5], b[6] > 59 ? 0 : b[6], b[7] > 59 ? 0 : b[7])); break;
+            }
+        }
+
+        private static unsafe void СommunicationWindowtWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            VARVALUE_CS windows = CfgValue.Read(Session, sender.ObisCode, 40, 4);
+            byte[][] times = { new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0, 0, 0, 0xFF, 0x80, 0, 0xFF }, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 23, 59, 59, 0xFF, 0x80, 0, 0xFF } };
+            if (windows.Items.Length > 0)
+                times = new byte[][] { windows.Items[0].Items[0].Bytes, windows.Items[0].Items[1].Bytes };
+            byte[] b = times[configRequest.ParameterID / 4];
+            VALUE* value = configRequest.GetValue(0);
+            switch (configRequest.ParameterID % 4)
+            {
+                case 0: b[3] = (byte)CfgValue.GetLong(value); break;
+                case 1: b[2] = (byte)CfgValue.GetLong(value); break;
+                case 2: b[0] = (byte)(CfgValue.GetLong(value) >> 8); b[1] = (byte)CfgValue.GetLong(value); break;
+                default: System.DateTime t = CfgValue.GetDate(value); b[5] = (byte)t.Hour; b[6] = (byte)t.Minute; b[7] = (byte)t.Second; break;
+            }
+            VarValue window = CfgValue.Items(DLMS_TYPE.Structure, new VarValue[] { CfgValue.Bytes(DLMS_TYPE.OctetString, times[0], memory), CfgValue.Bytes(DLMS_TYPE.OctetString, times[1], memory) }, memory);
+            CfgValue.Write(Session, sender.ObisCode, 40, 4, CfgValue.Items(DLMS_TYPE.Array, new VarValue[] { window }, memory), memory);
+        }
+
+        /// <summary>
+        /// A day given by number must exist in the month given by number.
+        /// </summary>
+        private static unsafe void СommunicationWindowBeforeWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* day = configRequest.GetValue(0, 0), month = configRequest.GetValue(1, 0);
+            if (day != null && month != null && CfgValue.GetLong(month) >= 1 && CfgValue.GetLong(month) <= 12
+                && CfgValue.GetLong(day) <= 31 && CfgValue.GetLong(day) > System.DateTime.DaysInMonth(2000, (int)CfgValue.GetLong(month)))
+            {
+                throw new System.Exception("Такого дня нет в выбранном месяце");
+            }
+        }
+
+        /// <summary>
+        /// The filter word's bits: this layout has no bit 10; the Egypt layout adds bit 27.
+        /// </summary>
+        private static unsafe void FilterReadValue307(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, p < 10 ? p : p + 1));
+        }
+
+        private static unsafe void FilterWriteValue307(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, p < 10 ? p : p + 1, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void FilterReadValueEgypt(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, p < 14 ? p : 27));
+        }
+
+        private static unsafe void FilterWriteValueEgypt(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            int p = configRequest.ParameterID;
+            CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, p < 14 ? p : 27, CfgValue.GetLong(configRequest.GetValue(0)));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace dlms_vers_v3
             return item;
         }
 
-        public static StateGroup GetGroup(int groupCaptionId, int valueId)
+        public static unsafe StateGroup GetGroup(int groupCaptionId, int valueId)
         {
             StateGroup group = new StateGroup(groupCaptionId);
             group.AddValue(6002);

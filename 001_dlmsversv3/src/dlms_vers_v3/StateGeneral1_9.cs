@@ -23,7 +23,7 @@ namespace dlms_vers_v3
             return item;
         }
 
-        private static StateGroup GetGroupDates(int valueId)
+        private static unsafe StateGroup GetGroupDates(int valueId)
         {
             StateGroup item = new StateGroup(10691);
             item.AddValue(6002);
@@ -41,7 +41,7 @@ namespace dlms_vers_v3
             return item;
         }
 
-        private static StateGroup GetGroupReinit(int valueId)
+        private static unsafe StateGroup GetGroupReinit(int valueId)
         {
             StateGroup item = new StateGroup(20405);
             item.AddValue(6002);
@@ -60,7 +60,7 @@ namespace dlms_vers_v3
         /// Every group has exactly one parameter, shown with viewer 0, the string viewer added
         /// first in GetItem.
         /// </summary>
-        private static StateGroup GetGroup(int groupCaptionId, int valueId)
+        private static unsafe StateGroup GetGroup(int groupCaptionId, int valueId)
         {
             StateGroup item = new StateGroup(groupCaptionId);
             item.AddValue(6002);
@@ -82,7 +82,7 @@ namespace dlms_vers_v3
                 h, (sec - h * 60 * 60) / 60, sec - ((sec / 60) * 60));
         }
 
-        private static StateGroup GetGroupOnOff()
+        private static unsafe StateGroup GetGroupOnOff()
         {
             StateGroup item = new StateGroup(20412);
             item.AddValue(6002);

@@ -1,14 +1,8 @@
 using System;
-using Phanteon;
+using Zaltetra;
 using Zaltetra.State;
 using Zaltetra.Config;
 using System.Collections.Generic;
-using Zaltetra.XmlReader;
-using Zaltetra.UserOptions;
-using Zaltetra.MultiVers;
-using Zaltetra.Protocol;
-using Zaltetra.State.Archive;
-using Zaltetra.Calculations;
 using CeX07 = CeX07_Obises.CeX07;
 
 namespace dlms_vers_v3
@@ -19,7 +13,7 @@ namespace dlms_vers_v3
     /// Builds the fixed-frame state item for the 308 variant: a date/time field followed by 46
     /// value fields, 47 in all.
     /// </summary>
-    public static StateItem GetItem308(int idItem, int captID, bool visible)
+    public static unsafe StateItem GetItem308(int idItem, int captID, bool visible)
     {
       StateItem result = new StateItem(idItem, captID, visible);
       result.AddViewer(new IndicatorDispatcher(0, 50));
@@ -49,7 +43,7 @@ namespace dlms_vers_v3
     /// 208 variant: a date/time field plus 13 value fields, while CreatObises208 defines only 11
     /// objects after the clock.
     /// </summary>
-    public static StateItem GetItem208(int idItem, int captID, bool visible)
+    public static unsafe StateItem GetItem208(int idItem, int captID, bool visible)
     {
       StateItem result = new StateItem(idItem, captID, visible);
       result.AddViewer(new IndicatorDispatcher(0, 50));

@@ -5,7 +5,7 @@ namespace dlms_vers_v3
 {
     partial class StateItemPhaseCtrl
     {
-        public static ZALTETRA_State.StateItem GetItem(int idItem, int captId, bool visible)
+        public static unsafe ZALTETRA_State.StateItem GetItem(int idItem, int captId, bool visible)
         {
             ZALTETRA_State.StateItem item;
             ZALTETRA_State.StateGroup group;

@@ -65,6 +65,10 @@ namespace dlms_vers_v3
     }
 
     partial class StateItemQual_1_9 {
+        public static Zaltetra.State.StateItem GetItem308(int idItem) {
+            return GetItem308(idItem, true);
+        }
+
         /// <summary>
         /// The power quality status word (0.0.96.5.1.255): the first parameter shows whether any
         /// quality limit is broken, the second each broken one (bits 0..7, items 1..8; item 0 when
@@ -103,6 +107,10 @@ namespace dlms_vers_v3
     }
 
     partial class StateItemLoad_1_9 {
+        public static Zaltetra.State.StateItem GetItem(int idItem, int captId) {
+            return GetItem(idItem, captId, true);
+        }
+
         /// <summary>
         /// Per phase the active and the reactive power.
         /// </summary>
@@ -126,6 +134,10 @@ namespace dlms_vers_v3
     }
 
     partial class StateItemSpodesRele1_9 : StateItemSpodesRele {
+        public static Zaltetra.State.StateItem GetItem(int idItem, int captID) {
+            return GetItem(idItem, captID, true);
+        }
+
         /// <summary>
         /// The load relay's filter (on while the value is not 0).
         /// </summary>
@@ -145,6 +157,10 @@ namespace dlms_vers_v3
     }
 
     partial class StateOpenCover {
+        public static Zaltetra.State.StateItem GetItem(int idItem, int captID) {
+            return GetItem(idItem, captID, true);
+        }
+
         /// <summary>
         /// The four values of a cover group: the openings counted, the last opening, the last
         /// closing and the time it was open (H:MM:SS), read from the data objects 0.0.96.20.n.255,
@@ -176,7 +192,17 @@ namespace dlms_vers_v3
         }
     }
 
+    /// <summary>
+    /// The cover page of the meters of SPODES 1.9 and later: the same groups.
+    /// </summary>
+    class StateOpenCover_V10 : StateOpenCover {
+    }
+
     partial class PushStateItem {
+        public static Zaltetra.State.StateItem GetItem(int idItem, int captID) {
+            return GetItem(idItem, captID, true);
+        }
+
         /// <summary>
         /// The push state word (0.0.25.9.0.255, a data object; CeX07 names it with class 8): one
         /// item per bit set.

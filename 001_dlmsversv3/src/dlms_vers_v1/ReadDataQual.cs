@@ -5,7 +5,7 @@ using Zaltetra.Data;
 using dlms_vers_v3;
 namespace dlms_vers_v1
 {
-    partial class ReadDataQual
+    unsafe partial class ReadDataQual
     {
         private List<string> readParams;
 

@@ -23,7 +23,7 @@ namespace dlms_vers_v3
         /// The tariff captions of CreateItem in their order (TariffID is the position): the sum
         /// and tariffs 1 to 4, the emergency tariff, phases A, B and C.
         /// </summary>
-        static readonly int[] SummTariffs = { 1200, 1201, 1202, 1203, 1204, 1220, 1211, 1212, 1213 };
+        internal static readonly int[] SummTariffs = { 1200, 1201, 1202, 1203, 1204, 1220, 1211, 1212, 1213 };
 
         static readonly CosemConst.CosemObjectM[] AvariaObises = { CeX07.ENERGY_A_PLUS_AVARIA, CeX07.ENERGY_A_MINUS_AVARIA, CeX07.ENERGY_R_PLUS_AVARIA, CeX07.ENERGY_R_MINUS_AVARIA };
         static readonly CosemConst.CosemObjectM[] LepObises = { CeX07.ENERGY_LEP_SUMM, CeX07.ENERGY_LEP_T1, CeX07.ENERGY_LEP_T2, CeX07.ENERGY_LEP_T3, CeX07.ENERGY_LEP_T4 };
@@ -46,7 +46,7 @@ namespace dlms_vers_v3
         /// <summary>
         /// Current energies by tariff, in kWh (kvarh); a register the meter lacks stays unread.
         /// </summary>
-        unsafe void GetCurrSummChanel(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetCurrSummChanel(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             for (int i = 0; i < datas.Count; i++)
                 if (datas[i].TariffID < SummTariffs.Length)

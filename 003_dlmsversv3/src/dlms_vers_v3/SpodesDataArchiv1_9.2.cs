@@ -12,7 +12,7 @@ namespace dlms_vers_v3
     /// (tariff sum), the other archived values in the profile's column order, or the energies by
     /// tariff.
     /// </summary>
-    enum MONTH_PROF
+    internal enum MONTH_PROF
     {
         C_LOSS_MONTH,
         OTHER_MONTH,
@@ -91,7 +91,7 @@ namespace dlms_vers_v3
         /// profile: the entry of each value's month or day, the column of its channel and tariff.
         /// Values without an entry or a column stay unread.
         /// </summary>
-        private unsafe void GetMonthDataAll_(MONTH_PROF prof, bool isDay, SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetMonthDataAll_(MONTH_PROF prof, bool isDay, SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             DateTime from = GetMinDT(datas), to = GetMaxDT(datas);
             if (!isDay)
@@ -245,9 +245,15 @@ namespace dlms_vers_v3
                 }
         }
 
+        /// <summary>
+        /// The tariff captions of the archives by tariff in their order (TariffID is the
+        /// position): the sum, tariffs 1 to 4, phases A, B and C.
+        /// </summary>
+        static readonly int[] ArchivTariffs = { 1200, 1201, 1202, 1203, 1204, 1211, 1212, 1213 };
+
         private static CosemConst.CosemObjectM EnergyObis(int mcid, int tarif)
         {
-            return new CosemConst.CosemObjectM(3, new CosemConst.ObisCodeM(1, 0, mcid + 1, 8, tarif, 255), 0);
+            return new CosemConst.CosemObjectM(3, Obis(ReadDataCurrent1_9.GetSummObis(mcid, tarif < ArchivTariffs.Length ? ArchivTariffs[tarif] : 1200 + tarif)), 0);
         }
 
         private static CosemConst.CosemObjectM ProfObis(int mcid)

@@ -53,6 +53,14 @@ namespace Zaltetra.Data
             MCList = new List<DataMC>();
         }
 
+        /// <summary>
+        /// The form for values of the present moment (period type 6, one period).
+        /// </summary>
+        public void InitDataItem(bool isFixedPeriod, bool readByMC, sbyte ValueType)
+        {
+            InitDataItem(isFixedPeriod, readByMC, ValueType, 6, 1);
+        }
+
         public unsafe void GetDataDesc(DATA_DESC* pDesc)
         {
             pDesc->MCCount = MCList.Count;

@@ -11,7 +11,7 @@ namespace dlms_vers_v3
         /// State item with one group of six parameters, IDs 0x235b to 0x2360. The group value is
         /// produced by GetPeredEventExecute.
         /// </summary>
-        public static State.StateItem GetItem(Int32 idItem, Int32 captId, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public static unsafe State.StateItem GetItem(Int32 idItem, Int32 captId, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
         {
             Int32 num = 0;
             State.StateItem item = new State.StateItem(idItem, captId, visible);
@@ -146,7 +146,7 @@ namespace dlms_vers_v3
         }
     }
 
-    class StatePke
+    partial class StatePke
     {
         /// <summary>
         /// Formats seconds as H:MM:SS, with hours unbounded. For example, 3725 gives "1:02:05".

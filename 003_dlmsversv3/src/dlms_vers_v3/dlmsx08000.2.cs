@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using CosemConst;
+using Zaltetra;
+using Config = Zaltetra.Config;
+using State = Zaltetra.State;
+using CeX07 = CeX07_Obises.CeX07;
+
+namespace dlms_vers_v3
+{
+    partial class ConfigDatesStateItem
+    {
+        public static State.StateItem GetItem(Int32 idItem, Int32 captId)
+        {
+            return GetItem(idItem, captId, true);
+        }
+
+        /// <summary>
+        /// The dates of the meter's last configuration, clock change, firmware change, calibration
+        /// and calendar activation, and the configurations counted.
+        /// </summary>
+        static unsafe void GetPeredEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            CosemObjectM[] dates = { CeX07.DATE_OF_LAST_CONFIGURATION, CeX07.DATE_OF_LAST_DATETIME_CHANGE, CeX07.DATE_OF_LAST_FIRMWARE_CHANGE,
+                CeX07.DATE_OF_LAST_CALIBRATION, CeX07.DATE_OF_LAST_ACTIVATION_CALENDAR, CeX07.CONFIGURATION_COUNTER };
+            StateValue.Open(Session, IsOpenSes);
+            foreach (IntPtr p in values)
+            {
+                CosemObjectM obj = dates[StateValue.Parametr(p)];
+                dlms_vers.VARVALUE_CS value = StateValue.Read(Session, obj);
+                if (value == null)
+                    continue;
+                if (obj == CeX07.CONFIGURATION_COUNTER)
+                    StateValue.SetText(p, value.IntValue.ToString());
+                else
+                    StateValue.SetDate(p, value);
+            }
+        }
+    }
+
+    partial class StatePke
+    {
+        public static State.StateItem GetItem(Int32 idItem, Int32 captId)
+        {
+            return GetItem(idItem, captId, true);
+        }
+
+        /// <summary>
+        /// The quality of supply: the frequency and the three phase voltages averaged over the
+        /// quality interval, values 9091..9094 (as the v1 meters' quality page).
+        /// </summary>
+        public static unsafe State.StateItem GetItem(Int32 idItem, Int32 captId, bool visible)
+        {
+            State.StateItem item = new State.StateItem(idItem, captId, visible);
+            int viewer = item.AddViewer(new Config.s(0d, 0d, "F2"));
+            State.StateGroup group = new State.StateGroup(captId);
+            group.OnGetGroupValue += GetPkeEventExecute;
+            State.StateParametr parametr = new State.StateParametr(captId, -1);
+            for (int i = 0; i < 4; i++)
+            {
+                group.AddValue(9091 + i);
+                parametr.AddViewer(viewer);
+            }
+            group.AddParametr(parametr);
+            item.AddGroup(group);
+            return item;
+        }
+
+        static unsafe void GetPkeEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            CosemObjectM[] pke = { CeX07.FREQU_MID_KV, CeX07.VOLTA_MID_KV_L1, CeX07.VOLTA_MID_KV_L2, CeX07.VOLTA_MID_KV_L3 };
+            StateValue.Open(Session, IsOpenSes);
+            foreach (IntPtr p in values)
+                StateValue.SetNumber(p, StateValue.ReadNumber(Session, pke[StateValue.ValueID(p)]));
+        }
+    }
+}

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Zaltetra;
 using Zaltetra.Data;
 using CosemConst;
-using Callisto.GXM2;
 using System.Windows;
-using CEasX08.Data;
-using CEasX08;
 using CeX07_Obises;
 
 namespace dlms_vers_v3
@@ -374,10 +372,9 @@ namespace dlms_vers_v3
                 dlms_vers.Prot.dll.dlms_OpenSession(Session);
                 *(byte*)IsOpenSes = 1;
             }
-            // The value at byte offset 208 of the structure returned for this object is read as an
-            // unsigned count and divided by 60, so 1800 becomes 30; the result is stored in a
-            // short, so only values up to 32767 fit.
-            int t = (int)((uint)*(int*)((byte*)dlms_vers.Prot.dll.dlms_GetData(Session, "1.0.1.4.0.255", 5, 8) + 208) / 60);
+            // The period (seconds) is read as an unsigned count and divided by 60, so 1800 becomes
+            // 30; the result is stored in a short, so only values up to 32767 fit.
+            int t = (int)(dlms_vers.Prot.dll.dlms_GetData(Session, "1.0.1.4.0.255", 5, 8)->Status / 60);
 
             pDataInfo->Status = 1;
             pDataInfo->Time = (short)t;
@@ -538,11 +535,11 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
-        /// Reads attribute 7 of an interface class 7 object and returns its Entries field.
+        /// Reads attribute 7 of an interface class 7 object: its entries in use.
         /// </summary>
         unsafe int GetProfileEntriesInUse(SESSION Session, string obis)
         {
-            return ((dlms_vers.Prot.Classes.IC7_STRUCT*)dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7))->Entries;
+            return (int)dlms_vers.Prot.dll.dlms_GetData(Session, obis, 7, 7)->Prof_EntriesInUse;
         }
 
         /// <summary>

@@ -124,7 +124,7 @@ namespace dlms_vers_v3
         /// Values with no entry get the state of missing data, or 3 when their interval has not
         /// ended yet on the meter's clock.
         /// </summary>
-        private unsafe void GetProfData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetProfData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             for (int i = 0; i < datas.Count; i++)
                 datas[i].pdata->State = int.MinValue;
@@ -154,7 +154,7 @@ namespace dlms_vers_v3
         /// <summary>
         /// A channel the meter's load profile does not capture is described as measuring nothing.
         /// </summary>
-        private unsafe void GetProfMCInfo(object sender, SESSION Session, bool* IsOpenSes, MC_INFO* pDesc)
+        internal unsafe void GetProfMCInfo(object sender, SESSION Session, bool* IsOpenSes, MC_INFO* pDesc)
         {
             List<CaptureDataObject> captList = ReadCaptureList(Session, OBIS_PRF_LOAD, IsOpenSes);
             if (FindIndex(captList, ProfObis(((DataMC)sender).MCID), 2) < 0)
@@ -164,7 +164,7 @@ namespace dlms_vers_v3
         /// <summary>
         /// A channel whose demand register the meter lacks is described as measuring nothing.
         /// </summary>
-        private unsafe void GetPowepMCInfo(object sender, SESSION Session, bool* IsOpenSes, MC_INFO* pDesc)
+        internal unsafe void GetPowepMCInfo(object sender, SESSION Session, bool* IsOpenSes, MC_INFO* pDesc)
         {
             if (!*IsOpenSes)
             {
@@ -179,7 +179,7 @@ namespace dlms_vers_v3
         /// The last average power of each channel's demand register (class 5: attribute 3 with
         /// the scaler of attribute 4), in kW.
         /// </summary>
-        private unsafe void GetMidPowepData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetMidPowepData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             for (int i = 0; i < datas.Count; i++)
             {
@@ -197,7 +197,7 @@ namespace dlms_vers_v3
         /// The maximum power of the present period (extended register: value with its scaler, in
         /// kW), dated with the time it was reached.
         /// </summary>
-        private unsafe void GetMaxData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetMaxData(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             double value;
             if (!*IsOpenSes)
@@ -225,7 +225,7 @@ namespace dlms_vers_v3
         /// The maximum power of each month, from the maximum demand register's column of the
         /// month profile.
         /// </summary>
-        private unsafe void GetMaxDataFromMonth(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
+        internal unsafe void GetMaxDataFromMonth(SESSION Session, List<CData> datas, void* pProcessCallBack, bool* IsOpenSes)
         {
             List<CaptureDataObject> captList;
             List<VARVALUE_CS> rows = ReadProfile(Session, OBIS_PRF_MONTH, GetMinDT(datas), GetMaxDT(datas).AddMonths(1), IsOpenSes, out captList);

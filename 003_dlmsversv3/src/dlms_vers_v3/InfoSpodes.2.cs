@@ -31,7 +31,8 @@ namespace dlms_vers_v3
         /// Reads the item's object (attribute 2; a register's value with its scaler) and shows it
         /// as its type says: the serial number part or the technological part of the serial
         /// number, a number in decimal or hex, or the value's text. An item without an object
-        /// shows the meter's CSSD (its model), its clock, or nothing (a blank line); so does an
+        /// shows the meter's model (MODEL_NEW's code as GetModelCaption gives it), its CSSD, its
+        /// clock, or nothing (a blank line); so does an
         /// object the meter lacks. Each item reads in a session of its own.
         /// </summary>
         public override unsafe void GetInfo(SESSION Session, char* pDesc)
@@ -55,6 +56,9 @@ namespace dlms_vers_v3
                 switch (valueType)
                 {
                     case InfoDateType.MDT_NAME:
+                        DLMSClasses* model = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, CeX07_Obises.CeX07.MODEL_NEW.Obis.ToString(), 1, 2);
+                        text = model == null ? "" : GetModelCaption((uint)new dlms_vers.VARVALUE_CS(model->VarValue).IntValue);
+                        break;
                     case InfoDateType.Vers:
                     case InfoDateType.SOFT_VER:
                         text = dlms_vers.Prot.dll.GetSkop(Session).ToString();

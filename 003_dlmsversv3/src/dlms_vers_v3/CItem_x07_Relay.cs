@@ -1,6 +1,22 @@
+using Zaltetra;
 using Zaltetra.Config;
+using dlms_vers;
+using static dlms_vers.Prot;
 namespace dlms_vers_v3
 {
+    /// <summary>
+    /// The relay a relay page is for: 0 the load relay, 1 to 4 the relays that follow, under the
+    /// names the meters use.
+    /// </summary>
+    internal enum RELAY_INDEXES
+    {
+        RELE_LOAD = 0, Relay_Common_Index = 0, RI_EXTERNAL = 0, Spodes = 0, RELAY_MANAGMENT_RELEASE = 0,
+        RELAY1 = 1, RELE1 = 1, Relay1 = 1, RI_1 = 1, Relay_1_Index = 1, RELAY_MANAGEMENT_LOAD_DISCONNECTION_A_PHASE = 1,
+        RELAY2 = 2, RELE2 = 2, Relay2 = 2, RI_2 = 2, Relay_2_Index = 2, RELAY_MANAGEMENT_LOAD_DISCONNECTION_B_PHASE = 2,
+        RELAY3 = 3, RELE3 = 3, Relay3 = 3, RI_3 = 3, Relay_3_Index = 3, RELAY_MANAGEMENT_LOAD_DISCONNECTION_C_PHASE = 3,
+        RELAY4 = 4, RELE4 = 4, Relay4 = 4, RI_4 = 4, Relay_4_Index = 4, RELAY_MANAGMENT_EVENT_ALARM = 4
+    }
+
     internal partial class CItem_x07_Relay : ConfigItem
     {
         /// <summary>
@@ -542,6 +558,253 @@ namespace dlms_vers_v3
         private static unsafe void ResetReleАvailability(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
             ReadАvailabilityRelay = false;
+        }
+
+        /// <summary>
+        /// The objects of relay k (sender.Tag): its disconnect control (class 70) and arbitrator
+        /// (class 12) at 0.k.96.3.10.255, its state (class 1) there too, its filter (class 3) at
+        /// 0.0.25.9.0.k+1, its register-monitor mask and its script table 0.0.10.0.200+k.255.
+        /// </summary>
+        static string RelayObis(int k)
+        {
+            return string.Format("0.{0}.96.3.10.255", k);
+        }
+
+        static string FilterObis(int k)
+        {
+            return string.Format("0.0.25.9.0.{0}", k + 1);
+        }
+
+        static readonly CosemConst.CosemObjectM[] Monitors = { CeX07_Obises.CeX07.REGISTR_MONITOR_REL_LOAD, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S1, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S2, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S3, CeX07_Obises.CeX07.REGISTR_MONITOR_REL_S4 };
+
+        /// <summary>
+        /// A plain number of a data object (the load management algorithm).
+        /// </summary>
+        private static unsafe void ReadValueAlgorithm(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
+        }
+
+        private static unsafe void WriteValueAlgorithm(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// Relays 1 to 4 each have one bit (k - 1) in the words of discrete outputs and of
+        /// normally open contacts.
+        /// </summary>
+        private static unsafe void ReadValueDiscrOut(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, sender.Tag - 1));
+        }
+
+        private static unsafe void WriteValueDiscrOut(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, sender.Tag - 1, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void ReadValueNormalOpen(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadValueDiscrOut(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private static unsafe void WriteValueNormalOpen(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            WriteValueDiscrOut(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// The state page: the control state (attribute 3), the output (2) and the state object.
+        /// </summary>
+        private static unsafe void ReadValueState(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string obis = RelayObis(sender.Tag);
+            VARVALUE_CS value = configRequest.ParameterID == 0 ? CfgValue.Read(Session, obis, 70, 3) : configRequest.ParameterID == 1 ? CfgValue.Read(Session, obis, 70, 2) : CfgValue.Read(Session, obis, 1, 2);
+            CfgValue.SetLong(configRequest.GetValue(0), value.IntValue);
+        }
+
+        private static unsafe void ReadValueStateRelayLoad(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadValueState(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// The register monitors (bits 0 to 2) that act on the relay.
+        /// </summary>
+        private static unsafe void ReadValueStateEvent(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CosemConst.CosemObjectM monitor = Monitors[sender.Tag];
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, monitor.Obis.ToString(), (byte)monitor.Ic, 2).IntValue & 7);
+        }
+
+        /// <summary>
+        /// Whether the limiter's action over (value 0) and under (value 1) the threshold runs this
+        /// relay's script table.
+        /// </summary>
+        private static unsafe void ReadValueLimiter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VARVALUE_CS actions = CfgValue.Read(Session, sender.ObisCode, 71, 11);
+            for (int i = 0; i < 2; i++)
+            {
+                byte[] script = actions.Items[i].Items[0].Bytes;
+                CfgValue.SetLong(configRequest.GetValue(i), script[2] == 10 && script[4] == 200 + sender.Tag ? 1 : 0);
+            }
+        }
+
+        private static unsafe void WriteValueLimiter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VARVALUE_CS actions = CfgValue.Read(Session, sender.ObisCode, 71, 11);
+            for (int i = 0; i < 2; i++)
+            {
+                if (configRequest.GetValue(i) == null)
+                    continue;
+                bool on = CfgValue.GetLong(configRequest.GetValue(i)) != 0;
+                actions.Items[i].Items[0].Bytes = on ? new byte[] { 0, 0, 10, 0, (byte)(200 + sender.Tag), 255 } : new byte[6];
+                actions.Items[i].Items[1].IntValue = on ? 1 : 0;
+            }
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 71, 11, CfgValue.Copy(actions, memory), memory);
+        }
+
+        /// <summary>
+        /// The relay's filter: register monitor i (the parameter) disconnects the relay with bit
+        /// 2i and connects it with bit 2i + 1; a signal relay has one bit, i.
+        /// </summary>
+        private static unsafe void ReadValueFilter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            for (int j = 0; j < 2; j++)
+                CfgValue.SetLong(configRequest.GetValue(j), CfgValue.ReadBit(Session, FilterObis(sender.Tag), 3, 2, 2 * configRequest.ParameterID + j));
+        }
+
+        private static unsafe void WriteValueFilter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            for (int j = 0; j < 2; j++)
+                if (configRequest.GetValue(j) != null)
+                    CfgValue.WriteBit(Session, FilterObis(sender.Tag), 3, 2, 2 * configRequest.ParameterID + j, CfgValue.GetLong(configRequest.GetValue(j)));
+        }
+
+        private static unsafe void CheckValueFilter(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* off = configRequest.GetValue(0), on = configRequest.GetValue(1);
+            if (off != null && on != null && CfgValue.GetLong(off) != 0 && CfgValue.GetLong(on) != 0)
+                throw new System.Exception("Одно событие не может и отключать, и включать реле");
+        }
+
+        private static unsafe void ReadValueFilterSignal(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, FilterObis(sender.Tag), 3, 2, configRequest.ParameterID));
+        }
+
+        private static unsafe void WriteValueFilterSignal(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteBit(Session, FilterObis(sender.Tag), 3, 2, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// The relay's mode settings: a structure whose item 0 is the mode and item 1 the
+        /// telemetry channel; a parameter's index is its item.
+        /// </summary>
+        private static unsafe void ReadValueTmMode(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).Items[configRequest.ParameterID].IntValue);
+        }
+
+        private static unsafe void WriteValueTmMode(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VARVALUE_CS mode = CfgValue.Read(Session, sender.ObisCode, 1, 2);
+            mode.Items[configRequest.ParameterID].IntValue = CfgValue.GetLong(configRequest.GetValue(0));
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 1, 2, CfgValue.Copy(mode, memory), memory);
+        }
+
+        private static unsafe void ReadValueTmMode34(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReadValueTmMode(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private static unsafe void WriteValueTmMode34(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            WriteValueTmMode(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        /// <summary>
+        /// Mode 2 (by telemetry) needs its channel.
+        /// </summary>
+        private static unsafe void CheckTMModeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* mode = configRequest.GetValue(0, 0), channel = configRequest.GetValue(1, 0);
+            if (mode != null && CfgValue.GetLong(mode) == 2 && channel != null && CfgValue.GetLong(channel) == 255)
+                throw new System.Exception("Для управления по телеметрии не задан канал");
+        }
+
+        /// <summary>
+        /// A signal relay does not switch the load (mode 1).
+        /// </summary>
+        private static unsafe void CheckReleModeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* mode = configRequest.GetValue(0);
+            if (mode != null && CfgValue.GetLong(mode) == 1)
+                throw new System.Exception("Сигнальное реле не управляет нагрузкой");
+        }
+
+        /// <summary>
+        /// The disconnect control's mode (class 70, attribute 4).
+        /// </summary>
+        private static unsafe void ReadValueRelayDisconnectIcMode(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, RelayObis(sender.Tag), 70, 4).IntValue);
+        }
+
+        private static unsafe void WriteValueRelayDisconnectIcMode(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.Write(Session, RelayObis(sender.Tag), 70, 4, DLMS_TYPE.Enum, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// Disconnects (1) or connects (2) the relay by its disconnect control's method.
+        /// </summary>
+        private static unsafe void WriteValueDirect(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VarValue param = CfgValue.Num(DLMS_TYPE.Integer, 0);
+            dll.dlms_ExecuteAction(Session, RelayObis(sender.Tag), 70, (byte)CfgValue.GetLong(configRequest.GetValue(0)), &param);
+        }
+
+        /// <summary>
+        /// Actor i (the parameter) of the relay's arbitrator (class 12): its permission for
+        /// actions 0 and 1 (bits of permissions_table, attribute 3), its weighting of each
+        /// (weightings_table, 4) and its most recent request (5) as bits.
+        /// </summary>
+        private static unsafe void ReadValueArbitrator(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string obis = RelayObis(sender.Tag);
+            int i = configRequest.ParameterID;
+            byte[] permissions = CfgValue.Read(Session, obis, 12, 3).Items[i].Bytes;
+            VARVALUE_CS weightings = CfgValue.Read(Session, obis, 12, 4).Items[i];
+            for (int j = 0; j < 2; j++)
+            {
+                CfgValue.SetLong(configRequest.GetValue(j), permissions[0] >> 7 - j & 1);
+                CfgValue.SetLong(configRequest.GetValue(j + 2), weightings.Items[j].IntValue);
+            }
+            byte[] recent = CfgValue.Read(Session, obis, 12, 5).Items[i].Bytes;
+            CfgValue.SetText(configRequest.GetValue(4), System.Convert.ToString(recent[0], 2).PadLeft(8, '0'));
+        }
+
+        private static unsafe void WriteValueArbitrator(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            string obis = RelayObis(sender.Tag);
+            int i = configRequest.ParameterID;
+            VARVALUE_CS permissions = CfgValue.Read(Session, obis, 12, 3), weightings = CfgValue.Read(Session, obis, 12, 4);
+            for (int j = 0; j < 2; j++)
+            {
+                if (configRequest.GetValue(j) != null)
+                    permissions.Items[i].Bytes[0] = (byte)(permissions.Items[i].Bytes[0] & ~(0x80 >> j) | (CfgValue.GetLong(configRequest.GetValue(j)) != 0 ? 0x80 >> j : 0));
+                if (configRequest.GetValue(j + 2) != null)
+                    weightings.Items[i].Items[j].IntValue = CfgValue.GetLong(configRequest.GetValue(j + 2));
+            }
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            CfgValue.Write(Session, obis, 12, 3, CfgValue.Copy(permissions, memory), memory);
+            CfgValue.Write(Session, obis, 12, 4, CfgValue.Copy(weightings, memory), memory);
         }
     }
 }

@@ -182,5 +182,40 @@ namespace DlmsModule.Tests
 			Assert.All(empty, d => Assert.Equal(1, d.State));
 			Assert.All(empty, d => Assert.Equal(0.0, d.Value));
 		}
+
+		[Fact]
+		public void LoadProfileOfThe1_9MetersDescribesItsColumnsAndReadsThem()
+		{
+			meter.Set("1.0.0.8.4.255", 1, 2, "u16 1800");
+			Register(meter, "0.0.16.7.0.255", 3, "u32 0", 0, 30);
+			Register(meter, "1.0.32.4.3.255", 3, "u16 0", -1, 35);
+			meter.Set("1.0.99.1.0.255", 7, 3, "array(struct(u16 8, hex 0000010000FF, i8 2, u16 0), struct(u16 3, hex 0000100700FF, i8 2, u16 0), struct(u16 3, hex 0100200403FF, i8 2, u16 0))");
+			meter.Set("1.0.99.1.0.255", 7, 2, "array(struct(dt 2026-12-14T00:30:00, u32 250, u16 2301), struct(dt 2026-12-14T01:00:00, u32 300, u16 2299))");
+			DataSection section = new DataSection();
+			section.AddItem(new DataPrfSpds2().CreateItemPrf(421, 7910, true));
+			bool open = false;
+
+			DATA_INFO info = new DATA_INFO { DataID = 421 };
+			section.GetDataInfo(Session, &info, 1, &open);
+			Assert.Equal(30, info.IntervalTime);
+			Assert.Equal(1, info.ResFlags);
+
+			MC_INFO[] mcs = { new MC_INFO { DataID = 421, MCID = 0 }, new MC_INFO { DataID = 421, MCID = 1 }, new MC_INFO { DataID = 421, MCID = 2 } };
+			fixed (MC_INFO* p = mcs)
+			{
+				section.GetMCInfo(Session, p, 3, null, &open);
+			}
+			Assert.Equal(new[] { 1, 34, 0 }, Array.ConvertAll(mcs, m => m.PQType));
+			Assert.Equal(new[] { 10, 0, 0 }, Array.ConvertAll(mcs, m => m.PQMSU));
+
+			DATA[] reqs = { Req(421, 0, 0, new DateTime(2026, 12, 14, 1, 0, 0)), Req(421, 1, 0, new DateTime(2026, 12, 14, 0, 30, 0)), Req(421, 0, 0, new DateTime(2026, 12, 14, 1, 30, 0)) };
+			fixed (DATA* p = reqs)
+			{
+				section.GetData(Session, p, 3, null, &open);
+			}
+			Assert.Equal(0.3, reqs[0].Value, 6);
+			Assert.Equal(230.1, reqs[1].Value, 6);
+			Assert.Equal(1, reqs[2].State);
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zaltetra;
 using Zaltetra.Data;
+using Zaltetra.Config;
 using dlms_vers;
 using dlms_vers_v1;
 
@@ -110,6 +111,23 @@ namespace dlms_vers_v3
 				data.Value = value;
 				data.pdata->State = 0;
 			}
+		}
+	}
+
+	internal partial class CItem_x07_Wrapped
+	{
+		/// <summary>
+		/// The bit of the parameter's port (its position in the group) in the word of the
+		/// parameter's object (class 1, attribute 2): wrapper (1) or HDLC (0) on that port.
+		/// </summary>
+		internal static unsafe void HldcTcpReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, configRequest.ParameterID));
+		}
+
+		internal static unsafe void HldcTcpWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+		{
+			CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
 		}
 	}
 }

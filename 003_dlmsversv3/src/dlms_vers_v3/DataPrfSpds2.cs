@@ -355,7 +355,7 @@ namespace dlms_vers_v3
 
 		private PrfObject[] PrfDataObjectsArray;
 	}
-    internal partial class CItem_x07_Wrapped : ConfigItem
+    internal unsafe partial class CItem_x07_Wrapped : ConfigItem
 	{
         public CItem_x07_Wrapped(int idItem, int captionID, bool visible)
 		{
@@ -398,7 +398,7 @@ namespace dlms_vers_v3
 			return base.AddEditor(eeWrapedObis);
 		}
 	}
-    internal class CItem_x07_Dstp : ConfigItem
+    internal unsafe class CItem_x07_Dstp : ConfigItem
     {
         public CItem_x07_Dstp(int idItem, int captionID, bool visible)
         {

@@ -45,7 +45,7 @@ namespace dlms_vers_v3
 
         public int Kilo
         {
-            get { return (Name <= PRF_CAPT.ENERGY_S_MINUS || Name >= PRF_CAPT.POWER_P) ? 10 : 0; }
+            get { return (Pqtype != 0 && (Name <= PRF_CAPT.ENERGY_S_MINUS || Name >= PRF_CAPT.POWER_P)) ? 10 : 0; }
         }
 
         public int Pqtype

@@ -217,5 +217,31 @@ namespace DlmsModule.Tests
 			Assert.Equal(230.1, reqs[1].Value, 6);
 			Assert.Equal(1, reqs[2].State);
 		}
+
+		[Fact]
+		public void QualityOfTheDlmsV1MeterReadsTheSecondSensorOnlyWhenItHasOne()
+		{
+			Register(meter, "1.0.21.7.0.255", 3, "i32 1500", 0, 27);
+			Register(meter, "1.0.41.7.0.255", 3, "i32 700", 0, 27);
+			meter.Set("0.0.96.1.3.255", 1, 2, "u16 32768");
+			DataSection section = new DataSection();
+			section.AddItem(new dlms_vers_v1.ReadDataQual().CreateItem208(20));
+			bool open = false;
+			DATETIME_EX asked = new DATETIME_EX { Year = 2026, Month = 12, Day = 1 };
+			DATA_EX[] reqs = { new DATA_EX { DataID = 20, MCID = 0, CDT = asked, DDT = asked, State = WRITING }, new DATA_EX { DataID = 20, MCID = 1, CDT = asked, DDT = asked, State = WRITING } };
+			fixed (DATA_EX* p = reqs)
+			{
+				section.GetData40(Session, p, 2, null, &open);
+			}
+			Assert.Equal(1.5, reqs[0].Value, 6);
+			Assert.Equal(0.7, reqs[1].Value, 6);
+			Assert.Equal(14, reqs[1].DDT.Day);
+
+			meter.Set("0.0.96.1.3.255", 1, 2, "u16 5");
+			DATA[] one = { Req(20, 0, 0, DateTime.Now), Req(20, 1, 0, DateTime.Now) };
+			Read(new dlms_vers_v1.ReadDataQual().CreateItem208(20), one);
+			Assert.Equal(1.5, one[0].Value, 6);
+			Assert.Equal(WRITING, one[1].State);
+		}
 	}
 }

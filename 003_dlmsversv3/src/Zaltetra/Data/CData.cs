@@ -51,8 +51,8 @@ namespace Zaltetra.Data
 		public int DataID;
 		public int MCID;
 		public int TariffID;
-		public DateTime DT;
 		public DateTime DTbyEndDate;
+		private DateTime dt;
 
 		public CData40(DATA_EX* pData)
 		{
@@ -60,8 +60,29 @@ namespace Zaltetra.Data
 			DataID = pData->DataID;
 			MCID = pData->MCID;
 			TariffID = pData->TariffID;
-			DT = ToDateTime(pData->CDT);
+			dt = ToDateTime(pData->CDT);
 			DTbyEndDate = ToDateTime(pData->DDT);
+		}
+
+		/// <summary>
+		/// The date the host asks for (CDT); a reader setting it dates the value in the host's
+		/// record (DDT, the date the device gives).
+		/// </summary>
+		public DateTime DT
+		{
+			get { return dt; }
+			set
+			{
+				dt = value;
+				DATA_EX* p = (DATA_EX*)pdata;
+				p->DDT.Year = (ushort)value.Year;
+				p->DDT.Month = (ushort)value.Month;
+				p->DDT.Day = (ushort)value.Day;
+				p->DDT.Hour = (ushort)value.Hour;
+				p->DDT.Min = (ushort)value.Minute;
+				p->DDT.Sec = (ushort)value.Second;
+				p->DDT.MSec = (ushort)value.Millisecond;
+			}
 		}
 
 		public double Value

@@ -144,5 +144,55 @@ namespace DlmsModule.Tests
 			Assert.Contains("тариф", Assert.Throws<Exception>(() => Execute(grf, 1, "12345678", Val(0, 0, 0, 2, "2000-01-01 08:30"), Val(0, 0, 1, 0, "3"), Val(0, 0, 2, 2, "2000-01-01 08:30"), Val(0, 0, 3, 0, "4"))).Message);
 			Assert.Equal("array(struct(u8 1, array(struct(hex 081E0000, hex 00000A0064FF, u16 3))))", meter.Show("0.0.13.0.0.255", 9));
 		}
+	
+
+		[Fact]
+		public void RelayPageReadsAndWritesModesControlAndArbitrator()
+		{
+			meter.Set("0.0.96.4.2.255", 1, 2, "struct(u8 2, u8 3)");
+			meter.Set("0.0.96.3.2.255", 1, 2, "u8 0");
+			meter.Set("0.1.96.3.10.255", 70, 4, "enum 4");
+			meter.Set("0.0.96.4.4.255", 1, 2, "u8 1");
+			meter.Set("0.1.96.3.10.255", 12, 3, "array(bits 10000000)");
+			meter.Set("0.1.96.3.10.255", 12, 4, "array(struct(u16 1, u16 4))");
+			meter.Set("0.1.96.3.10.255", 12, 5, "array(bits 01000000)");
+			ConfigItem relay = new CItem_x07_Relay(1, 1, true, RELAY_INDEXES.RELE1);
+			Assert.Equal(new[] { "2", "3", "0", "4", "1", "1", "0", "1", "4", "01000000" }, Execute(relay, 0, null,
+				Val(0, 0), Val(0, 1), Val(1, 0), Val(2, 0), Val(2, 1), Val(3, 0, 0), Val(3, 0, 1), Val(3, 0, 2), Val(3, 0, 3), Val(3, 0, 4, 3)));
+
+			Execute(relay, 1, "12345678", Val(0, 1, 0, 0, "5"), Val(1, 0, 0, 0, "1"), Val(2, 0, 0, 0, "129"), Val(3, 0, 1, 0, "1"), Val(3, 0, 3, 0, "8"));
+			Assert.Equal("struct(u8 2, u8 5)", meter.Show("0.0.96.4.2.255", 2));
+			Assert.Equal("u8 1", meter.Show("0.0.96.3.2.255", 2));
+			Assert.Equal("enum 129", meter.Show("0.1.96.3.10.255", 4));
+			Assert.Equal("array(bits 11000000)", meter.Show("0.1.96.3.10.255/12", 3));
+			Assert.Equal("array(struct(u16 1, u16 8))", meter.Show("0.1.96.3.10.255/12", 4));
+
+			// telemetry mode without its channel stops before the meter is asked
+			Assert.Contains("телеметрии", Assert.Throws<Exception>(() => Execute(relay, 1, "12345678", Val(0, 0, 0, 0, "2"), Val(0, 1, 0, 0, "255"))).Message);
+			Assert.Equal("struct(u8 2, u8 5)", meter.Show("0.0.96.4.2.255", 2));
+		}
+
+		[Fact]
+		public void PortPageReadsAndWritesSetupsAndRefusesReadOnlyAndTooFastSpeed()
+		{
+			meter.Set("0.0.20.0.0.255", 19, 2, "enum 1");
+			meter.Set("0.0.135.210.0.255", 1, 2, "u8 2");
+			meter.Set("0.0.22.0.0.255", 23, 9, "u16 16", true);
+			meter.Set("0.0.22.0.0.255", 23, 2, "enum 5");
+			meter.Set("0.0.22.0.0.255", 23, 8, "u16 120");
+			meter.Set("0.0.25.0.0.255", 41, 6, "u16 300");
+			ConfigItem port = CCommItemEgypt.CreateItem(1, 1, 0, true);
+			Assert.Equal(new[] { "1", "0", "16", "5", "120", "300" }, Execute(port, 0, null, Val(0, 0), Val(0, 1), Val(0, 2), Val(0, 3), Val(0, 4), Val(0, 5)));
+
+			Execute(port, 1, "12345678", Val(0, 0, 0, 0, "2"), Val(0, 3, 0, 0, "6"), Val(0, 5, 0, 0, "600"));
+			Assert.Equal("enum 2", meter.Show("0.0.20.0.0.255", 2));
+			Assert.Equal("enum 6", meter.Show("0.0.22.0.0.255", 2));
+			Assert.Equal("u16 600", meter.Show("0.0.25.0.0.255", 6));
+
+			// the meter's address is read-only; the optical port goes no faster than 19200 baud
+			Assert.Contains("denies", Assert.Throws<Exception>(() => Execute(port, 1, "12345678", Val(0, 2, 0, 0, "17"))).Message);
+			Assert.Contains("скорость", Assert.Throws<Exception>(() => Execute(port, 1, "12345678", Val(0, 3, 0, 0, "9"))).Message);
+			Assert.Equal("enum 6", meter.Show("0.0.22.0.0.255", 2));
+		}
 	}
 }

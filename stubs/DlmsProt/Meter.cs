@@ -30,7 +30,19 @@ namespace DlmsProt
 	{
 		public uint Address;
 		public string Password;
+		/// <summary>
+		/// The objects by OBIS code; an object of another class under the same code (the
+		/// module's tables name some codes with two classes) by "OBIS/class".
+		/// </summary>
 		public Dictionary<string, CosemObject> Objects = new Dictionary<string, CosemObject>();
+
+		CosemObject Find(string obis, int ic)
+		{
+			CosemObject o;
+			if (Objects.TryGetValue(obis, out o) && o.Ic == ic)
+				return o;
+			return Objects.TryGetValue(obis + "/" + ic, out o) ? o : null;
+		}
 
 		/// <summary>
 		/// Sets attribute attr of the object (made with class ic if the meter lacks it) from the
@@ -38,9 +50,9 @@ namespace DlmsProt
 		/// </summary>
 		public void Set(string obis, int ic, int attr, string value, bool readOnly = false)
 		{
-			CosemObject o;
-			if (!Objects.TryGetValue(obis, out o))
-				Objects[obis] = o = new CosemObject { Ic = ic };
+			CosemObject o = Find(obis, ic);
+			if (o == null)
+				Objects[Objects.ContainsKey(obis) ? obis + "/" + ic : obis] = o = new CosemObject { Ic = ic };
 			Store(o, attr, Val.Parse(value));
 			if (readOnly)
 				o.ReadOnly.Add(attr);
@@ -51,7 +63,18 @@ namespace DlmsProt
 		/// </summary>
 		public string Show(string obis, int attr)
 		{
-			Val v = Read(obis, attr);
+			CosemObject o;
+			Val v = Objects.TryGetValue(obis, out o) ? Read(o, attr) : null;
+			return v == null ? null : v.ToString();
+		}
+
+		/// <summary>
+		/// The same for the object of this class.
+		/// </summary>
+		public string Show(string obis, int ic, int attr)
+		{
+			CosemObject o = Find(obis, ic);
+			Val v = o != null ? Read(o, attr) : null;
 			return v == null ? null : v.ToString();
 		}
 
@@ -62,12 +85,9 @@ namespace DlmsProt
 				o.SetAt = DateTime.Now;
 		}
 
-		Val Read(string obis, int attr)
+		static Val Read(CosemObject o, int attr)
 		{
-			CosemObject o;
 			Val v;
-			if (!Objects.TryGetValue(obis, out o))
-				return null;
 			if (o.Ic == 7 && attr == 7 && o.Attributes.ContainsKey(2))
 				return Val.Of(DLMS_TYPE.DoubleLongUnsigned, o.Attributes[2].Items.Count);
 			if (!o.Attributes.TryGetValue(attr, out v))
@@ -83,8 +103,8 @@ namespace DlmsProt
 		/// </summary>
 		public unsafe Result Get(string obis, int ic, int attr, ACCESS_SELECTOR* sel, out Val value)
 		{
-			CosemObject o;
-			value = Objects.TryGetValue(obis, out o) && o.Ic == ic ? Read(obis, attr) : null;
+			CosemObject o = Find(obis, ic);
+			value = o != null ? Read(o, attr) : null;
 			if (value == null)
 				return Result.ObjectUndefined;
 			if (ic == 15 && attr == 7)
@@ -118,9 +138,9 @@ namespace DlmsProt
 		/// </summary>
 		public Result Write(string obis, int ic, int attr, Val v)
 		{
-			CosemObject o;
+			CosemObject o = Find(obis, ic);
 			Val old;
-			if (!Objects.TryGetValue(obis, out o) || o.Ic != ic || !o.Attributes.TryGetValue(attr, out old))
+			if (o == null || !o.Attributes.TryGetValue(attr, out old))
 				return Result.ObjectUndefined;
 			if (o.ReadOnly.Contains(attr) || (ic == 7 && attr == 7))
 				return Result.ReadWriteDenied;
@@ -140,8 +160,8 @@ namespace DlmsProt
 		/// </summary>
 		public Result Execute(string obis, int ic, int method, Val param)
 		{
-			CosemObject o;
-			if (!Objects.TryGetValue(obis, out o) || o.Ic != ic)
+			CosemObject o = Find(obis, ic);
+			if (o == null)
 				return Result.ObjectUndefined;
 			switch (ic * 100 + method)
 			{

@@ -1,3 +1,4 @@
+using Zaltetra;
 using Zaltetra.Config;
 using CosemConst;
 
@@ -119,7 +120,7 @@ namespace dlms_vers_v3
             return base.AddEditor(item);
         }
 
-        private void CreateGroupTAVER()
+        private unsafe void CreateGroupTAVER()
         {
             int num = this.CreateTaverEditor();
             // The group and its parameter share id 0x11a8, and the group shows the single value
@@ -140,7 +141,7 @@ namespace dlms_vers_v3
         /// This builds three editors per profile, for name, phase and condition. Together they
         /// select a PrfObject through the three-key FindInArray.
         /// </summary>
-        private void CreateGroupPrfSett()
+        private unsafe void CreateGroupPrfSett()
         {
             int num2;
             int num3;
@@ -168,7 +169,7 @@ namespace dlms_vers_v3
             }
         }
 
-        private void CreateGroupPrfSettSimple()
+        private unsafe void CreateGroupPrfSettSimple()
         {
             int num = this.AddEditorPrf();
             ConfigGroup group = new ConfigGroup(0x110c);
@@ -194,7 +195,7 @@ namespace dlms_vers_v3
         /// comparison, so two objects with the same OBIS and different classes count as equal. The
         /// returned index is what the profile editor stores.
         /// </summary>
-        private static int FindInArray(ObisCode ob, int classId, PrfObjectSimple[] arr)
+        private static int FindInArray(ObisCodeM ob, int classId, PrfObjectSimple[] arr)
         {
             CosemObjectM otherTwiceDataHash = new CosemObjectM(ob, classId);
             for (int i = 0; i < arr.Length; i++)
@@ -248,7 +249,7 @@ namespace dlms_vers_v3
         /// Null slots are skipped here, unlike the index overload, which stops at them. Matching is
         /// again by OBIS alone, and the first hit in array order is returned.
         /// </summary>
-        private static PrfObject FindInArray(ObisCode ob, int classId, PrfObject[] arr)
+        private static PrfObject FindInArray(ObisCodeM ob, int classId, PrfObject[] arr)
         {
             CosemObjectM otherTwiceDataHash = new CosemObjectM(ob, classId);
             for (int i = 0; i < arr.Length; i++)
@@ -331,6 +332,130 @@ namespace dlms_vers_v3
                 PrfSimpleObjects.POWER_S_PLUS, PrfSimpleObjects.POWER_S_MINUS, PrfSimpleObjects.POWER_P_FROM_EN_L1, PrfSimpleObjects.POWER_P_MINUS_FROM_EN_L1, PrfSimpleObjects.POWER_Q_FROM_EN_L1, PrfSimpleObjects.POWER_Q_MINUS_FROM_EN_L1, PrfSimpleObjects.POWER_S_PLUS_L1, PrfSimpleObjects.POWER_S_MINUS_L1, PrfSimpleObjects.POWER_P_FROM_EN_L2, PrfSimpleObjects.POWER_P_MINUS_FROM_EN_L2, 
                 PrfSimpleObjects.POWER_Q_FROM_EN_L2, PrfSimpleObjects.POWER_Q_MINUS_FROM_EN_L2, PrfSimpleObjects.POWER_S_PLUS_L2, PrfSimpleObjects.POWER_S_MINUS_L2, PrfSimpleObjects.POWER_P_FROM_EN_L3, PrfSimpleObjects.POWER_P_MINUS_FROM_EN_L3, PrfSimpleObjects.POWER_Q_FROM_EN_L3, PrfSimpleObjects.POWER_Q_MINUS_FROM_EN_L3, PrfSimpleObjects.POWER_S_PLUS_L3, PrfSimpleObjects.POWER_S_MINUS_L3
              };
+        }
+
+        /// <summary>
+        /// The load profile (class 7) whose channels the page sets: its capture objects
+        /// (attribute 3; entry 0 is the clock, channel p is entry p + 1) and its capture period
+        /// (attribute 4, seconds).
+        /// </summary>
+        const string PrfObis = "1.0.99.1.0.255";
+
+        private int CreateTaverEditor()
+        {
+            return base.AddEditor(new r(1, 60));
+        }
+
+        private unsafe void ReadTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, PrfObis, 7, 4).IntValue / 60);
+        }
+
+        private unsafe void WriteTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, PrfObis, 7, 4, CfgValue.GetLong(configRequest.GetValue(0)) * 60);
+        }
+
+        /// <summary>
+        /// The capture object of channel p, or null when the profile has no such channel.
+        /// </summary>
+        static dlms_vers.VARVALUE_CS Channel(SESSION Session, int p)
+        {
+            dlms_vers.VARVALUE_CS[] captures = CfgValue.Read(Session, PrfObis, 7, 3).Items;
+            return p + 1 < captures.Length ? captures[p + 1] : null;
+        }
+
+        static ObisCodeM Obis(dlms_vers.VARVALUE_CS capture)
+        {
+            byte[] b = capture.Items[1].Bytes;
+            return new ObisCodeM(b[0], b[1], b[2], b[3], b[4], b[5]);
+        }
+
+        /// <summary>
+        /// Channel p becomes the object (or, with null, is removed with the channels after it).
+        /// </summary>
+        static void WriteChannel(SESSION Session, int p, CosemObjectM obj, int attrIndex)
+        {
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            System.Collections.Generic.List<VarValue> captures = new System.Collections.Generic.List<VarValue>();
+            foreach (dlms_vers.VARVALUE_CS capture in CfgValue.Read(Session, PrfObis, 7, 3).Items)
+                captures.Add(CfgValue.Copy(capture, memory));
+            if (obj == null)
+            {
+                if (p + 1 < captures.Count)
+                    captures.RemoveRange(p + 1, captures.Count - p - 1);
+            }
+            else
+            {
+                VarValue entry = CfgValue.Items(dlms_vers.DLMS_TYPE.Structure, new VarValue[] { CfgValue.Num(dlms_vers.DLMS_TYPE.LongUnsigned, obj.Ic), CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, obj.Obis.Code, memory), CfgValue.Num(dlms_vers.DLMS_TYPE.Integer, attrIndex), CfgValue.Num(dlms_vers.DLMS_TYPE.LongUnsigned, 0) }, memory);
+                if (p + 1 < captures.Count)
+                    captures[p + 1] = entry;
+                else
+                    captures.Add(entry);
+            }
+            CfgValue.Write(Session, PrfObis, 7, 3, CfgValue.Items(dlms_vers.DLMS_TYPE.Array, captures.ToArray(), memory), memory);
+        }
+
+        /// <summary>
+        /// Channel p as its place in GetObisSimpleFor308, -1 for none.
+        /// </summary>
+        private unsafe void ReadPrfValueSimple(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS capture = Channel(Session, configRequest.ParameterID);
+            CfgValue.SetLong(configRequest.GetValue(0), capture == null ? -1 : FindInArray(Obis(capture), (int)capture.Items[0].IntValue, GetObisSimpleFor308()));
+        }
+
+        private unsafe void WritePrfValueSimple(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long index = CfgValue.GetLong(configRequest.GetValue(0));
+            PrfObjectSimple obj = index < 0 ? null : GetObisSimpleFor308()[index];
+            WriteChannel(Session, configRequest.ParameterID, obj == null ? null : obj.CosemObj, obj == null ? 0 : obj.AttrIndex);
+        }
+
+        /// <summary>
+        /// No object goes into two channels.
+        /// </summary>
+        private unsafe void BeforeWriteSmplPrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value == null || CfgValue.GetLong(value) < 0)
+                return;
+            for (int q = 0; q < 6; q++)
+            {
+                VALUE* other = configRequest.GetValue(q, 0);
+                if (q != configRequest.ParameterID && other != null && CfgValue.GetLong(other) == CfgValue.GetLong(value))
+                    throw new System.Exception("Один объект выбран в профиль дважды");
+            }
+        }
+
+        /// <summary>
+        /// Channel p as name, phase and condition of its PrfObject.
+        /// </summary>
+        private unsafe void ReadPrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS capture = Channel(Session, configRequest.ParameterID);
+            PrfObject obj = capture == null ? null : FindInArray(Obis(capture), (int)capture.Items[0].IntValue, GetObisFor308());
+            if (obj == null)
+                return;
+            CfgValue.SetLong(configRequest.GetValue(0), (long)obj.Name);
+            CfgValue.SetLong(configRequest.GetValue(1), (long)obj.Phase);
+            CfgValue.SetLong(configRequest.GetValue(2), (long)obj.Condition);
+        }
+
+        private unsafe void WritePrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            PrfObject obj = FindInArray(CfgValue.GetLong(configRequest.GetValue(0)), CfgValue.GetLong(configRequest.GetValue(1)), CfgValue.GetLong(configRequest.GetValue(2)), GetObisFor308());
+            WriteChannel(Session, configRequest.ParameterID, obj == null ? null : obj.CosemObj, obj == null ? 0 : obj.AttrIndex);
+        }
+
+        /// <summary>
+        /// The name, phase and condition must name an object the meter can record.
+        /// </summary>
+        private unsafe void BeforeWritePrfValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* name = configRequest.GetValue(0), phase = configRequest.GetValue(1), cond = configRequest.GetValue(2);
+            if (name != null && phase != null && cond != null && FindInArray(CfgValue.GetLong(name), CfgValue.GetLong(phase), CfgValue.GetLong(cond), GetObisFor308()) == null)
+                throw new System.Exception("Такой объект профиль не записывает");
         }
     }
 }

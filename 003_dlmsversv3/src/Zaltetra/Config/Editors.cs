@@ -64,7 +64,7 @@ namespace Zaltetra.Config
 		protected string minLimit;
 		protected string maxLimit;
 		protected string format;
-		private ListEditor list = new ListEditor();
+		protected ListEditor list = new ListEditor();
 		private int count;
 
 		public void AddItem(int captionID, long value)
@@ -189,7 +189,9 @@ namespace Zaltetra.Config
 	internal class s : NumericEditor { public s(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public s(double minLimit, double maxLimit) : base(minLimit, maxLimit) { } }
 	internal class EditorIntNum : NumericEditor { public EditorIntNum(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
 	internal class n : NumericEditor { public n(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
-	internal class z : NumericEditor { public z(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public z() { } }
+	// The DLMS files give z items that are flags, each of value 1 (logs to clear, tariffs shown,
+	// relay state bits): a tick list.
+	internal class z : NumericEditor { public z(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { list = new CheckListEditor(); } public z() : this(0, 0, "") { } }
 	internal class ConfigEditorIP : StringEditor { public ConfigEditorIP(long minLength, long maxLength) : base(minLength, maxLength) { } }
 	internal class ConfigCustomEditorText : StringEditor { public ConfigCustomEditorText(long minLength, long maxLength) : base(minLength, maxLength) { } }
 	internal class ConfigCustomEditorStringV : ListEditor { }

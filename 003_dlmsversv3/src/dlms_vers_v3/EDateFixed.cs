@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Zaltetra;
-using Zaltetra.Dll;
+using Zaltetra.Config;
 
 namespace dlms_vers_v3
 {
@@ -126,5 +126,62 @@ namespace dlms_vers_v3
         /// Счетчик значений для ExdayFixed Daily profiles.
         /// </summary>
         public static int firstIndex = 1;
+
+        /// <summary>
+        /// The special days table (class 11, attribute 2: index, date of 5 bytes, day profile);
+        /// row p is entry p. Values: in use, day, month, year (0xFFFF every year), day profile.
+        /// </summary>
+        const string SpecialDaysObis = "0.0.11.0.0.255";
+
+        static unsafe ExDateFixed Take(ConfigRequest configRequest)
+        {
+            long[] v = new long[5];
+            for (int i = 0; i < 5; i++)
+                v[i] = configRequest.GetValue(i) == null ? 0 : dlms_vers_v3.CfgValue.GetLong(configRequest.GetValue(i));
+            return new ExDateFixed(0, (int)v[1], (int)v[2], (int)v[3], (int)v[0]);
+        }
+
+        public static unsafe void ReadValueSPODES(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS[] days = CfgValue.Read(Session, SpecialDaysObis, 11, 2).Items;
+            int p = configRequest.ParameterID;
+            CfgValue.SetLong(configRequest.GetValue(0), p < days.Length ? 1 : 0);
+            if (p >= days.Length)
+                return;
+            byte[] d = days[p].Items[1].Bytes;
+            CfgValue.SetLong(configRequest.GetValue(1), d[3]);
+            CfgValue.SetLong(configRequest.GetValue(2), d[2]);
+            CfgValue.SetLong(configRequest.GetValue(3), d[0] << 8 | d[1]);
+            CfgValue.SetLong(configRequest.GetValue(4), days[p].Items[2].IntValue);
+        }
+
+        /// <summary>
+        /// A day in use needs a day, a month and a year (or every year).
+        /// </summary>
+        public static unsafe void BeforeWrite(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ExDateFixed date = Take(configRequest);
+            if (date.gr != 0 && date.isDateError())
+                throw new System.Exception(string.Format("Особый день {0}: неверная дата", configRequest.ParameterID + 1));
+        }
+
+        public static unsafe void WriteValueSPODES(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ExDateFixed date = Take(configRequest);
+            int p = configRequest.ParameterID;
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            System.Collections.Generic.List<VarValue> days = new System.Collections.Generic.List<VarValue>();
+            foreach (dlms_vers.VARVALUE_CS day in CfgValue.Read(Session, SpecialDaysObis, 11, 2).Items)
+                days.Add(CfgValue.Copy(day, memory));
+            if (p < days.Count)
+                days.RemoveAt(p);
+            if (date.gr != 0)
+            {
+                byte[] d = { (byte)(date.yy >> 8), (byte)date.yy, (byte)date.mm, (byte)date.dd, 0xFF };
+                long profile = dlms_vers_v3.CfgValue.GetLong(configRequest.GetValue(4));
+                days.Insert(System.Math.Min(p, days.Count), CfgValue.Items(dlms_vers.DLMS_TYPE.Structure, new VarValue[] { CfgValue.Num(dlms_vers.DLMS_TYPE.LongUnsigned, p + 1), CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, d, memory), CfgValue.Num(dlms_vers.DLMS_TYPE.Unsigned, profile) }, memory));
+            }
+            CfgValue.Write(Session, SpecialDaysObis, 11, 2, CfgValue.Items(dlms_vers.DLMS_TYPE.Array, days.ToArray(), memory), memory);
+        }
     }
 }//namespace

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Config = Zaltetra.Config;
 using State = Zaltetra.State;
+using Zaltetra;
 
 namespace dlms_vers_v3
 {
@@ -35,6 +36,23 @@ namespace dlms_vers_v3
             item.AddGroup(group);
             return item;
         }
+
+        /// <summary>
+        /// The times of the last six entries of the meter's data correction journal
+        /// (0.0.99.98.3.255, class 7; an entry's first column is its time), the latest first.
+        /// </summary>
+        static unsafe void GetPeredEventExecute(object sender, SESSION Session, System.Collections.Generic.List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
+        {
+            StateValue.Open(Session, IsOpenSes);
+            dlms_vers.VARVALUE_CS journal = StateValue.Read(Session, new CosemConst.CosemObjectM(7, new CosemConst.ObisCodeM(0, 0, 99, 98, 3, 255), 0));
+            dlms_vers.VARVALUE_CS[] rows = journal == null ? new dlms_vers.VARVALUE_CS[0] : journal.Items;
+            foreach (IntPtr p in values)
+            {
+                int n = StateValue.Parametr(p);
+                if (n < rows.Length)
+                    StateValue.SetText(p, CfgValue.ToDate(rows[rows.Length - 1 - n].Items[0].Bytes).ToString("dd.MM.yyyy HH:mm:ss"));
+            }
+        }
     }
 
     /// <summary>
@@ -43,7 +61,7 @@ namespace dlms_vers_v3
     /// </summary>
     class CExdaysItemSPODES : Config.ConfigItem
     {
-        public CExdaysItemSPODES(Int32 ID)
+        public unsafe CExdaysItemSPODES(Int32 ID)
         {
             bool flag = false;
             try

@@ -89,6 +89,69 @@ using CosemConst;
             }
 
             /// <summary>
+            /// The reader's password is the secret of its association (0.0.40.0.2.255, attribute
+            /// 7); the configurator's is changed by its association's method 2.
+            /// </summary>
+            unsafe static public void WritePsw32Value(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+                CfgValue.Write(Session, "0.0.40.0.2.255", 15, 7, CfgValue.Text(CfgValue.GetText(configRequest.GetValue(0)), memory), memory);
+            }
+
+            unsafe static public void WritePsw48Value(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                Action(Session, СAccessItem48.ConfigAssociationObis, 15, 2, m => CfgValue.Text(CfgValue.GetText(configRequest.GetValue(0)), m));
+            }
+
+            /// <summary>
+            /// Runs the method with the parameter, freeing the memory its items took.
+            /// </summary>
+            unsafe static void Action(SESSION Session, string obis, byte ic, byte method, Func<System.Collections.Generic.List<IntPtr>, VarValue> param)
+            {
+                System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+                VarValue value = param(memory);
+                try
+                {
+                    dll.dlms_ExecuteAction(Session, obis, ic, method, &value);
+                }
+                finally
+                {
+                    foreach (IntPtr p in memory)
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(p);
+                }
+            }
+
+            /// <summary>
+            /// A key goes to the security setup by its key transfer (method 2): key 2 the
+            /// authentication key, 0 the encryption key, 3 the master key (KEK).
+            /// </summary>
+            unsafe static void WriteKey(SESSION Session, ConfigRequest configRequest, int keyId)
+            {
+                string text = CfgValue.GetText(configRequest.GetValue(0));
+                Action(Session, СAccessItem48.SecuritySetupObis, 64, 2, m => CfgValue.Items(DLMS_TYPE.Array, new VarValue[] { CfgValue.Items(DLMS_TYPE.Structure, new VarValue[] { CfgValue.Num(DLMS_TYPE.Enum, keyId), CfgValue.Text(text, m) }, m) }, m));
+            }
+
+            unsafe static public void WritePsw64AuthValue(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                WriteKey(Session, configRequest, 2);
+            }
+
+            unsafe static public void WritePsw64ShifrValue(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                WriteKey(Session, configRequest, 0);
+            }
+
+            unsafe static public void WritePsw64KekValue(ConfigParametr sender, SESSION Session,
+                                                            ConfigRequest configRequest, void* pProcessCallBack)
+            {
+                WriteKey(Session, configRequest, 3);
+            }
+
+            /// <summary>
             /// A password to write must be of the characters IsUTF7String accepts; otherwise the
             /// write stops here, before the meter is asked.
             /// </summary>

@@ -34,7 +34,7 @@ namespace dlms_vers_v3
         /// Adds three groups: the config password, the security policy, and the auth, cipher and
         /// KEK passwords. All password parameters share one 16-by-16 editor.
         /// </summary>
-        private void InitGeneral()
+        private unsafe void InitGeneral()
         {
             Zaltetra.Config.ConfigGroup group;
             Zaltetra.Config.ConfigParametr parametr2;
@@ -90,7 +90,7 @@ namespace dlms_vers_v3
         /// <summary>
         /// Adds one read/write parameter whose editor offers two choices with values 0 and 1.
         /// </summary>
-        private void InitMehGroup()
+        private unsafe void InitMehGroup()
         {
             Zaltetra.Config.ConfigParametr value = new Zaltetra.Config.ConfigParametr(0x4ed8, Zaltetra.Config.ParameterAccessType.ReadWrite, -1);
             value.OnRead += new Zaltetra.Config.ConfigParametr.ExecuteValueHandler(ReadMehValue);
@@ -117,6 +117,51 @@ namespace dlms_vers_v3
             aa2.AddItem(0x4eda, 1L);
             return base.AddEditor(aa2);
         }
+
+        /// <summary>
+        /// The security setup (class 64): its policy (attribute 2) and the keys it takes by its
+        /// key transfer (method 2).
+        /// </summary>
+        internal const string SecuritySetupObis = "0.0.43.0.0.255";
+        /// <summary>
+        /// The configurator's association (class 15): its authentication mechanism (attribute 6,
+        /// the last byte of the name: 1 low level, 0 in the editor; higher, 1 in the editor).
+        /// </summary>
+        internal const string ConfigAssociationObis = "0.0.40.0.3.255";
+
+        internal static unsafe void ReadPolicyValue(Zaltetra.Config.ConfigParametr sender, Zaltetra.SESSION Session, Zaltetra.Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, SecuritySetupObis, 64, 2).IntValue);
+        }
+
+        internal static unsafe void WritePolicyValue(Zaltetra.Config.ConfigParametr sender, Zaltetra.SESSION Session, Zaltetra.Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, SecuritySetupObis, 64, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// A policy is a set of the authentication (0x24) and encryption (0x48) flags.
+        /// </summary>
+        internal static unsafe void BeforeWritePolicyValue(Zaltetra.Config.ConfigParametr sender, Zaltetra.SESSION Session, Zaltetra.Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            Zaltetra.VALUE* value = configRequest.GetValue(0);
+            if (value != null && (CfgValue.GetLong(value) & ~0x6cL) != 0)
+                throw new Exception("Недопустимая политика безопасности");
+        }
+
+        internal static unsafe void ReadMehValue(Zaltetra.Config.ConfigParametr sender, Zaltetra.SESSION Session, Zaltetra.Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            byte[] name = CfgValue.Read(Session, ConfigAssociationObis, 15, 6).Bytes;
+            CfgValue.SetLong(configRequest.GetValue(0), name[name.Length - 1] > 1 ? 1 : 0);
+        }
+
+        internal static unsafe void WriteMehValue(Zaltetra.Config.ConfigParametr sender, Zaltetra.SESSION Session, Zaltetra.Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            byte[] name = CfgValue.Read(Session, ConfigAssociationObis, 15, 6).Bytes;
+            name[name.Length - 1] = (byte)(CfgValue.GetLong(configRequest.GetValue(0)) != 0 ? 2 : 1);
+            System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+            CfgValue.Write(Session, ConfigAssociationObis, 15, 6, CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, name, memory), memory);
+        }
     }
 
     /// <summary>
@@ -125,7 +170,7 @@ namespace dlms_vers_v3
     /// </summary>
     class СAccessItemPsw : Zaltetra.Config.ConfigItem
     {
-        public СAccessItemPsw(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public unsafe СAccessItemPsw(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
         {
             bool flag = false;
             try
@@ -189,7 +234,7 @@ namespace dlms_vers_v3
     /// </summary>
     class СAccessItemKeys : Zaltetra.Config.ConfigItem
     {
-        public СAccessItemKeys(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public unsafe СAccessItemKeys(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
         {
             bool flag = false;
             try
@@ -258,7 +303,7 @@ namespace dlms_vers_v3
             aa2.AddItem(0x4eda, 1L);
             return base.AddEditor(aa2);
         }
-        private void InitMehGroup()
+        private unsafe void InitMehGroup()
         {
             Zaltetra.Config.ConfigParametr value = new Zaltetra.Config.ConfigParametr(0x4ed8, Zaltetra.Config.ParameterAccessType.ReadWrite, -1);
             value.OnRead += new Zaltetra.Config.ConfigParametr.ExecuteValueHandler(СAccessItem48.ReadMehValue);

@@ -20,7 +20,7 @@ namespace dlms_vers_v3
             return new CItemLcdSpds(idItem, captionID, visible, "0.0.21.0.2.255");
         }
 
-        private CItemLcdSpds(int idItem, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible, string obis)
+        private unsafe CItemLcdSpds(int idItem, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible, string obis)
         {
             bool mblnSuccess = false;
             try
@@ -172,6 +172,54 @@ namespace dlms_vers_v3
                 {
                     base.Dispose(true);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The display list (a data object holding an array of page numbers): slot p is its
+        /// page p, -1 past its end.
+        /// </summary>
+        private unsafe void LcdSpdsReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS[] pages = CfgValue.Read(Session, sender.ObisCode, 1, 2).Items;
+            int p = configRequest.ParameterID;
+            CfgValue.SetLong(configRequest.GetValue(0), p < pages.Length ? pages[p].IntValue : -1);
+        }
+
+        /// <summary>
+        /// A page in slot p replaces the list's page p (or follows its last); -1 ends the list
+        /// there.
+        /// </summary>
+        private unsafe void LcdSpdsWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            System.Collections.Generic.List<System.IntPtr> memory = new System.Collections.Generic.List<System.IntPtr>();
+            System.Collections.Generic.List<VarValue> pages = new System.Collections.Generic.List<VarValue>();
+            foreach (dlms_vers.VARVALUE_CS page in CfgValue.Read(Session, sender.ObisCode, 1, 2).Items)
+                pages.Add(CfgValue.Copy(page, memory));
+            int p = configRequest.ParameterID;
+            long value = CfgValue.GetLong(configRequest.GetValue(0));
+            if (value < 0)
+                pages.RemoveRange(System.Math.Min(p, pages.Count), pages.Count - System.Math.Min(p, pages.Count));
+            else if (p < pages.Count)
+                pages[p] = CfgValue.Num(dlms_vers.DLMS_TYPE.Unsigned, value);
+            else
+                pages.Add(CfgValue.Num(dlms_vers.DLMS_TYPE.Unsigned, value));
+            CfgValue.Write(Session, sender.ObisCode, 1, 2, CfgValue.Items(dlms_vers.DLMS_TYPE.Array, pages.ToArray(), memory), memory);
+        }
+
+        /// <summary>
+        /// A page is shown once in a list.
+        /// </summary>
+        private unsafe void BeforeWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value == null || CfgValue.GetLong(value) <= 0)
+                return;
+            for (int q = 0; q < configRequest.ParameterID; q++)
+            {
+                VALUE* other = configRequest.GetValue(q, 0);
+                if (other != null && CfgValue.GetLong(other) == CfgValue.GetLong(value))
+                    throw new System.Exception("Страница уже есть в списке индикации");
             }
         }
     }

@@ -13,7 +13,7 @@ namespace dlms_vers_v3
         /// If any step throws, bNoError stays false and the finally block disposes the part-built
         /// item.
         /// </summary>
-        private CItemTmprCtrl(int idItem, int captionID, bool visible)
+        private unsafe CItemTmprCtrl(int idItem, int captionID, bool visible)
         {
             bool bNoError = false;
             try
@@ -59,6 +59,30 @@ namespace dlms_vers_v3
                 if (!bNoError)
                     Dispose(true);
             }
+        }
+
+        /// <summary>
+        /// The temperature limits are registers (class 3) shown with their scaler; the time over
+        /// the limit is a data object.
+        /// </summary>
+        private static unsafe void ReadTmprLim(ConfigParametr sender, Zaltetra.SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private static unsafe void WriteTmprLim(ConfigParametr sender, Zaltetra.SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        private static unsafe void ReadTmprTime(ConfigParametr sender, Zaltetra.SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
+        }
+
+        private static unsafe void WriteTmprTime(ConfigParametr sender, Zaltetra.SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
         }
     }
 }

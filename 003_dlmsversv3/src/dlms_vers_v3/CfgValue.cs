@@ -246,6 +246,24 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
+        /// Flag n of a bit string the meter holds (bit 0 the first, highest bit), and the string
+        /// written back with that flag changed.
+        /// </summary>
+        public static long ReadFlag(SESSION Session, string obis, byte ic, byte attr, int n)
+        {
+            byte[] bits = Read(Session, obis, ic, attr).Bytes;
+            return n / 8 < bits.Length ? bits[n / 8] >> 7 - n % 8 & 1 : 0;
+        }
+
+        public static void WriteFlag(SESSION Session, string obis, byte ic, byte attr, int n, long value)
+        {
+            byte[] bits = Read(Session, obis, ic, attr).Bytes;
+            bits[n / 8] = (byte)(bits[n / 8] & ~(0x80 >> n % 8) | (value != 0 ? 0x80 >> n % 8 : 0));
+            List<IntPtr> memory = new List<IntPtr>();
+            Write(Session, obis, ic, attr, Bytes(DLMS_TYPE.BitString, bits, memory), memory);
+        }
+
+        /// <summary>
         /// Writes a number into the attribute, keeping the type the meter gives it.
         /// </summary>
         public static void WriteSameType(SESSION Session, string obis, byte ic, byte attr, long number)

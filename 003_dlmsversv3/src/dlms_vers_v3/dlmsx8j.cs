@@ -1,4 +1,5 @@
 using System;
+using Zaltetra;
 using Config = Zaltetra.Config;
 
 namespace dlms_vers_v3
@@ -81,6 +82,69 @@ namespace dlms_vers_v3
         /// Enables the sending parameter only when the value read at offset 28 of value 0 is zero.
         /// Parameter ID 0 leaves Enable unchanged.
         /// </summary>
+        /// <summary>
+        /// The clock's daylight saving (class 8): switched on (attribute 8), its begin (5) and
+        /// end (6) as month, day and hour; the dates can be edited while it is off.
+        /// </summary>
+        const string ClockObis = "0.0.1.0.0.255";
+
+        private unsafe Config.ConfigGroup CreateTRSUMGroup(Int32 eTZ, Int32 eHours, Int32 eRas, Int32 prof)
+        {
+            Config.ConfigGroup group = new Config.ConfigGroup(0xe25);
+            group.AddValue(0x10b2);
+            group.AddValue(0x10b1);
+            group.AddValue(0x4ffc);
+            for (int i = 0; i < 3; i++)
+            {
+                Config.ConfigParametr parametr = new Config.ConfigParametr(0xe25 + i, Config.ParameterAccessType.ReadWrite, -1, ClockObis);
+                parametr.OnRead += new Config.ConfigParametr.ExecuteValueHandler(ReadValue);
+                parametr.OnWrite += new Config.ConfigParametr.ExecuteValueHandler(WriteValue);
+                parametr.OnValuesStateUpdated += new Config.ConfigParametr.ValuesStateUpdatedHandler(ValuesStateUpdated);
+                if (i == 0)
+                {
+                    parametr.AddEditor(eTZ);
+                }
+                else
+                {
+                    parametr.AddEditor(prof);
+                    parametr.AddEditor(eRas);
+                    parametr.AddEditor(eHours);
+                }
+                group.AddParametr(parametr);
+            }
+            return group;
+        }
+
+        private static unsafe void ReadValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            if (configRequest.ParameterID == 0)
+            {
+                CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, ClockObis, 8, 8).IntValue);
+                return;
+            }
+            byte[] t = CfgValue.Read(Session, ClockObis, 8, (byte)(4 + configRequest.ParameterID)).Bytes;
+            CfgValue.SetLong(configRequest.GetValue(0), t[2]);
+            CfgValue.SetLong(configRequest.GetValue(1), t[3]);
+            CfgValue.SetLong(configRequest.GetValue(2), t[5]);
+        }
+
+        private static unsafe void WriteValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            if (configRequest.ParameterID == 0)
+            {
+                CfgValue.Write(Session, ClockObis, 8, 8, dlms_vers.DLMS_TYPE.Boolean, CfgValue.GetLong(configRequest.GetValue(0)));
+                return;
+            }
+            byte attr = (byte)(4 + configRequest.ParameterID);
+            byte[] t = CfgValue.Read(Session, ClockObis, 8, attr).Bytes;
+            int[] place = { 2, 3, 5 };
+            for (int i = 0; i < 3; i++)
+                if (configRequest.GetValue(i) != null)
+                    t[place[i]] = (byte)CfgValue.GetLong(configRequest.GetValue(i));
+            System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+            CfgValue.Write(Session, ClockObis, 8, attr, CfgValue.Bytes(dlms_vers.DLMS_TYPE.OctetString, t, memory), memory);
+        }
+
         private static unsafe void ValuesStateUpdated(Config.ConfigParametr sender, Config.ConfigRequest configRequest, REFRESH_VIEW* pView)
         {
             // The first byte set to 1 asks for a refresh, and the second byte is cleared.
@@ -88,7 +152,7 @@ namespace dlms_vers_v3
             view[0] = 1;
             view[1] = 0x0;
             byte ret;
-            long* valueL = *(long**)((byte*)configRequest.GetValue(0, 0) + 28);
+            long* valueL = (long*)configRequest.GetValue(0, 0)->VBuffer;
             if (configRequest.ParameterID > 0)
             {
                 if (*valueL == 0L)
@@ -127,6 +191,24 @@ namespace dlms_vers_v3
             }
         }
 
+        /// <summary>
+        /// The day of the month (0xFE the last) of the billing schedule's first execution time
+        /// (class 22, attribute 4), at midnight.
+        /// </summary>
+        private static unsafe void ReadValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 22, 4).Items[0].Items[1].Bytes[3]);
+        }
+
+        private static unsafe void WriteValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS schedule = CfgValue.Read(Session, sender.ObisCode, 22, 4);
+            schedule.Items[0].Items[1].Bytes[3] = (byte)CfgValue.GetLong(configRequest.GetValue(0));
+            schedule.Items[0].Items[0].Bytes = new byte[] { 0, 0, 0, 0 };
+            System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 22, 4, CfgValue.Copy(schedule, memory), memory);
+        }
+
         private int CreateBillingDayEditor()
         {
             // The first entry has the value 0xfe, then captions 40002 to 40028 map to days 2..28.
@@ -146,7 +228,7 @@ namespace dlms_vers_v3
         }
 
 
-        private void AddGroupBilingDate(Int32 dayEditorr_ID)
+        private unsafe void AddGroupBilingDate(Int32 dayEditorr_ID)
         {
             Config.ConfigParametr parametr;
             Config.ConfigGroup group = new Zaltetra.Config.ConfigGroup(0x29dc);
@@ -163,7 +245,7 @@ namespace dlms_vers_v3
 
     partial class CItem_x07_HoursBig : Config.ConfigItem
     {
-        public CItem_x07_HoursBig(Int32 idItem)
+        public unsafe CItem_x07_HoursBig(Int32 idItem)
         {
             bool flag = false;
             try
@@ -204,6 +286,26 @@ namespace dlms_vers_v3
         /// <summary>
         /// Hours run from 0 to 23, with captions 0x5003 to 0x501a.
         /// </summary>
+        /// <summary>
+        /// The power hours: a structure of the control (0 off, 1, 2) and the first and last hour.
+        /// </summary>
+        internal static unsafe void TimePowerReadValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS hours = CfgValue.Read(Session, sender.ObisCode, 1, 2);
+            for (int i = 0; i < 3; i++)
+                CfgValue.SetLong(configRequest.GetValue(i), hours.Items[i].IntValue);
+        }
+
+        internal static unsafe void TimePowerWriteValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS hours = CfgValue.Read(Session, sender.ObisCode, 1, 2);
+            for (int i = 0; i < 3; i++)
+                if (configRequest.GetValue(i) != null)
+                    hours.Items[i].IntValue = CfgValue.GetLong(configRequest.GetValue(i));
+            System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 1, 2, CfgValue.Copy(hours, memory), memory);
+        }
+
         public static int AddHoursEditor(Config.ConfigItem item)
         {
             Config.aa aa = new Config.aa();
@@ -232,7 +334,38 @@ namespace dlms_vers_v3
 
     partial class CItem_x07_HoursMorningEvning : Config.ConfigItem
     {
-        public CItem_x07_HoursMorningEvning(Int32 idItem)
+        /// <summary>
+        /// The morning (parameter 0) and evening (1) power hours: a structure of two structures of
+        /// the control and the first and last hour.
+        /// </summary>
+        private static unsafe void TimePowerMonEvReadValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS hours = CfgValue.Read(Session, sender.ObisCode, 1, 2).Items[configRequest.ParameterID];
+            for (int i = 0; i < 3; i++)
+                CfgValue.SetLong(configRequest.GetValue(i), hours.Items[i].IntValue);
+        }
+
+        private static unsafe void TimePowerMonEvWriteValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            dlms_vers.VARVALUE_CS hours = CfgValue.Read(Session, sender.ObisCode, 1, 2);
+            for (int i = 0; i < 3; i++)
+                if (configRequest.GetValue(i) != null)
+                    hours.Items[configRequest.ParameterID].Items[i].IntValue = CfgValue.GetLong(configRequest.GetValue(i));
+            System.Collections.Generic.List<IntPtr> memory = new System.Collections.Generic.List<IntPtr>();
+            CfgValue.Write(Session, sender.ObisCode, 1, 2, CfgValue.Copy(hours, memory), memory);
+        }
+
+        /// <summary>
+        /// Hours that are switched on must begin before they end.
+        /// </summary>
+        private static unsafe void TimePowerMonEvBeforeWriteValue(Config.ConfigParametr sender, SESSION Session, Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* ctrl = configRequest.GetValue(0), from = configRequest.GetValue(1), to = configRequest.GetValue(2);
+            if (ctrl != null && from != null && to != null && CfgValue.GetLong(ctrl) != 0 && CfgValue.GetLong(from) >= CfgValue.GetLong(to))
+                throw new Exception("Начало интервала должно быть раньше его конца");
+        }
+
+        public unsafe CItem_x07_HoursMorningEvning(Int32 idItem)
         {
             bool flag = false;
             try

@@ -1,7 +1,6 @@
 using dlms_vers_v1;
 using dlms_vers_v2;
 using dlms_vers_v3;
-using Designer;
 using Zaltetra;
 
     class SupportMeters
@@ -11,6 +10,33 @@ using Zaltetra;
         private static Ce208Spodes MeterCe208SpodesD = new Ce208Spodes();
         private static Ce208Dlmsv1 MeterCe208DlmsV1D = new Ce208Dlmsv1();
         private static Ce208Spds1_9 MeterCe208Spodes1_9 = new Ce208Spds1_9();
+        private static Ce307_2 MeterCe307 = new Ce307_2();
+
+        /// <summary>
+        /// The device IDs the host is given (GetSupportDeviceDescription): each meter's place in
+        /// Meters. The journals of 4 and 5 are read by index (JournalSpodes).
+        /// </summary>
+        internal static readonly int[] DeviceIDs = { 0, 1, 2, 3, 4, 5 };
+        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D, MeterCe208SpodesD, MeterCe208DlmsV1D, MeterCe208Spodes1_9, MeterCe307 };
+        private static bool[] Built = new bool[Meters.Length];
+
+        /// <summary>
+        /// The meter of the device ID, its sections built before its first use; null for an ID the
+        /// module does not know.
+        /// </summary>
+        public static IMeter GetMeter(int DeviceID)
+        {
+            if (DeviceID < 0 || DeviceID >= Meters.Length)
+            {
+                return null;
+            }
+            if (!Built[DeviceID])
+            {
+                InitMeter(Meters[DeviceID]);
+                Built[DeviceID] = true;
+            }
+            return Meters[DeviceID];
+        }
 
         /// <summary>
         /// Every section is built before CreateFuncSection, since function groups link ids from the

@@ -460,7 +460,7 @@ internal partial class Module1
     internal unsafe static int GetDeviceDescription(int* pCaptionID, int* SupportDeviceCount)
     {
         *(int*)pCaptionID = 7401;
-        *(int*)SupportDeviceCount = 1;
+        *(int*)SupportDeviceCount = SupportMeters.DeviceIDs.Length;
         return 0;
     }
 

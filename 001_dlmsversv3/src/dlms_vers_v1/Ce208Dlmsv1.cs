@@ -2,11 +2,8 @@ using Zaltetra;
 using Zaltetra.Config;
 using Zaltetra.Data;
 using Zaltetra.Command;
-using Zaltetra.Event;
 using Zaltetra.State;
-using Zaltetra.Algorithm;
 
-using dlms_vers_v0;
 
 namespace dlms_vers_v1
 {

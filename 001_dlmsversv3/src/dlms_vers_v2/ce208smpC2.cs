@@ -2,10 +2,7 @@ using Zaltetra;
 using Zaltetra.Config;
 using Zaltetra.Data;
 using Zaltetra.Command;
-using Zaltetra.Event;
 using Zaltetra.State;
-using Zaltetra.Algorithm;
-using dlms_vers_v0;
 using dlms_vers_v1;
 using dlms_vers_v3;
 namespace dlms_vers_v2

@@ -1,7 +1,5 @@
 using Zaltetra;
-using dlms;
 using Zaltetra.Config;
-using dlms.objmodels;
 
 namespace dlms_vers_v3
 {
@@ -355,19 +353,19 @@ namespace dlms_vers_v3
                         
             int jSystemsDir = Meter.AddTreeItem(2009, 20333, true, -1, SectionType.JOURNAL);
             Meter.AddItem(Module1.qs(2012, 20935), jSystemsDir);
-            Meter.AddItem(Module1.rc(2010, 23106), jSystemsDir);
-            Meter.AddItem(Module1.rf(2011, 23107), jSystemsDir);
+            Meter.AddItem(Module1.CreateTimeCorrectionJournal(2010, 23106, true), jSystemsDir);
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 23107, true), jSystemsDir);
             Meter.AddItem(Module1.qq(2040, 20957), jSystemsDir);
-            Meter.AddItem(Module1.rb(2033, 23120), jSystemsDir);
+            Meter.AddItem(Module1.CreatePhaseErrorJournal(2033, 23120, true), jSystemsDir);
             
             int jworktop = Meter.AddTreeItem(2017, 20936, true, -1, SectionType.JOURNAL);
            
-            Meter.AddItem(Module1.rh(2016, 10006), jworktop);
-            Meter.AddItem(Module1.rg(2015, 10005), jworktop);
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true), jworktop);
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true), jworktop);
            
             j1 = Meter.AddTreeItem(2018, 20938, true, -1, SectionType.JOURNAL);
             
-            Meter.AddItem(Module1.re(2019, 23111), j1);
+            Meter.AddItem(Module1.CreateBeginYearJournal(2019, 23111, true), j1);
 
             
 
@@ -375,7 +373,7 @@ namespace dlms_vers_v3
             Meter.AddItem(Module1.qz(2028, 20941), j1);
 
             Meter.AddItem(Module1.qw(2023, 20945), j1);
-            Meter.AddItem(Module1.rd(2022, 20946), j1);
+            Meter.AddItem(Module1.CreateTanLimitJournal(2022, 20946, true), j1);
 
             Meter.AddItem(Module1.qr(2014, 23112), j1);
            
@@ -395,7 +393,7 @@ namespace dlms_vers_v3
 
             Meter.AddItem(Module1.qv(2025, 20947), jpayment);
             Meter.AddItem(Module1.qp(2032, 20949), jpayment);
-            Meter.AddItem(Module1.ri(2026, 23116), jpayment);
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 23116, true), jpayment);
         }
 
         #endregion

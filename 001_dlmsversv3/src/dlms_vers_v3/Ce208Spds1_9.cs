@@ -5,7 +5,6 @@ using Zaltetra.State;
 using dlms_vers_v1;
 using dlms_vers_v2;
 using dlms_vers_v3;
-using Designer;
 
 namespace dlms_vers_v3
 {
@@ -346,30 +345,30 @@ namespace dlms_vers_v3
         /// </summary>
         public virtual void CreateJournalSection()
         {
-            Meter.AddItem(Module1.nj(2020, 10000, true), -1);
-            Meter.AddItem(Module1.na(2021, 10001, true), -1);
-            Meter.AddItem(Module1.nd(2014, 10002, true), -1);
-            Meter.AddItem(Module1.ne(2008, 10004, true), -1);
-            Meter.AddItem(Module1.nh(2025, 20947, true), -1);
-            Meter.AddItem(Module1.nn(2011, 20934, true), -1);
-            Meter.AddItem(Module1.no(2015, 10005, true), -1);
-            Meter.AddItem(Module1.np(2016, 10006, true), -1);
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, 10000, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true), -1);
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 20934, true), -1);
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true), -1);
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true), -1);
 
             Meter.AddItem(JournalQual.CreateJournal_1_9(2002, 20919, true), -1);
-            Meter.AddItem(Module1.ni(2023, 20945, true), -1);
-            Meter.AddItem(Module1.nq(2026, 10010, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true), -1);
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 10010, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_208(2003, 20000, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalUpU(2004, 20001, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakU(2005, 20002, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakCounts(2006, 20037, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakTimes(2007, 20036, true), -1);
-            Meter.AddItem(Module1.nl(2022, 20946, true), -1);
-            Meter.AddItem(Module1.nk(2010, 20189, true), -1);
-            Meter.AddItem(Module1.nm(2019, 20191, true), -1);
-            Meter.AddItem(Module1.nb(2032, 20949, true), -1);
-            Meter.AddItem(Module1.nc(2040, 20957, true), -1);
+            Meter.AddItem(Module1.CreateTanLimitJournal(2022, 20946, true), -1);
+            Meter.AddItem(Module1.CreateTimeCorrectionJournal(2010, 20189, true), -1);
+            Meter.AddItem(Module1.CreateBeginYearJournal(2019, 20191, true), -1);
+            Meter.AddItem(Module1.CreateIndexedJournal17(2032, 20949, true), -1);
+            Meter.AddItem(Module1.CreateIndexedJournal18(2040, 20957, true), -1);
 
-            Meter.AddItem(Module1.ng(2036, 23113, true), -1);
+            Meter.AddItem(Module1.CreateEventBitsJournal(2036, 23113, true), -1);
             Meter.AddItem(Module1.nf(2041, 24104, true), -1);
         }
         #endregion

@@ -2,13 +2,9 @@ using Zaltetra;
 using Zaltetra.Config;
 using Zaltetra.Data;
 using Zaltetra.Command;
-using Zaltetra.Event;
 using Zaltetra.State;
-using Zaltetra.Algorithm;
-using dlms_vers_v0;
 using dlms_vers_v1;
 using dlms_vers_v2;
-using dlms_vers_v3_1;
 
 namespace dlms_vers_v3
 {

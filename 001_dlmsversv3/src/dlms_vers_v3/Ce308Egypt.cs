@@ -1,6 +1,5 @@
 using Zaltetra;
 using Zaltetra.Config;
-using Zaltetra.Interface_classes;
 
 namespace dlms_vers_v3
 {   

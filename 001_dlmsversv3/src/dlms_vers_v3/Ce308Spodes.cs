@@ -171,9 +171,9 @@ namespace dlms_vers_v3
         public void CreateJournalSection()
         {
             Meter.AddItem(Module1.pk(2020, 10000, true), -1);
-            Meter.AddItem(Module1.pf(2021, 10001, true), -1);
-            Meter.AddItem(Module1.pg(2014, 10002, true), -1);
-            Meter.AddItem(Module1.ph(2008, 10004, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true), -1);
             Meter.AddItem(Module1.pi(2025, 20947, true), -1);
             Meter.AddItem(Module1.pl(2011, 20934, true), -1);
             Meter.AddItem(Module1.pm(2015, 10005, true), -1);

@@ -117,20 +117,20 @@ namespace dlms_vers_v3
         {
             // Each journal gets its own ID and caption ID; the final true argument is passed
             // through to the Module1 factory.
-            Meter.AddItem(Module1.mb(2020, 10000, true));
-            Meter.AddItem(Module1.lw(2021, 10001, true));
-            Meter.AddItem(Module1.lx(2014, 10002, true));
-            Meter.AddItem(Module1.ly(2008, 10004, true));
-            Meter.AddItem(Module1.lz(2025, 20947, true));
-            Meter.AddItem(Module1.md(2011, 20934, true));
-            Meter.AddItem(Module1.me(2015, 10005, true));
-            Meter.AddItem(Module1.mf(2016, 10006, true));
-            Meter.AddItem(Module1.mc(2022, 10007, true));
-            Meter.AddItem(Module1.mh(2027, 20944, true));
-            Meter.AddItem(Module1.mi(2028, 10009, true));
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, 10000, true));
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true));
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true));
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true));
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true));
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 20934, true));
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true));
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true));
+            Meter.AddItem(Module1.CreateTanLimitJournal(2022, 10007, true));
+            Meter.AddItem(Module1.qy(2027, 20944, true));
+            Meter.AddItem(Module1.qz(2028, 10009, true));
             Meter.AddItem(JournalQual.CreateJournal(2002));
-            Meter.AddItem(Module1.ma(2023, 20945, true));
-            Meter.AddItem(Module1.mg(2026, 10010, true));
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true));
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 10010, true));
             // The voltage-difference journal uses the _208 variant, and the other quality journals
             // come from the same factory.
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_208(2003, 20000, true));

@@ -145,17 +145,17 @@ namespace dlms_vers_v3
 
             // The second argument is a caption id; the named constants only label a few of them,
             // and the others are written as literals.
-            Meter.AddItem(Module1.oh(2020, RUS_OR_ENG_TEXT, true), -1); // 2020 10000 
-            Meter.AddItem(Module1.oc(2021, NUM_VERS, true), -1); // 2021 10001 
-            Meter.AddItem(Module1.od(2014, NUM_JOURNALS, true), -1); // 2014 10002 
-            Meter.AddItem(Module1.oe(2008, VECT_ENERGY, true), -1); // 2008 10004 
-            Meter.AddItem(Module1.of(2025, 20947, true), -1); // 2025 20947 
-            Meter.AddItem(Module1.oi(2011, 20934, true), -1); // 2011 20934 
-            Meter.AddItem(Module1.oj(2015, CHECKSUM_DOC, true), -1); // 2015 10005 
-            Meter.AddItem(Module1.ok(2016, STATE_NOW, true), -1); // 2016 10006
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, RUS_OR_ENG_TEXT, true), -1); // 2020 10000 
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, NUM_VERS, true), -1); // 2021 10001 
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, NUM_JOURNALS, true), -1); // 2014 10002 
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, VECT_ENERGY, true), -1); // 2008 10004 
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true), -1); // 2025 20947 
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 20934, true), -1); // 2011 20934 
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, CHECKSUM_DOC, true), -1); // 2015 10005 
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, STATE_NOW, true), -1); // 2016 10006
             Meter.AddItem(JournalQual.CreateJournal(2002), -1);
-            Meter.AddItem(Module1.og(2023, 20945, true), -1); // 2023 20945 
-            Meter.AddItem(Module1.ol(2026, ALARM_TIME, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true), -1); // 2023 20945 
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, ALARM_TIME, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_308(2003, 20000, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalUpU(2004, 20001, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakU(2005, 20002, true), -1);

@@ -1,10 +1,7 @@
 using dlms_vers;
 using Zaltetra;
-using Zaltetra.Protocol;
-using Zaltetra.Protocols;
 using dlms_vers_v1;
 using dlms_vers_x07;
-using dlms_vers_Egypt;
 namespace dlms_vers_v3
 {
     #region Ce307

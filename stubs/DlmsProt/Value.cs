@@ -108,7 +108,7 @@ namespace DlmsProt
 				case DLMS_TYPE.NullData: return name;
 				case DLMS_TYPE.Array:
 				case DLMS_TYPE.Structure: return name + "(" + string.Join(", ", Items) + ")";
-				case DLMS_TYPE.OctetString: return Bytes.Length == 12 && Bytes[9] == 0x80 ? "dt " + AsDateTime().ToString("s") : "hex " + BitConverter.ToString(Bytes).Replace("-", "");
+				case DLMS_TYPE.OctetString: return Bytes.Length == 12 && Bytes[9] == 0x80 && Bytes[0] != 0xFF && Bytes[2] <= 12 && Bytes[3] <= 31 && Bytes[5] < 24 ? "dt " + AsDateTime().ToString("s") : "hex " + BitConverter.ToString(Bytes).Replace("-", "");
 				case DLMS_TYPE.VisibleString:
 				case DLMS_TYPE.Utf8String: return name + " \"" + Encoding.UTF8.GetString(Bytes) + "\"";
 				case DLMS_TYPE.BitString: return name + " " + string.Concat(Bytes.Select(b => Convert.ToString(b, 2).PadLeft(8, '0'))).Substring(0, (int)Int);

@@ -194,5 +194,89 @@ namespace DlmsModule.Tests
 			Assert.Contains("скорость", Assert.Throws<Exception>(() => Execute(port, 1, "12345678", Val(0, 3, 0, 0, "9"))).Message);
 			Assert.Equal("enum 6", meter.Show("0.0.22.0.0.255", 2));
 		}
+	
+
+		[Fact]
+		public void LimitsPageReadsAndWritesLimitersAndRegisters()
+		{
+			meter.Set("0.0.17.0.0.255", 71, 4, "u32 5500");
+			meter.Set("0.0.17.0.0.255", 71, 6, "u32 60");
+			meter.Set("0.0.17.0.0.255", 71, 7, "u32 30");
+			meter.Set("1.0.131.35.0.255", 3, 2, "u16 85");
+			meter.Set("1.0.131.35.0.255", 3, 3, "struct(i8 -1, enum 255)");
+			ConfigItem limits = new CLimUItem(1, 1, true);
+			Assert.Equal(new[] { "5.5", "60", "30", "8.5" }, Execute(limits, 0, null, Val(0, 0, 0, 1), Val(1, 0, 0), Val(1, 0, 1), Val(2, 0, 0, 1)));
+
+			Execute(limits, 1, "12345678", Val(0, 0, 0, 1, "7.25"), Val(1, 0, 1, 0, "45"), Val(2, 0, 0, 1, "9.1"));
+			Assert.Equal("u32 7250", meter.Show("0.0.17.0.0.255", 4));
+			Assert.Equal("u32 45", meter.Show("0.0.17.0.0.255", 7));
+			Assert.Equal("u16 91", meter.Show("1.0.131.35.0.255", 2));
+		}
+
+		[Fact]
+		public void AccountingPageReadsAndWritesBitsAndPeriods()
+		{
+			meter.Set("0.0.164.180.3.255", 1, 2, "u8 1");
+			meter.Set("0.0.135.220.0.255", 1, 2, "u8 2");
+			meter.Set("1.0.0.4.2.255", 1, 2, "u16 100");
+			meter.Set("1.0.1.4.0.255", 5, 8, "u32 1800");
+			ConfigItem accounting = new СAccountingItem1_9(1, 1, true, false);
+			Assert.Equal(new[] { "1", "0", "100", "1", "30" }, Execute(accounting, 0, null, Val(0, 0), Val(0, 1), Val(1, 0), Val(1, 2), Val(2, 0)));
+
+			Execute(accounting, 1, "12345678", Val(0, 1, 0, 0, "1"), Val(1, 2, 0, 0, "0"), Val(2, 0, 0, 0, "15"));
+			Assert.Equal("u8 1", meter.Show("0.0.135.220.0.255", 2));
+			Assert.Equal("u32 900", meter.Show("1.0.1.4.0.255", 8));
+		}
+
+		[Fact]
+		public void PushPageReadsAndWritesSetupWindowAndFilter()
+		{
+			meter.Set("0.0.25.9.0.255", 40, 2, "array(struct(u16 8, hex 0000010000FF, i8 2, u16 0))");
+			meter.Set("0.0.25.9.0.255", 40, 3, "struct(enum 0, oct \"\", enum 0)");
+			meter.Set("0.0.25.9.0.255", 40, 4, "array(struct(hex FFFFFF01FF080000FF8000FF, hex FFFFFF01FF140000FF8000FF))");
+			meter.Set("0.0.25.9.0.255", 40, 6, "u8 3");
+			meter.Set("0.0.97.98.10.255", 1, 2, "u32 2048");
+			ConfigItem push = new CPushItemSpds2(1, 1, true);
+			Assert.Equal(new[] { "0", "3", "4", "1", "08:00", "1" }, Execute(push, 0, null,
+				Val(0, 1), Val(0, 2), Val(0, 5), Val(1, 0), Val(1, 3, 0, 2), Val(2, 10)).Select(t => t.Length > 5 ? t.Substring(11) : t).ToArray());
+
+			Execute(push, 1, "12345678", Val(0, 1, 0, 0, "5"), Val(0, 5, 0, 0, "3"), Val(1, 7, 0, 2, "2000-01-01 21:30"), Val(2, 0, 0, 0, "1"));
+			Assert.Equal("struct(enum 5, hex , enum 0)", meter.Show("0.0.25.9.0.255", 3));
+			Assert.Equal("array(struct(u16 40, hex 0000190900FF, i8 1, u16 0), struct(u16 1, hex 00002A0000FF, i8 2, u16 0))", meter.Show("0.0.25.9.0.255", 2));
+			Assert.Equal("array(struct(hex FFFFFF01FF080000FF8000FF, hex FFFFFF01FF151E00FF8000FF))", meter.Show("0.0.25.9.0.255", 4));
+			Assert.Equal("u32 2049", meter.Show("0.0.97.98.10.255", 2));
+
+			// a window on the 31st of February stops before the meter is asked
+			Assert.Contains("месяце", Assert.Throws<Exception>(() => Execute(push, 1, "12345678", Val(1, 0, 0, 0, "31"), Val(1, 1, 0, 0, "2"))).Message);
+		}
+
+		[Fact]
+		public void ProfileSettingsPageReadsAndWritesChannelsAndPeriod()
+		{
+			meter.Set("1.0.99.1.0.255", 7, 3, "array(struct(u16 8, hex 0000010000FF, i8 2, u16 0), struct(u16 3, hex 0000100700FF, i8 2, u16 0))");
+			meter.Set("0.0.63.82.0.255", 1, 2, "u8 30");
+			ConfigItem profile = new CItem_x07_PrfSettings(1, 1, true);
+			Assert.Equal(new[] { "30", "0", "-1" }, Execute(profile, 0, null, Val(0, 0), Val(1, 0), Val(1, 1)));
+
+			Execute(profile, 1, "12345678", Val(0, 0, 0, 0, "60"), Val(1, 1, 0, 0, "1"));
+			Assert.Equal("u8 60", meter.Show("0.0.63.82.0.255", 2));
+			Assert.Equal(new[] { "0", "1" }, Execute(profile, 0, null, Val(1, 0), Val(1, 1)));
+
+			// one object in two channels stops before the meter is asked
+			Assert.Contains("дважды", Assert.Throws<Exception>(() => Execute(profile, 1, "12345678", Val(1, 0, 0, 0, "1"), Val(1, 1, 0, 0, "1"))).Message);
+		}
+
+		[Fact]
+		public void AccessPageChangesPasswordsAndRefusesBadCharacters()
+		{
+			meter.Set("0.0.40.0.2.255", 15, 7, "oct \"11111111\"");
+			meter.Set("0.0.40.0.3.255", 15, 1, "hex 0000280003FF");
+			ConfigItem access = new СAccessItemPsw(1, 1, true);
+			Assert.Contains("недопустимые", Assert.Throws<Exception>(() => Execute(access, 1, "12345678", Val(1, 0, 0, 3, "1234/678abcdefgh", 32))).Message);
+
+			Execute(access, 1, "12345678", Val(1, 0, 0, 3, "ABCDEFGH12345678", 32));
+			Assert.Equal("ABCDEFGH12345678", meter.Password);
+			Assert.Throws<Exception>(() => Execute(access, 0, "12345678", Val(0, 0, 0, 3)));
+		}
 	}
 }

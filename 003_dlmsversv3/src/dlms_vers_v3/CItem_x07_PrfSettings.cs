@@ -336,8 +336,8 @@ namespace dlms_vers_v3
 
         /// <summary>
         /// The load profile (class 7) whose channels the page sets: its capture objects
-        /// (attribute 3; entry 0 is the clock, channel p is entry p + 1) and its capture period
-        /// (attribute 4, seconds).
+        /// (attribute 3; entry 0 is the clock, channel p is entry p + 1). Its averaging interval,
+        /// in minutes, is the meter's data object LOAD_PROFILE_AVERAGING_INTERVAL.
         /// </summary>
         const string PrfObis = "1.0.99.1.0.255";
 
@@ -348,12 +348,12 @@ namespace dlms_vers_v3
 
         private unsafe void ReadTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
-            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, PrfObis, 7, 4).IntValue / 60);
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, CeX07_Obises.CeX07.LOAD_PROFILE_AVERAGING_INTERVAL.Obis.ToString(), 1, 2).IntValue);
         }
 
         private unsafe void WriteTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
         {
-            CfgValue.WriteSameType(Session, PrfObis, 7, 4, CfgValue.GetLong(configRequest.GetValue(0)) * 60);
+            CfgValue.WriteSameType(Session, CeX07_Obises.CeX07.LOAD_PROFILE_AVERAGING_INTERVAL.Obis.ToString(), 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
         }
 
         /// <summary>

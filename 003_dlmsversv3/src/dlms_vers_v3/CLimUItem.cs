@@ -228,6 +228,34 @@ namespace dlms_vers_v3
     partial class CLimUItem_spds2 : CLimUItem
     {
         /// <summary>
+        /// The limits page of the SPODES 2 meters: power, voltage and current limits, the times
+        /// over and under them, tan, frequency and the fixed power limits.
+        /// </summary>
+        public CLimUItem_spds2(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        {
+            bool error = false;
+            try
+            {
+                Init(idItem, captID, visible);
+                CreateLimGroup2();
+                CreateTimeGroup();
+                CreateTanGroup();
+                CreateFrequGroup();
+                CreateFixMaxPowep();
+                error = true;
+            }
+            finally
+            {
+                if (!error)
+                    Dispose(true);
+            }
+        }
+
+        public CLimUItem_spds2(int idItem, int captID) : this(idItem, captID, true)
+        {
+        }
+
+        /// <summary>
         /// Создать группу набора порогов по частоте
         /// </summary>
         public unsafe void CreateFrequGroup()

@@ -78,6 +78,8 @@ namespace dlms_vers_v3
 
         public static string GetText(VALUE* value)
         {
+            if (value->VType == 1)
+                return GetDouble(value).ToString(CultureInfo.InvariantCulture);
             if (value->VType != 3)
                 return GetLong(value).ToString(CultureInfo.InvariantCulture);
             return new string((char*)value->VBuffer, 0, (int)value->VSize / 2).TrimEnd('\0');
@@ -87,6 +89,11 @@ namespace dlms_vers_v3
         {
             if (value == null)
                 return;
+            if (value->VType == 1)
+            {
+                SetDouble(value, double.Parse(text, CultureInfo.InvariantCulture));
+                return;
+            }
             if (value->VType != 3)
             {
                 SetLong(value, long.Parse(text, CultureInfo.InvariantCulture));

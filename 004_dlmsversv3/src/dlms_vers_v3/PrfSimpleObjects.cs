@@ -1,12 +1,24 @@
 namespace dlms_vers_v3
 {
     /// <summary>
-    /// Catalogue of load-profile channels, one shared static instance per channel. Every entry is
-    /// built with the parameterless constructor, so as created here, entries differ only by object
-    /// identity. A channel is recognised by holding this exact instance, not an equal copy.
+    /// Catalogue of load-profile channels, one shared static instance per channel; each takes the
+    /// COSEM object and attribute of the PrfObjects entry of its name.
     /// </summary>
     public class PrfSimpleObjects
     {
+        static PrfSimpleObjects()
+        {
+            foreach (System.Reflection.FieldInfo field in typeof(PrfSimpleObjects).GetFields())
+            {
+                System.Reflection.FieldInfo full = typeof(PrfObjects).GetField(field.Name);
+                if (full == null)
+                    continue;
+                PrfObjectSimple channel = (PrfObjectSimple)field.GetValue(null);
+                channel.CosemObj = ((PrfObject)full.GetValue(null)).CosemObj;
+                channel.AttrIndex = ((PrfObject)full.GetValue(null)).AttrIndex;
+            }
+        }
+
         /// <summary>
         /// Entry for a switched-off profile slot. It is a real instance, not null, so code holding
         /// it has a valid object to compare against rather than a missing value.

@@ -14,6 +14,15 @@ namespace IecProt
 		static bool IsOpen;
 		static bool WithPassword;
 
+		/// <summary>
+		/// The caption of the module in AdminTools' list of protocols (IecProt.lng).
+		/// </summary>
+		public static unsafe int GetDllDescription(int* captionID)
+		{
+			*captionID = 1;
+			return OK;
+		}
+
 		public static int SetCommunications(string fileName)
 		{
 			CommFile = fileName;

@@ -5,11 +5,6 @@ using System.Security;
 
 internal partial class Module1
 {
-	[DllImport("", SetLastError = true, CallingConvention = CallingConvention.Cdecl, EntryPoint = "")]
-	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal extern static unsafe void delete(void* p0);
-
 	internal unsafe static void delete(void* A_0, void* A_1)
 	{
 	}

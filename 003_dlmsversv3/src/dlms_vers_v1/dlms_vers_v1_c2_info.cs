@@ -7,6 +7,28 @@ namespace dlms_vers_v1 {
         private string obis = "0.0.Я96.7.5";
         private string testText = "3HE22123=F*0410-B";
         private bool _isFull = false;
+
+        /// <summary>
+        /// The serial number under the meter's name param (read with the group) and the object at
+        /// obis; isFull shows its technological part instead of the number.
+        /// </summary>
+        public InfoSnumb(int captionID, string param, string obis, string pattern, bool isFull) : base(captionID, param, pattern) {
+            this.param = param;
+            this.obis = obis;
+            _isFull = isFull;
+        }
+        public InfoSnumb(int captionID, string param, string obis, bool isFull) : this(captionID, param, obis, "", isFull) {
+        }
+
+        /// <summary>
+        /// The value read with the group, else the object's own.
+        /// </summary>
+        public override unsafe void GetInfo(Zaltetra.SESSION Session, char* pDesc) {
+            if(!SetReadParam(pDesc)) {
+                string r = InfoItemSimple.Read(Session, obis, v => v.Display(true));
+                Zaltetra.Tools.StrToWchar(_isFull ? Zaltetra.Tools.GetTechnol(r) : Zaltetra.Tools.GetSnumbPart(r), pDesc);
+            }
+        }
         #region методы InfoItem
         public override void GetReadParam(ref string val) {
             val = param;
@@ -26,7 +48,6 @@ namespace dlms_vers_v1 {
                 tmp = vals[0];
             }
             string r;
-            // _isFull is always false here, so only the serial-number part is written.
             if(_isFull) {
                 r = Zaltetra.Tools.GetTechnol(tmp);
             } else {

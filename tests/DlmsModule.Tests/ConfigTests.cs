@@ -278,5 +278,31 @@ namespace DlmsModule.Tests
 			Assert.Equal("ABCDEFGH12345678", meter.Password);
 			Assert.Throws<Exception>(() => Execute(access, 0, "12345678", Val(0, 0, 0, 3)));
 		}
+	
+
+		[Fact]
+		public void DisplayPagesReadAndWriteTariffWordsEnergiesListsAndWindows()
+		{
+			meter.Set("0.0.164.10.3.255", 1, 2, "array(u16 8195, u16 1)");
+			meter.Set("0.0.164.10.4.255", 1, 2, "array(u8 1, u8 0)");
+			meter.Set("0.0.21.0.1.255", 1, 2, "array(u8 1, u8 5)");
+			meter.Set("0.0.164.10.1.255", 1, 2, "array(u8 1, u8 0)");
+			ConfigItem auto = new ConfigItemLcdAuto(1, 1, true), list = CItemLcdSpds.CreateItemAuto(2, 2, true), windows = new ConfigItemLcdBat_V10(3, 3, true);
+			// tariffs 1, 2 and the first extra sign (bits 0, 1, 13) as eleven flags
+			Assert.Equal(new[] { "259", "1", "0" }, Execute(auto, 0, null, Val(0, 0, 0, 4, null, 11), Val(1, 0), Val(1, 1)));
+			Assert.Equal(new[] { "5", "-1" }, Execute(list, 0, null, Val(0, 1), Val(0, 2)));
+			Assert.Equal(new[] { "0" }, Execute(windows, 0, null, Val(0, 0)));
+
+			Execute(auto, 1, "12345678", Val(0, 0, 0, 4, "261", 11), Val(1, 1, 0, 0, "1"));
+			Execute(list, 1, "12345678", Val(0, 2, 0, 0, "7"));
+			Execute(windows, 1, "12345678", Val(0, 1, 0, 0, "1"));
+			Assert.Equal("array(u16 8197, u16 1)", meter.Show("0.0.164.10.3.255", 2));
+			Assert.Equal("array(u8 1, u8 1)", meter.Show("0.0.164.10.4.255", 2));
+			Assert.Equal("array(u8 1, u8 5, u8 7)", meter.Show("0.0.21.0.1.255", 2));
+			Assert.Equal("array(u8 1, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 1)", meter.Show("0.0.164.10.1.255", 2));
+
+			// one page twice in a list stops before the meter is asked
+			Assert.Contains("списке", Assert.Throws<Exception>(() => Execute(list, 1, "12345678", Val(0, 1, 0, 0, "7"), Val(0, 2, 0, 0, "7"))).Message);
+		}
 	}
 }

@@ -69,17 +69,17 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
-        /// The display settings are flags of a bit string (0.0.164.10.1.255, class 1); a
-        /// parameter's Tag is its flag.
+        /// The display's windows (0.0.164.10.1.255, class 1: an array, one number a window, 0
+        /// not shown); a parameter's Tag is its window.
         /// </summary>
         private static unsafe void ReadValueLcdBat(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
         {
-            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadFlag(Session, sender.ObisCode, 1, 2, sender.Tag));
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, sender.ObisCode, sender.Tag));
         }
 
         private static unsafe void WriteValueLcdBat(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
         {
-            CfgValue.WriteFlag(Session, sender.ObisCode, 1, 2, sender.Tag, CfgValue.GetLong(configRequest.GetValue(0)));
+            CfgValue.WriteItem(Session, sender.ObisCode, sender.Tag, CfgValue.GetLong(configRequest.GetValue(0)));
         }
     }
 }

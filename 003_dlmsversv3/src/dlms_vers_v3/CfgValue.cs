@@ -253,21 +253,26 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
-        /// Flag n of a bit string the meter holds (bit 0 the first, highest bit), and the string
-        /// written back with that flag changed.
+        /// Item n of an array of numbers a data object holds (0 past its end), and the array
+        /// written back with that item changed (lengthened with zeros where it is shorter).
         /// </summary>
-        public static long ReadFlag(SESSION Session, string obis, byte ic, byte attr, int n)
+        public static long ReadItem(SESSION Session, string obis, int n)
         {
-            byte[] bits = Read(Session, obis, ic, attr).Bytes;
-            return n / 8 < bits.Length ? bits[n / 8] >> 7 - n % 8 & 1 : 0;
+            VARVALUE_CS[] items = Read(Session, obis, 1, 2).Items;
+            return n < items.Length ? items[n].IntValue : 0;
         }
 
-        public static void WriteFlag(SESSION Session, string obis, byte ic, byte attr, int n, long value)
+        public static void WriteItem(SESSION Session, string obis, int n, long value)
         {
-            byte[] bits = Read(Session, obis, ic, attr).Bytes;
-            bits[n / 8] = (byte)(bits[n / 8] & ~(0x80 >> n % 8) | (value != 0 ? 0x80 >> n % 8 : 0));
             List<IntPtr> memory = new List<IntPtr>();
-            Write(Session, obis, ic, attr, Bytes(DLMS_TYPE.BitString, bits, memory), memory);
+            List<VarValue> items = new List<VarValue>();
+            foreach (VARVALUE_CS item in Read(Session, obis, 1, 2).Items)
+                items.Add(Copy(item, memory));
+            DLMS_TYPE type = items.Count > 0 ? (DLMS_TYPE)items[0].type : DLMS_TYPE.Unsigned;
+            while (items.Count <= n)
+                items.Add(Num(type, 0));
+            items[n] = Num(type, value);
+            Write(Session, obis, 1, 2, Items(DLMS_TYPE.Array, items.ToArray(), memory), memory);
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Zaltetra;
 using System.Collections.Generic;
 using Zaltetra.Config;
 using dlms_vers;
@@ -13,6 +14,64 @@ namespace dlms_vers_v3
         private static List<int> _readValueList;
         private static List<int> _idValueList;
         private static int _lastWriteParameterIndex;
+
+        /// <summary>
+        /// The automatic display list's page: the tariffs it shows and its energies.
+        /// </summary>
+        public ConfigItemLcdAuto(int idItem, int captionId, bool visible)
+        {
+            bool success = false;
+            try
+            {
+                Init(idItem, captionId, visible);
+                _idValueList = new List<int>();
+                AddTarifGroup();
+                AddEnergyGroup();
+                success = true;
+            }
+            finally
+            {
+                if (!success)
+                    Dispose(true);
+            }
+        }
+
+        /// <summary>
+        /// A window's place in the list (its item, the parameter's Tag, of the display's windows
+        /// array); the tariffs the list shows (item 0 of ConfigItemLcdGroups.TariffsObis, as
+        /// WTR flags) and its energies (ConfigItemLcdGroups.EnergiesObis, by parameter).
+        /// </summary>
+        private static unsafe void ReadValueAuto(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, sender.ObisCode, sender.Tag));
+        }
+
+        private static unsafe void WriteValueAuto(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, sender.ObisCode, sender.Tag, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void ReadValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null)
+                ShowBufferWTR((int)CfgValue.ReadItem(Session, ConfigItemLcdGroups.TariffsObis, 0), value);
+        }
+
+        private static unsafe void WriteValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TariffsObis, 0, GetBufferWTR(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void ReadValueEnergy(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, ConfigItemLcdGroups.EnergiesObis, configRequest.ParameterID));
+        }
+
+        private static unsafe void WriteValueEnergy(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.EnergiesObis, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
 
         private unsafe void CreateWinParametrAuto(int captionId, int writeGroupNumber, int editor, ConfigGroup group)
         {
@@ -102,11 +161,11 @@ namespace dlms_vers_v3
         /// <summary>
         /// Splits the word into one 0/1 byte per choice: bits 0 to 7 go to slots 0 to 7, and bits
         /// 13 to 15 go to slots 8 to 10. Bits 8 to 12 are dropped. For example, 0x8005 sets slots
-        /// 0, 2 and 10. The byte at offset 24 is set to 1 afterwards.
+        /// 0, 2 and 10. The value is marked present afterwards.
         /// </summary>
         private static unsafe void ShowBufferWTR(int val, VALUE* valueAuto)
         {
-            byte* ptr = *(byte**)((byte*)valueAuto + 28);
+            byte* ptr = valueAuto->ValueServicePart;
             *(sbyte*)ptr = (sbyte)((byte)val & 1);
             *(sbyte*)(ptr + 1) = (sbyte)(val >> 1 & 1);
             *(sbyte*)(ptr + 2) = (sbyte)(val >> 2 & 1);
@@ -118,7 +177,7 @@ namespace dlms_vers_v3
             *(sbyte*)(ptr + 8) = (sbyte)(val >> 13 & 1);
             *(sbyte*)(ptr + 9) = (sbyte)(val >> 14 & 1);
             *(sbyte*)(ptr + 10) = (sbyte)(val >> 15 & 1);
-            *(sbyte*)((byte*)valueAuto + 24) = 1;
+            valueAuto->HaveValue = 1;
         }
 
         /// <summary>
@@ -129,19 +188,18 @@ namespace dlms_vers_v3
         {
             List<int> list = new List<int>();
             DLMSClasses* ptr = dlms_vers.Prot.dll.dlms_GetData(Session, obisCode, 1, 2);
-            VarValue* ptr2 = *(VarValue**)((byte*)ptr + 32);
+            VarValue* ptr2 = ptr->val;
             uint num = 0;
-            if (0u < (uint)(*(int*)((byte*)ptr + 40)))
+            if (0u < ptr->countValue)
             {
                 VarValue* ptr3 = ptr2;
                 do
                 {
                     list.Add((int)new VARVALUE_CS(*ptr3).IntValue);
                     num++;
-                    // The elements are 12 bytes apart in the returned array.
-                    ptr3 = (VarValue*)((byte*)ptr3 + 12);
+                    ptr3++;
                 }
-                while (num < (uint)(*(int*)((byte*)ptr + 40)));
+                while (num < ptr->countValue);
             }
             return list;
         }
@@ -153,7 +211,7 @@ namespace dlms_vers_v3
         /// </summary>
         private unsafe static int GetBufferWTR(VALUE* valueAuto)
         {
-            byte* ptr = *(byte**)((byte*)valueAuto + 28);
+            byte* ptr = valueAuto->ValueServicePart;
             int num = ((((((*(ptr + 7) * 2 + *(ptr + 6)) * 2 + *(ptr + 5)) * 2 + *(ptr + 4)) * 2 + *(ptr + 3)) * 2 + *(ptr + 2)) * 2 + *(ptr + 1)) * 2 + *ptr;
             return ((*(ptr + 10) * 2 + *(ptr + 9)) * 2 + *(ptr + 8)) * 8192 + num;
         }

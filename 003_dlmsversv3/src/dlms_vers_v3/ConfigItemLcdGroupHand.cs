@@ -1,6 +1,7 @@
+using Zaltetra;
 using System;
 using System.Collections.Generic;
-using Zaltetra.Tools;
+using static Zaltetra.Tools;
 using Zaltetra.Config;
 
 namespace dlms_vers_v3
@@ -13,6 +14,52 @@ namespace dlms_vers_v3
         static List<int> _readValueList;
         static List<int> _idValueList;
         static int _lastWriteParameterIndex;
+
+        /// <summary>
+        /// The manual display list's page: the tariffs it shows and its energies.
+        /// </summary>
+        public unsafe ConfigItemLcdGroupHand(Int32 idItem, Int32 captionId, bool visible)
+        {
+            bool success = false;
+            try
+            {
+                Init(idItem, captionId, visible);
+                AddTarifGroup();
+                AddEnergyGroup();
+                success = true;
+            }
+            finally
+            {
+                if (!success)
+                    Dispose(true);
+            }
+        }
+
+        /// <summary>
+        /// The tariffs the manual list shows (item 1 of ConfigItemLcdGroups.TariffsObis, as WTR
+        /// flags) and its energies (ConfigItemLcdGroups.EnergiesObis, by parameter).
+        /// </summary>
+        static unsafe void ReadValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null)
+                ShowBufferWTR((int)CfgValue.ReadItem(Session, ConfigItemLcdGroups.TariffsObis, 1), value);
+        }
+
+        static unsafe void WriteValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TariffsObis, 1, GetBufferWTR(configRequest.GetValue(0)));
+        }
+
+        static unsafe void ReadValueEnergy(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, ConfigItemLcdGroups.EnergiesObis, configRequest.ParameterID));
+        }
+
+        static unsafe void WriteValueEnergy(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.EnergiesObis, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
 
         /// <summary>
         /// Lookup editor with a "never" entry (value 0) plus entries for values 2 to 15. Captions
@@ -68,7 +115,7 @@ namespace dlms_vers_v3
         /// One read/write check-table parameter. Its eleven items are captions 5881 to 5888 plus
         /// 5891 to 5893.
         /// </summary>
-        void AddTarifGroup()
+        unsafe void AddTarifGroup()
         {
 
 
@@ -100,7 +147,7 @@ namespace dlms_vers_v3
         /// The first energy parameter (24182) can only be given value 1. The next three (24183 to
         /// 24185) get the two-state show editor. All four share the same read and write handlers.
         /// </summary>
-        void AddEnergyGroup()
+        unsafe void AddEnergyGroup()
         {
             ConfigParametr tmpParam;
             Int32 iCount;
@@ -160,7 +207,7 @@ namespace dlms_vers_v3
             buffer[8] = (SByte)(val >> 13 & 1);
             buffer[9] = (SByte)(val >> 14 & 1);
             buffer[10] = (SByte)(val >> 15 & 1);
-            valueAuto->bufType = 1;
+            valueAuto->HaveValue = 1;
         }
     }
 }

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using Zaltetra.Config;
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 using Zaltetra;
 using System.Windows.Forms;
-using Zaltetra.Protocol;
 namespace dlms_vers_v3
 {
     partial class ConfigItemLcdGroups : ConfigItem
@@ -34,9 +33,32 @@ namespace dlms_vers_v3
             }
             return valuesRead;
         }
+        /// <summary>
+        /// The display's settings, data objects of the manufacturer's range: the tariffs each
+        /// list shows (an array of WTR words, 0 the automatic list, 1 the manual one) and the
+        /// energies shown (an array of flags, one an energy).
+        /// </summary>
+        internal const string TariffsObis = "0.0.164.10.3.255";
+        internal const string EnergiesObis = "0.0.164.10.4.255";
+
         public ConfigItemLcdGroups()
 		{
 		}
+
+        /// <summary>
+        /// The WTR parameter n is the tariffs of list n.
+        /// </summary>
+        protected static unsafe void ReadValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null)
+                ShowBufferWTR((int)CfgValue.ReadItem(Session, TariffsObis, configRequest.ParameterID), value);
+        }
+
+        protected static unsafe void WriteValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, TariffsObis, configRequest.ParameterID, GetBufferWTR(configRequest.GetValue(0)));
+        }
         /// <summary>
         /// Group choices: 5498 maps to 0, then text ids 5482 to 5495 map to groups 2 to 15. Group 1
         /// is not offered.
@@ -74,7 +96,7 @@ namespace dlms_vers_v3
         /// Both parameters, 5798 and 5799, share one bit editor and the same read and write
         /// handlers.
         /// </summary>
-        protected void AddWTRGroup()
+        protected unsafe void AddWTRGroup()
         {
             ConfigGroup configGroup = new ConfigGroup(5880);
             configGroup.AddValue(6004);

@@ -4,7 +4,61 @@ namespace dlms_vers_v3
 {
     partial class CLimUItem_V10:CLimUItem
     {
-        public void CreateFrequGroup()
+        /// <summary>
+        /// The limits page of the 1.9 meters: power, voltage, current and unbalance limits, the
+        /// times over them, tan, differential current, frequency and the fixed power limits.
+        /// </summary>
+        public CLimUItem_V10(int idItem, int captID, bool visible)
+        {
+            bool error = false;
+            try
+            {
+                Init(idItem, captID, visible);
+                CreateLimGroup_V10();
+                CreateTimeGroup();
+                CreateTanGroup_V10();
+                CreateIDiffGroup();
+                CreateFrequGroup();
+                CreateFixMaxPowep_V10();
+                error = true;
+            }
+            finally
+            {
+                if (!error)
+                    Dispose(true);
+            }
+        }
+
+        /// <summary>
+        /// The times and the unbalance limit are registers with their scaler; the older limits
+        /// are the limiters' normal thresholds, read only.
+        /// </summary>
+        static unsafe void ReadValueTime(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static unsafe void WriteValueTime(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static unsafe void UnbalansReadValue(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            LimPParam.ReadNormalValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static unsafe void UnbalansWriteValue(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            LimPParam.WriteNormalValue(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        static unsafe void ReadValueUI_OLD(ZALTETRA_Config.ConfigParametr sender, Zaltetra.SESSION Session, ZALTETRA_Config.ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            ReaValueUILim(sender, Session, configRequest, pProcessCallBack);
+        }
+
+        public unsafe void CreateFrequGroup()
         {
             int idx;
             ZALTETRA_Config.ConfigGroup cG;
@@ -24,7 +78,7 @@ namespace dlms_vers_v3
             cG.AddParametr(cP);
         }
 
-        public void CreateTanGroup_V10()
+        public unsafe void CreateTanGroup_V10()
         {
             int idx, idx2;
             ZALTETRA_Config.ConfigGroup cG;
@@ -49,7 +103,7 @@ namespace dlms_vers_v3
             cG.AddParametr(cP2);
         }
 
-        public void CreateIDiffGroup()
+        public unsafe void CreateIDiffGroup()
         {
             int idx;
             ZALTETRA_Config.ConfigGroup cG;
@@ -70,7 +124,7 @@ namespace dlms_vers_v3
             cG.AddParametr(cP);
         }
 
-        public void CreateLimGroup_V10()
+        public unsafe void CreateLimGroup_V10()
         {
             ZALTETRA_Config.ConfigGroup cG;
             ZALTETRA_Config.ConfigParametr cP, cP2, cP3, cP4, cP5, cP6, cP7;            
@@ -127,7 +181,7 @@ namespace dlms_vers_v3
             cG.AddParametr(cP7);
         }
 
-        public void CreateFixMaxPowep_V10()
+        public unsafe void CreateFixMaxPowep_V10()
         {            
             ZALTETRA_Config.ConfigGroup cG;
             ZALTETRA_Config.ConfigParametr cP, cP2;

@@ -5,8 +5,49 @@ using Zaltetra.Config;
 
 namespace dlms_vers_v3
 {
-    partial class CAccountingItem2 : ConfigItem
+    unsafe partial class CAccountingItem2 : ConfigItem
     {
+        /// <summary>
+        /// The same settings as the accounting page of СAccountingItem1_9, by its handlers.
+        /// </summary>
+        ConfigParametr.ExecuteValueHandler ReadTaverValue = СAccountingItem1_9.ReadTaverValue;
+        ConfigParametr.ExecuteValueHandler WriteTaverValue = СAccountingItem1_9.WriteTaverValue;
+        ConfigParametr.ExecuteValueHandler ReadMidValue = СAccountingItem1_9.ReadMidValue;
+        ConfigParametr.ExecuteValueHandler WriteMidValue = СAccountingItem1_9.WriteMidValue;
+        ConfigParametr.ExecuteValueHandler ReadValueDirection = СAccountingItem1_9.ReadValueDirection;
+        ConfigParametr.ExecuteValueHandler WriteValueDirection = СAccountingItem1_9.WriteValueDirection;
+        ConfigParametr.ExecuteValueHandler ReadValueTransf = СAccountingItem1_9.ReadValueTransf;
+        ConfigParametr.ExecuteValueHandler WriteValueTransf = СAccountingItem1_9.WriteValueTransf;
+        ConfigParametr.ExecuteValueHandler ReadBalansValue = СAccountingItem1_9.ReadBalansValue;
+        ConfigParametr.ExecuteValueHandler WriteBalansValue = СAccountingItem1_9.WriteBalansValue;
+        ConfigParametr.ExecuteValueHandler ReadConnectionValue = СAccountingItem1_9.ReadConnectionValue;
+        ConfigParametr.ExecuteValueHandler WriteConnectionValue = СAccountingItem1_9.WriteConnectionValue;
+        ConfigParametr.ExecuteValueHandler ReadLineResValue = СAccountingItem1_9.ReadLineResValue;
+        ConfigParametr.ExecuteValueHandler WriteLineResValue = СAccountingItem1_9.WriteLineResValue;
+        ConfigParametr.ExecuteValueHandler LimIMinReadValue = СAccountingItem1_9.LimIMinReadValue;
+        ConfigParametr.ExecuteValueHandler LimIMinWriteValue = СAccountingItem1_9.LimIMinWriteValue;
+        ConfigParametr.ExecuteValueHandler FictReadValue = СAccountingItem1_9.FictReadValue;
+        ConfigParametr.ExecuteValueHandler FictWriteValue = СAccountingItem1_9.FictWriteValue;
+
+        int CreateTaverEditor()
+        {
+            return base.AddEditor(new r(1, 60));
+        }
+
+        /// <summary>
+        /// The load profile's sort method (class 7, attribute 5): 0 first in first out (1), 1
+        /// last in first out (2).
+        /// </summary>
+        unsafe void ReadPrfSort(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, "1.0.99.1.0.255", 7, 5).IntValue - 1);
+        }
+
+        unsafe void WritePrfSort(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.Write(Session, "1.0.99.1.0.255", 7, 5, dlms_vers.DLMS_TYPE.Enum, CfgValue.GetLong(configRequest.GetValue(0)) + 1);
+        }
+
         /// <summary>
         /// The constructor builds all groups in a try block; if any step throws, the finally
         /// disposes the partly built item so no half-filled configuration is left behind. The egypt

@@ -1,14 +1,41 @@
 using Zaltetra;
-using Zaltetra.Server;
 using Zaltetra.Config;
-using Zaltetra.Convertor;
-using DEV;
 using System.Windows.Forms;
 
 namespace dlms_vers_v3
 {
-    partial class СAccountingItem : ConfigItem
+    unsafe partial class СAccountingItem : ConfigItem
     {
+        /// <summary>
+        /// The same settings as the accounting page of СAccountingItem1_9, by its handlers.
+        /// </summary>
+        ConfigParametr.ExecuteValueHandler ReadTaverValue = СAccountingItem1_9.ReadTaverValue;
+        ConfigParametr.ExecuteValueHandler WriteTaverValue = СAccountingItem1_9.WriteTaverValue;
+        ConfigParametr.ExecuteValueHandler ReadMidValue = СAccountingItem1_9.ReadMidValue;
+        ConfigParametr.ExecuteValueHandler WriteMidValue = СAccountingItem1_9.WriteMidValue;
+        ConfigParametr.ExecuteValueHandler ReadBalansValue = СAccountingItem1_9.ReadBalansValue;
+        ConfigParametr.ExecuteValueHandler WriteBalansValue = СAccountingItem1_9.WriteBalansValue;
+        ConfigParametr.ExecuteValueHandler ReadConnectionValue = СAccountingItem1_9.ReadConnectionValue;
+        ConfigParametr.ExecuteValueHandler WriteConnectionValue = СAccountingItem1_9.WriteConnectionValue;
+
+        int CreateTaverEditor()
+        {
+            return base.AddEditor(new r(1, 60));
+        }
+
+        /// <summary>
+        /// Whether the meter controls the maximum power (a data object, 0 or 1).
+        /// </summary>
+        void ReadValueMaxCatrl(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
+        }
+
+        void WriteValueMaxCatrl(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
         public СAccountingItem(int idItem) : base()
         {
             try

@@ -373,12 +373,12 @@ namespace dlms_vers_v3
          /// <summary>
          /// The load profile's recording period (a data object, seconds) in minutes.
          /// </summary>
-         private static unsafe void ReadTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue / 60);
          }
 
-         private static unsafe void WriteTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)) * 60);
          }
@@ -386,12 +386,12 @@ namespace dlms_vers_v3
          /// <summary>
          /// The demand register's period (class 5, attribute 8, seconds) in minutes.
          /// </summary>
-         private static unsafe void ReadMidValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadMidValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 5, 8).IntValue / 60);
          }
 
-         private static unsafe void WriteMidValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteMidValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteSameType(Session, sender.ObisCode, 5, 8, CfgValue.GetLong(configRequest.GetValue(0)) * 60);
          }
@@ -399,22 +399,22 @@ namespace dlms_vers_v3
          /// <summary>
          /// The connection word: bit 0 the number of directions, bit 1 the transformer connection.
          /// </summary>
-         private static unsafe void ReadValueDirection(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadValueDirection(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, 0));
          }
 
-         private static unsafe void WriteValueDirection(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteValueDirection(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, 0, CfgValue.GetLong(configRequest.GetValue(0)));
          }
 
-         private static unsafe void ReadValueTransf(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadValueTransf(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, 1));
          }
 
-         private static unsafe void WriteValueTransf(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteValueTransf(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, 1, CfgValue.GetLong(configRequest.GetValue(0)));
          }
@@ -422,22 +422,22 @@ namespace dlms_vers_v3
          /// <summary>
          /// The balance settings: the parameter's index is its bit.
          /// </summary>
-         private static unsafe void ReadBalansValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadBalansValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadBit(Session, sender.ObisCode, 1, 2, configRequest.ParameterID));
          }
 
-         private static unsafe void WriteBalansValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteBalansValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteBit(Session, sender.ObisCode, 1, 2, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
          }
 
-         private static unsafe void ReadConnectionValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadConnectionValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
          }
 
-         private static unsafe void WriteConnectionValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteConnectionValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
          }
@@ -445,22 +445,22 @@ namespace dlms_vers_v3
          /// <summary>
          /// The line resistance and the least current: registers with their scaler.
          /// </summary>
-         private static unsafe void ReadLineResValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void ReadLineResValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
          }
 
-         private static unsafe void WriteLineResValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void WriteLineResValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
          }
 
-         private static unsafe void LimIMinReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void LimIMinReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
          }
 
-         private static unsafe void LimIMinWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void LimIMinWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);
          }
@@ -469,7 +469,7 @@ namespace dlms_vers_v3
          /// A parameter with no object in the meter (its ObisCode names none) shows 0 and writes
          /// nothing; one that names a register reads and writes it.
          /// </summary>
-         private static unsafe void FictReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void FictReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              if (sender.ObisCode.Split('.').Length == 6)
                  IC3Parametr.ReadValue(sender, Session, configRequest, pProcessCallBack);
@@ -477,7 +477,7 @@ namespace dlms_vers_v3
                  CfgValue.SetLong(configRequest.GetValue(0), 0);
          }
 
-         private static unsafe void FictWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+         internal static unsafe void FictWriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
          {
              if (sender.ObisCode.Split('.').Length == 6)
                  IC3Parametr.WriteValue(sender, Session, configRequest, pProcessCallBack);

@@ -7,6 +7,11 @@ using Zaltetra;
     {
         private static ce208smpC2 Meterce208smpC2D = new ce208smpC2();
         private static ce208SmpS7 MeterCe208SmpS7D = new ce208SmpS7();
+#if SPODES_CONFIG_PAGES
+        // Left out of the build until the pages they build stand somewhere: Ce208Spodes (CReleItem,
+        // CPkeItem, CCommItem), Ce208Dlmsv1 (CGrfItemDlmsV1, CPrfItem, CProtItem,
+        // ReleBtnCommandValue, StateItemDlmsV1ImpPered), Ce208Spds1_9 (ConfigItemTarifOther,
+        // CReleyGeneral, CPkeItem1_9, CEnergyOutSettings, the journal 2041), Ce307_2 (CPkeItem1_9).
         private static Ce208Spodes MeterCe208SpodesD = new Ce208Spodes();
         private static Ce208Dlmsv1 MeterCe208DlmsV1D = new Ce208Dlmsv1();
         private static Ce208Spds1_9 MeterCe208Spodes1_9 = new Ce208Spds1_9();
@@ -18,6 +23,10 @@ using Zaltetra;
         /// </summary>
         internal static readonly int[] DeviceIDs = { 0, 1, 2, 3, 4, 5 };
         private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D, MeterCe208SpodesD, MeterCe208DlmsV1D, MeterCe208Spodes1_9, MeterCe307 };
+#else
+        internal static readonly int[] DeviceIDs = { 0, 1 };
+        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D };
+#endif
         private static bool[] Built = new bool[Meters.Length];
 
         /// <summary>

@@ -180,7 +180,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Returns true as soon as any section read for a value has an int below 3 at offset 8. An
+    /// Returns true as soon as any section read for a value has a ParameterID below 3. An
     /// empty list gives false.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
@@ -191,7 +191,7 @@ internal partial class Module1
         {
             do
             {
-                if (*(int*)((nint)Zaltetra.State.StateSection.GetValue(values[num]) + 8).ToPointer() < 3)
+                if (Zaltetra.State.StateSection.GetValue(values[num])->ParameterID < 3)
                 {
                     return true;
                 }

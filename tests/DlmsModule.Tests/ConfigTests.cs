@@ -107,6 +107,17 @@ namespace DlmsModule.Tests
 			Exception e = Assert.Throws<Exception>(() => Execute(item, 1, "87654321", Val(0, 0, 0, 0, "0")));
 			Assert.Contains("password", e.Message);
 			Assert.Equal("i16 60", meter.Show("0.0.1.0.0.255", 3));
+
+			// daylight saving: switched on, its begin (month, day, hour); the billing day
+			meter.Set("0.0.1.0.0.255", 8, 5, "hex FFFF03FF0702000000800000");
+			meter.Set("0.0.1.0.0.255", 8, 8, "bool 1");
+			meter.Set("0.0.15.0.0.255", 22, 4, "array(struct(hex 00000000, hex FFFFFF01FF))");
+			ConfigItem dst = new CItem_x07_TimeSwitch(2), billing = new CItem_x07_BilingDate(3);
+			Assert.Equal(new[] { "1", "3", "255", "2" }, Execute(dst, 0, null, Val(0, 0), Val(0, 1, 0), Val(0, 1, 1), Val(0, 1, 2)));
+			Execute(dst, 1, "12345678", Val(0, 1, 1, 0, "31"), Val(0, 1, 2, 0, "3"));
+			Assert.Equal(new[] { "3", "31", "3" }, Execute(dst, 0, null, Val(0, 1, 0), Val(0, 1, 1), Val(0, 1, 2)));
+			Execute(billing, 1, "12345678", Val(0, 0, 0, 0, "254"));
+			Assert.Equal(new[] { "254" }, Execute(billing, 0, null, Val(0, 0)));
 		}
 	
 
@@ -303,6 +314,63 @@ namespace DlmsModule.Tests
 
 			// one page twice in a list stops before the meter is asked
 			Assert.Contains("списке", Assert.Throws<Exception>(() => Execute(list, 1, "12345678", Val(0, 1, 0, 0, "7"), Val(0, 2, 0, 0, "7"))).Message);
+		}
+	
+
+		[Fact]
+		public void ScheduledDaysPagesReadAndWriteSpecialDaysAndFixStopFrame()
+		{
+			meter.Set("0.0.11.0.0.255", 11, 2, "array(struct(u16 1, hex FFFF0101FF, u8 2))");
+			meter.Set("0.0.15.0.128.255", 22, 2, "struct(hex 00000A0080FF, u16 0)");
+			meter.Set("0.0.15.0.128.255", 22, 4, "array(struct(hex 17000000, hex FFFFFF01FF))");
+			ConfigItem days = new CExdaysItemSPODES(1), frame = new CFixStopCadr(2, 2, true);
+			Assert.Equal(new[] { "1", "1", "1", "65535", "2", "0" }, Execute(days, 0, null, Val(0, 0, 0), Val(0, 0, 1), Val(0, 0, 2), Val(0, 0, 3), Val(0, 0, 4), Val(0, 1, 0)));
+			Execute(days, 1, "12345678", Val(0, 1, 0, 0, "1"), Val(0, 1, 1, 0, "9"), Val(0, 1, 2, 0, "5"), Val(0, 1, 3, 0, "65535"), Val(0, 1, 4, 0, "3"));
+			Assert.Equal("array(struct(u16 1, hex FFFF0101FF, u8 2), struct(u16 2, hex FFFF0509FF, u8 3))", meter.Show("0.0.11.0.0.255", 2));
+			Assert.Contains("неверная", Assert.Throws<Exception>(() => Execute(days, 1, "12345678", Val(0, 2, 0, 0, "1"), Val(0, 2, 1, 0, "9"), Val(0, 2, 2, 0, "5"), Val(0, 2, 3, 0, "2000"))).Message);
+
+			Assert.Equal(new[] { "0", "1", "23:00" }, Execute(frame, 0, null, Val(0, 0), Val(1, 0, 0), Val(1, 0, 4, 2)).Select(t => t.Length > 5 ? t.Substring(11) : t).ToArray());
+			Execute(frame, 1, "12345678", Val(0, 0, 0, 0, "1"), Val(1, 0, 0, 0, "15"), Val(1, 0, 4, 2, "2000-01-01 00:30"));
+			Assert.Equal("struct(hex 00000A0080FF, u16 1)", meter.Show("0.0.15.0.128.255", 2));
+			Assert.Equal("array(struct(hex 001E0000, hex FFFFFF0FFF))", meter.Show("0.0.15.0.128.255", 4));
+		}
+
+		[Fact]
+		public void RelayEventsPageReadsAndWritesLimiterActionsAndMonitorMasks()
+		{
+			meter.Set("0.0.17.0.0.255", 71, 11, "struct(struct(hex 00000A00C9FF, u16 1), struct(hex 000000000000, u16 0))");
+			meter.Set("0.0.96.91.10.255", 1, 2, "u8 1");
+			meter.Set("0.0.96.87.1.1", 3, 2, "u8 0");
+			meter.Set("0.0.96.87.1.2", 3, 2, "u8 1");
+			meter.Set("0.0.96.87.1.3", 3, 2, "u8 0");
+			ConfigItem events = ConfigItemReleyEvent.CreateItem(1, 1, true, false);
+			Assert.Equal(new[] { "1", "-1", "5" }, Execute(events, 0, null, Val(0, 0, 0), Val(0, 0, 1), Val(1, 0, 0, 4, null, 4)));
+
+			Execute(events, 1, "12345678", Val(0, 0, 1, 0, "0"), Val(1, 0, 0, 4, "2", 4));
+			Assert.Equal("struct(struct(hex 00000A00C9FF, u16 1), struct(hex 00000A00C8FF, u16 1))", meter.Show("0.0.17.0.0.255", 11));
+			Assert.Equal("u8 0", meter.Show("0.0.96.91.10.255", 2));
+			Assert.Equal("u8 1", meter.Show("0.0.96.87.1.1", 2));
+		}
+
+		[Fact]
+		public void SmallSettingsPagesReadAndWriteAndRefuseAShortBleCode()
+		{
+			meter.Set("0.0.164.11.0.255", 1, 2, "oct \"123456\"");
+			meter.Set("0.0.96.128.0.255", 1, 2, "u8 0");
+			meter.Set("0.0.96.1.10.255", 1, 2, "oct \"Point A\"");
+			ConfigItem ble = new CItem_x07_BlePsw(1, 1, true), selfLog = new CSelfLogSettings(2, 2, true), point = new СUserPointItem(3, 3, true);
+			Assert.Equal(new[] { "123456" }, Execute(ble, 0, null, Val(0, 0, 0, 3, null, 12)));
+			Assert.Equal(new[] { "0" }, Execute(selfLog, 0, null, Val(0, 0)));
+			Assert.Equal(new[] { "Point A" }, Execute(point, 0, null, Val(0, 0, 0, 3)));
+
+			Execute(ble, 1, "12345678", Val(0, 0, 0, 3, "654321", 12));
+			Execute(selfLog, 1, "12345678", Val(0, 0, 0, 0, "1"));
+			Execute(point, 1, "12345678", Val(0, 0, 0, 3, "Point B", 14));
+			Assert.Equal("hex 363534333231", meter.Show("0.0.164.11.0.255", 2));
+			Assert.Equal("u8 1", meter.Show("0.0.96.128.0.255", 2));
+			Assert.Equal("hex 506F696E742042", meter.Show("0.0.96.1.10.255", 2));
+
+			Assert.Contains("6 символов", Assert.Throws<Exception>(() => Execute(ble, 1, "12345678", Val(0, 0, 0, 3, "12345", 10))).Message);
 		}
 	}
 }

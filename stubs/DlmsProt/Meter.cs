@@ -31,6 +31,10 @@ namespace DlmsProt
 		public uint Address;
 		public string Password;
 		/// <summary>
+		/// The keys a security setup took by key transfer (class 64, method 2), by key number.
+		/// </summary>
+		public Dictionary<long, byte[]> Keys = new Dictionary<long, byte[]>();
+		/// <summary>
 		/// The objects by OBIS code; an object of another class under the same code (the
 		/// module's tables name some codes with two classes) by "OBIS/class".
 		/// </summary>
@@ -156,7 +160,7 @@ namespace DlmsProt
 		/// Runs a method: disconnect/reconnect (class 70: 1, 2), reset of a register or a profile
 		/// (class 3, 4: 1; class 7: 1), shift of the clock by seconds (class 8: 6), activation of
 		/// the passive calendar (class 20: 1), a new password (class 15: 2), a script (class 9: 1),
-		/// reset of an arbitrator (class 68, and the module's arbitrators of class 12: 2).
+		/// a key (class 64: 2), reset of an arbitrator (class 68, and the module's arbitrators of class 12: 2).
 		/// </summary>
 		public Result Execute(string obis, int ic, int method, Val param)
 		{
@@ -187,6 +191,10 @@ namespace DlmsProt
 					return Result.Ok;
 				case 1502:
 					Password = System.Text.Encoding.ASCII.GetString(param.Bytes);
+					return Result.Ok;
+				case 6402:
+					foreach (Val key in param.Items)
+						Keys[key.Items[0].Int] = key.Items[1].Bytes;
 					return Result.Ok;
 				case 901:
 					return RunScript(o, param.Int);

@@ -287,6 +287,10 @@ namespace DlmsModule.Tests
 
 			Execute(access, 1, "12345678", Val(1, 0, 0, 3, "ABCDEFGH12345678", 32));
 			Assert.Equal("ABCDEFGH12345678", meter.Password);
+			meter.Set("0.0.43.0.0.255", 64, 2, "enum 0");
+			Execute(new СAccessItemKeys(2, 2, true), 1, "ABCDEFGH12345678", Val(1, 0, 0, 0, "36"), Val(2, 0, 0, 3, "AAAABBBBCCCCDDDD", 32));
+			Assert.Equal("enum 36", meter.Show("0.0.43.0.0.255", 2));
+			Assert.Equal("AAAABBBBCCCCDDDD", System.Text.Encoding.ASCII.GetString(meter.Keys[2]));
 			Assert.Throws<Exception>(() => Execute(access, 0, "12345678", Val(0, 0, 0, 3)));
 		}
 	

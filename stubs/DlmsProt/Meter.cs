@@ -160,7 +160,8 @@ namespace DlmsProt
 		/// Runs a method: disconnect/reconnect (class 70: 1, 2), reset of a register or a profile
 		/// (class 3, 4: 1; class 7: 1), shift of the clock by seconds (class 8: 6), activation of
 		/// the passive calendar (class 20: 1), a new password (class 15: 2), a script (class 9: 1),
-		/// a key (class 64: 2), reset of an arbitrator (class 68, and the module's arbitrators of class 12: 2).
+		/// a key (class 64: 2), reset of an arbitrator (class 68, and the module's arbitrators of
+		/// class 12: 2).
 		/// </summary>
 		public Result Execute(string obis, int ic, int method, Val param)
 		{

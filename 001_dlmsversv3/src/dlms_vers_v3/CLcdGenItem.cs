@@ -31,7 +31,63 @@ namespace dlms_vers_v3
             }
         }
 
-        protected void AddWTIGroup()
+        /// <summary>
+        /// The season change: whether the meter changes to summer and winter time (the clock's
+        /// daylight saving switch, attribute 8), 0 no or 1 yes.
+        /// </summary>
+        protected unsafe void AddCDWinGr()
+        {
+            r editor = new r();
+            editor.AddItem(0x1692, 0L);
+            editor.AddItem(0x1693, 1L);
+            ConfigGroup group = new ConfigGroup(0x1690);
+            group.AddValue(0x1772);
+            ConfigParametr parametr = new ConfigParametr(0x1691, ParameterAccessType.ReadWrite, -1, "0.0.1.0.0.255");
+            parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueCDWin);
+            parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueCDWin);
+            parametr.AddEditor(base.AddEditor(editor));
+            group.AddParametr(parametr);
+            base.AddGroup(group);
+        }
+
+        internal static unsafe void ReadValueCDWin(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 8, 8).IntValue);
+        }
+
+        internal static unsafe void WriteValueCDWin(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.Write(Session, sender.ObisCode, 8, 8, dlms_vers.DLMS_TYPE.Boolean, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
+        /// The time a window is shown in list n (the parameter; seconds, items of
+        /// ConfigItemLcdGroups.TimesObis) and the tariffs list n shows (WTR flags of
+        /// ConfigItemLcdGroups.TariffsObis).
+        /// </summary>
+        protected unsafe void ReadValueWTI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, ConfigItemLcdGroups.TimesObis, configRequest.ParameterID));
+        }
+
+        protected unsafe void WriteValueWTI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TimesObis, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        protected unsafe void ReadValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null)
+                ShowBufferWTR((int)CfgValue.ReadItem(Session, ConfigItemLcdGroups.TariffsObis, configRequest.ParameterID), value);
+        }
+
+        protected unsafe void WriteValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TariffsObis, configRequest.ParameterID, GetBufferWTR(configRequest.GetValue(0)));
+        }
+
+        protected unsafe void AddWTIGroup()
         {
             // Both display parameters share one editor that accepts 5 to 30.
             ConfigGroup group = new ConfigGroup(0x0000169b);
@@ -52,7 +108,7 @@ namespace dlms_vers_v3
             base.AddGroup(group);
         }
 
-        protected void AddWTRGroup()
+        protected unsafe void AddWTRGroup()
         {
             ConfigGroup group = new ConfigGroup(0x16f8);
             group.AddValue(0x1774);
@@ -90,7 +146,7 @@ namespace dlms_vers_v3
         /// </summary>
         protected static unsafe void ShowBufferWTR(int val, VALUE* valueAuto)
         {
-            byte* buffer = (byte*)((VALUEAUTO*)valueAuto)->pValue;
+            byte* buffer = (byte*)valueAuto->VBuffer;
             buffer[0] = (byte) (val & 1);
             buffer[1] = (byte) ((val >> 1) & 1);
             buffer[2] = (byte) ((val >> 2) & 1);
@@ -101,7 +157,7 @@ namespace dlms_vers_v3
             buffer[7] = (byte) ((val >> 7) & 1);
             buffer[8] = (byte) ((val >> 13) & 1);
             buffer[9] = (byte) ((val >> 14) & 1);
-            valueAuto->ucTypeValue = 1;
+            valueAuto->HaveValue = 1;
         }
 
         /// <summary>
@@ -111,7 +167,7 @@ namespace dlms_vers_v3
         /// </summary>
         protected static unsafe int GetBufferWTR(VALUE* valueAuto)
         {
-            byte* buffer = (byte*)((VALUEAUTO*)valueAuto)->pValue;
+            byte* buffer = (byte*)valueAuto->VBuffer;
             int num = ((((((buffer[7] * 2 + buffer[6]) * 2 + buffer[5]) * 2 + buffer[4]) * 2 + buffer[3]) * 2 + buffer[2]) * 2 + buffer[1]) * 2 + buffer[0];
             return (buffer[9] * 2 + buffer[8]) * 0x2000 + num;
         }

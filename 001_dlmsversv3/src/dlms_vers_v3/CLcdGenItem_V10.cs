@@ -6,9 +6,27 @@ namespace dlms_vers_v3
     partial class CLcdGenItem_V10 : CLcdGenItem
     {
         /// <summary>
+        /// The display page of the 1.9 meters: that of CLcdGenItem and the backlight.
+        /// </summary>
+        public CLcdGenItem_V10(int idItem, int captId, bool visible) : base(idItem, captId, visible)
+        {
+            AddLigthGroup();
+        }
+
+        private unsafe void ReadValueLigth(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.Read(Session, sender.ObisCode, 1, 2).IntValue);
+        }
+
+        private unsafe void WriteValueLigth(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteSameType(Session, sender.ObisCode, 1, 2, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
         /// Backlight switch, a two-choice list bound to 0.0.96.4.1.255.
         /// </summary>
-        private void AddLigthGroup()
+        private unsafe void AddLigthGroup()
         {
             ae ae = new ae();
             ae.AddItem(0x5e86, (long)0);

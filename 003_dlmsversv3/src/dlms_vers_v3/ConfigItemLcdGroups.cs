@@ -40,6 +40,16 @@ namespace dlms_vers_v3
         /// </summary>
         internal const string TariffsObis = "0.0.164.10.3.255";
         internal const string EnergiesObis = "0.0.164.10.4.255";
+        /// <summary>
+        /// The time, in seconds, a window is shown in each list (an array, as TariffsObis).
+        /// </summary>
+        internal const string TimesObis = "0.0.164.10.5.255";
+        /// <summary>
+        /// The display's windows (an array, one item a window): 1 where it is shown on battery,
+        /// and the show groups holding it (bit i for group i).
+        /// </summary>
+        internal const string WindowsObis = "0.0.164.10.1.255";
+        internal const string ShowGroupsObis = "0.0.164.10.2.255";
 
         public ConfigItemLcdGroups()
 		{

@@ -4,10 +4,9 @@ using System.Collections.Generic;
 using Zaltetra;
 using Zaltetra.Config;
 
-using CallBackDefine;
 
 using dlms_vers;
-using dlms_vers.Prot;
+using static dlms_vers.Prot;
 
 namespace dlms_vers_v3
 {
@@ -52,6 +51,41 @@ namespace dlms_vers_v3
             }
         }
 
+
+        /// <summary>
+        /// Show group i (caption 22582 + i): one parameter a window the meter has (those of
+        /// ConfigItem307LcdBat.GetGroupConfig), shown in the group or not; a group shown by
+        /// default offers only "shown".
+        /// </summary>
+        private unsafe void AddShowGroup(int i, bool defVal, int dayEditorID, int strEditorID)
+        {
+            ConfigGroup group = new ConfigGroup(22582 + i);
+            group.AddValue(22485);
+            foreach (int window in ConfigItem307LcdBat.GetGroupConfig())
+            {
+                ConfigParametr parametr = new ConfigParametr(window + 22476, ParameterAccessType.ReadWriteAccess, 0, ConfigItemLcdGroups.ShowGroupsObis);
+                parametr.Tag = window;
+                parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueShow);
+                parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueShow);
+                parametr.AddEditor(defVal ? dayEditorID : strEditorID);
+                group.AddParametr(parametr);
+            }
+            AddGroup(group);
+        }
+
+        /// <summary>
+        /// Window Tag in show group n (the group's place): bit n of the window's item.
+        /// </summary>
+        private static unsafe void ReadValueShow(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, sender.ObisCode, sender.Tag) >> configRequest.GroupID & 1);
+        }
+
+        private static unsafe void WriteValueShow(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            long item = CfgValue.ReadItem(Session, sender.ObisCode, sender.Tag) & ~(1L << configRequest.GroupID);
+            CfgValue.WriteItem(Session, sender.ObisCode, sender.Tag, item | (CfgValue.GetLong(configRequest.GetValue(0)) & 1) << configRequest.GroupID);
+        }
 
         /// <summary>
         /// Reads attribute 2 of the object with class 1 at obisCode. Returns one int per element,
@@ -124,6 +158,7 @@ namespace dlms_vers_v3
                     editor_id = (i == 0) ? dayEditorr_ID : strEditorr_ID;
 
                     parameter.AddEditor(editor_id);
+                    parameter.Tag = LccD[i];
                     parameter.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueBAT);
                     parameter.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueBAT);
                     cGr.AddParametr(parameter);
@@ -139,10 +174,23 @@ namespace dlms_vers_v3
         }
 
         /// <summary>
+        /// Window Tag shown on battery: its item of the display's windows.
+        /// </summary>
+        private static unsafe void ReadValueBAT(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, ConfigItemLcdGroups.WindowsObis, sender.Tag));
+        }
+
+        private static unsafe void WriteValueBAT(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.WindowsObis, sender.Tag, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        /// <summary>
         /// Returns the indexes among 0 to 7 whose caption (22476 plus the index) differs from
         /// caption 22499. Caption 22499 marks an undefined screen.
         /// </summary>
-        private static List<int> GetGroupConfig()
+        internal static List<int> GetGroupConfig()
         {
             ////Получить группу.
             List<int> groupConfig = new List<int>(10);
@@ -160,6 +208,54 @@ namespace dlms_vers_v3
 
     partial class CItem_x07_LcdGen : ConfigItem
     {
+        public CItem_x07_LcdGen(int idItem, int captId) : this(idItem, captId, true)
+        {
+        }
+
+        /// <summary>
+        /// The season change group, as CLcdGenItem's.
+        /// </summary>
+        private unsafe void AddCDWinGr()
+        {
+            r editor = new r();
+            editor.AddItem(0x1692, 0L);
+            editor.AddItem(0x1693, 1L);
+            ConfigGroup group = new ConfigGroup(0x1690);
+            group.AddValue(0x1772);
+            ConfigParametr parametr = new ConfigParametr(0x1691, ParameterAccessType.ReadWrite, -1, "0.0.1.0.0.255");
+            parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CLcdGenItem.ReadValueCDWin);
+            parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CLcdGenItem.WriteValueCDWin);
+            parametr.AddEditor(AddEditor(editor));
+            group.AddParametr(parametr);
+            AddGroup(group);
+        }
+
+        /// <summary>
+        /// The time a window is shown in list n (the parameter; seconds) and the tariffs list n
+        /// shows, as CLcdGenItem's.
+        /// </summary>
+        private static unsafe void ReadValueWTI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.SetLong(configRequest.GetValue(0), CfgValue.ReadItem(Session, ConfigItemLcdGroups.TimesObis, configRequest.ParameterID));
+        }
+
+        private static unsafe void WriteValueWTI(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TimesObis, configRequest.ParameterID, CfgValue.GetLong(configRequest.GetValue(0)));
+        }
+
+        private static unsafe void ReadValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            VALUE* value = configRequest.GetValue(0);
+            if (value != null)
+                ShowBufferWTR((int)CfgValue.ReadItem(Session, ConfigItemLcdGroups.TariffsObis, configRequest.ParameterID), value);
+        }
+
+        private static unsafe void WriteValueWTR(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
+        {
+            CfgValue.WriteItem(Session, ConfigItemLcdGroups.TariffsObis, configRequest.ParameterID, GetBufferWTR(configRequest.GetValue(0)));
+        }
+
         public CItem_x07_LcdGen(int idItem, int captId, bool visible) : base()
         {
             bool bCreate = false;
@@ -181,7 +277,7 @@ namespace dlms_vers_v3
             }
         }
 
-        private void AddWTIGroup()
+        private unsafe void AddWTIGroup()
         {
             // The names do not follow the ids: confPar_WIT_2 is 5788 and confPar_WTI_1 is 5789.
             // 5788 is added to the group first.
@@ -209,7 +305,7 @@ namespace dlms_vers_v3
             //  
             this.AddGroup(confGr_WTI);
         }
-        private void AddWTRGroup()
+        private unsafe void AddWTRGroup()
         {
             ConfigParametr confPar_WTR_1, confPar_WTR_2;
             ConfigGroup confGr_WTR = new ConfigGroup(5880);
@@ -283,6 +379,14 @@ namespace dlms_vers_v3
         }
     }
 
+
+    /// <summary>
+    /// The host's group, multiplier and quantity of a measuring channel (MC_INFO) that a profile
+    /// object names; the numbers are those PrfObject gives (group 3, kilo 10, no quantity 0).
+    /// </summary>
+    public enum PQGROUPES { PROFILE = 3 }
+    public enum PQMSUS { NONE = 0, KILO = 10 }
+    public enum PqTypes { NONE = 0 }
 
     /// <summary>
     /// Константы для формирования профайлов.

@@ -316,6 +316,14 @@ namespace DlmsModule.Tests
 			Assert.Equal("array(u8 1, u8 5, u8 7)", meter.Show("0.0.21.0.1.255", 2));
 			Assert.Equal("array(u8 1, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 0, u8 1)", meter.Show("0.0.164.10.1.255", 2));
 
+			// the x07 display page: season change (the clock's daylight saving switch), window times
+			meter.Set("0.0.1.0.0.255", 8, 8, "bool 0");
+			meter.Set("0.0.164.10.5.255", 1, 2, "array(u8 10, u8 20)");
+			ConfigItem gen = new CItem_x07_LcdGen(4, 4);
+			Execute(gen, 1, "12345678", Val(0, 0, 0, 0, "1"), Val(1, 1, 0, 0, "15"));
+			Assert.Equal("bool 1", meter.Show("0.0.1.0.0.255", 8));
+			Assert.Equal(new[] { "10", "15" }, Execute(gen, 0, null, Val(1, 0), Val(1, 1)));
+
 			// one page twice in a list stops before the meter is asked
 			Assert.Contains("списке", Assert.Throws<Exception>(() => Execute(list, 1, "12345678", Val(0, 1, 0, 0, "7"), Val(0, 2, 0, 0, "7"))).Message);
 		}

@@ -400,6 +400,10 @@ namespace dlms_vers_v3
 	}
     internal unsafe class CItem_x07_Dstp : ConfigItem
     {
+        public CItem_x07_Dstp(int idItem, int captionID) : this(idItem, captionID, true)
+        {
+        }
+
         public CItem_x07_Dstp(int idItem, int captionID, bool visible)
         {
             bool suppressRollback = false;

@@ -6,7 +6,7 @@ namespace dlms_vers_v3
 {
     partial class CFixStopCadr : Zaltetra.Config.ConfigItem
     {      
-        public unsafe CFixStopCadr(int idItem, int captionId, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public unsafe CFixStopCadr(int idItem, int captionId, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             bool error = false;
             try

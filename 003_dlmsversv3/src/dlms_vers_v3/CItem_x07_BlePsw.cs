@@ -13,7 +13,7 @@ namespace dlms_vers_v3
         /// If any step below throws, the finally block disposes the partly built item before the
         /// exception leaves the constructor. bCreate is set only after the last step succeeds.
         /// </summary>
-        public CItem_x07_BlePsw(int idItem, int captId, bool visible) : base()
+        public CItem_x07_BlePsw(int idItem, int captId, bool visible = true) : base()
         {
             bool bCreate = false;
             try

@@ -11,7 +11,7 @@ namespace dlms_vers_v3
         /// what base.Init set up before the exception propagates. Setting flag must stay the last
         /// step in the try block.
         /// </summary>
-        public CItem_x07_PrfSettings(int idItem, int captionID, bool visible)
+        public CItem_x07_PrfSettings(int idItem, int captionID, bool visible = true)
         {
             bool flag = false;
             try

@@ -11,7 +11,7 @@ namespace dlms_vers_v3
         /// Same guard as in CPushItem: if any group fails to build, the partly built item is
         /// disposed.
         /// </summary>
-        public CPushItemSpds2(int idItem, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public CPushItemSpds2(int idItem, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             var flag = false;
             try

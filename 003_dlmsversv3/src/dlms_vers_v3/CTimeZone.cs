@@ -12,7 +12,7 @@ namespace dlms_vers_v3
         /// The parameter is bound to the address string "0.0.1.0.0.255". Setup failure disposes the
         /// item, the same pattern as the other constructors.
         /// </summary>
-        public unsafe CTimeZone(Int32 idItem, Int32 captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public unsafe CTimeZone(Int32 idItem, Int32 captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             bool bDispose = false;
             try

@@ -180,7 +180,7 @@ using CosemConst;
 
         partial class СUserPointItem : ConfigItem
         {
-            public СUserPointItem(Int32 idItem, Int32 captID, Boolean visible)
+            public СUserPointItem(Int32 idItem, Int32 captID, Boolean visible = true)
             {
                 // If any step throws, the base object is disposed before the exception propagates,
                 // so a half-built item is not left holding resources.

@@ -34,7 +34,7 @@ namespace dlms_vers_v3
                 }
             }
         }
-        public static ConfigItem CreateItem(int idItem, int captionID, bool visible, bool egypt)
+        public static ConfigItem CreateItem(int idItem, int captionID, bool visible, bool egypt = false)
         {
  
             return new ConfigItemReleyEvent(idItem, captionID, visible, egypt);

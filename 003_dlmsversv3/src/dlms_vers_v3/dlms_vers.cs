@@ -170,7 +170,7 @@ namespace dlms_vers_v3
     /// </summary>
     class СAccessItemPsw : Zaltetra.Config.ConfigItem
     {
-        public unsafe СAccessItemPsw(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public unsafe СAccessItemPsw(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible = true)
         {
             bool flag = false;
             try
@@ -234,7 +234,7 @@ namespace dlms_vers_v3
     /// </summary>
     class СAccessItemKeys : Zaltetra.Config.ConfigItem
     {
-        public unsafe СAccessItemKeys(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public unsafe СAccessItemKeys(Int32 idItem, Int32 captionID, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible = true)
         {
             bool flag = false;
             try

@@ -12,7 +12,7 @@ namespace dlms_vers_v3
         /// State item with one group of six parameters, IDs 0x235b to 0x2360. The group value is
         /// produced by GetPeredEventExecute.
         /// </summary>
-        public static unsafe State.StateItem GetItem(Int32 idItem, Int32 captId, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible)
+        public static unsafe State.StateItem GetItem(Int32 idItem, Int32 captId, [MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool visible = true)
         {
             Int32 num = 0;
             State.StateItem item = new State.StateItem(idItem, captId, visible);

@@ -1,0 +1,224 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using AdminTools;
+using Tests;
+using Xunit;
+
+namespace AdminTools.Tests
+{
+	/// <summary>
+	/// The v1 device module in AdminTools' DEVICES folder, its meter behind the IEC protocol
+	/// stand-in (PROTOCOLS\IecProt.dll, the meter of stubs/IecProt/iecmeter.txt), run from the main
+	/// window over a comm channel on a simulator's port.
+	/// </summary>
+	public class V1ModuleJoinTests : IDisposable
+	{
+		private readonly Simulator Port;
+		private readonly string Folder;
+		private readonly fMain f;
+
+		public V1ModuleJoinTests()
+		{
+			string root = AppDomain.CurrentDomain.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(root, "stubs", "IecProt")))
+				root = Path.GetDirectoryName(root);
+			Environment.SetEnvironmentVariable("IECMETER", Path.Combine(root, "stubs", "IecProt", "iecmeter.txt"));
+			Port = new Simulator("ce208_sim.py", "");
+			Folder = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(Port.Folder);
+
+			cMain.GetPlatformID();
+			File.Delete(cMain.SETTING_FOLDER + cGroup.NETWORK_FILE);
+			f = new fMain();
+			f.Show();
+			Application.DoEvents();
+			// The modules are those of AdminTools' own output, where the module projects build
+			cMain.PROG_FOLDER = Path.Combine(root, "011_AdminTools", "bin", "Debug");
+			cMain.LANGUAGE_FOLDER = Path.Combine(cMain.PROG_FOLDER, "LANGUAGE") + "/";
+			foreach (byte type in new[] { cGroup.DEVICE_TYPE, cGroup.PROTOCOL_TYPE, cGroup.COMMCHAN_TYPE })
+				cSetting.FillDllList(type);
+			cSetting.FillDeviceTree(f.tvDevices, true);
+			cGroup.Network.Protocol = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "IecProt", Setting = new byte[0], AddSetting = new byte[0] } };
+			cGroup.Network.CommChan = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "comport", Setting = new byte[0], AddSetting = new byte[0] } };
+			f.btnAddObject_Click(null, null);
+			f.btnAddDevice_Click(null, null);
+			f.dgvDevices.Rows[0].Cells[2].Value = Module("v1").ModulePath;
+			f.dgvDevices.Rows[0].Cells[3].Value = "CE308 SPODES";
+			f.dgvDevices.Rows[0].Cells[5].Value = "777777";
+			f.dgvDevices.Rows[0].Cells[6].Value = 0;
+			f.dgvDevices.Rows[0].Cells[7].Value = 0;
+			f.FocusDevice(0, 0);
+			Assert.Equal(cError.OK, cMain.ChangeActiveCommChan(0, -1).Code);
+			Assert.True(cSetting.SetCommChanSettings("1|9600|8|0|0|0|"));
+			Assert.True(cSetting.GetDllSetting(cGroup.COMMCHAN_TYPE, 0, out int result));
+			cGroup.Network.CommChan[0].Setting = cMain.CommSetting.SettingStruct;
+		}
+
+		public void Dispose()
+		{
+			f.Close();
+			// as at the program's next start: no module active
+			cGroup.ActiveModule.ModuleIdx = cGroup.ActiveModule.ProtocolID = cGroup.ActiveModule.CommChanID = -1;
+			Directory.SetCurrentDirectory(Folder);
+			Port.Dispose();
+		}
+
+		private static cSetting.DEV_DLL_DESC Module(string name)
+		{
+			return Array.Find(cSetting.DeviceDllList, d => d.ModuleName == name);
+		}
+
+		private cGroup.DEVICE Device
+		{
+			get { return cGroup.Network.Objects[0].Devices[0]; }
+		}
+
+		private void Execute(cConst.RequestType request)
+		{
+			cMain.MasterWork = true;
+			cMain.MasterWorkShowErrors = false;
+			try
+			{
+				int index = (int)request - 1;
+				if (request > cConst.RequestType.Wait)
+					index--;
+				f.cbRequest.SelectedIndex = index;
+				f.btnExecute_Click(null, null);
+			}
+			finally
+			{
+				cMain.MasterWork = false;
+				cMain.MasterWorkShowErrors = true;
+			}
+			Assert.True((int)cConst.ExchangeState.Fail != Device.ExchangeState, Device.ErrorDescription);
+		}
+
+		// The page of the meter's tree: a section (its caption) or an item of it (its ID)
+		private void Select(string section, int itemID = -1)
+		{
+			TreeNode node = Find(f.tvDevices.Nodes, section, itemID);
+			Assert.NotNull(node);
+			f.SelectTreeNode(node);
+		}
+
+		private TreeNode Find(TreeNodeCollection nodes, string section, int itemID)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				cSetting.DeviceTreeMainNodeTag tag = n.Tag as cSetting.DeviceTreeMainNodeTag;
+				bool ours = tag != null && cSetting.DeviceDllList[tag.ModuleIndex].ModuleName == "v1"
+					&& cSetting.DeviceDllList[tag.ModuleIndex].Device[tag.VersionIndex].Desc == "CE308 SPODES";
+				if (tag != null && !ours)
+					continue;
+				if (itemID < 0 && n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
+					return n;
+				if (itemID >= 0 && n.Tag is string && ((string)n.Tag).EndsWith("," + itemID) && InSection(n, section))
+					return n;
+				TreeNode found = Find(n.Nodes, section, itemID);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static bool InSection(TreeNode n, string section)
+		{
+			for (; n != null; n = n.Parent)
+				if (n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
+					return true;
+			return false;
+		}
+
+		// The value shown in the window's result row whose name holds text
+		private string Row(string text)
+		{
+			foreach (DataGridViewRow r in f.dgvResult.Rows)
+				if (Convert.ToString(r.Cells[1].Value).Contains(text))
+					return Convert.ToString(r.Cells[2].Value);
+			return null;
+		}
+
+		// Every row of the page chosen for the request, as the window's check column does
+		private void CheckAll()
+		{
+			foreach (DataGridViewRow r in f.dgvResult.Rows)
+				if (!r.Cells[0].ReadOnly)
+					r.Cells[0].Value = true;
+		}
+
+		private string[] Values()
+		{
+			string[] values = new string[f.dgvResult.Rows.Count];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[2].Value);
+			return values;
+		}
+
+		[Fact]
+		public void SearchFindsTheMeterAndConnectOpensIt()
+		{
+			f.dgvDevices.Rows[0].Cells[3].Value = "__________";
+			Execute(cConst.RequestType.Search);
+			Assert.Equal("CE308 SPODES", Device.VersionDesc);
+			Assert.Equal("0123456789", Device.SerialNumber);
+			Execute(cConst.RequestType.Connect);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+		}
+
+		[Fact]
+		public void ClockIsReadSetAndCorrected()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_DT_CAP);
+			Execute(cConst.RequestType.GetTime);
+			Assert.Contains("14.12.2026 12:30:00", cMain.DT.stDevDT);
+			Execute(cConst.RequestType.SetTime);
+			Execute(cConst.RequestType.GetTime);
+			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy"), cMain.DT.stDevDT);
+		}
+
+		[Fact]
+		public void InformationShowsTheMetersAnswers()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_INFO_CAP);
+			CheckAll();
+			Execute(cConst.RequestType.GetInfoUSO);
+			Assert.Contains("0123456789", Values());
+			Assert.Contains("F*0410-B", Values());
+			Assert.Contains("8 (0x08)", Values());
+			Assert.Contains("15.06.24", Values());
+		}
+
+		[Fact]
+		public void CommandWritesTheSubscriber()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_COMMAND_CAP, 426);
+			f.dgvResult.Rows[0].Cells[2].Value = "NEW-SUBSCRIBER";
+			Execute(cConst.RequestType.SetCommand);
+			Select(cConst.ITEM_INFO_CAP);
+			CheckAll();
+			Execute(cConst.RequestType.GetInfoUSO);
+			Assert.Contains("NEW-SUBSCRIBER", Values());
+		}
+
+		[Fact]
+		public void StateShowsTheRelaysAndTheCurrentTariff()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_STATE_CAP, 903);
+			CheckAll();
+			Execute(cConst.RequestType.GetStateUSO);
+			Assert.Equal(new[] { "1", "0", "1", "" }, Values());
+			Select(cConst.ITEM_STATE_CAP, 10000);
+			CheckAll();
+			Execute(cConst.RequestType.GetStateUSO);
+			// Monday 14.12.2026 12:30 in the season from 01.04, day schedule 2: tariff 1 until 20:00
+			Assert.Equal("01.04", Values()[0]);
+			Assert.Equal("1", Values()[8]);
+			Assert.Equal("20:00", Values()[10]);
+		}
+	}
+}

@@ -455,6 +455,7 @@ namespace AdminTools
 
 		public static cSetting.ptrProcessCallBack fProcessCallBack = ProcessCallBack;
 		public static cSetting.ptrMonitorCallBack fMonitorCallBack = MonitorCallBack;
+		public static cSetting.ptrGetCaptionText fGetCaptionText = GetCaptionText;
 		public static fnNetReportInitProgresDelegate fnNetReportInitProgres;
 		public static fnNetReportProgresAddValueDelegate fnNetReportProgresAddValue;
 	}

@@ -911,7 +911,16 @@ namespace AdminTools
                         Marshal.FreeBSTR(_Ptr);
                         if (Result == 0)
                         {
-
+                            // the module's captions come from the host's language files; the setting
+                            // layer hands the callback on as a function pointer or as a delegate
+                            // without pointer arguments, and refuses others
+                            try
+                            {
+                                cSetting.SetSettingLanguage(fGetCaptionText);
+                            }
+                            catch (ArgumentException)
+                            {
+                            }
                             cGroup.ActiveModule.ModuleName = _NewModuleName;
                             cGroup.ActiveModule.ModuleIdx = NewModuleIdx;
                             cGroup.ActiveModule.VersionIdx = -1;

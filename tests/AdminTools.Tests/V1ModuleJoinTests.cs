@@ -220,5 +220,96 @@ namespace AdminTools.Tests
 			Assert.Equal("1", Values()[8]);
 			Assert.Equal("20:00", Values()[10]);
 		}
+
+		[Fact]
+		public void ConfigurationIsReadAndWritten()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_CONFIG_CAP, 157);
+			CheckAll();
+			Execute(cConst.RequestType.GetConfigUSO);
+			Assert.Equal(new[] { "0", "1", "14", "100.500", "40.000" }, Values());
+			f.dgvResult.Rows[4].Cells[2].Value = "55";
+			f.dgvResult.Rows[4].Cells[0].Value = true;
+			Execute(cConst.RequestType.GetConfigCalcAct);
+			f.dgvResult.Rows[4].Cells[2].Value = "";
+			f.dgvResult.Rows[4].Cells[0].Value = true;
+			Execute(cConst.RequestType.GetConfigUSO);
+			Assert.Equal("55.000", Values()[4]);
+		}
+
+		// The results the program keeps of the request: its files under TEMP written since start
+		private string Results(DateTime since)
+		{
+			string text = "";
+			foreach (string file in Directory.GetFiles(cMain.TMP_FOLDER.Replace('\\', '/'), "*", SearchOption.AllDirectories))
+				if (File.GetLastWriteTime(file) >= since)
+					text += File.ReadAllText(file, System.Text.Encoding.GetEncoding(28591));
+			return text;
+		}
+
+		[Fact]
+		public void CurrentEnergiesAreRead()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_DATA_CAP, 8);
+			CheckAll();
+			DateTime since = DateTime.Now.AddSeconds(-1);
+			Execute(cConst.RequestType.GetDataCalc);
+			Assert.Contains(System.Text.Encoding.GetEncoding(28591).GetString(BitConverter.GetBytes(12345.67891)), Results(since));
+		}
+
+		[Fact]
+		public void JournalGivesTheMetersEvents()
+		{
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_JOURNAL_CAP, 505);
+			f.dgvResult.Rows[0].Cells[2].Value = "01.12.2026 00:00:00";
+			f.dgvResult.Rows[1].Cells[2].Value = "10.12.2026 00:00:00";
+			CheckAll();
+			DateTime since = DateTime.Now.AddSeconds(-1);
+			Execute(cConst.RequestType.GetEvents);
+			Assert.Contains("05.12.2026 12:00:00", Results(since));
+		}
+
+		[Fact]
+		public void AboutDialogNamesTheModule()
+		{
+			string shown = null;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().FullName == "ce308.About")
+					{
+						shown = form.Text;
+						form.Close();
+						timer.Stop();
+						return;
+					}
+			};
+			timer.Start();
+			Assert.Equal(cError.OK, cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, f.Handle));
+			Assert.Equal("Счётчики CE308 (IEC)", shown);
+		}
+
+		[Fact]
+		public void SwitchingToTheDlmsModuleAndBack()
+		{
+			Assert.True(Module("dlms_vers_v3").Visible);
+			f.btnAddDevice_Click(null, null);
+			f.dgvDevices.Rows[1].Cells[2].Value = Module("dlms_vers_v3").ModulePath;
+			f.dgvDevices.Rows[1].Cells[3].Value = Module("dlms_vers_v3").Device[0].Desc;
+			f.FocusDevice(0, 1);
+			Assert.Equal("dlms_vers_v3", cGroup.ActiveModule.ModuleName);
+			Assert.Equal(cError.OK, cSetting.CheckFunction(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, "ConnectEx"));
+			f.FocusDevice(0, 0);
+			Assert.Equal("v1", cGroup.ActiveModule.ModuleName);
+			Execute(cConst.RequestType.Connect);
+			Select(cConst.ITEM_STATE_CAP, 903);
+			CheckAll();
+			Execute(cConst.RequestType.GetStateUSO);
+			Assert.Equal(new[] { "1", "0", "1", "" }, Values());
+		}
 	}
 }

@@ -32,12 +32,14 @@ namespace ModemTools
 	}
 
 	/// <summary>
-	/// The network service's names for the same entries; MaxN is the size of the table.
+	/// The network service's names for the same entries; MaxN is the size of the table. The two
+	/// CommunicationTest entries are the operations whose result goes to the table's result
+	/// column: the nodes' move to the modem's net (REGNODE, batch results) and the link test.
 	/// </summary>
 	public enum PARS
 	{
 		DataTableClear = ModemOpsIndex.READ_NET,
-		CommunicationTest_TestAll = ModemOpsIndex.TEST,
+		CommunicationTest_TestAll = ModemOpsIndex.REGNODE,
 		CommunicationTest_TestNode = ModemOpsIndex.TEST,
 		Pnp = ModemOpsIndex.PNP,
 		MaxN = ModemOpsIndex.N

@@ -321,6 +321,13 @@ namespace ModemTools
                 // Convert.ToBoolean parses back.
                 Set.PnpExecutePars.ReadMeterFacNum  = Convert.ToBoolean(RC_Key.GetValue(ReadMeterFacNum, pnpExParsDef.ReadMeterFacNum));
                 Set.PnpExecutePars.ReadMeterAddress = Convert.ToBoolean(RC_Key.GetValue(ReadMeterAddress, pnpExParsDef.ReadMeterAddress));                
+                // Protocols in their stored order, as PnpParams lists them
+                Set.PnpExecutePars.Protocols.Clear();
+                for (int pos = 0; pos < (int)PNP_METERS_PROTOCOLS.N; pos++)
+                {
+                    if (Set.PnpExecutePars.ProtPosTeltavan == pos) Set.PnpExecutePars.Protocols.Add(PNP_METERS_PROTOCOLS.TELTAVAN);
+                    if (Set.PnpExecutePars.ProtPosMak == pos) Set.PnpExecutePars.Protocols.Add(PNP_METERS_PROTOCOLS.MAK);
+                }
                 
                 // параметры для массовой идентификации
                 Set.NodesInPack                      = Convert.ToInt32(RC_Key.GetValue(NodesInPack, All_Settings.NodesInPackDefVal));

@@ -7,12 +7,18 @@
 # State lines (a file given with --net, or options "--KEY VALUE" on the command line):
 #   id 000000000001   freq 434000   netid 100   datarate 1200   rate 9600   iodelay 05
 #   power 3   building off   version RF modem 1.0   hop 0.2 (seconds of radio a level)
-#   node ID [via=ID,ID] [freq=N] [netid=N] [silent]
+#   node ID [via=ID,ID] [freq=N] [netid=N] [silent] [meter=ce208|iec [address=A] [facnum=N] [ident=T]]
 # A node's routing level is 1 + the number of nodes it is reached through; it has the modem's
 # frequency and net ID unless set, and is in the node table from the start when they match.
-# A silent node does not answer over the air. "table ID ID..." sets the node table instead (as
-# --save writes it, so a saved state can be started again).
+# A node with meter= carries a meter that CMD reaches: a CE208 meter (ce208meter.py; factory
+# number as 16 BCD digits in register 04000402) or an IEC meter (iecmeter.py; identification
+# text, e.g. SIM5CE303v12, and the factory number in register SNUMB); a meter's address is the
+# node ID unless set, and a register not set is not held. A silent node does not answer over
+# the air. "table ID ID..." sets the node table instead (as --save writes it, so a saved state
+# can be started again).
 import time
+from ce208meter import Ce208Meter, parse
+from iecmeter import IecMeter
 
 ERR_UNKNOWN_CMD, ERR_NETWORK_BUSY, ERR_ID_NOT_EXIST = 1, 2, 3
 DATA_RATES = ["1200", "2400", "4800", "9600", "19200", "38400", "57600"]
@@ -33,7 +39,17 @@ class Node:
         self.freq = opts.get("freq")
         self.netid = opts.get("netid")
         self.silent = "silent" in words[1:]
+        self.meter_words = [w for w in words[1:] if w.split("=")[0] in ("meter", "address", "facnum", "ident")]
         self.meter = None  # callable(request bytes) -> answer bytes or None, for CMD
+        address = opts.get("address", self.id)
+        if opts.get("meter") == "ce208":
+            # frame data travel low byte first
+            registers = {0x04000402: bytes.fromhex(opts["facnum"].rjust(16, "0"))[::-1]} if "facnum" in opts else {}
+            ce208 = Ce208Meter(address, registers=registers)
+            self.meter = lambda data: (lambda frame: ce208.answer(*frame) if frame else None)(parse(data)[0])
+        elif opts.get("meter") == "iec":
+            iec = IecMeter(opts.get("ident", ""), address, {"SNUMB": opts["facnum"]} if "facnum" in opts else {})
+            self.meter = iec.answer
 
     @property
     def level(self):
@@ -41,7 +57,7 @@ class Node:
 
     def line(self):
         words = ["node", self.id] + (["via=" + ",".join(self.via)] if self.via else [])
-        return " ".join(words + ["freq=" + self.freq, "netid=" + self.netid] + (["silent"] if self.silent else []))
+        return " ".join(words + ["freq=" + self.freq, "netid=" + self.netid] + (["silent"] if self.silent else []) + self.meter_words)
 
 
 class Modem:

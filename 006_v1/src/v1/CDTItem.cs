@@ -9,7 +9,7 @@ namespace v1
     /// The dates of the change to summer and to winter time: the fields 0 and 1 of TSUWI, dates
     /// "dd.MM.yy HH:mm:ss"; the first parameter reads TSUWI for both (CDTParametr).
     /// </summary>
-    unsafe class CDTItem : ConfigItem
+    unsafe class CDTItem : CFieldsItem
     {
         const string Name = "TSUWI";
 
@@ -20,19 +20,7 @@ namespace v1
             {
                 Init(ID, captionID, visible);
                 int dateEditor = AddEditor(new DateTimeEditor("dd.MM.yy HH:mm"));
-                ConfigGroup group = new ConfigGroup(captionID + 1);
-                group.AddValue(6002);
-                for (int i = 0; i < 2; i++)
-                {
-                    ConfigParametr parametr = new ConfigParametr(captionID + 2 + i, 2, -1, Name, -1);
-                    parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValue);
-                    parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValue);
-                    parametr.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDTParametr.GetToReadParam);
-                    parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(SetReadValue);
-                    parametr.AddEditor(dateEditor);
-                    group.AddParametr(parametr);
-                }
-                AddGroup(group);
+                AddFieldsGroup(captionID + 1, captionID + 2, Name, -1, new[] { dateEditor, dateEditor }, CDTParametr.GetToReadParam);
                 success = true;
             }
             finally
@@ -40,22 +28,6 @@ namespace v1
                 if (!success)
                     Dispose(true);
             }
-        }
-
-        static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            ParamValue.Read(sender, Session, configRequest, pProcessCallBack);
-        }
-
-        static void SetReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            ParamValue.SetField(configRequest.GetValue(0), Name, configRequest.ParameterID);
-        }
-
-        static void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            VALUE* value = configRequest.GetValue(0);
-            ParamValue.WriteField(value, Name, configRequest.ParameterID, ParamValue.GetText(value));
         }
     }
 }

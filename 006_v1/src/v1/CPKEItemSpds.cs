@@ -9,7 +9,7 @@ namespace v1
     /// The power quality settings: nominal voltage in volts, allowed deviation in percent and
     /// averaging interval in minutes, the fields 0, 1 and 2 of PKEPR.
     /// </summary>
-    unsafe class CPKEItemSpds : ConfigItem
+    unsafe class CPKEItemSpds : CFieldsItem
     {
         const string Name = "PKEPR";
 
@@ -19,20 +19,7 @@ namespace v1
             try
             {
                 Init(ID, 4567, true);
-                ConfigGroup group = new ConfigGroup(4568);
-                group.AddValue(6002);
-                ConfigEditor[] editors = { new NumericEditor(0, 400, "F1"), new NumericEditor(0, 20, "F1"), new o(1, 60) };
-                for (int i = 0; i < editors.Length; i++)
-                {
-                    ConfigParametr parametr = new ConfigParametr(4569 + i, 2, -1, Name, -1);
-                    parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValue);
-                    parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValue);
-                    parametr.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CDoubleDeConfigParametr.GetToReadParam);
-                    parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(SetReadValue);
-                    parametr.AddEditor(AddEditor(editors[i]));
-                    group.AddParametr(parametr);
-                }
-                AddGroup(group);
+                AddFieldsGroup(4568, 4569, Name, -1, AddEditors(new NumericEditor(0, 400, "F1"), new NumericEditor(0, 20, "F1"), new o(1, 60)), CDoubleDeConfigParametr.GetToReadParam);
                 success = true;
             }
             finally
@@ -40,22 +27,6 @@ namespace v1
                 if (!success)
                     Dispose(true);
             }
-        }
-
-        static void ReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            ParamValue.Read(sender, Session, configRequest, pProcessCallBack);
-        }
-
-        static void SetReadValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            ParamValue.SetField(configRequest.GetValue(0), Name, configRequest.ParameterID);
-        }
-
-        static void WriteValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)
-        {
-            VALUE* value = configRequest.GetValue(0);
-            ParamValue.WriteField(value, Name, configRequest.ParameterID, ParamValue.GetText(value));
         }
     }
 }

@@ -50,9 +50,15 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Finds the meter of the session: its serial number (0.0.96.1.0.255) and its type
-    /// (0.0.96.1.1.255, where the meter holds it). CheckDeviceID -1 checks nothing; another ID
-    /// must be one of the module's meters.
+    /// The meters' descriptions, by device ID: the meter type as a meter names itself (its object
+    /// 0.0.96.1.1.255).
+    /// </summary>
+    internal static string[] DeviceDescs = { "CE208 SMP C2", "CE208 SMP S7", "CE208 SPODES", "CE208 DLMS v1", "CE208 SPODES 1.9", "CE307" };
+
+    /// <summary>
+    /// Finds the meter of the session: its serial number (0.0.96.1.0.255) and its type. With
+    /// CheckDeviceID -1 the type is the meter's own name of it (0.0.96.1.1.255, where the meter
+    /// holds it); another ID must be one of the module's meters, whose type it gives.
     /// </summary>
     internal unsafe static int ConnectExWithCheckDeviceID(SESSION Session, DEVICE_INFORMATION* Information, int CheckDeviceID)
     {
@@ -61,7 +67,7 @@ internal partial class Module1
             return ERR_EXECUTE;
         }
         string serial = "";
-        string type = "";
+        string type = CheckDeviceID == -1 ? "" : DeviceDescs[CheckDeviceID];
         int result = Run(CheckDeviceID, () =>
         {
             dlms_vers.Prot.dll.dlms_OpenSession(Session);
@@ -69,7 +75,10 @@ internal partial class Module1
             {
                 serial = Tools.GetSnumbPart(dlms_vers.Prot.dll.dlms_ReaIC1_Str(Session, "0.0.96.1.0.255"));
                 DLMSClasses* data = dlms_vers.Prot.dll.dlms_GetDataWithoutErrOnNullData(Session, "0.0.96.1.1.255", 1, 2);
-                type = data == null ? "" : new dlms_vers.VARVALUE_CS(data->VarValue).Display(true);
+                if (CheckDeviceID == -1 && data != null)
+                {
+                    type = new dlms_vers.VARVALUE_CS(data->VarValue).Display(true);
+                }
             }
             finally
             {
@@ -83,6 +92,21 @@ internal partial class Module1
             ThisSession = Session;
         }
         return result;
+    }
+
+    internal unsafe static int Connect(SESSION Session, int DeviceID)
+    {
+        char* description = stackalloc char[256];
+        char* serial = stackalloc char[256];
+        DEVICE_INFORMATION information = new DEVICE_INFORMATION { Description = description, SerialNumber = serial };
+        return ConnectExWithCheckDeviceID(Session, &information, DeviceID);
+    }
+
+    internal unsafe static int Search(SESSION Session, int DeviceID, char* pSerialNumber, byte Length)
+    {
+        char* description = stackalloc char[256];
+        DEVICE_INFORMATION information = new DEVICE_INFORMATION { Description = description, SerialNumber = pSerialNumber };
+        return ConnectExWithCheckDeviceID(Session, &information, DeviceID);
     }
 
     /// <summary>
@@ -109,7 +133,7 @@ internal partial class Module1
         }
         Description->DeviceID = SupportMeters.DeviceIDs[Index];
         Description->CaptionID = 7402 + Description->DeviceID;
-        Tools.StrToWchar(SupportMeters.GetMeter(Description->DeviceID).GetType().Name, Description->Description);
+        Tools.StrToWchar(DeviceDescs[Description->DeviceID], Description->Description);
         return 0;
     }
 

@@ -130,15 +130,6 @@ namespace AdminTools.Tests
 			return false;
 		}
 
-		// The value shown in the window's result row whose name holds text
-		private string Row(string text)
-		{
-			foreach (DataGridViewRow r in f.dgvResult.Rows)
-				if (Convert.ToString(r.Cells[1].Value).Contains(text))
-					return Convert.ToString(r.Cells[2].Value);
-			return null;
-		}
-
 		// Every row of the page chosen for the request, as the window's check column does
 		private void CheckAll()
 		{

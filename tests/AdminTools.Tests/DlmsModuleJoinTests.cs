@@ -9,7 +9,7 @@ namespace AdminTools.Tests
 {
 	/// <summary>
 	/// The DLMS device module in AdminTools' DEVICES folder, its meters behind the DLMS protocol
-	/// stand-in (PROTOCOLS\DlmsProt.dll, meters 17 and 18 of DlmsProt.txt), run from the main window
+	/// stand-in (PROTOCOLS\DlmsProt.dll, meters 19 and 20 of DlmsProt.txt), run from the main window
 	/// over a comm channel on a simulator's port: two meters of different types in one object.
 	/// </summary>
 	public class DlmsModuleJoinTests : IDisposable
@@ -39,9 +39,12 @@ namespace AdminTools.Tests
 			cSetting.FillDeviceTree(f.tvDevices, true);
 			cGroup.Network.Protocol = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "DlmsProt", Setting = new byte[0], AddSetting = new byte[0] } };
 			cGroup.Network.CommChan = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "comport", Setting = new byte[0], AddSetting = new byte[0] } };
+			// the window of a test before this one freed the modules it had loaded
+			cGroup.ActiveModule.ModuleIdx = -1;
+			cGroup.ActiveModule.ProtocolID = -1;
 			f.btnAddObject_Click(null, null);
-			AddDevice(0, "CE208 SMP C2", 17, "12345678");
-			AddDevice(1, "CE208 SMP S7", 18, "87654321");
+			AddDevice(0, "CE208 SMP C2", 19, "11111111");
+			AddDevice(1, "CE208 SMP S7", 20, "22222222");
 			f.FocusDevice(0, 0);
 			Assert.Equal(cError.OK, cMain.ChangeActiveCommChan(0, -1).Code);
 			Assert.True(cSetting.SetCommChanSettings("1|9600|8|0|0|0|"));
@@ -104,11 +107,125 @@ namespace AdminTools.Tests
 		[Fact]
 		public void SearchFindsBothMetersAndConnectOpensThem()
 		{
-			Assert.Equal("009876543210", Execute(0, cConst.RequestType.Search).SerialNumber);
-			Assert.Equal("001122334455", Execute(1, cConst.RequestType.Search).SerialNumber);
+			Assert.Equal("019019019019", Execute(0, cConst.RequestType.Search).SerialNumber);
+			Assert.Equal("020020020020", Execute(1, cConst.RequestType.Search).SerialNumber);
 			Assert.Equal("CE208 SMP S7", Device(1).VersionDesc);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Execute(0, cConst.RequestType.Connect).SessionState);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Execute(1, cConst.RequestType.Connect).SessionState);
+		}
+
+		// The page of a meter's tree: a section (its caption) or an item of it (its ID)
+		private void Select(int device, string section, int itemID = -1)
+		{
+			f.FocusDevice(0, device);
+			TreeNode node = Find(f.tvDevices.Nodes, Device(device).VersionDesc, section, itemID);
+			Assert.NotNull(node);
+			f.SelectTreeNode(node);
+		}
+
+		private TreeNode Find(TreeNodeCollection nodes, string type, string section, int itemID)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				cSetting.DeviceTreeMainNodeTag tag = n.Tag as cSetting.DeviceTreeMainNodeTag;
+				if (tag != null && (cSetting.DeviceDllList[tag.ModuleIndex].ModuleName != "dlms_vers_v3" || cSetting.DeviceDllList[tag.ModuleIndex].Device[tag.VersionIndex].Desc != type))
+					continue;
+				if (itemID < 0 && n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
+					return n;
+				if (itemID >= 0 && n.Tag is string && ((string)n.Tag).EndsWith("," + itemID) && InSection(n, section))
+					return n;
+				TreeNode found = Find(n.Nodes, type, section, itemID);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private static bool InSection(TreeNode n, string section)
+		{
+			for (; n != null; n = n.Parent)
+				if (n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
+					return true;
+			return false;
+		}
+
+		// Every row of the page's result grid checked for the request
+		private void CheckAll()
+		{
+			foreach (DataGridViewRow r in f.dgvResult.Rows)
+				r.Cells[0].Value = true;
+		}
+
+		private string[] Values()
+		{
+			string[] values = new string[f.dgvResult.Rows.Count];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[2].Value);
+			return values;
+		}
+
+		[Fact]
+		public void ClockIsReadSetAndCorrected()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			Select(0, cConst.ITEM_DT_CAP);
+			Execute(0, cConst.RequestType.GetTime);
+			Assert.Contains("14.12.2026 12:00", cMain.DT.stDevDT);
+			Execute(0, cConst.RequestType.SetTime);
+			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy HH:"), cMain.DT.stDevDT);
+			Execute(1, cConst.RequestType.Connect);
+			Select(1, cConst.ITEM_DT_CAP);
+			Execute(1, cConst.RequestType.СorrectionTime);
+			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy HH:"), cMain.DT.stDevDT);
+		}
+
+		[Fact]
+		public void InformationShowsBothMeters()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			Select(0, cConst.ITEM_INFO_CAP);
+			CheckAll();
+			Execute(0, cConst.RequestType.GetInfoUSO);
+			Assert.Equal(new[] { "019019019019", "CE2085:1", "", "019019019019" }, Values());
+			Execute(1, cConst.RequestType.Connect);
+			Select(1, cConst.ITEM_INFO_CAP);
+			CheckAll();
+			Execute(1, cConst.RequestType.GetInfoUSO);
+			Assert.Contains("020020020020", Values());
+		}
+
+		[Fact]
+		public void RelayCommandSwitchesTheRelayTheStatePageShows()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			Select(0, cConst.ITEM_STATE_CAP, 75);
+			CheckAll();
+			Execute(0, cConst.RequestType.GetStateUSO);
+			string before = string.Join("|", Values());
+			Select(0, cConst.ITEM_COMMAND_CAP, 9);
+			f.dgvResult.Rows[0].Cells[2].Value = "0";
+			Execute(0, cConst.RequestType.SetCommand);
+			Select(0, cConst.ITEM_STATE_CAP, 75);
+			CheckAll();
+			Execute(0, cConst.RequestType.GetStateUSO);
+			Assert.NotEqual(before, string.Join("|", Values()));
+		}
+
+		[Fact]
+		public void StateShowsEachMetersCurrentState()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			Select(0, cConst.ITEM_STATE_CAP, 10000);
+			CheckAll();
+			Execute(0, cConst.RequestType.GetStateUSO);
+			Assert.Equal("1", Values()[1]);
+			Assert.Equal("230.10000", Values()[3]);
+			Execute(1, cConst.RequestType.Connect);
+			Select(1, cConst.ITEM_STATE_CAP, 10000);
+			CheckAll();
+			Execute(1, cConst.RequestType.GetStateUSO);
+			Assert.Equal("2", Values()[1]);
+			Assert.Equal("229.90000", Values()[3]);
 		}
 	}
 }

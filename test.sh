@@ -7,7 +7,17 @@ dotnet build Meters.slnx
 mkdir -p stubs/pty/bin
 gcc -shared -fPIC -O2 -o stubs/pty/bin/libptyioctl.so stubs/pty/ptyioctl.c -ldl
 export MONO_IOMAP=all
-xvfb-run -a env LD_PRELOAD="$PWD/stubs/pty/bin/libptyioctl.so" mono \
-	"${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-	tests/*/bin/Debug/*.Tests.dll -parallel none | tee /tmp/xunit.out
+run() {
+	timeout 1200 xvfb-run -a env LD_PRELOAD="$PWD/stubs/pty/bin/libptyioctl.so" mono \
+		"${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+		"$@" -parallel none | tee -a /tmp/xunit.out
+}
+rm -f /tmp/xunit.out
+# The DLMS join tests each open the main window and load the module anew, which needs a process
+# of its own: they run one by one after the rest.
+join=AdminTools.Tests.DlmsModuleJoinTests
+run tests/*/bin/Debug/*.Tests.dll -noclass $join
+for m in $(grep -A1 '\[Fact\]' tests/AdminTools.Tests/DlmsModuleJoinTests.cs | grep -o 'void [A-Za-z]*' | cut -d' ' -f2); do
+	run tests/AdminTools.Tests/bin/Debug/AdminTools.Tests.dll -method "$join.$m"
+done
 awk '/Total:/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Total:") t += $(i + 1); if ($i == "Failed:" || $i == "Errors:") f += $(i + 1) } } END { print (t - f) " passed, " f " failed" }' /tmp/xunit.out

@@ -1,3 +1,4 @@
+using Zaltetra;
 using Zaltetra.Config;
 using dlms_vers;
 

@@ -8,36 +8,6 @@ using CeX07 = CeX07_Obises.CeX07;
 
 namespace dlms_vers_v3
 {
-    partial class ConfigDatesStateItem
-    {
-        public static State.StateItem GetItem(Int32 idItem, Int32 captId)
-        {
-            return GetItem(idItem, captId, true);
-        }
-
-        /// <summary>
-        /// The dates of the meter's last configuration, clock change, firmware change, calibration
-        /// and calendar activation, and the configurations counted.
-        /// </summary>
-        static unsafe void GetPeredEventExecute(object sender, SESSION Session, List<IntPtr> values, void* pProcessCallBack, bool* IsOpenSes)
-        {
-            CosemObjectM[] dates = { CeX07.DATE_OF_LAST_CONFIGURATION, CeX07.DATE_OF_LAST_DATETIME_CHANGE, CeX07.DATE_OF_LAST_FIRMWARE_CHANGE,
-                CeX07.DATE_OF_LAST_CALIBRATION, CeX07.DATE_OF_LAST_ACTIVATION_CALENDAR, CeX07.CONFIGURATION_COUNTER };
-            StateValue.Open(Session, IsOpenSes);
-            foreach (IntPtr p in values)
-            {
-                CosemObjectM obj = dates[StateValue.Parametr(p)];
-                dlms_vers.VARVALUE_CS value = StateValue.Read(Session, obj);
-                if (value == null)
-                    continue;
-                if (obj == CeX07.CONFIGURATION_COUNTER)
-                    StateValue.SetText(p, value.IntValue.ToString());
-                else
-                    StateValue.SetDate(p, value);
-            }
-        }
-    }
-
     partial class StatePke
     {
         public static State.StateItem GetItem(Int32 idItem, Int32 captId)

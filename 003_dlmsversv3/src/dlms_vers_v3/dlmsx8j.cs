@@ -88,7 +88,7 @@ namespace dlms_vers_v3
         /// </summary>
         const string ClockObis = "0.0.1.0.0.255";
 
-        private unsafe Config.ConfigGroup CreateTRSUMGroup(Int32 eTZ, Int32 eHours, Int32 eRas, Int32 prof)
+        internal static unsafe Config.ConfigGroup CreateTRSUMGroup(Int32 eTZ, Int32 eHours, Int32 eRas, Int32 prof)
         {
             Config.ConfigGroup group = new Config.ConfigGroup(0xe25);
             group.AddValue(0x10b2);

@@ -57,71 +57,15 @@ namespace dlms_vers_v3 {
 				}
 			}
 		}
-	}
-
-	/// <summary>
-	/// Holiday date record; gr is 0 for an error and 1 for a date.
-	/// </summary>
-	class ExDateFixed
-	{
-		public int dd = 0;
-		public int mm = 0;
-		public int yy = 0;
-		public int gr = 0; // 0-Ошibкa, 1-Дaтa
 
 		/// <summary>
-		/// The week argument is not stored.
+		/// The same time-switch page as CItem_x07_TimeSwitch: its group and handlers.
 		/// </summary>
-		public ExDateFixed(int week, int dd, int mm, int yy, int gr)
-		{
-			this.dd = dd;
-			this.yy = yy;
-			this.mm = mm;
-			this.gr = gr;
-		}
-
-		public ExDateFixed()
-		{
-		}
-
-		public void SetNull()
-		{
-			dd = 0;
-			mm = 0;
-			// Year 2000 marks the cleared state; IsNull also accepts 0 and 0xFFFF.
-			yy = 2000;
-			gr = 0;
-		}
-
-		public bool IsNull()
-		{
-			return (dd == 0) && (mm == 0) && ((yy == 0) || (yy == 0xFFFF) || (yy == 2000)) && (gr == 0);
-		}
-
-		/// <summary>
-		/// A cleared record is never an error, even though its gr is 0.
-		/// </summary>
-		public bool isError()
-		{
-			if (IsNull())
-				return false;
-			return gr == 0;
-		}
-
-		public bool isDateError()
-		{
-			if (IsNull())
-				return false;
-			// Year 2000 counts as a bad date because it is the empty marker.
-			return ((dd == 0) || (mm == 0) || (yy == 0) || (yy == 2000));
+		static ConfigGroup CreateTRSUMGroup(int eTD, int eTSUTKI, int eTHOUR, int eTMIN) {
+			return CItem_x07_TimeSwitch.CreateTRSUMGroup(eTD, eTSUTKI, eTHOUR, eTMIN);
 		}
 	}
-	//! @ingroup Parametrization
-	//! @brief Для хранения типов параметров сбоя
-	class CExdayFixedParameter
-	{
-		public static int firstIndex=1;
-	}
+
 	class CDTParametr
 	{
 

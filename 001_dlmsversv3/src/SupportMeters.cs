@@ -7,6 +7,7 @@ using Zaltetra;
     {
         private static ce208smpC2 Meterce208smpC2D = new ce208smpC2();
         private static ce208SmpS7 MeterCe208SmpS7D = new ce208SmpS7();
+        private static Ce308Smp MeterCe308Smp = new Ce308Smp();
 #if SPODES_CONFIG_PAGES
         // Left out of the build until the pages they build stand somewhere: Ce208Spodes (CReleItem,
         // CPkeItem, CCommItem), Ce208Dlmsv1 (CGrfItemDlmsV1, CPrfItem, CProtItem,
@@ -19,13 +20,14 @@ using Zaltetra;
 
         /// <summary>
         /// The device IDs the host is given (GetSupportDeviceDescription): each meter's place in
-        /// Meters. The journals of 4 and 5 are read by index (JournalSpodes).
+        /// Meters (Module1.DeviceDescs names them in the same order). The journals of 5 and 6 are read
+        /// by index (JournalSpodes).
         /// </summary>
-        internal static readonly int[] DeviceIDs = { 0, 1, 2, 3, 4, 5 };
-        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D, MeterCe208SpodesD, MeterCe208DlmsV1D, MeterCe208Spodes1_9, MeterCe307 };
+        internal static readonly int[] DeviceIDs = { 0, 1, 2, 3, 4, 5, 6 };
+        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D, MeterCe308Smp, MeterCe208SpodesD, MeterCe208DlmsV1D, MeterCe208Spodes1_9, MeterCe307 };
 #else
-        internal static readonly int[] DeviceIDs = { 0, 1 };
-        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D };
+        internal static readonly int[] DeviceIDs = { 0, 1, 2 };
+        private static IMeter[] Meters = { Meterce208smpC2D, MeterCe208SmpS7D, MeterCe308Smp };
 #endif
         private static bool[] Built = new bool[Meters.Length];
 

@@ -95,7 +95,7 @@ namespace dlms_vers_v3
             Meter.AddItem(new CLimUItem(44, 0x299f, true));//done
 
             Meter.AddItem(new CReleItem(42));
-            Meter.AddItem(new CPkeItem(0x1e));//ok
+            Meter.AddItem(new CPkeItem1_9(0x1e));//ok
             Meter.AddItem(new CCommItem(0x32, 0x1ff4));//ок
             Meter.AddItem(new CPushItem(0x67, 0x4e93, true));//ок
         }

@@ -89,7 +89,7 @@ namespace dlms_vers_v3
 
             Meter.AddItem(new CReleItem(42), -1);
     
-            Meter.AddItem(new CPkeItem(30), -1);
+            Meter.AddItem(new CPkeItem1_9(30), -1);
             Meter.AddItem(new CCommItem(50, 8180), -1);
             Meter.AddItem(new CPushItem(103, 20115, true), -1);      
         }

@@ -1,4 +1,5 @@
 using Zaltetra;
+using State = Zaltetra.State;
 
 namespace dlms_vers_v3
 {
@@ -77,10 +78,10 @@ namespace dlms_vers_v3
 
             // Tree nodes are added before the data items. The second argument of AddItem below (0
             // to 3) places each item under one of these groups.
-            Meter.AddTreeItem(1310, true);
-            Meter.AddTreeItem(1311, true);
-            Meter.AddTreeItem(1312, true);
-            Meter.AddTreeItem(1313, true);
+            Meter.AddTreeItem(1310, true, -1, SectionType.DATA);
+            Meter.AddTreeItem(1311, true, -1, SectionType.DATA);
+            Meter.AddTreeItem(1312, true, -1, SectionType.DATA);
+            Meter.AddTreeItem(1313, true, -1, SectionType.DATA);
 
             Meter.AddItem(dataCurrent.CreateItem(5, 8709), 0);
 

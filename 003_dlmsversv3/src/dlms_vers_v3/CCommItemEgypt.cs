@@ -42,12 +42,21 @@ namespace dlms_vers_v3
         /// </summary>
         public static ConfigItem CreateItem(int idItem, int captionID, int portNumb, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
+            CCommItemEgypt l_item = new CCommItemEgypt(idItem, captionID, visible);
+            l_item.AddPort(portNumb);
+            return l_item;
+        }
+
+        /// <summary>
+        /// Adds the group of one port (0 to 3) with its editors to this page.
+        /// </summary>
+        protected void AddPort(int portNumb)
+        {
             string[] itemStrID;
             string[] protStrID;
             int[] portIdenter;
             ConfigGroup group = null;
-            CCommItemEgypt l_item;
-            l_item = new CCommItemEgypt(idItem, captionID, visible);
+            CCommItemEgypt l_item = this;
             ///  -- Создание редакторов конфигурации
             int editorProtID;
             int editorTimeOutHldc;
@@ -104,7 +113,6 @@ namespace dlms_vers_v3
             // Range 10 to 0xFFFF, which is 10 to 65535.
             int editorTimeOutWrapped2 = l_item.AddEditor(new Range(10, 0xffffL));
             l_item.AddParametrTimeOutWrapped(ref group, portNumb, editorTimeOutWrapped2);
-            return l_item;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace dlms_vers_v3
 {
     class PushCommandItem : CommandItem
     {
-        public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             Zaltetra.Config.z cz = new Zaltetra.Config.z();
             for (int i = 0; i < 16; i++)
@@ -34,7 +34,7 @@ namespace dlms_vers_v3
             return Item;
         }
 
-        public static CommandItem CreateItemV1(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
+        public static CommandItem CreateItemV1(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
             Zaltetra.Config.z cz = new Zaltetra.Config.z();
             // The V1 variant stops at 22913, and with 22910 skipped it has 13 entries. Only the

@@ -295,4 +295,25 @@ internal partial class Module1
 		jJournal.AddJSource(jSource);
 		return jJournal;
 	}
+
+	/// <summary>
+	/// Journal 2041 of the 1_9 meters: the event profile after journal 18 (2040), 0.0.99.98.19.255,
+	/// its events numbered from 0 with their captions after the journal's own.
+	/// </summary>
+	internal static Zaltetra.Journal.JJournal nf(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	{
+		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
+		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
+		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10204, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
+		jJournal.AddJSource(new dlms_vers_v3.JournalSpodesEventIndexFrom0(captID, 0, "0.0.99.98.19.255", 3, captID + 1, 10));
+		return jJournal;
+	}
+
+	/// <summary>
+	/// The three-phase meter's journal 2041: the same journal as nf.
+	/// </summary>
+	internal static Zaltetra.Journal.JJournal ot(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	{
+		return nf(idItem, captID, visible);
+	}
 }

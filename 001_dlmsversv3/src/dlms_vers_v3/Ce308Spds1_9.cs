@@ -254,7 +254,7 @@ namespace dlms_vers_v3
         /// </summary>
         public void CreateDataSection()
         {
-            Zaltetra.DataItems.DataItem item;
+            Zaltetra.Data.DataItem item;
 
             SpodesDataQual1_9 qual = new SpodesDataQual1_9();
             

@@ -57,10 +57,10 @@ namespace dlms_vers_v1
             int treeGrfA = Meter.AddTreeItem(887, true, treeConfigItem, SectionType.CONFIG);
             int treeGrfR = Meter.AddTreeItem(888, true, treeConfigItem, SectionType.CONFIG);
 
-            Meter.AddItem(new CGrfItemDlmsV1(95, 0), treeGrfA);
+            Meter.AddItem(new CGrfItem(95, 0), treeGrfA);
             Meter.AddItem(new CSesonsItem(96, 0, false), treeGrfA);
 
-            Meter.AddItem(new CGrfItemDlmsV1(98, 1), treeGrfR);
+            Meter.AddItem(new CGrfItem(98, 1), treeGrfR);
             Meter.AddItem(new CSesonsItem(99, 1, false), treeGrfR);
             //Prf
             int treePrf = Meter.AddTreeItem(4516, true, -1, SectionType.CONFIG);

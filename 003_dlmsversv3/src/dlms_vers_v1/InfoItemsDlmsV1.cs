@@ -11,7 +11,7 @@ namespace dlms_vers_v1
     {
         protected string obis;
 
-        public InfoItemSimple(int captionID, string name, string obis, string pattern) : base(captionID, name, pattern)
+        public InfoItemSimple(int captionID, string name, string obis, string pattern = "") : base(captionID, name, pattern)
         {
             this.obis = obis;
         }

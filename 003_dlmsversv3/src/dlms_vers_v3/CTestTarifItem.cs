@@ -15,13 +15,13 @@ namespace dlms_vers_v3
         /// </summary>
         private int tarificationNumb;
 
-        public CTestTarifItem(int ID, int tarificationNumb)
+        public CTestTarifItem(int ID, int tarificationNumb, int captionID = 0x393)
         {
             // If any group setup throws, the partly built item is disposed before the exception
             // goes on.
             try
             {
-                base.Init(ID, 0x393, true);
+                base.Init(ID, captionID, true);
                 this.tarificationNumb = tarificationNumb;
                 this.AddGrfGroup();
                 this.AddSesSheduleGroup();

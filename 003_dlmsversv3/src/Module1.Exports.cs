@@ -53,7 +53,7 @@ internal partial class Module1
     /// The meters' descriptions, by device ID: the meter type as a meter names itself (its object
     /// 0.0.96.1.1.255).
     /// </summary>
-    internal static string[] DeviceDescs = { "CE208 SMP C2", "CE208 SMP S7", "CE308 SMP" };
+    internal static string[] DeviceDescs = { "CE208 SMP C2", "CE208 SMP S7", "CE308 SMP", "CE307", "CE207" };
 
     /// <summary>
     /// Finds the meter of the session: its serial number (0.0.96.1.0.255) and its type. With

@@ -1,5 +1,6 @@
 using Zaltetra;
 using Zaltetra.Config;
+using Zaltetra.Command;
 
 namespace dlms_vers_v3
 {   
@@ -235,25 +236,25 @@ namespace dlms_vers_v3
         public virtual void CreateJournalSection()
         {
             // Journals appear in the order they are added, not in id order.
-            Meter.AddItem(JournalItems.CreateJournal2020(2020, 10000, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2021(2021, 10001, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2014(2014, 10002, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2008(2008, 10004, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2025(2025, 20947, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2011(2011, 20934, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2015(2015, 10005, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2016(2016, 10006, true), -1);
+            Meter.AddItem(Module1.CreateVoltageJournal(2020, 10000, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal7(2025, 20947, true), -1);
+            Meter.AddItem(Module1.CreateWriteJournal(2011, 20934, true), -1);
+            Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true), -1);
+            Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true), -1);
             Meter.AddItem(JournalQual.CreateJournal_1_9(2002, 20919, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2023(2023, 20945, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2026(2026, 10010, true), -1);
+            Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true), -1);
+            Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 10010, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_308(2003, 20000, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalUpU(2004, 20001, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakU(2005, 20002, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakCounts(2006, 20037, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakTimes(2007, 20036, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2022(2022, 20946, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2010(2010, 20189, true), -1);
-            Meter.AddItem(JournalItems.CreateJournal2019(2019, 20191, true), -1);
+            Meter.AddItem(Module1.CreateTanLimitJournal(2022, 20946, true), -1);
+            Meter.AddItem(Module1.CreateTimeCorrectionJournal(2010, 20189, true), -1);
+            Meter.AddItem(Module1.CreateBeginYearJournal(2019, 20191, true), -1);
         }
         #endregion
     }

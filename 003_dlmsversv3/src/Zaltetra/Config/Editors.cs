@@ -175,6 +175,7 @@ namespace Zaltetra.Config
 	internal class Ccfg_WTR : ListEditor { }
 	internal class EditorYesNo : ListEditor { }
 	internal class EditorCheckBoxs : CheckListEditor { }
+	internal class CCheckVariantsList : CheckListEditor { }
 	internal class ConfigEditorBitMask : CheckListEditor { }
 	internal class Viewer : CheckListEditor { }
 	internal class EditorSelectItems : IntegerEditor { public EditorSelectItems(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }

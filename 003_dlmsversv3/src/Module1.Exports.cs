@@ -53,7 +53,8 @@ internal partial class Module1
     /// The meters' descriptions, by device ID: the meter type as a meter names itself (its object
     /// 0.0.96.1.1.255).
     /// </summary>
-    internal static string[] DeviceDescs = { "CE208 SMP C2", "CE208 SMP S7", "CE308 SMP", "CE307", "CE207" };
+    internal static string[] DeviceDescs = { "CE208 SMP C2", "CE208 SMP S7", "CE208 SPODES", "CE208 DLMS v1", "CE208 SPODES 1.9", "CE307",
+        "CE308 SMP", "CE207", "CE308 SPODES", "CE308 SPODES 1.9", "CE308 Egypt", "CE208 Teltavan" };
 
     /// <summary>
     /// Finds the meter of the session: its serial number (0.0.96.1.0.255) and its type. With

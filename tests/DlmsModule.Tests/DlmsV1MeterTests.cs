@@ -129,17 +129,16 @@ namespace DlmsModule.Tests
 		public void SmpJournalShowsReasonValueAndWorkingTime()
 		{
 			meter.Set("0.0.99.98.0.255", 7, 2, "array(struct(dt 2026-12-01T10:00:00, u16 1, u32 230, u32 3725))");
-			m.AddItem(dlms_vers_v2.JJournalsDlmsV1SMP.CreateJournalSmp(3));
 			DATETIME from, to, at;
 			Tools.SetDateToBuffer(&from, new DateTime(2026, 12, 1));
 			Tools.SetDateToBuffer(&to, new DateTime(2026, 12, 2));
 			uint count = 0;
-			m.Journal.GetJournalEvents(session, 3, 56, from, to, &count, null);
+			m.Journal.GetJournalEvents(session, 0, 56, from, to, &count, null);
 			Assert.Equal(1u, count);
 			EVENT_VALUE* values = stackalloc EVENT_VALUE[3];
 			for (int i = 0; i < 3; i++)
 				values[i] = new EVENT_VALUE { ValueID = i, VBuffer = (void*)Alloc(256), VSize = 256 };
-			m.Journal.GetJournalEventDesc(3, 56, 0, &at, values, 3);
+			m.Journal.GetJournalEventDesc(0, 56, 0, &at, values, 3);
 			Assert.Equal(new[] { "C10100", "230", "1:02:05" }, new[] { new string((char*)values[0].VBuffer), new string((char*)values[1].VBuffer), new string((char*)values[2].VBuffer) });
 		}
 	}

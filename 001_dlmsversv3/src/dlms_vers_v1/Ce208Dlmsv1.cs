@@ -137,6 +137,7 @@ namespace dlms_vers_v1
         }
         public void CreateJournalSection()
         {
+            Meter.AddItem(dlms_vers_v2.JJournalsDlmsV1SMP.CreateJournalSmp(0));
         }
     }
 }

@@ -8,9 +8,9 @@ using Zaltetra;
 namespace DlmsModule.Tests
 {
 	/// <summary>
-	/// The CE207 meter (device ID 4; the CE307 is 3) as SupportMeters builds it, its voltage
-	/// quality page (CPkeItem1_9, item 30) read and written through its configuration section
-	/// against the meter stand-in (address 21, password "33333333").
+	/// The CE207 meter as SupportMeters builds it under its description, its voltage quality page
+	/// (CPkeItem1_9, item 30) read and written through its configuration section against the
+	/// meter stand-in (address 21, password "33333333").
 	/// </summary>
 	public unsafe class Ce207MeterTests
 	{
@@ -32,10 +32,10 @@ namespace DlmsModule.Tests
 			Meter meter = Meters.Add(21, "33333333");
 			meter.Set("1.0.12.31.0.255", 3, 2, "u16 900");
 			meter.Set("1.0.12.31.0.255", 3, 3, "struct(i8 -1, enum 56)");
-			IMeter ce207 = SupportMeters.GetMeter(4);
+			// each meter under the device ID that its description names
+			IMeter ce207 = SupportMeters.GetMeter(Array.IndexOf(Module1.DeviceDescs, "CE207"));
 			Assert.IsType<Ce207_2>(ce207);
-			Assert.Equal("CE207", Module1.DeviceDescs[4]);
-			Assert.IsType<Ce307_2>(SupportMeters.GetMeter(3));
+			Assert.IsType<Ce307_2>(SupportMeters.GetMeter(Array.IndexOf(Module1.DeviceDescs, "CE307")));
 
 			IntPtr buffer = Marshal.AllocHGlobal(128), pass = Marshal.StringToHGlobalUni("33333333");
 			try

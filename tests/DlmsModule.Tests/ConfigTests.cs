@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
-using DlmsProt;
 using dlms_vers;
 using dlms_vers_v3;
 using Xunit;
@@ -19,27 +16,8 @@ namespace DlmsModule.Tests
 	/// ConfigSection.ExecuteValue as the host calls it, against the meter stand-in (address 17,
 	/// password "12345678").
 	/// </summary>
-	public unsafe class ConfigTests : IDisposable
+	public unsafe class ConfigTests : StandInMeterTest
 	{
-		readonly List<IntPtr> memory = new List<IntPtr>();
-		Meter meter;
-
-		public ConfigTests()
-		{
-			fixed (char* file = typeof(Library).Assembly.Location)
-			{
-			Assert.Equal(0, dlms_vers.Prot.dll.LoadComm(file));
-			}
-			Meters.All.Clear();
-			meter = Meters.Add(17, "12345678");
-		}
-
-		public void Dispose()
-		{
-			foreach (IntPtr p in memory)
-				Marshal.FreeHGlobal(p);
-		}
-
 		/// <summary>
 		/// A value the host asks for: group, parameter, value, its VType (0 integer, 1 real,
 		/// 2 date, 3 text, 4 flags with Size of them) and, for a write, its text.
@@ -53,15 +31,6 @@ namespace DlmsModule.Tests
 		static V Val(int g, int p, int i = 0, int t = 0, string w = null, int size = 64)
 		{
 			return new V { G = g, P = p, I = i, T = t, W = w, Size = size };
-		}
-
-		IntPtr Alloc(int size)
-		{
-			IntPtr p = Marshal.AllocHGlobal(size);
-			for (int i = 0; i < size; i++)
-				Marshal.WriteByte(p, i, 0);
-			memory.Add(p);
-			return p;
 		}
 
 		/// <summary>
@@ -85,9 +54,7 @@ namespace DlmsModule.Tests
 					values[i].State = 0;
 				}
 			}
-			IntPtr pass = password == null ? IntPtr.Zero : Marshal.StringToHGlobalUni(password);
-			memory.Add(pass);
-			section.ExecuteValue(new SESSION { dAddress = 17, UserPass = (char*)pass }, action, values, (uint)vals.Length, null);
+			section.ExecuteValue(new SESSION { dAddress = 17, UserPass = (char*)Alloc(password) }, action, values, (uint)vals.Length, null);
 			string[] texts = new string[vals.Length];
 			for (int i = 0; i < vals.Length; i++)
 				texts[i] = values[i].State != 1 ? null : vals[i].T == 2 ? CfgValue.GetDate(&values[i]).ToString("yyyy-MM-dd HH:mm") : CfgValue.GetText(&values[i]);

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using DlmsProt;
 using dlms_vers;
 using dlms_vers_v3;
@@ -13,32 +12,19 @@ namespace DlmsModule.Tests
 	/// The data readers through the data section as a host calls it (GetDataInfo, GetMCInfo,
 	/// GetData over the host's records), against one meter of the protocol library stand-in.
 	/// </summary>
-	public unsafe class DataTests : IDisposable
+	public unsafe class DataTests : StandInMeterTest
 	{
 		const int WRITING = -1;
-		Meter meter;
-		char* pass = (char*)Marshal.StringToHGlobalUni("12345678");
 
 		public DataTests()
 		{
-			fixed (char* file = typeof(Library).Assembly.Location)
-			{
-			Assert.Equal(0, Prot.dll.LoadComm(file));
-			}
-			Meters.All.Clear();
-			meter = Meters.Add(17, "12345678");
 			meter.Set("0.0.1.0.0.255", 8, 2, "dt 2026-12-14T12:00:00");
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
-			Prot.dll.dlms_CloseSession(Session);
-			Marshal.FreeHGlobal((IntPtr)pass);
-		}
-
-		SESSION Session
-		{
-			get { return new SESSION { dAddress = 17, UserPass = pass }; }
+			Prot.dll.dlms_CloseSession(session);
+			base.Dispose();
 		}
 
 		static DATA Req(int dataID, int mc, int tariff, DateTime dt)
@@ -55,7 +41,7 @@ namespace DlmsModule.Tests
 			bool open = false;
 			fixed (DATA* p = reqs)
 			{
-				section.GetData(Session, p, (uint)reqs.Length, null, &open);
+				section.GetData(session, p, (uint)reqs.Length, null, &open);
 			}
 		}
 
@@ -157,14 +143,14 @@ namespace DlmsModule.Tests
 			bool open = false;
 
 			DATA_INFO info = new DATA_INFO { DataID = 25 };
-			section.GetDataInfo(Session, &info, 1, &open);
+			section.GetDataInfo(session, &info, 1, &open);
 			Assert.Equal(30, info.Interval);
 			Assert.Equal(5, info.Type);
 
 			MC_INFO[] mcs = { new MC_INFO { DataID = 25, MCID = 0 }, new MC_INFO { DataID = 25, MCID = 1 } };
 			fixed (MC_INFO* p = mcs)
 			{
-				section.GetMCInfo(Session, p, 2, null, &open);
+				section.GetMCInfo(session, p, 2, null, &open);
 			}
 			Assert.Equal(1, mcs[0].PQType);
 			Assert.Equal(0, mcs[1].PQType);
@@ -196,14 +182,14 @@ namespace DlmsModule.Tests
 			bool open = false;
 
 			DATA_INFO info = new DATA_INFO { DataID = 421 };
-			section.GetDataInfo(Session, &info, 1, &open);
+			section.GetDataInfo(session, &info, 1, &open);
 			Assert.Equal(30, info.IntervalTime);
 			Assert.Equal(1, info.ResFlags);
 
 			MC_INFO[] mcs = { new MC_INFO { DataID = 421, MCID = 0 }, new MC_INFO { DataID = 421, MCID = 1 }, new MC_INFO { DataID = 421, MCID = 2 } };
 			fixed (MC_INFO* p = mcs)
 			{
-				section.GetMCInfo(Session, p, 3, null, &open);
+				section.GetMCInfo(session, p, 3, null, &open);
 			}
 			Assert.Equal(new[] { 1, 34, 0 }, Array.ConvertAll(mcs, m => m.PQType));
 			Assert.Equal(new[] { 10, 0, 0 }, Array.ConvertAll(mcs, m => m.PQMSU));
@@ -211,7 +197,7 @@ namespace DlmsModule.Tests
 			DATA[] reqs = { Req(421, 0, 0, new DateTime(2026, 12, 14, 1, 0, 0)), Req(421, 1, 0, new DateTime(2026, 12, 14, 0, 30, 0)), Req(421, 0, 0, new DateTime(2026, 12, 14, 1, 30, 0)) };
 			fixed (DATA* p = reqs)
 			{
-				section.GetData(Session, p, 3, null, &open);
+				section.GetData(session, p, 3, null, &open);
 			}
 			Assert.Equal(0.3, reqs[0].Value, 6);
 			Assert.Equal(230.1, reqs[1].Value, 6);
@@ -231,7 +217,7 @@ namespace DlmsModule.Tests
 			DATA_EX[] reqs = { new DATA_EX { DataID = 20, MCID = 0, CDT = asked, DDT = asked, State = WRITING }, new DATA_EX { DataID = 20, MCID = 1, CDT = asked, DDT = asked, State = WRITING } };
 			fixed (DATA_EX* p = reqs)
 			{
-				section.GetData40(Session, p, 2, null, &open);
+				section.GetData40(session, p, 2, null, &open);
 			}
 			Assert.Equal(1.5, reqs[0].Value, 6);
 			Assert.Equal(0.7, reqs[1].Value, 6);

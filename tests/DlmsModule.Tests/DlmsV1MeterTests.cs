@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Runtime.InteropServices;
-using DlmsProt;
 using dlms_vers_v3;
 using Xunit;
 using Zaltetra;
-using Zaltetra.Config;
 
 namespace DlmsModule.Tests
 {
@@ -14,57 +10,14 @@ namespace DlmsModule.Tests
 	/// SupportMeters builds them, and the DLMS v1 SMP journal, against the meter stand-in
 	/// (address 17, password "12345678").
 	/// </summary>
-	public unsafe class DlmsV1MeterTests : IDisposable
+	public unsafe class DlmsV1MeterTests : StandInMeterTest
 	{
-		readonly List<IntPtr> memory = new List<IntPtr>();
 		readonly ZALTETRA_Meter m;
-		Meter meter;
-		SESSION session;
-		static readonly Tools.GetCaptionTextHandler Captions = Caption;
-
-		static int Caption(byte type, int id, char* text, uint length, char* res, uint resLength)
-		{
-			Tools.StrToWchar("C" + id, text);
-			return 0;
-		}
 
 		public DlmsV1MeterTests()
 		{
-			fixed (char* file = typeof(Library).Assembly.Location)
-			{
-			Assert.Equal(0, dlms_vers.Prot.dll.LoadComm(file));
-			}
-			Tools.CaptionText = Captions;
 			Module1.CurrentDeviceID = 1;
-			Meters.All.Clear();
-			meter = Meters.Add(17, "12345678");
-			session = new SESSION { dAddress = 17, UserPass = (char*)Alloc(64) };
-			Tools.StrToWchar("12345678", session.UserPass);
-			IMeter v1 = new dlms_vers_v1.Ce208Dlmsv1();
-			v1.CreateCommandSection();
-			v1.CreateConfigSection();
-			v1.CreateDataSection();
-			v1.CreateInfoSection();
-			v1.CreateJournalSection();
-			v1.CreateStateSection();
-			v1.CreateTimeSection();
-			v1.CreateFuncSection();
-			m = v1.Meter;
-		}
-
-		public void Dispose()
-		{
-			foreach (IntPtr p in memory)
-				Marshal.FreeHGlobal(p);
-		}
-
-		IntPtr Alloc(int size)
-		{
-			IntPtr p = Marshal.AllocHGlobal(size);
-			for (int i = 0; i < size; i++)
-				Marshal.WriteByte(p, i, 0);
-			memory.Add(p);
-			return p;
+			m = Device("CE208 DLMS v1").Meter;
 		}
 
 		/// <summary>

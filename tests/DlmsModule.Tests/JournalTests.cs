@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Threading;
-using DlmsProt;
 using Xunit;
 using Zaltetra;
 using Zaltetra.Journal;
@@ -16,36 +15,15 @@ namespace DlmsModule.Tests
 	/// JournalSection.GetJournalEvents/GetJournalEventDesc as the host calls them, from event
 	/// profiles (class 7) the meter stand-in (address 17) holds.
 	/// </summary>
-	public unsafe class JournalTests : IDisposable
+	public unsafe class JournalTests : StandInMeterTest
 	{
 		ZALTETRA_Meter zmeter = new ZALTETRA_Meter();
-		Meter meter;
 		HashSet<JJournal> added = new HashSet<JJournal>();
-		char* pass = (char*)Marshal.StringToHGlobalUni("12345678");
-		static readonly Tools.GetCaptionTextHandler Captions = Caption;
-
-		static int Caption(byte type, int id, char* text, uint length, char* res, uint resLength)
-		{
-			Tools.StrToWchar("C" + id, text);
-			return 0;
-		}
 
 		public JournalTests()
 		{
-			fixed (char* file = typeof(Library).Assembly.Location)
-			{
-			Assert.Equal(0, dlms_vers.Prot.dll.LoadComm(file));
-			}
 			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-			Tools.CaptionText = Captions;
 			Module1.CurrentDeviceID = 1;
-			Meters.All.Clear();
-			meter = Meters.Add(17, "12345678");
-		}
-
-		public void Dispose()
-		{
-			Marshal.FreeHGlobal((IntPtr)pass);
 		}
 
 		static DATETIME H(DateTime dt)
@@ -89,7 +67,7 @@ namespace DlmsModule.Tests
 				descs[i] = d;
 			}
 			uint count = 0;
-			zmeter.Journal.GetJournalEvents(new SESSION { dAddress = 17, UserPass = pass }, id, source, H(from), H(to), &count, null);
+			zmeter.Journal.GetJournalEvents(session, id, source, H(from), H(to), &count, null);
 			List<string> events = new List<string>();
 			EVENT_VALUE* values = stackalloc EVENT_VALUE[n];
 			byte* buffers = (byte*)Marshal.AllocHGlobal(n * 256);

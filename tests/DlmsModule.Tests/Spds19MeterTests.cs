@@ -1,8 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Runtime.InteropServices;
-using DlmsProt;
-using dlms_vers_v3;
 using Xunit;
 using Zaltetra;
 
@@ -13,80 +9,20 @@ namespace DlmsModule.Tests
 	/// meter's sections built as SupportMeters builds them, run through its sections against the
 	/// meter stand-in (address 17, password "12345678").
 	/// </summary>
-	public unsafe class Spds19MeterTests : IDisposable
+	public unsafe class Spds19MeterTests : StandInMeterTest
 	{
-		readonly List<IntPtr> memory = new List<IntPtr>();
-		Meter meter;
-		static readonly Tools.GetCaptionTextHandler Captions = Caption;
-
-		static int Caption(byte type, int id, char* text, uint length, char* res, uint resLength)
-		{
-			Tools.StrToWchar("C" + id, text);
-			return 0;
-		}
-
-		public Spds19MeterTests()
-		{
-			fixed (char* file = typeof(Library).Assembly.Location)
-			{
-			Assert.Equal(0, dlms_vers.Prot.dll.LoadComm(file));
-			}
-			Meters.All.Clear();
-			meter = Meters.Add(17, "12345678");
-		}
-
-		public void Dispose()
-		{
-			foreach (IntPtr p in memory)
-				Marshal.FreeHGlobal(p);
-		}
-
-		static ZALTETRA_Meter Build(IMeter m)
-		{
-			m.CreateCommandSection();
-			m.CreateConfigSection();
-			m.CreateDataSection();
-			m.CreateInfoSection();
-			m.CreateJournalSection();
-			m.CreateStateSection();
-			m.CreateTimeSection();
-			m.CreateFuncSection();
-			return m.Meter;
-		}
-
-		IntPtr Alloc(IntPtr p)
-		{
-			memory.Add(p);
-			return p;
-		}
-
-		/// <summary>
-		/// Reads (write null) or writes one value of the page as the host does, of VType type
-		/// (0 integer, 1 real, 3 text); gives the text read.
-		/// </summary>
-		string Execute(ZALTETRA_Meter m, int page, int group, int parameter, int valueId, byte type, string write)
-		{
-			IntPtr pass = Alloc(Marshal.StringToHGlobalUni("12345678"));
-			VALUE value = new VALUE { ConfigID = page, GroupID = group, ParameterID = parameter, ValueID = valueId, VType = type, VSize = 64, VBuffer = (void*)Alloc(Marshal.AllocHGlobal(128)) };
-			if (write != null)
-				CfgValue.SetText(&value, write);
-			value.State = 0;
-			m.Config.ExecuteValue(new SESSION { dAddress = 17, UserPass = (char*)pass }, (byte)(write == null ? 0 : 1), &value, 1, null);
-			return write == null ? CfgValue.GetText(&value) : null;
-		}
-
 		[Fact]
 		public void RelayGeneralPageReadsAndWritesTheAlgorithmAndTheLoadLimitersAction()
 		{
 			meter.Set("0.0.164.170.4.255", 1, 2, "u8 1");
 			meter.Set("0.0.17.0.2.255", 71, 11, "struct(struct(hex 000000000000, u16 0), struct(hex 000000000000, u16 0))");
-			ZALTETRA_Meter m = Build(new Ce208Spds1_9());
-			Assert.Equal("1", Execute(m, 146, 0, 0, 0, 0, null));
-			Execute(m, 146, 0, 0, 0, 0, "2");
-			Execute(m, 146, 1, 2, 0, 0, "1");
+			ZALTETRA_Meter m = Device("CE208 SPODES 1.9").Meter;
+			Assert.Equal("1", Execute(m, 146, 0, 0, 0, null));
+			Execute(m, 146, 0, 0, 0, "2");
+			Execute(m, 146, 1, 2, 0, "1");
 			Assert.Equal("u8 2", meter.Show("0.0.164.170.4.255", 2));
 			Assert.Equal("struct(struct(hex 00000A00C8FF, u16 1), struct(hex 000000000000, u16 0))", meter.Show("0.0.17.0.2.255", 11));
-			Assert.Equal("1", Execute(m, 146, 1, 2, 0, 0, null));
+			Assert.Equal("1", Execute(m, 146, 1, 2, 0, null));
 		}
 
 		[Fact]
@@ -94,9 +30,9 @@ namespace DlmsModule.Tests
 		{
 			meter.Set("0.0.128.60.3.255", 3, 2, "u32 16");
 			meter.Set("0.0.128.60.3.255", 3, 3, "struct(i8 1, enum 255)");
-			ZALTETRA_Meter m = Build(new Ce208Spds1_9());
-			Assert.Equal("160", Execute(m, 154, 0, 1, 0, 1, null));
-			Execute(m, 154, 0, 1, 0, 1, "320");
+			ZALTETRA_Meter m = Device("CE208 SPODES 1.9").Meter;
+			Assert.Equal("160", Execute(m, 154, 0, 1, 1, null));
+			Execute(m, 154, 0, 1, 1, "320");
 			Assert.Equal("u32 32", meter.Show("0.0.128.60.3.255", 2));
 		}
 
@@ -105,9 +41,9 @@ namespace DlmsModule.Tests
 		{
 			meter.Set("0.0.13.0.0.255", 20, 2, "oct \"Winter\"");
 			meter.Set("0.0.13.0.0.255", 20, 6, "oct \"\"");
-			ZALTETRA_Meter m = Build(new Ce308Spds1_9());
-			Assert.Equal("Winter", Execute(m, 158, 0, 0, 0, 3, null));
-			Execute(m, 158, 0, 1, 0, 3, "Summer");
+			ZALTETRA_Meter m = Device("CE308 SPODES 1.9").Meter;
+			Assert.Equal("Winter", Execute(m, 158, 0, 0, 3, null));
+			Execute(m, 158, 0, 1, 3, "Summer");
 			Assert.Equal("hex 53756D6D6572", meter.Show("0.0.13.0.0.255", 6));
 		}
 
@@ -115,18 +51,17 @@ namespace DlmsModule.Tests
 		public void Journal2041GivesTheEventsOfItsProfileFromIndex0()
 		{
 			meter.Set("0.0.99.98.19.255", 7, 2, "array(struct(dt 2026-12-01T10:00:00, u16 0, u32 61), struct(dt 2026-12-05T10:00:00, u16 1, u32 0))");
-			ZALTETRA_Meter m = Build(new Ce308Spds1_9());
-			Tools.CaptionText = Captions;
+			ZALTETRA_Meter m = Device("CE308 SPODES 1.9").Meter;
 			Module1.CurrentDeviceID = 1;
 			DATETIME from, to, dt;
 			Tools.SetDateToBuffer(&from, new DateTime(2026, 12, 1));
 			Tools.SetDateToBuffer(&to, new DateTime(2026, 12, 2));
 			uint count = 0;
-			m.Journal.GetJournalEvents(new SESSION { dAddress = 17, UserPass = (char*)Alloc(Marshal.StringToHGlobalUni("12345678")) }, 2041, 0, from, to, &count, null);
+			m.Journal.GetJournalEvents(session, 2041, 0, from, to, &count, null);
 			Assert.Equal(1u, count);
 			EVENT_VALUE* values = stackalloc EVENT_VALUE[2];
 			for (int i = 0; i < 2; i++)
-				values[i] = new EVENT_VALUE { ValueID = i, VBuffer = (void*)Alloc(Marshal.AllocHGlobal(256)), VSize = 256 };
+				values[i] = new EVENT_VALUE { ValueID = i, VBuffer = (void*)Alloc(256), VSize = 256 };
 			m.Journal.GetJournalEventDesc(2041, 0, 0, &dt, values, 2);
 			Assert.Equal(new DateTime(2026, 12, 1, 10, 0, 0), Tools.ToDateTime(dt));
 			Assert.Equal("C24105|0:01:01", new string((char*)values[0].VBuffer) + "|" + new string((char*)values[1].VBuffer));

@@ -11,7 +11,7 @@ namespace dlms_vers_v1
     /// </summary>
     class RelayCommandValue : CommandValue
     {
-        int relay;
+        protected int relay;
 
         public RelayCommandValue(int CaptionID, int EditorID, int relay) : base(CaptionID, EditorID)
         {

@@ -11,13 +11,10 @@ namespace dlms_vers_v1
     /// and 2 let the button disconnect, 3 and 4 are the same without it; a meter's remote
     /// reconnection (mode 2, 4 direct) stays as it is.
     /// </summary>
-    class ReleBtnCommandValue : CommandValue
+    class ReleBtnCommandValue : RelayCommandValue
     {
-        int relay;
-
-        public ReleBtnCommandValue(int CaptionID, int EditorID, int relay) : base(CaptionID, EditorID)
+        public ReleBtnCommandValue(int CaptionID, int EditorID, int relay) : base(CaptionID, EditorID, relay)
         {
-            this.relay = relay;
         }
 
         public override unsafe int Execute(SESSION Session, COMMAND_VALUE* pValue)

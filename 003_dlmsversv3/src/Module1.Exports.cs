@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Zaltetra;
 
 /// <summary>
@@ -119,9 +120,16 @@ internal partial class Module1
         return 0;
     }
 
-    internal static int SetLanguage(Tools.GetCaptionTextHandler fGetCaptionText)
+    /// <summary>
+    /// The host's caption source, taken as a function pointer.
+    /// </summary>
+    internal unsafe static int SetLanguage(void* fGetCaptionText)
     {
-        Tools.CaptionText = fGetCaptionText;
+        // Mono gives back the host's own delegate for a pointer made of one: it is called with
+        // the addresses as IntPtr.
+        Delegate host = Marshal.GetDelegateForFunctionPointer((IntPtr)fGetCaptionText, typeof(Tools.GetCaptionTextHandler));
+        Tools.CaptionText = host as Tools.GetCaptionTextHandler ?? ((type, id, text, length, res, resLength) =>
+            (int)host.DynamicInvoke(type, id, (IntPtr)text, length, (IntPtr)res, resLength));
         Tools.CaptionModuleType = 2;
         return 0;
     }

@@ -349,6 +349,10 @@ namespace AdminTools
 			if (Module == null)
 				return ERR_MODULE_FILE;
 			Modules[DllType, DllKind] = Module;
+			// a device module has the host's captions from its loading on: its meters name their
+			// pages as they are built
+			if (DllType == cGroup.DEVICE_TYPE)
+				CallExport(Module, "SetLanguage", new Object[] { cMain.fGetCaptionText });
 			return cError.OK;
 		}
 

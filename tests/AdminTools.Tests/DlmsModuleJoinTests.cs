@@ -12,7 +12,7 @@ namespace AdminTools.Tests
 	/// stand-in (PROTOCOLS\DlmsProt.dll, meters 19 and 20 of DlmsProt.txt), run from the main window
 	/// over a comm channel on a simulator's port: two meters of different types in one object.
 	/// </summary>
-	public class DlmsModuleJoinTests : IDisposable
+	public partial class DlmsModuleJoinTests : IDisposable
 	{
 		private readonly Simulator Port;
 		private readonly string Folder;
@@ -226,6 +226,36 @@ namespace AdminTools.Tests
 			Execute(1, cConst.RequestType.GetStateUSO);
 			Assert.Equal("2", Values()[1]);
 			Assert.Equal("229.90000", Values()[3]);
+		}
+
+
+		// The readings of a data page over a time range: the records the meter answered of the
+		// program's data file of the page (FILE_DATA records under TEMP)
+		private double[] Readings(int device, int itemID, string from, string to)
+		{
+			Select(device, cConst.ITEM_DATA_CAP, itemID);
+			f.dgvResult.Rows[0].Cells[2].Value = from;
+			f.dgvResult.Rows[1].Cells[2].Value = to;
+			CheckAll();
+			Execute(device, cConst.RequestType.GetDataCalc);
+			string file = cMain.TMP_FOLDER + "dlms_vers_v3/" + cMain.CreateHashString(Device(device).UniqueKey + "D" + itemID) + ".dss";
+			byte[] b = File.ReadAllBytes(file.Replace('\\', '/'));
+			var values = new System.Collections.Generic.List<double>();
+			for (int k = 0; k < b.Length; k += System.Runtime.InteropServices.Marshal.SizeOf(typeof(cSetting.FILE_DATA)))
+				if (BitConverter.ToInt32(b, k + 24) == 0)
+					values.Add(BitConverter.ToDouble(b, k + 32));
+			return values.ToArray();
+		}
+
+		[Fact]
+		public void DataGivesCurrentArchiveAndProfileReadings()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			// energy A+: the sum and tariff 1; the December entry of the month archive; the two
+			// half hours of the load profile, in kWh
+			Assert.Equal(new[] { 1234.567, 1000 }, Readings(0, 5, "14.12.2026 00:00:00", "15.12.2026 00:00:00"));
+			Assert.Equal(new[] { 1200.0, 500 }, Readings(0, 12, "01.11.2026 00:00:00", "15.12.2026 00:00:00"));
+			Assert.Equal(new[] { 0.25, 0.375 }, Readings(0, 25, "14.12.2026 00:00:00", "14.12.2026 01:00:00"));
 		}
 	}
 }

@@ -257,5 +257,95 @@ namespace AdminTools.Tests
 			Assert.Equal(new[] { 1200.0, 500 }, Readings(0, 12, "01.11.2026 00:00:00", "15.12.2026 00:00:00"));
 			Assert.Equal(new[] { 0.25, 0.375 }, Readings(0, 25, "14.12.2026 00:00:00", "14.12.2026 01:00:00"));
 		}
+
+		// The results the program keeps of the request: its files under TEMP written since
+		private string Results(DateTime since)
+		{
+			string text = "";
+			foreach (string file in Directory.GetFiles(cMain.TMP_FOLDER.Replace('\\', '/'), "*", SearchOption.AllDirectories))
+				if (File.GetLastWriteTime(file) >= since)
+					text += File.ReadAllText(file, System.Text.Encoding.GetEncoding(28591)).Replace("\0", "");
+			return text;
+		}
+
+		[Fact]
+		public void JournalGivesTheMetersEvents()
+		{
+			Execute(0, cConst.RequestType.Connect);
+			Select(0, cConst.ITEM_JOURNAL_CAP, 0);
+			f.dgvResult.Rows[0].Cells[2].Value = "01.12.2026 00:00:00";
+			f.dgvResult.Rows[1].Cells[2].Value = "14.12.2026 00:00:00";
+			CheckAll();
+			DateTime since = DateTime.Now.AddSeconds(-1);
+			Execute(0, cConst.RequestType.GetEvents);
+			// the second event with its working time (3600 s)
+			Assert.Contains("13.12.2026 09:00:00", Results(since));
+			Assert.Contains("1:00:00", Results(since));
+		}
+
+		[Fact]
+		public void TaskOfSessionAndClockRunsOnTheMeter()
+		{
+			// a task's results go to the device's storage: the storage module over a folder
+			cSetting.FillDllList(cGroup.STORAGE_TYPE);
+			cGroup.Network.Storage = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "filestorage", Setting = System.Text.Encoding.Unicode.GetBytes(Port.Folder + "/STORAGE"), AddSetting = new byte[0] } };
+			f.dgvDevices.Rows[0].Cells[8].Value = 0;
+			f.FocusDevice(0, 0);
+			if (Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
+				Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
+			f.txtCaption.Text = "Опрос";
+			f.btnNewTask_Click(null, null);
+			f.txtCaption.Text = "Сеанс";
+			f.cbActionType.SelectedIndex = 0;
+			f.btnAddAction_Click(null, null);
+			f.txtCaption.Text = "Время";
+			f.cbActionType.SelectedIndex = 1;
+			f.btnAddAction_Click(null, null);
+			// what each action does (the window has no control for it): open the session, read the clock
+			cTask.ActiveTask.Actions.Session[0].ActionDesc.ExecuteType = (byte)cConst.eEXECUTE_ACTION.START;
+			cTask.ActiveTask.Actions.DT[0].ActionDesc.ExecuteType = (byte)cConst.eEXECUTE_ACTION.READ;
+			f.btnSaveTask_Click(null, null);
+			f.btnLoadTasks_Click(null, null);
+			f.lbTasks.SelectedIndex = 0;
+			DateTime since = DateTime.Now.AddSeconds(-1);
+			f.btnExecuteTask_Click(null, null);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device(0).SessionState);
+			Assert.Contains("14.12.2026 12:00:00", Results(since));
+		}
+
+		[Fact]
+		public void AboutDialogNamesTheModule()
+		{
+			string shown = null;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().FullName == "ce308.AboutAtom")
+					{
+						shown = form.Text;
+						form.Close();
+						timer.Stop();
+						return;
+					}
+			};
+			timer.Start();
+			Assert.Equal(cError.OK, cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, f.Handle));
+			Assert.Equal("Счётчики DLMS (СПОДЭС)", shown);
+		}
+
+		[Fact]
+		public void WrongPasswordEndsInTheProgramsErrorForThatMeterOnly()
+		{
+			// both meters in one request: the first with a password its meter refuses
+			f.dgvDevices.Rows[0].Cells[5].Value = "00000000";
+			f.dgvDevices.Rows[1].Cells[3].Value = "CE208 SMP C2";
+			f.FocusDevice(0, 0);
+			Execute(cConst.RequestType.Connect);
+			Assert.Equal((int)cConst.ExchangeState.Fail, Device(0).ExchangeState);
+			Assert.StartsWith(cConst.ERR_NO_NAME, Device(0).ErrorDescription);
+			Assert.Equal("020020020020", Device(1).SerialNumber);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device(1).SessionState);
+		}
 	}
 }

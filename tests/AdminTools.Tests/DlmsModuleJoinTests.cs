@@ -283,13 +283,19 @@ namespace AdminTools.Tests
 			Assert.Contains("1:00:00", Results(since));
 		}
 
+		// The storage module over a folder of the test's, the storage of the device of that row
+		private void UseStorage(int row)
+		{
+			cSetting.FillDllList(cGroup.STORAGE_TYPE);
+			cGroup.Network.Storage = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "filestorage", Setting = System.Text.Encoding.Unicode.GetBytes(Port.Folder + "/STORAGE"), AddSetting = new byte[0] } };
+			f.dgvDevices.Rows[row].Cells[8].Value = 0;
+		}
+
 		[Fact]
 		public void TaskOfSessionAndClockRunsOnTheMeter()
 		{
-			// a task's results go to the device's storage: the storage module over a folder
-			cSetting.FillDllList(cGroup.STORAGE_TYPE);
-			cGroup.Network.Storage = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "filestorage", Setting = System.Text.Encoding.Unicode.GetBytes(Port.Folder + "/STORAGE"), AddSetting = new byte[0] } };
-			f.dgvDevices.Rows[0].Cells[8].Value = 0;
+			// a task's results go to the device's storage
+			UseStorage(0);
 			f.FocusDevice(0, 0);
 			if (Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
 				Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
@@ -346,6 +352,36 @@ namespace AdminTools.Tests
 			Assert.StartsWith(cConst.ERR_NO_NAME, Device(0).ErrorDescription);
 			Assert.Equal("020020020020", Device(1).SerialNumber);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device(1).SessionState);
+		}
+
+		// A value of the page's row entered and checked for the request
+		private void Enter(int row, string value)
+		{
+			f.dgvResult.Rows[row].Cells[2].Value = value;
+			f.dgvResult.Rows[row].Cells[0].Value = true;
+		}
+
+		[Fact]
+		public void Ce207ConfigurationIsReadWrittenAndSavedToStorage()
+		{
+			AddDevice(2, "CE207", 21, "33333333");
+			UseStorage(2);
+			Execute(2, cConst.RequestType.Connect);
+			// the voltage quality page: the matched voltage, the dip, overvoltage and interruption
+			// thresholds in percent of it
+			Select(2, cConst.ITEM_CONFIG_CAP, 30);
+			CheckAll();
+			Execute(2, cConst.RequestType.GetConfigUSO);
+			Assert.Equal(new[] { "230", "90.0", "110.0", "5.0" }, Values());
+			Enter(1, "85");
+			Execute(2, cConst.RequestType.GetConfigCalcAct);
+			Execute(2, cConst.RequestType.SetConfigCalc);
+			Enter(1, "");
+			Execute(2, cConst.RequestType.UpdateConfigUSO);
+			Assert.Equal("85.0", Values()[1]);
+			Enter(1, "");
+			Execute(2, cConst.RequestType.GetConfigUSO);
+			Assert.Equal("85.0", Values()[1]);
 		}
 	}
 }

@@ -362,8 +362,9 @@ namespace AdminTools.Tests
 		}
 
 		[Fact]
-		public void Ce207ConfigurationIsReadWrittenAndSavedToStorage()
+		public void ConfigurationOfTheThirdMeterIsReadWrittenAndSavedToStorage()
 		{
+			// a CE207 (meter 21 of the stand-in's file), with a storage
 			AddDevice(2, "CE207", 21, "33333333");
 			UseStorage(2);
 			Execute(2, cConst.RequestType.Connect);

@@ -38,6 +38,7 @@ namespace AdminTools
 		public TextBox txtDevType;
 		public TextBox txtCaption;
 		public ComboBox cbActionType;
+		public ComboBox cbExecuteType;
 		public ListBox lbTasks;
 		public ListBox lbActions;
 
@@ -140,11 +141,13 @@ namespace AdminTools
 			this.txtCaption = new TextBox();
 			this.txtCaption.Width = 200;
 			this.cbActionType = NewCombo(160);
+			this.cbExecuteType = NewCombo(160);
+			this.cbExecuteType.SelectedIndexChanged += new EventHandler(this.cbExecuteType_SelectedIndexChanged);
 			this.pnlTask.Controls.AddRange(new Control[] { NewLabel(17), this.txtDevType, NewLabel(10), this.txtCaption,
 				NewButton(32, this.btnLoadTasks_Click), NewButton(33, this.btnNewTask_Click), NewButton(34, this.btnDeleteTask_Click),
 				NewButton(39, this.btnSaveTask_Click), NewButton(40, this.btnExecuteTask_Click), this.cbActionType,
 				NewButton(35, this.btnAddAction_Click), NewButton(36, this.btnDeleteAction_Click),
-				NewButton(37, this.btnUp_Click), NewButton(38, this.btnDown_Click) });
+				NewButton(37, this.btnUp_Click), NewButton(38, this.btnDown_Click), this.cbExecuteType });
 			this.pnlTask.SetFlowBreak(this.pnlTask.Controls[8], true);
 			this.lbTasks = new ListBox();
 			this.lbTasks.Dock = DockStyle.Left;
@@ -152,6 +155,7 @@ namespace AdminTools
 			this.lbTasks.SelectedIndexChanged += new EventHandler(this.lbTasks_SelectedIndexChanged);
 			this.lbActions = new ListBox();
 			this.lbActions.Dock = DockStyle.Fill;
+			this.lbActions.SelectedIndexChanged += new EventHandler(this.lbActions_SelectedIndexChanged);
 			this.tpTasks = NewPage(4, new Control[] { this.lbActions, this.lbTasks, this.pnlTask });
 
 			// Модули

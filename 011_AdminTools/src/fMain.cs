@@ -76,6 +76,10 @@ namespace AdminTools
 			cbActionType.Items.AddRange(new string[] { cConst.ITEM_SESS_CAP, cConst.ITEM_DT_CAP, cConst.ITEM_INFO_CAP, cConst.ITEM_COMMAND_CAP,
 				cConst.ITEM_CONFIG_CAP, cConst.ITEM_STATE_CAP, cConst.ITEM_DATA_CAP, cConst.ITEM_JOURNAL_CAP });
 			cbActionType.SelectedIndex = 0;
+			// Что делает действие (eEXECUTE_ACTION, у одного значения несколько имён)
+			for (byte i = 0; i <= (byte)cConst.eEXECUTE_ACTION.FACTORY_RESET; i++)
+				cbExecuteType.Items.Add(string.Join(" / ", Array.FindAll(Enum.GetNames(typeof(cConst.eEXECUTE_ACTION)),
+					n => (byte)Enum.Parse(typeof(cConst.eEXECUTE_ACTION), n) == i)));
 
 			ApplyCaptions(this);
 			cbUserType.SelectedIndex = 2;
@@ -719,11 +723,16 @@ namespace AdminTools
 		}
 
 		// Действия задания по очереди выполнения (QUEUE_ACTION_DESC: тип, индекс, очередь)
-		public void FillActions()
+		private static Array[] TaskActions()
 		{
-			Array[] Actions = new Array[] { cTask.ActiveTask.Actions.Session, cTask.ActiveTask.Actions.DT, cTask.ActiveTask.Actions.Info,
+			return new Array[] { cTask.ActiveTask.Actions.Session, cTask.ActiveTask.Actions.DT, cTask.ActiveTask.Actions.Info,
 				cTask.ActiveTask.Actions.Command, cTask.ActiveTask.Actions.Config, cTask.ActiveTask.Actions.State,
 				cTask.ActiveTask.Actions.Data, cTask.ActiveTask.Actions.Journal };
+		}
+
+		public void FillActions()
+		{
+			Array[] Actions = TaskActions();
 			List<string> Captions = new List<string>();
 
 			ActionQueue.Clear();
@@ -744,6 +753,34 @@ namespace AdminTools
 				}
 			lbActions.Items.Clear();
 			lbActions.Items.AddRange(Captions.ToArray());
+		}
+
+		// Тип выполнения выбранного действия (ActionDesc.ExecuteType), сохраняется с заданием
+		private void lbActions_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (lbActions.SelectedIndex >= 0)
+				cbExecuteType.SelectedIndex = ActionDesc(lbActions.SelectedIndex, -1).ExecuteType;
+		}
+
+		public void cbExecuteType_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (lbActions.SelectedIndex >= 0 && cbExecuteType.SelectedIndex >= 0)
+				ActionDesc(lbActions.SelectedIndex, cbExecuteType.SelectedIndex);
+		}
+
+		private cTask.TASK_ACTION_DESC ActionDesc(int Index, int ExecuteType)
+		{
+			Array Actions = TaskActions()[ActionQueue[Index].ActionType - 1];
+			object Action = Actions.GetValue(ActionQueue[Index].ActionIndex);
+			System.Reflection.FieldInfo Field = Action.GetType().GetField("ActionDesc");
+			cTask.TASK_ACTION_DESC d = (cTask.TASK_ACTION_DESC)Field.GetValue(Action);
+			if (ExecuteType >= 0)
+			{
+				d.ExecuteType = (byte)ExecuteType;
+				Field.SetValue(Action, d);
+				Actions.SetValue(Action, ActionQueue[Index].ActionIndex);
+			}
+			return d;
 		}
 
 		public void btnAddAction_Click(object sender, EventArgs e)

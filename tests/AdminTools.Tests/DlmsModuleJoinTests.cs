@@ -307,9 +307,12 @@ namespace AdminTools.Tests
 			f.txtCaption.Text = "Время";
 			f.cbActionType.SelectedIndex = 1;
 			f.btnAddAction_Click(null, null);
-			// what each action does (the window has no control for it): open the session, read the clock
-			cTask.ActiveTask.Actions.Session[0].ActionDesc.ExecuteType = (byte)cConst.eEXECUTE_ACTION.START;
-			cTask.ActiveTask.Actions.DT[0].ActionDesc.ExecuteType = (byte)cConst.eEXECUTE_ACTION.READ;
+			// what each action does: open the session, read the clock
+			for (int i = 0; i < 2; i++)
+			{
+				f.lbActions.SelectedIndex = i;
+				f.cbExecuteType.SelectedIndex = (int)cConst.eEXECUTE_ACTION.START;
+			}
 			f.btnSaveTask_Click(null, null);
 			f.btnLoadTasks_Click(null, null);
 			f.lbTasks.SelectedIndex = 0;

@@ -7,8 +7,9 @@ namespace dlms_vers_v3
     /// The voltage quality (PKE) page of the 1.9 meters: the matched supply voltage (data
     /// 0.0.96.30.0.255, volts) and the thresholds, in percent of it, of a voltage dip
     /// (1.0.12.31.0.255), an overvoltage (1.0.12.35.0.255) and an interruption (1.0.12.39.0.255),
-    /// registers read and written with their scaler. Captions: the item and its group 20040 (the
-    /// PKE caption of the meters' state page), the parameters 20044..20047.
+    /// registers read and written with their scaler (the overvoltage's above 100 %). Captions: the
+    /// item and its group 20040 (the PKE caption of the meters' state page), the parameters
+    /// 20044..20047.
     /// </summary>
     partial class CPkeItem1_9 : ConfigItem
     {
@@ -20,6 +21,7 @@ namespace dlms_vers_v3
                 Init(idItem, 20040, visible);
                 int voltage = AddEditor(new r(0, 65535));
                 int percent = AddEditor(new s(0, 100, "F1"));
+                int over = AddEditor(new s(100, 200, "F1"));
                 ConfigGroup group = new ConfigGroup(20040);
                 AddGroup(group);
                 group.AddValue(6002);
@@ -34,7 +36,7 @@ namespace dlms_vers_v3
                     param = new ConfigParametr(20045 + i, ParameterAccessType.READWRITE, -1, thresholds[i]);
                     param.OnRead += IC3Parametr.ReadValue;
                     param.OnWrite += IC3Parametr.WriteValue;
-                    param.AddEditor(percent);
+                    param.AddEditor(i == 1 ? over : percent);
                     group.AddParametr(param);
                 }
                 error = true;

@@ -325,22 +325,7 @@ namespace AdminTools.Tests
 		[Fact]
 		public void AboutDialogNamesTheModule()
 		{
-			string shown = null;
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form.GetType().FullName == "ce308.AboutAtom")
-					{
-						shown = form.Text;
-						form.Close();
-						timer.Stop();
-						return;
-					}
-			};
-			timer.Start();
-			Assert.Equal(cError.OK, cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, f.Handle));
-			Assert.Equal("Счётчики DLMS (СПОДЭС)", shown);
+			Assert.Equal("Счётчики DLMS (СПОДЭС)", AboutDialog.Title(f, "ce308.AboutAtom"));
 		}
 
 		[Fact]

@@ -266,22 +266,7 @@ namespace AdminTools.Tests
 		[Fact]
 		public void AboutDialogNamesTheModule()
 		{
-			string shown = null;
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form.GetType().FullName == "ce308.About")
-					{
-						shown = form.Text;
-						form.Close();
-						timer.Stop();
-						return;
-					}
-			};
-			timer.Start();
-			Assert.Equal(cError.OK, cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, f.Handle));
-			Assert.Equal("Счётчики CE308 (IEC)", shown);
+			Assert.Equal("Счётчики CE308 (IEC)", AboutDialog.Title(f, "ce308.About"));
 		}
 
 		[Fact]

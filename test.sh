@@ -13,13 +13,5 @@ run() {
 		"$@" -parallel none | tee -a /tmp/xunit.out
 }
 rm -f /tmp/xunit.out
-# The DLMS join tests (tests/AdminTools.Tests/Dlms*JoinTests.cs) each open the main window and
-# load the module anew, which needs a process of its own: they run one by one after the rest.
-joins=$(ls tests/AdminTools.Tests/Dlms*JoinTests.cs)
-run tests/*/bin/Debug/*.Tests.dll $(for j in $joins; do echo -noclass AdminTools.Tests.$(basename $j .cs); done)
-for j in $joins; do
-	for m in $(grep -A1 '\[Fact\]' $j | grep -o 'void [A-Za-z]*' | cut -d' ' -f2); do
-		run tests/AdminTools.Tests/bin/Debug/AdminTools.Tests.dll -method "AdminTools.Tests.$(basename $j .cs).$m"
-	done
-done
+run tests/*/bin/Debug/*.Tests.dll
 awk '/Total:/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Total:") t += $(i + 1); if ($i == "Failed:" || $i == "Errors:") f += $(i + 1) } } END { print (t - f) " passed, " f " failed" }' /tmp/xunit.out

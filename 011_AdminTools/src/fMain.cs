@@ -287,7 +287,7 @@ namespace AdminTools
 		// Выбранное устройство сети: его модуль становится активным, запросы идут по нему
 		private void dgvDevices_SelectionChanged(object sender, EventArgs e)
 		{
-			if (!Filling && dgvDevices.CurrentRow != null)
+			if (!Filling && !Disposing && dgvDevices.CurrentRow != null)
 				Run(delegate { FocusDevice(ObjectIndex, dgvDevices.CurrentRow.Index); });
 		}
 

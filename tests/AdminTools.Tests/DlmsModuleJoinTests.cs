@@ -39,9 +39,12 @@ namespace AdminTools.Tests
 			cSetting.FillDeviceTree(f.tvDevices, true);
 			cGroup.Network.Protocol = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "DlmsProt", Setting = new byte[0], AddSetting = new byte[0] } };
 			cGroup.Network.CommChan = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "comport", Setting = new byte[0], AddSetting = new byte[0] } };
-			// the window of a test before this one freed the modules it had loaded
-			cGroup.ActiveModule.ModuleIdx = -1;
-			cGroup.ActiveModule.ProtocolID = -1;
+			// no device active and the stand-in's meters as at the program's start: a test before this
+			// one in the process set them
+			cMain.ClearDeviceParameters();
+			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				if (a.GetName().Name == "DlmsProt")
+					a.GetType("DlmsProt.Meters").GetMethod("Load").Invoke(null, new object[] { Path.Combine(Path.GetDirectoryName(a.Location), "DlmsProt.txt") });
 			f.btnAddObject_Click(null, null);
 			AddDevice(0, "CE208 SMP C2", 19, "11111111");
 			AddDevice(1, "CE208 SMP S7", 20, "22222222");

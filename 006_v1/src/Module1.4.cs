@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 using Zaltetra;
 using Zaltetra.Information;
 using static ce308.Prot;
@@ -133,11 +132,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static int SetLanguage(void* fGetCaptionText)
 	{
-		// Mono gives back the host's own delegate for a pointer made of one: it is called with
-		// the addresses as IntPtr.
-		Delegate host = Marshal.GetDelegateForFunctionPointer((IntPtr)fGetCaptionText, typeof(Tools.GetCaptionTextHandler));
-		Tools.CaptionText = host as Tools.GetCaptionTextHandler ?? ((type, id, text, length, res, resLength) =>
-			(int)host.DynamicInvoke(type, id, (IntPtr)text, length, (IntPtr)res, resLength));
+		Tools.SetCaptionText(fGetCaptionText);
 		Tools.CaptionModuleType = 2;
 		return 0;
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.InteropServices;
 
 namespace Zaltetra
 {
@@ -16,6 +17,18 @@ namespace Zaltetra
 		/// </summary>
 		public static GetCaptionTextHandler CaptionText;
 		public static byte CaptionModuleType;
+
+		/// <summary>
+		/// Takes the host's caption source, handed over to SetLanguage as a function pointer. Mono
+		/// gives back the host's own delegate for a pointer made of one: it is called with the
+		/// addresses as IntPtr.
+		/// </summary>
+		public static void SetCaptionText(void* fGetCaptionText)
+		{
+			Delegate host = Marshal.GetDelegateForFunctionPointer((IntPtr)fGetCaptionText, typeof(GetCaptionTextHandler));
+			CaptionText = host as GetCaptionTextHandler ?? ((type, id, text, length, res, resLength) =>
+				(int)host.DynamicInvoke(type, id, (IntPtr)text, length, (IntPtr)res, resLength));
+		}
 
 		const int CaptionLength = 1024;
 

@@ -78,31 +78,12 @@ namespace AdminTools.Tests
 			return cGroup.Network.Objects[0].Devices[index];
 		}
 
-		private void Execute(cConst.RequestType request)
-		{
-			cMain.MasterWork = true;
-			cMain.MasterWorkShowErrors = false;
-			try
-			{
-				int index = (int)request - 1;
-				if (request > cConst.RequestType.Wait)
-					index--;
-				f.cbRequest.SelectedIndex = index;
-				f.btnExecute_Click(null, null);
-			}
-			finally
-			{
-				cMain.MasterWork = false;
-				cMain.MasterWorkShowErrors = true;
-			}
-		}
-
 		// The request on the meter of that row: the window runs a request on the checked devices
 		// of the focused device's type.
 		private cGroup.DEVICE Execute(int device, cConst.RequestType request)
 		{
 			f.FocusDevice(0, device);
-			Execute(request);
+			Window.Request(f, request);
 			Assert.True(Device(device).ExchangeState != (int)cConst.ExchangeState.Fail, Device(device).ErrorDescription);
 			return Device(device);
 		}
@@ -121,35 +102,9 @@ namespace AdminTools.Tests
 		private void Select(int device, string section, int itemID = -1)
 		{
 			f.FocusDevice(0, device);
-			TreeNode node = Find(f.tvDevices.Nodes, Device(device).VersionDesc, section, itemID);
+			TreeNode node = Window.Page(f.tvDevices.Nodes, "dlms_vers_v3", Device(device).VersionDesc, section, itemID);
 			Assert.NotNull(node);
 			f.SelectTreeNode(node);
-		}
-
-		private TreeNode Find(TreeNodeCollection nodes, string type, string section, int itemID)
-		{
-			foreach (TreeNode n in nodes)
-			{
-				cSetting.DeviceTreeMainNodeTag tag = n.Tag as cSetting.DeviceTreeMainNodeTag;
-				if (tag != null && (cSetting.DeviceDllList[tag.ModuleIndex].ModuleName != "dlms_vers_v3" || cSetting.DeviceDllList[tag.ModuleIndex].Device[tag.VersionIndex].Desc != type))
-					continue;
-				if (itemID < 0 && n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
-					return n;
-				if (itemID >= 0 && n.Tag is string && ((string)n.Tag).EndsWith("," + itemID) && InSection(n, section))
-					return n;
-				TreeNode found = Find(n.Nodes, type, section, itemID);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		private static bool InSection(TreeNode n, string section)
-		{
-			for (; n != null; n = n.Parent)
-				if (n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
-					return true;
-			return false;
 		}
 
 		// Every row of the page's result grid checked for the request
@@ -157,14 +112,6 @@ namespace AdminTools.Tests
 		{
 			foreach (DataGridViewRow r in f.dgvResult.Rows)
 				r.Cells[0].Value = true;
-		}
-
-		private string[] Values()
-		{
-			string[] values = new string[f.dgvResult.Rows.Count];
-			for (int i = 0; i < values.Length; i++)
-				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[2].Value);
-			return values;
 		}
 
 		[Fact]
@@ -189,12 +136,12 @@ namespace AdminTools.Tests
 			Select(0, cConst.ITEM_INFO_CAP);
 			CheckAll();
 			Execute(0, cConst.RequestType.GetInfoUSO);
-			Assert.Equal(new[] { "019019019019", "CE2085:1", "", "019019019019" }, Values());
+			Assert.Equal(new[] { "019019019019", "CE2085:1", "", "019019019019" }, Window.Values(f));
 			Execute(1, cConst.RequestType.Connect);
 			Select(1, cConst.ITEM_INFO_CAP);
 			CheckAll();
 			Execute(1, cConst.RequestType.GetInfoUSO);
-			Assert.Contains("020020020020", Values());
+			Assert.Contains("020020020020", Window.Values(f));
 		}
 
 		[Fact]
@@ -204,14 +151,14 @@ namespace AdminTools.Tests
 			Select(0, cConst.ITEM_STATE_CAP, 75);
 			CheckAll();
 			Execute(0, cConst.RequestType.GetStateUSO);
-			string before = string.Join("|", Values());
+			string before = string.Join("|", Window.Values(f));
 			Select(0, cConst.ITEM_COMMAND_CAP, 9);
 			f.dgvResult.Rows[0].Cells[2].Value = "0";
 			Execute(0, cConst.RequestType.SetCommand);
 			Select(0, cConst.ITEM_STATE_CAP, 75);
 			CheckAll();
 			Execute(0, cConst.RequestType.GetStateUSO);
-			Assert.NotEqual(before, string.Join("|", Values()));
+			Assert.NotEqual(before, string.Join("|", Window.Values(f)));
 		}
 
 		[Fact]
@@ -221,14 +168,14 @@ namespace AdminTools.Tests
 			Select(0, cConst.ITEM_STATE_CAP, 10000);
 			CheckAll();
 			Execute(0, cConst.RequestType.GetStateUSO);
-			Assert.Equal("1", Values()[1]);
-			Assert.Equal("230.10000", Values()[3]);
+			Assert.Equal("1", Window.Values(f)[1]);
+			Assert.Equal("230.10000", Window.Values(f)[3]);
 			Execute(1, cConst.RequestType.Connect);
 			Select(1, cConst.ITEM_STATE_CAP, 10000);
 			CheckAll();
 			Execute(1, cConst.RequestType.GetStateUSO);
-			Assert.Equal("2", Values()[1]);
-			Assert.Equal("229.90000", Values()[3]);
+			Assert.Equal("2", Window.Values(f)[1]);
+			Assert.Equal("229.90000", Window.Values(f)[3]);
 		}
 
 
@@ -328,7 +275,7 @@ namespace AdminTools.Tests
 		[Fact]
 		public void AboutDialogNamesTheModule()
 		{
-			Assert.Equal("Счётчики DLMS (СПОДЭС)", AboutDialog.Title(f, "ce308.AboutAtom"));
+			Assert.Equal("Счётчики DLMS (СПОДЭС)", Window.AboutTitle(f, "ce308.AboutAtom"));
 		}
 
 		[Fact]
@@ -338,7 +285,7 @@ namespace AdminTools.Tests
 			f.dgvDevices.Rows[0].Cells[5].Value = "00000000";
 			f.dgvDevices.Rows[1].Cells[3].Value = "CE208 SMP C2";
 			f.FocusDevice(0, 0);
-			Execute(cConst.RequestType.Connect);
+			Window.Request(f, cConst.RequestType.Connect);
 			Assert.Equal((int)cConst.ExchangeState.Fail, Device(0).ExchangeState);
 			Assert.StartsWith(cConst.ERR_NO_NAME, Device(0).ErrorDescription);
 			Assert.Equal("020020020020", Device(1).SerialNumber);
@@ -364,16 +311,16 @@ namespace AdminTools.Tests
 			Select(2, cConst.ITEM_CONFIG_CAP, 30);
 			CheckAll();
 			Execute(2, cConst.RequestType.GetConfigUSO);
-			Assert.Equal(new[] { "230", "90.0", "110.0", "5.0" }, Values());
+			Assert.Equal(new[] { "230", "90.0", "110.0", "5.0" }, Window.Values(f));
 			Enter(1, "85");
 			Execute(2, cConst.RequestType.GetConfigCalcAct);
 			Execute(2, cConst.RequestType.SetConfigCalc);
 			Enter(1, "");
 			Execute(2, cConst.RequestType.UpdateConfigUSO);
-			Assert.Equal("85.0", Values()[1]);
+			Assert.Equal("85.0", Window.Values(f)[1]);
 			Enter(1, "");
 			Execute(2, cConst.RequestType.GetConfigUSO);
-			Assert.Equal("85.0", Values()[1]);
+			Assert.Equal("85.0", Window.Values(f)[1]);
 		}
 	}
 }

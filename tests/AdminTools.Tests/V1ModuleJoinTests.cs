@@ -76,58 +76,16 @@ namespace AdminTools.Tests
 
 		private void Execute(cConst.RequestType request)
 		{
-			cMain.MasterWork = true;
-			cMain.MasterWorkShowErrors = false;
-			try
-			{
-				int index = (int)request - 1;
-				if (request > cConst.RequestType.Wait)
-					index--;
-				f.cbRequest.SelectedIndex = index;
-				f.btnExecute_Click(null, null);
-			}
-			finally
-			{
-				cMain.MasterWork = false;
-				cMain.MasterWorkShowErrors = true;
-			}
+			Window.Request(f, request);
 			Assert.True((int)cConst.ExchangeState.Fail != Device.ExchangeState, Device.ErrorDescription);
 		}
 
 		// The page of the meter's tree: a section (its caption) or an item of it (its ID)
 		private void Select(string section, int itemID = -1)
 		{
-			TreeNode node = Find(f.tvDevices.Nodes, section, itemID);
+			TreeNode node = Window.Page(f.tvDevices.Nodes, "v1", "CE308 SPODES", section, itemID);
 			Assert.NotNull(node);
 			f.SelectTreeNode(node);
-		}
-
-		private TreeNode Find(TreeNodeCollection nodes, string section, int itemID)
-		{
-			foreach (TreeNode n in nodes)
-			{
-				cSetting.DeviceTreeMainNodeTag tag = n.Tag as cSetting.DeviceTreeMainNodeTag;
-				bool ours = tag != null && cSetting.DeviceDllList[tag.ModuleIndex].ModuleName == "v1"
-					&& cSetting.DeviceDllList[tag.ModuleIndex].Device[tag.VersionIndex].Desc == "CE308 SPODES";
-				if (tag != null && !ours)
-					continue;
-				if (itemID < 0 && n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
-					return n;
-				if (itemID >= 0 && n.Tag is string && ((string)n.Tag).EndsWith("," + itemID) && InSection(n, section))
-					return n;
-				TreeNode found = Find(n.Nodes, section, itemID);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
-		private static bool InSection(TreeNode n, string section)
-		{
-			for (; n != null; n = n.Parent)
-				if (n.Text == section && n.Parent != null && n.Parent.Tag is cSetting.DeviceTreeMainNodeTag)
-					return true;
-			return false;
 		}
 
 		// Every row of the page chosen for the request, as the window's check column does
@@ -136,14 +94,6 @@ namespace AdminTools.Tests
 			foreach (DataGridViewRow r in f.dgvResult.Rows)
 				if (!r.Cells[0].ReadOnly)
 					r.Cells[0].Value = true;
-		}
-
-		private string[] Values()
-		{
-			string[] values = new string[f.dgvResult.Rows.Count];
-			for (int i = 0; i < values.Length; i++)
-				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[2].Value);
-			return values;
 		}
 
 		[Fact]
@@ -176,10 +126,10 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_INFO_CAP);
 			CheckAll();
 			Execute(cConst.RequestType.GetInfoUSO);
-			Assert.Contains("0123456789", Values());
-			Assert.Contains("F*0410-B", Values());
-			Assert.Contains("8 (0x08)", Values());
-			Assert.Contains("15.06.24", Values());
+			Assert.Contains("0123456789", Window.Values(f));
+			Assert.Contains("F*0410-B", Window.Values(f));
+			Assert.Contains("8 (0x08)", Window.Values(f));
+			Assert.Contains("15.06.24", Window.Values(f));
 		}
 
 		[Fact]
@@ -192,7 +142,7 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_INFO_CAP);
 			CheckAll();
 			Execute(cConst.RequestType.GetInfoUSO);
-			Assert.Contains("NEW-SUBSCRIBER", Values());
+			Assert.Contains("NEW-SUBSCRIBER", Window.Values(f));
 		}
 
 		[Fact]
@@ -202,14 +152,14 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_STATE_CAP, 903);
 			CheckAll();
 			Execute(cConst.RequestType.GetStateUSO);
-			Assert.Equal(new[] { "1", "0", "1", "" }, Values());
+			Assert.Equal(new[] { "1", "0", "1", "" }, Window.Values(f));
 			Select(cConst.ITEM_STATE_CAP, 10000);
 			CheckAll();
 			Execute(cConst.RequestType.GetStateUSO);
 			// Monday 14.12.2026 12:30 in the season from 01.04, day schedule 2: tariff 1 until 20:00
-			Assert.Equal("01.04", Values()[0]);
-			Assert.Equal("1", Values()[8]);
-			Assert.Equal("20:00", Values()[10]);
+			Assert.Equal("01.04", Window.Values(f)[0]);
+			Assert.Equal("1", Window.Values(f)[8]);
+			Assert.Equal("20:00", Window.Values(f)[10]);
 		}
 
 		[Fact]
@@ -219,14 +169,14 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_CONFIG_CAP, 157);
 			CheckAll();
 			Execute(cConst.RequestType.GetConfigUSO);
-			Assert.Equal(new[] { "0", "1", "14", "100.500", "40.000" }, Values());
+			Assert.Equal(new[] { "0", "1", "14", "100.500", "40.000" }, Window.Values(f));
 			f.dgvResult.Rows[4].Cells[2].Value = "55";
 			f.dgvResult.Rows[4].Cells[0].Value = true;
 			Execute(cConst.RequestType.GetConfigCalcAct);
 			f.dgvResult.Rows[4].Cells[2].Value = "";
 			f.dgvResult.Rows[4].Cells[0].Value = true;
 			Execute(cConst.RequestType.GetConfigUSO);
-			Assert.Equal("55.000", Values()[4]);
+			Assert.Equal("55.000", Window.Values(f)[4]);
 		}
 
 		// The results the program keeps of the request: its files under TEMP written since start
@@ -266,7 +216,7 @@ namespace AdminTools.Tests
 		[Fact]
 		public void AboutDialogNamesTheModule()
 		{
-			Assert.Equal("Счётчики CE308 (IEC)", AboutDialog.Title(f, "ce308.About"));
+			Assert.Equal("Счётчики CE308 (IEC)", Window.AboutTitle(f, "ce308.About"));
 		}
 
 		[Fact]
@@ -285,7 +235,7 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_STATE_CAP, 903);
 			CheckAll();
 			Execute(cConst.RequestType.GetStateUSO);
-			Assert.Equal(new[] { "1", "0", "1", "" }, Values());
+			Assert.Equal(new[] { "1", "0", "1", "" }, Window.Values(f));
 		}
 	}
 }

@@ -6,7 +6,7 @@ cd "$(dirname "$0")"
 dotnet build Meters.slnx
 mkdir -p stubs/pty/bin
 gcc -shared -fPIC -O2 -o stubs/pty/bin/libptyioctl.so stubs/pty/ptyioctl.c -ldl
-export MONO_IOMAP=all
+export MONO_IOMAP=all LANG=ru_RU.UTF-8
 run() {
 	timeout 1200 xvfb-run -a env LD_PRELOAD="$PWD/stubs/pty/bin/libptyioctl.so" mono \
 		"${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \

@@ -169,13 +169,13 @@ namespace AdminTools.Tests
 			CheckAll();
 			Execute(0, cConst.RequestType.GetStateUSO);
 			Assert.Equal("1", Window.Values(f)[1]);
-			Assert.Equal("230.10000", Window.Values(f)[3]);
+			Assert.Equal("230,10000", Window.Values(f)[3]);
 			Execute(1, cConst.RequestType.Connect);
 			Select(1, cConst.ITEM_STATE_CAP, 10000);
 			CheckAll();
 			Execute(1, cConst.RequestType.GetStateUSO);
 			Assert.Equal("2", Window.Values(f)[1]);
-			Assert.Equal("229.90000", Window.Values(f)[3]);
+			Assert.Equal("229,90000", Window.Values(f)[3]);
 		}
 
 
@@ -311,16 +311,16 @@ namespace AdminTools.Tests
 			Select(2, cConst.ITEM_CONFIG_CAP, 30);
 			CheckAll();
 			Execute(2, cConst.RequestType.GetConfigUSO);
-			Assert.Equal(new[] { "230", "90.0", "110.0", "5.0" }, Window.Values(f));
+			Assert.Equal(new[] { "230", "90,0", "110,0", "5,0" }, Window.Values(f));
 			Enter(1, "85");
 			Execute(2, cConst.RequestType.GetConfigCalcAct);
 			Execute(2, cConst.RequestType.SetConfigCalc);
 			Enter(1, "");
 			Execute(2, cConst.RequestType.UpdateConfigUSO);
-			Assert.Equal("85.0", Window.Values(f)[1]);
+			Assert.Equal("85,0", Window.Values(f)[1]);
 			Enter(1, "");
 			Execute(2, cConst.RequestType.GetConfigUSO);
-			Assert.Equal("85.0", Window.Values(f)[1]);
+			Assert.Equal("85,0", Window.Values(f)[1]);
 		}
 	}
 }

@@ -169,14 +169,14 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_CONFIG_CAP, 157);
 			CheckAll();
 			Execute(cConst.RequestType.GetConfigUSO);
-			Assert.Equal(new[] { "0", "1", "14", "100.500", "40.000" }, Window.Values(f));
+			Assert.Equal(new[] { "0", "1", "14", "100,500", "40,000" }, Window.Values(f));
 			f.dgvResult.Rows[4].Cells[2].Value = "55";
 			f.dgvResult.Rows[4].Cells[0].Value = true;
 			Execute(cConst.RequestType.GetConfigCalcAct);
 			f.dgvResult.Rows[4].Cells[2].Value = "";
 			f.dgvResult.Rows[4].Cells[0].Value = true;
 			Execute(cConst.RequestType.GetConfigUSO);
-			Assert.Equal("55.000", Window.Values(f)[4]);
+			Assert.Equal("55,000", Window.Values(f)[4]);
 		}
 
 		// The results the program keeps of the request: its files under TEMP written since start

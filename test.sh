@@ -10,8 +10,8 @@ export MONO_IOMAP=all LANG=ru_RU.UTF-8
 run() {
 	timeout 1200 xvfb-run -a env LD_PRELOAD="$PWD/stubs/pty/bin/libptyioctl.so" mono \
 		"${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-		"$@" -parallel none | tee -a /tmp/xunit.out
+		"$@" -parallel none | tee -a "$out"
 }
-rm -f /tmp/xunit.out
+out=$(mktemp)
 run tests/*/bin/Debug/*.Tests.dll
-awk '/Total:/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Total:") t += $(i + 1); if ($i == "Failed:" || $i == "Errors:") f += $(i + 1) } } END { print (t - f) " passed, " f " failed" }' /tmp/xunit.out
+awk '/Total:/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Total:") t += $(i + 1); if ($i == "Failed:" || $i == "Errors:") f += $(i + 1) } } END { print (t - f) " passed, " f " failed" }' "$out"

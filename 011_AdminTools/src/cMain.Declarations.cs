@@ -335,7 +335,7 @@ namespace AdminTools
 		/// </summary>
 		public static class DataPathType
 		{
-			public const byte Main = 0;
+			public const byte Main = 1;
 		}
 
 		// Журналы

@@ -201,6 +201,22 @@ namespace AdminTools.Tests
 		}
 
 		[Fact]
+		public void DataIsReadOnBothCheckedDevices()
+		{
+			f.btnAddDevice_Click(null, null);
+			for (int c = 2; c < 8; c++)
+				f.dgvDevices.Rows[1].Cells[c].Value = f.dgvDevices.Rows[0].Cells[c].Value;
+			Execute(cConst.RequestType.Connect);
+			// the month archive of November: each device's data settings come from its own file
+			Select(cConst.ITEM_DATA_CAP, 9);
+			f.dgvResult.Rows[0].Cells[2].Value = "01.11.2026 00:00:00";
+			f.dgvResult.Rows[1].Cells[2].Value = "01.12.2026 00:00:00";
+			CheckAll();
+			Execute(cConst.RequestType.GetDataCalc);
+			Assert.Equal((int)cConst.ExchangeState.Success, cGroup.Network.Objects[0].Devices[1].ExchangeState);
+		}
+
+		[Fact]
 		public void JournalGivesTheMetersEvents()
 		{
 			Execute(cConst.RequestType.Connect);

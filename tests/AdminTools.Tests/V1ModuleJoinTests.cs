@@ -114,6 +114,9 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_DT_CAP);
 			Execute(cConst.RequestType.GetTime);
 			Assert.Contains("14.12.2026 12:30:00", cMain.DT.stDevDT);
+			Execute(cConst.RequestType.СorrectionTime);
+			Execute(cConst.RequestType.GetTime);
+			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy HH:"), cMain.DT.stDevDT);
 			Execute(cConst.RequestType.SetTime);
 			Execute(cConst.RequestType.GetTime);
 			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy"), cMain.DT.stDevDT);

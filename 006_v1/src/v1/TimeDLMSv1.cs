@@ -55,11 +55,16 @@ namespace v1
         }
 
         /// <summary>
-        /// Moves the meter's clock by the difference in seconds.
+        /// Moves the meter's clock by the difference to the computer's time; Correction.DT gets
+        /// the meter's time before the correction and Difference the seconds it was moved by.
         /// </summary>
         public void TimeCorrection(SESSION Session, ref CORRECTION Сorrection)
         {
-            WriteMeterTime(ReadMeterTime().AddSeconds(Сorrection.Difference));
+            DateTime meterTime = ReadMeterTime();
+            int difference = (int)Math.Round((DateTime.Now - meterTime).TotalSeconds);
+            WriteMeterTime(meterTime.AddSeconds(difference));
+            Сorrection.DT = new DATETIME { Year = (ushort)meterTime.Year, Month = (ushort)meterTime.Month, Day = (ushort)meterTime.Day, Hour = (ushort)meterTime.Hour, Min = (ushort)meterTime.Minute, Sec = (ushort)meterTime.Second };
+            Сorrection.Difference = difference;
         }
     }
 }

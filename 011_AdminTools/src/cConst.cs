@@ -179,8 +179,8 @@ namespace AdminTools
 		public const byte TYPE_PERIOD = 3;
 		public const byte TYPE_STATE = 4;
 
-		// Состояния записи данных
-		public const int STATE_WRITING = -1;
+		// Состояния записи данных; STATE_WRITING - значение ещё не прочитано (модули устройств ждут 0x80000000)
+		public const int STATE_WRITING = int.MinValue;
 		public const int SAVED_TO_BD = 0x80;
 
 		// Подписи

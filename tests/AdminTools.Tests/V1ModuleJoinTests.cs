@@ -192,8 +192,19 @@ namespace AdminTools.Tests
 			return text;
 		}
 
+		// The values read in full (state 0) of a data page's channel, from its cache file
+		private double[] Readings(int itemID, int mcID)
+		{
+			byte[] b = File.ReadAllBytes((cMain.TMP_FOLDER + "v1/" + cMain.CreateHashString(Device.UniqueKey + "D" + itemID) + ".dss").Replace('\\', '/'));
+			var values = new System.Collections.Generic.List<double>();
+			for (int k = 0; k < b.Length; k += System.Runtime.InteropServices.Marshal.SizeOf(typeof(cSetting.FILE_DATA)))
+				if (BitConverter.ToInt32(b, k) == mcID && BitConverter.ToInt32(b, k + 24) == 0)
+					values.Add(BitConverter.ToDouble(b, k + 32));
+			return values.ToArray();
+		}
+
 		[Fact]
-		public void CurrentEnergiesAreRead()
+		public void CurrentEnergiesAndTheProfileAreRead()
 		{
 			Execute(cConst.RequestType.Connect);
 			Select(cConst.ITEM_DATA_CAP, 8);
@@ -201,6 +212,13 @@ namespace AdminTools.Tests
 			DateTime since = DateTime.Now.AddSeconds(-1);
 			Execute(cConst.RequestType.GetDataCalc);
 			Assert.Contains(System.Text.Encoding.GetEncoding(28591).GetString(BitConverter.GetBytes(12345.67891)), Results(since));
+			// profiles 0 and 1 (rows 3 and 4, the tariff row 8) of 13.12.2026, hourly
+			Select(cConst.ITEM_DATA_CAP, 18);
+			f.dgvResult.Rows[0].Cells[2].Value = "13.12.2026 00:00:00";
+			f.dgvResult.Rows[1].Cells[2].Value = "14.12.2026 00:00:00";
+			f.dgvResult.Rows[3].Cells[0].Value = f.dgvResult.Rows[4].Cells[0].Value = f.dgvResult.Rows[8].Cells[0].Value = true;
+			Execute(cConst.RequestType.GetDataCalc);
+			Assert.Equal(new[] { 24, 0.5, 2.8, 0.43 }, new[] { Readings(18, 1).Length, Readings(18, 1)[0], Readings(18, 1)[23], Readings(18, 2)[23] });
 		}
 
 		[Fact]

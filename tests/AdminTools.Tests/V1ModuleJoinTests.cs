@@ -45,6 +45,7 @@ namespace AdminTools.Tests
 			f.btnAddDevice_Click(null, null);
 			f.dgvDevices.Rows[0].Cells[2].Value = Module("v1").ModulePath;
 			f.dgvDevices.Rows[0].Cells[3].Value = "CE308 SPODES";
+			f.dgvDevices.Rows[0].Cells[4].Value = 17;
 			f.dgvDevices.Rows[0].Cells[5].Value = "777777";
 			f.dgvDevices.Rows[0].Cells[6].Value = 0;
 			f.dgvDevices.Rows[0].Cells[7].Value = 0;
@@ -105,6 +106,13 @@ namespace AdminTools.Tests
 			Assert.Equal("0123456789", Device.SerialNumber);
 			Execute(cConst.RequestType.Connect);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+			// a second device of the type at another address: no meter answers it
+			f.btnAddDevice_Click(null, null);
+			for (int i = 2; i < 8; i++)
+				f.dgvDevices.Rows[1].Cells[i].Value = i == 4 ? 18 : f.dgvDevices.Rows[0].Cells[i].Value;
+			Window.Request(f, cConst.RequestType.Connect);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+			Assert.Equal((int)cConst.ExchangeState.Fail, cGroup.Network.Objects[0].Devices[1].ExchangeState);
 		}
 
 		[Fact]

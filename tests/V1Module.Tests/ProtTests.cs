@@ -26,9 +26,8 @@ namespace V1Module.Tests
 
 		static void Open(string password, bool withoutPass)
 		{
-			fixed (char* id = "123456")
 			fixed (char* pass = password)
-				dll.OpenSesWhithIdentif(new SESSION { Identifier = id, UserPass = pass }, withoutPass);
+				dll.OpenSesWhithIdentif(new SESSION { dAddress = 123456, UserPass = pass }, withoutPass);
 		}
 
 		[Fact]

@@ -82,12 +82,13 @@ namespace Protocols
         }
 
         /// <summary>
-        /// Identifies the meter at the session's address and, unless withoutPass, gives it the
-        /// session's password; throws when the meter does not take the session.
+        /// Identifies the meter at the session's address (the device's address in decimal; 0
+        /// asks any meter) and, unless withoutPass, gives it the session's password; throws when
+        /// the meter does not take the session.
         /// </summary>
         public void OpenSesWhithIdentif(SESSION Session, [MarshalAs(UnmanagedType.U1)] bool withoutPass)
         {
-            string address = Session.Identifier == null ? "" : new string(Session.Identifier);
+            string address = Session.dAddress == 0 ? "" : Session.dAddress.ToString();
             string password = withoutPass ? null : (Session.UserPass == null ? "" : new string(Session.UserPass));
             int error = fOpenSession(address, password);
             if (error != 0)

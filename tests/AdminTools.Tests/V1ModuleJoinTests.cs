@@ -45,6 +45,7 @@ namespace AdminTools.Tests
 			f.btnAddDevice_Click(null, null);
 			f.dgvDevices.Rows[0].Cells[2].Value = Module("v1").ModulePath;
 			f.dgvDevices.Rows[0].Cells[3].Value = "CE308 SPODES";
+			f.dgvDevices.Rows[0].Cells[4].Value = 17;
 			f.dgvDevices.Rows[0].Cells[5].Value = "777777";
 			f.dgvDevices.Rows[0].Cells[6].Value = 0;
 			f.dgvDevices.Rows[0].Cells[7].Value = 0;
@@ -105,6 +106,13 @@ namespace AdminTools.Tests
 			Assert.Equal("0123456789", Device.SerialNumber);
 			Execute(cConst.RequestType.Connect);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+			// a second device of the type at another address: no meter answers it
+			f.btnAddDevice_Click(null, null);
+			for (int i = 2; i < 8; i++)
+				f.dgvDevices.Rows[1].Cells[i].Value = i == 4 ? 18 : f.dgvDevices.Rows[0].Cells[i].Value;
+			Window.Request(f, cConst.RequestType.Connect);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+			Assert.Equal((int)cConst.ExchangeState.Fail, cGroup.Network.Objects[0].Devices[1].ExchangeState);
 		}
 
 		[Fact]
@@ -114,6 +122,9 @@ namespace AdminTools.Tests
 			Select(cConst.ITEM_DT_CAP);
 			Execute(cConst.RequestType.GetTime);
 			Assert.Contains("14.12.2026 12:30:00", cMain.DT.stDevDT);
+			Execute(cConst.RequestType.СorrectionTime);
+			Execute(cConst.RequestType.GetTime);
+			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy HH:"), cMain.DT.stDevDT);
 			Execute(cConst.RequestType.SetTime);
 			Execute(cConst.RequestType.GetTime);
 			Assert.Contains(DateTime.Now.ToString("dd.MM.yyyy"), cMain.DT.stDevDT);
@@ -189,8 +200,19 @@ namespace AdminTools.Tests
 			return text;
 		}
 
+		// The values read in full (state 0) of a data page's channel, from its cache file
+		private double[] Readings(int itemID, int mcID)
+		{
+			byte[] b = File.ReadAllBytes((cMain.TMP_FOLDER + "v1/" + cMain.CreateHashString(Device.UniqueKey + "D" + itemID) + ".dss").Replace('\\', '/'));
+			var values = new System.Collections.Generic.List<double>();
+			for (int k = 0; k < b.Length; k += System.Runtime.InteropServices.Marshal.SizeOf(typeof(cSetting.FILE_DATA)))
+				if (BitConverter.ToInt32(b, k) == mcID && BitConverter.ToInt32(b, k + 24) == 0)
+					values.Add(BitConverter.ToDouble(b, k + 32));
+			return values.ToArray();
+		}
+
 		[Fact]
-		public void CurrentEnergiesAreRead()
+		public void CurrentEnergiesAndTheProfileAreRead()
 		{
 			Execute(cConst.RequestType.Connect);
 			Select(cConst.ITEM_DATA_CAP, 8);
@@ -198,6 +220,13 @@ namespace AdminTools.Tests
 			DateTime since = DateTime.Now.AddSeconds(-1);
 			Execute(cConst.RequestType.GetDataCalc);
 			Assert.Contains(System.Text.Encoding.GetEncoding(28591).GetString(BitConverter.GetBytes(12345.67891)), Results(since));
+			// profiles 0 and 1 (rows 3 and 4, the tariff row 8) of 13.12.2026, hourly
+			Select(cConst.ITEM_DATA_CAP, 18);
+			f.dgvResult.Rows[0].Cells[2].Value = "13.12.2026 00:00:00";
+			f.dgvResult.Rows[1].Cells[2].Value = "14.12.2026 00:00:00";
+			f.dgvResult.Rows[3].Cells[0].Value = f.dgvResult.Rows[4].Cells[0].Value = f.dgvResult.Rows[8].Cells[0].Value = true;
+			Execute(cConst.RequestType.GetDataCalc);
+			Assert.Equal(new[] { 24, 0.5, 2.8, 0.43 }, new[] { Readings(18, 1).Length, Readings(18, 1)[0], Readings(18, 1)[23], Readings(18, 2)[23] });
 		}
 
 		[Fact]

@@ -181,13 +181,13 @@ namespace AdminTools.Tests
 
 		// The readings of a data page over a time range: the records the meter answered of the
 		// program's data file of the page (FILE_DATA records under TEMP)
-		private double[] Readings(int device, int itemID, string from, string to)
+		private double[] Readings(int device, int itemID, string from, string to, cConst.RequestType request = cConst.RequestType.GetDataCalc)
 		{
 			Select(device, cConst.ITEM_DATA_CAP, itemID);
 			f.dgvResult.Rows[0].Cells[2].Value = from;
 			f.dgvResult.Rows[1].Cells[2].Value = to;
 			CheckAll();
-			Execute(device, cConst.RequestType.GetDataCalc);
+			Execute(device, request);
 			string file = cMain.TMP_FOLDER + "dlms_vers_v3/" + cMain.CreateHashString(Device(device).UniqueKey + "D" + itemID) + ".dss";
 			byte[] b = File.ReadAllBytes(file.Replace('\\', '/'));
 			var values = new System.Collections.Generic.List<double>();
@@ -206,6 +206,18 @@ namespace AdminTools.Tests
 			Assert.Equal(new[] { 1234.567, 1000 }, Readings(0, 5, "14.12.2026 00:00:00", "15.12.2026 00:00:00"));
 			Assert.Equal(new[] { 1200.0, 500 }, Readings(0, 12, "01.11.2026 00:00:00", "15.12.2026 00:00:00"));
 			Assert.Equal(new[] { 0.25, 0.375 }, Readings(0, 25, "14.12.2026 00:00:00", "14.12.2026 01:00:00"));
+		}
+
+		[Fact]
+		public void DataOfEveryChannelIsSavedToStorageAndReadBack()
+		{
+			UseStorage(0);
+			Execute(0, cConst.RequestType.Connect);
+			double[] read = Readings(0, 5, "14.12.2026 00:00:00", "15.12.2026 00:00:00");
+			Execute(0, cConst.RequestType.GetDataSetting);
+			// the four channels' records read back from storage, more than once as a user would
+			for (int n = 0; n < 3; n++)
+				Assert.Equal(read, Readings(0, 5, "14.12.2026 00:00:00", "15.12.2026 00:00:00", cConst.RequestType.GetDataDaily));
 		}
 
 		// The results the program keeps of the request: its files under TEMP written since

@@ -207,8 +207,8 @@ namespace FileStorage
 			return P == IntPtr.Zero ? "" : Marshal.PtrToStringUni(P);
 		}
 
-		// A fixed structure kept whole under the key of its first KeySize bytes
-		static int Record(byte Action, STORAGE_DEVICE Dev, string Section, byte* Items, int Size, int KeySize, uint Count)
+		// A fixed structure of Size bytes, its first Stored bytes kept under the key of its first KeySize bytes
+		static int Record(byte Action, STORAGE_DEVICE Dev, string Section, byte* Items, int Size, int Stored, int KeySize, uint Count)
 		{
 			if (Device == null)
 				return ERR_NO_DEVICE;
@@ -220,10 +220,10 @@ namespace FileStorage
 				if (Action == READ)
 				{
 					if (All.ContainsKey(Key))
-						FromHex(All[Key], Item, (uint)Size);
+						FromHex(All[Key], Item, (uint)Stored);
 				}
 				else
-					All[Key] = Hex(Item, (uint)Size);
+					All[Key] = Hex(Item, (uint)Stored);
 			}
 			if (Action != READ)
 				Save(Dev, All);
@@ -316,12 +316,12 @@ namespace FileStorage
 
 		public static int ExecuteDataInfo(byte Action, STORAGE_DEVICE Dev, DATA_INFO* pDataInfo, uint Count)
 		{
-			return Record(Action, Dev, "DataInfo", (byte*)pDataInfo, sizeof(DATA_INFO), 4, Count);
+			return Record(Action, Dev, "DataInfo", (byte*)pDataInfo, sizeof(DATA_INFO), sizeof(DATA_INFO), 4, Count);
 		}
 
 		public static int ExecuteMCInfo(byte Action, STORAGE_DEVICE Dev, MC_INFO* pMCInfo, uint Count)
 		{
-			return Record(Action, Dev, "MCInfo", (byte*)pMCInfo, sizeof(MC_INFO), 8, Count);
+			return Record(Action, Dev, "MCInfo", (byte*)pMCInfo, sizeof(MC_INFO), sizeof(MC_INFO), 8, Count);
 		}
 
 		// The identifier is a text of the caller's: it is kept beside the record and not given back
@@ -334,12 +334,12 @@ namespace FileStorage
 					All["MCDevice|" + pMCDevice[I].DataID + "|" + pMCDevice[I].MCID + "|Identifier"] = Text(pMCDevice[I].pIdentifier);
 				Save(Dev, All);
 			}
-			return Record(Action, Dev, "MCDevice", (byte*)pMCDevice, (int)Marshal.OffsetOf(typeof(MC_DEVICE), "pIdentifier"), 8, Count);
+			return Record(Action, Dev, "MCDevice", (byte*)pMCDevice, sizeof(MC_DEVICE), (int)Marshal.OffsetOf(typeof(MC_DEVICE), "pIdentifier"), 8, Count);
 		}
 
 		public static int SaveTariffInfo(STORAGE_DEVICE Dev, STORAGE_TARIFF_DESC* pDesc, uint Count)
 		{
-			return Record(1, Dev, "Tariff", (byte*)pDesc, sizeof(STORAGE_TARIFF_DESC), 8, Count);
+			return Record(1, Dev, "Tariff", (byte*)pDesc, sizeof(STORAGE_TARIFF_DESC), sizeof(STORAGE_TARIFF_DESC), 8, Count);
 		}
 
 		// Kept under data, channel, tariff and time

@@ -27,6 +27,12 @@ internal partial class Module1
     /// </summary>
     internal static SESSION ThisSession;
 
+    /// <summary>
+    /// The DeviceID of the host's current request; a section reads it to choose how it asks
+    /// the meter.
+    /// </summary>
+    internal static int CurrentDeviceID;
+
     static int Run(int DeviceID, Action job)
     {
         CurrentDeviceID = DeviceID;

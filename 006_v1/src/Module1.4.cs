@@ -119,12 +119,12 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The command structure holds no command of its own: there is nothing to send.
+	/// The command structure holds no command of its own: there is nothing to send, so the request
+	/// gives ERR_EXECUTE.
 	/// </summary>
 	internal unsafe static int SendCommand2(SESSION Session, CMD_STRUCT cmdStruct, uint* CmdResult)
 	{
-		*CmdResult = 0;
-		return 0;
+		return ERR_EXECUTE;
 	}
 
 	/// <summary>

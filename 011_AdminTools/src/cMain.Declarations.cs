@@ -377,7 +377,7 @@ namespace AdminTools
 		public delegate void fnNetReportInitProgresDelegate(int Value, int MaxValue);
 		public delegate void fnNetReportProgresAddValueDelegate(int Value);
 
-		public static int PLATFORM = 1;
+		public static int PLATFORM;
 		public static string PROG_FOLDER = "";
 		public static string TMP_FOLDER = "";
 		public static string SETTING_FOLDER = "";

@@ -27,6 +27,12 @@ internal partial class Module1
     /// </summary>
     internal static SESSION ThisSession;
 
+    /// <summary>
+    /// The DeviceID of the host's current request; a section reads it to choose how it asks
+    /// the meter.
+    /// </summary>
+    internal static int CurrentDeviceID;
+
     static int Run(int DeviceID, Action job)
     {
         CurrentDeviceID = DeviceID;
@@ -111,12 +117,12 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The command structure holds no command of its own: there is nothing to send.
+    /// The command structure holds no command of its own: there is nothing to send, so the request
+    /// gives ERR_EXECUTE.
     /// </summary>
     internal unsafe static int SendCommand2WithSession(SESSION Session, CMD_STRUCT cmdStruct, uint* CmdResult)
     {
-        *CmdResult = 0;
-        return 0;
+        return ERR_EXECUTE;
     }
 
     /// <summary>

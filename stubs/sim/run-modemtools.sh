@@ -10,4 +10,4 @@ python3 -u "$root/stubs/sim/modem_sim.py" --link "$bin/COM1" "$@" &
 sim=$!
 trap 'kill $sim' EXIT
 while [ ! -e "$bin/COM1" ]; do sleep 0.1; done
-cd "$bin" && MONO_IOMAP=all LD_PRELOAD="$root/stubs/pty/bin/libptyioctl.so" mono ModemTools.exe
+cd "$bin" && MONO_IOMAP=all LANG=ru_RU.UTF-8 LD_PRELOAD="$root/stubs/pty/bin/libptyioctl.so" mono ModemTools.exe

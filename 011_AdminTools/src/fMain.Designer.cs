@@ -86,6 +86,8 @@ namespace AdminTools
 			AddColumn(this.dgvDevices, 14, false);
 			AddColumn(this.dgvDevices, 15, false);
 			AddColumn(this.dgvDevices, 19, true);
+			this.dgvDevices.Columns.Add(new DataGridViewCheckBoxColumn());
+			this.dgvDevices.Columns[10].Tag = 51;
 			this.dgvDevices.Enter += new EventHandler(this.Grid_Enter);
 			this.dgvDevices.SelectionChanged += new EventHandler(this.dgvDevices_SelectionChanged);
 			this.dgvDevices.CellValueChanged += new DataGridViewCellEventHandler(this.dgvDevices_CellValueChanged);

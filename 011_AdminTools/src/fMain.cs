@@ -204,7 +204,18 @@ namespace AdminTools
 		private void AddTypeRows(byte DllType, cGroup.TYPE_DESC[] TypeList)
 		{
 			foreach (cGroup.TYPE_DESC t in TypeList)
-				dgvTypes.Rows[dgvTypes.Rows.Add(TypeCaption(DllType), t.ID, t.Description, "")].Tag = DllType;
+				dgvTypes.Rows[dgvTypes.Rows.Add(TypeCaption(DllType), t.ID, t.Description,
+					DllType == cGroup.COMMCHAN_TYPE && t.Setting != null && t.Setting.Length > 0 ? CommChanSettings(t.ID) : "")].Tag = DllType;
+		}
+
+		// Настройки канала связи, сохранённые в сети: модуль канала берёт их, как при запросе,
+		// затем активным снова становится прежний канал
+		private static string CommChanSettings(int ID)
+		{
+			int Active = cGroup.ActiveModule.CommChanID;
+			string Settings = cMain.ChangeActiveCommChan(ID, Active).Code == 0 ? cSetting.GetCommChanSettings() : "";
+			cMain.ChangeActiveCommChan(Active, ID);
+			return Settings;
 		}
 
 		public int ObjectIndex
@@ -212,14 +223,19 @@ namespace AdminTools
 			get { return dgvObjects.CurrentRow == null ? -1 : dgvObjects.CurrentRow.Index; }
 		}
 
+		// Устройство, выбранное в таблице, остаётся выбранным после её заполнения
 		public void FillDevices()
 		{
+			int Dev = cGroup.ActiveModule.ObjectIndex == ObjectIndex ? cGroup.ActiveModule.DeviceIndex : -1;
+
 			Filling = true;
 			dgvDevices.Rows.Clear();
 			if (ObjectIndex >= 0)
 				foreach (cGroup.DEVICE d in cGroup.Network.Objects[ObjectIndex].Devices)
 					dgvDevices.Rows.Add(d.Checked, d.Caption, d.ModuleDesc, d.VersionDesc, d.Address, d.UserPass,
-						d.ProtocolID, d.CommChanID, d.StorageID, d.ErrorDescription);
+						d.ProtocolID, d.CommChanID, d.StorageID, d.ErrorDescription, d.UseSessionParam);
+			if (Dev >= 0 && Dev < dgvDevices.Rows.Count)
+				dgvDevices.CurrentCell = dgvDevices.Rows[Dev].Cells[0];
 			Filling = false;
 			dgvDevices_SelectionChanged(null, null);
 		}
@@ -264,6 +280,7 @@ namespace AdminTools
 				d.ProtocolID = Convert.ToInt32(c[6].Value);
 				d.CommChanID = Convert.ToInt32(c[7].Value);
 				d.StorageID = Convert.ToInt32(c[8].Value);
+				d.UseSessionParam = Convert.ToBoolean(c[10].Value);
 				cGroup.Network.Objects[ObjectIndex].Devices[e.RowIndex] = d;
 			}
 			catch (FormatException)
@@ -409,9 +426,16 @@ namespace AdminTools
 		}
 
 		// Настройка выбранного протокола, канала или архива: модуль загружается как активный,
-		// канал получает строку настроек (или свой диалог), настройки модуля запоминаются в сети
+		// канал получает строку настроек (или свой диалог), настройки модуля запоминаются в сети.
+		// После таблицы устройств - окно модуля выбранного устройства (его ShowSetting)
 		public void btnTypeSetting_Click(object sender, EventArgs e)
 		{
+			if (LastGrid == dgvDevices)
+			{
+				if (cGroup.ActiveModule.ModuleIdx >= 0)
+					cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, Handle);
+				return;
+			}
 			if (dgvTypes.CurrentRow == null)
 				return;
 			DataGridViewRow Row = dgvTypes.CurrentRow;
@@ -497,6 +521,17 @@ namespace AdminTools
 			TreeDeviceID = cSetting.DeviceDllList[Tag.ModuleIndex].Device[Tag.VersionIndex].ID;
 			txtDevType.Text = cSetting.DeviceDllList[Tag.ModuleIndex].Device[Tag.VersionIndex].Desc;
 			TreeItemID = Item.Tag is string ? int.Parse(((string)Item.Tag).Substring(((string)Item.Tag).IndexOf(",") + 1)) : -1;
+
+			// Раздел страниц или группа в нём (не элемент ITEM_TYPE) - не страница: она не загружается
+			int SectionIdx = Array.IndexOf(new string[] { cConst.ITEM_COMMAND_CAP, cConst.ITEM_CONFIG_CAP, cConst.ITEM_STATE_CAP,
+				cConst.ITEM_DATA_CAP, cConst.ITEM_JOURNAL_CAP }, Section == null ? "" : Section.Text);
+			if (SectionIdx >= 0 && !(Item.Tag is string && cSetting.DeviceDllList[Tag.ModuleIndex].Device[Tag.VersionIndex].Section[SectionIdx]
+				.Item[int.Parse(((string)Item.Tag).Split(',')[0])].ItemType == cGroup.ITEM_TYPE))
+			{
+				cMain.SectionID = 0;
+				ShowSection();
+				return;
+			}
 
 			int Res = 0;
 			string Key = cMain.DeviceDesc.UniqueKey;
@@ -656,6 +691,7 @@ namespace AdminTools
 						int I = i;
 						AddRow(cMain.Data.Tariff[i].Checked, DevCaption(cMain.Data.Tariff[i].CaptionID), "", delegate(bool c) { cMain.Data.Tariff[I].Checked = c; }, null);
 					}
+					AddDataResults();
 					break;
 				case cConst.SECTION_JOURNAL:
 					AddRow(null, Caption(47), cMain.Journal.StartDT, null, delegate(string s) { cMain.Journal.StartDT = Common.DateTimeParse(s); });
@@ -665,7 +701,46 @@ namespace AdminTools
 						int I = i;
 						AddRow(cMain.Journal.Source[i].Checked, DevCaption(cMain.Journal.Source[i].CaptionID), "", delegate(bool c) { cMain.Journal.Source[I].Checked = c; }, null);
 					}
+					AddJournalResults();
 					break;
+			}
+		}
+
+		// Файл результатов страницы выбранного устройства, который пишет запрос (cMain.8, cMain.9)
+		private static string ResultFile(string Section, int ID)
+		{
+			return cMain.TMP_FOLDER + cGroup.ActiveModule.ModuleName + "\\" + cMain.CreateHashString(cMain.DeviceDesc.UniqueKey + Section + ID) + ".dss";
+		}
+
+		// Записи данных (FILE_DATA): время, канал, тариф и состояние, значение
+		private unsafe void AddDataResults()
+		{
+			if (!File.Exists(ResultFile("D", cMain.Data.ID)))
+				return;
+			byte[] b = File.ReadAllBytes(ResultFile("D", cMain.Data.ID));
+			fixed (byte* p = b)
+				for (int k = 0; k + sizeof(cSetting.FILE_DATA) <= b.Length; k += sizeof(cSetting.FILE_DATA))
+				{
+					cSetting.FILE_DATA r = *(cSetting.FILE_DATA*)(p + k);
+					AddRow(null, string.Format("{0:00}.{1:00}.{2:0000} {3:00}:{4:00}:{5:00}", r.DDay, r.DMonth, r.DYear, r.DHour, r.DMin, r.DSec) +
+						cConst.ACTION_PATH_SEPARATOR + DevCaption(Array.Find(cMain.Data.MC, m => m.ID == r.MCID).CaptionID) +
+						cConst.ACTION_PATH_SEPARATOR + DevCaption(Array.Find(cMain.Data.Tariff, t => t.ID == r.TariffID).CaptionID) +
+						cConst.ACTION_PATH_SEPARATOR + r.State, r.Value.ToString(), null, null);
+				}
+		}
+
+		// События журнала: источник, время, число значений, затем тип просмотра и текст каждого значения
+		private void AddJournalResults()
+		{
+			if (!File.Exists(ResultFile("J", cMain.Journal.ID)))
+				return;
+			string[] Lines = File.ReadAllLines(ResultFile("J", cMain.Journal.ID));
+			for (int i = 0; i + 2 < Lines.Length; i += 3 + 2 * int.Parse(Lines[i + 2]))
+			{
+				List<string> Values = new List<string>();
+				for (int v = 0; v < int.Parse(Lines[i + 2]); v++)
+					Values.Add(Lines[i + 4 + 2 * v]);
+				AddRow(null, Lines[i + 1], string.Join(cConst.ACTION_PATH_SEPARATOR, Values.ToArray()), null, null);
 			}
 		}
 

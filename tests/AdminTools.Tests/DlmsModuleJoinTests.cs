@@ -137,11 +137,16 @@ namespace AdminTools.Tests
 			CheckAll();
 			Execute(0, cConst.RequestType.GetInfoUSO);
 			Assert.Equal(new[] { "019019019019", "CE2085:1", "", "019019019019" }, Window.Values(f));
-			Execute(1, cConst.RequestType.Connect);
-			Select(1, cConst.ITEM_INFO_CAP);
+			// the second meter chosen in the device grid once: the requests after it, its page and
+			// the task page stay on it
+			f.dgvDevices.CurrentCell = f.dgvDevices.Rows[1].Cells[0];
+			Window.Request(f, cConst.RequestType.Connect);
+			f.SelectTreeNode(Window.Page(f.tvDevices.Nodes, "dlms_vers_v3", "CE208 SMP S7", cConst.ITEM_INFO_CAP, -1));
 			CheckAll();
-			Execute(1, cConst.RequestType.GetInfoUSO);
+			Window.Request(f, cConst.RequestType.GetInfoUSO);
 			Assert.Contains("020020020020", Window.Values(f));
+			Assert.Equal(1, f.dgvDevices.CurrentRow.Index);
+			Assert.Equal("CE208 SMP S7", f.txtDevType.Text);
 		}
 
 		[Fact]
@@ -179,8 +184,8 @@ namespace AdminTools.Tests
 		}
 
 
-		// The readings of a data page over a time range: the records the meter answered of the
-		// program's data file of the page (FILE_DATA records under TEMP)
+		// The readings of a data page over a time range: the values of the result rows the window
+		// shows (time / channel / tariff / state) that the meter answered (state 0)
 		private double[] Readings(int device, int itemID, string from, string to)
 		{
 			Select(device, cConst.ITEM_DATA_CAP, itemID);
@@ -188,12 +193,10 @@ namespace AdminTools.Tests
 			f.dgvResult.Rows[1].Cells[2].Value = to;
 			CheckAll();
 			Execute(device, cConst.RequestType.GetDataCalc);
-			string file = cMain.TMP_FOLDER + "dlms_vers_v3/" + cMain.CreateHashString(Device(device).UniqueKey + "D" + itemID) + ".dss";
-			byte[] b = File.ReadAllBytes(file.Replace('\\', '/'));
 			var values = new System.Collections.Generic.List<double>();
-			for (int k = 0; k < b.Length; k += System.Runtime.InteropServices.Marshal.SizeOf(typeof(cSetting.FILE_DATA)))
-				if (BitConverter.ToInt32(b, k + 24) == 0)
-					values.Add(BitConverter.ToDouble(b, k + 32));
+			foreach (DataGridViewRow r in f.dgvResult.Rows)
+				if (Convert.ToString(r.Cells[1].Value).EndsWith(cConst.ACTION_PATH_SEPARATOR + "0"))
+					values.Add(double.Parse(Convert.ToString(r.Cells[2].Value)));
 			return values.ToArray();
 		}
 
@@ -226,48 +229,19 @@ namespace AdminTools.Tests
 			f.dgvResult.Rows[0].Cells[2].Value = "01.12.2026 00:00:00";
 			f.dgvResult.Rows[1].Cells[2].Value = "14.12.2026 00:00:00";
 			CheckAll();
-			DateTime since = DateTime.Now.AddSeconds(-1);
 			Execute(0, cConst.RequestType.GetEvents);
-			// the second event with its working time (3600 s)
-			Assert.Contains("13.12.2026 09:00:00", Results(since));
-			Assert.Contains("1:00:00", Results(since));
-		}
-
-		// The storage module over a folder of the test's, the storage of the device of that row
-		private void UseStorage(int row)
-		{
-			cSetting.FillDllList(cGroup.STORAGE_TYPE);
-			cGroup.Network.Storage = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "filestorage", Setting = System.Text.Encoding.Unicode.GetBytes(Port.Folder + "/STORAGE"), AddSetting = new byte[0] } };
-			f.dgvDevices.Rows[row].Cells[8].Value = 0;
+			// the second event with its working time (3600 s), as the window shows it
+			int row = Array.FindIndex(Window.Names(f), n => n == "13.12.2026 09:00:00");
+			Assert.Contains("1:00:00", Window.Values(f)[row]);
 		}
 
 		[Fact]
 		public void TaskOfSessionAndClockRunsOnTheMeter()
 		{
-			// a task's results go to the device's storage
-			UseStorage(0);
+			Window.UseStorage(f, 0, Port.Folder);
 			f.FocusDevice(0, 0);
-			if (Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
-				Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
-			f.txtCaption.Text = "Опрос";
-			f.btnNewTask_Click(null, null);
-			f.txtCaption.Text = "Сеанс";
-			f.cbActionType.SelectedIndex = 0;
-			f.btnAddAction_Click(null, null);
-			f.txtCaption.Text = "Время";
-			f.cbActionType.SelectedIndex = 1;
-			f.btnAddAction_Click(null, null);
-			// what each action does: open the session, read the clock
-			for (int i = 0; i < 2; i++)
-			{
-				f.lbActions.SelectedIndex = i;
-				f.cbExecuteType.SelectedIndex = (int)cConst.eEXECUTE_ACTION.START;
-			}
-			f.btnSaveTask_Click(null, null);
-			f.btnLoadTasks_Click(null, null);
-			f.lbTasks.SelectedIndex = 0;
 			DateTime since = DateTime.Now.AddSeconds(-1);
-			f.btnExecuteTask_Click(null, null);
+			Window.SessionAndClockTask(f);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device(0).SessionState);
 			Assert.Contains("14.12.2026 12:00:00", Results(since));
 		}
@@ -304,7 +278,7 @@ namespace AdminTools.Tests
 		{
 			// a CE207 (meter 21 of the stand-in's file), with a storage
 			AddDevice(2, "CE207", 21, "33333333");
-			UseStorage(2);
+			Window.UseStorage(f, 2, Port.Folder);
 			Execute(2, cConst.RequestType.Connect);
 			// the voltage quality page: the matched voltage, the dip, overvoltage and interruption
 			// thresholds in percent of it
@@ -321,6 +295,17 @@ namespace AdminTools.Tests
 			Enter(1, "");
 			Execute(2, cConst.RequestType.GetConfigUSO);
 			Assert.Equal("85,0", Window.Values(f)[1]);
+			// the page's group and the section are no pages: selected, or the group collapsed over
+			// the selected page (Mono selects the group), they load nothing and clear the grid
+			TreeNode page = Window.Page(f.tvDevices.Nodes, "dlms_vers_v3", "CE207", cConst.ITEM_CONFIG_CAP, 30);
+			f.SelectTreeNode(Window.Page(f.tvDevices.Nodes, "dlms_vers_v3", "CE207", cConst.ITEM_CONFIG_CAP, -1));
+			Assert.Equal(0, f.dgvResult.Rows.Count);
+			((TabControl)f.tvDevices.Parent.Parent).SelectedTab = (TabPage)f.tvDevices.Parent;
+			f.tvDevices.SelectedNode = page;
+			Assert.Equal(4, f.dgvResult.Rows.Count);
+			page.Parent.Collapse();
+			Assert.Same(page.Parent, f.tvDevices.SelectedNode);
+			Assert.Equal(0, f.dgvResult.Rows.Count);
 		}
 	}
 }

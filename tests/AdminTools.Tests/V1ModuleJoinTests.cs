@@ -179,25 +179,14 @@ namespace AdminTools.Tests
 			Assert.Equal("55,000", Window.Values(f)[4]);
 		}
 
-		// The results the program keeps of the request: its files under TEMP written since start
-		private string Results(DateTime since)
-		{
-			string text = "";
-			foreach (string file in Directory.GetFiles(cMain.TMP_FOLDER.Replace('\\', '/'), "*", SearchOption.AllDirectories))
-				if (File.GetLastWriteTime(file) >= since)
-					text += File.ReadAllText(file, System.Text.Encoding.GetEncoding(28591));
-			return text;
-		}
-
 		[Fact]
 		public void CurrentEnergiesAreRead()
 		{
 			Execute(cConst.RequestType.Connect);
 			Select(cConst.ITEM_DATA_CAP, 8);
 			CheckAll();
-			DateTime since = DateTime.Now.AddSeconds(-1);
 			Execute(cConst.RequestType.GetDataCalc);
-			Assert.Contains(System.Text.Encoding.GetEncoding(28591).GetString(BitConverter.GetBytes(12345.67891)), Results(since));
+			Assert.Contains("12345,67891", Window.Values(f));
 		}
 
 		[Fact]
@@ -208,9 +197,27 @@ namespace AdminTools.Tests
 			f.dgvResult.Rows[0].Cells[2].Value = "01.12.2026 00:00:00";
 			f.dgvResult.Rows[1].Cells[2].Value = "10.12.2026 00:00:00";
 			CheckAll();
-			DateTime since = DateTime.Now.AddSeconds(-1);
 			Execute(cConst.RequestType.GetEvents);
-			Assert.Contains("05.12.2026 12:00:00", Results(since));
+			Assert.Contains("05.12.2026 12:00:00", Window.Names(f));
+		}
+
+		[Fact]
+		public void TaskOpensTheSessionWithTheDevicesPassword()
+		{
+			Window.UseStorage(f, 0, Port.Folder);
+			// the device's own session parameters (its password) for the task's session
+			f.dgvDevices.Rows[0].Cells[10].Value = true;
+			Window.SessionAndClockTask(f);
+			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
+			Assert.Equal((int)cConst.ExchangeState.Success, Device.ExchangeState);
+		}
+
+		[Fact]
+		public void CommChannelsKeptSettingIsShown()
+		{
+			// the network's rows as a start fills them
+			f.FillNetwork();
+			Assert.Equal("1|9600|8|0|0|0|", f.dgvTypes.Rows[1].Cells[3].Value);
 		}
 
 		[Fact]

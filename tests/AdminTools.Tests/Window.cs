@@ -59,13 +59,24 @@ namespace AdminTools.Tests
 
 		public static string[] Values(fMain f)
 		{
+			return Column(f, 2);
+		}
+
+		public static string[] Names(fMain f)
+		{
+			return Column(f, 1);
+		}
+
+		private static string[] Column(fMain f, int column)
+		{
 			string[] values = new string[f.dgvResult.Rows.Count];
 			for (int i = 0; i < values.Length; i++)
-				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[2].Value);
+				values[i] = Convert.ToString(f.dgvResult.Rows[i].Cells[column].Value);
 			return values;
 		}
 
-		// The title of the about dialog that ShowSetting opens, the dialog closed as it shows
+		// The title of the about dialog that the Настройка button opens for the focused device's
+		// module after the device grid; a dialog closed by its OK button (by the window where it has none)
 		public static string AboutTitle(fMain f, string formType)
 		{
 			string shown = null;
@@ -73,17 +84,55 @@ namespace AdminTools.Tests
 			timer.Tick += delegate
 			{
 				foreach (Form form in Application.OpenForms)
-					if (form.GetType().FullName == formType)
+					if (form != f)
 					{
-						shown = form.Text;
-						form.Close();
-						timer.Stop();
+						if (form.GetType().FullName == formType)
+							shown = form.Text;
+						if (form.AcceptButton != null)
+							form.AcceptButton.PerformClick();
+						else
+							form.Close();
 						return;
 					}
 			};
 			timer.Start();
-			Assert.Equal(cError.OK, cSetting.ShowSetting(cGroup.DEVICE_TYPE, cGroup.MAIN_DLL, IntPtr.Zero, f.Handle));
+			f.dgvDevices.Focus();
+			f.btnTypeSetting_Click(null, null);
+			timer.Stop();
 			return shown;
+		}
+
+		// The storage module over a folder, the storage of the device of that row: a task keeps its results there
+		public static void UseStorage(fMain f, int row, string folder)
+		{
+			cSetting.FillDllList(cGroup.STORAGE_TYPE);
+			cGroup.Network.Storage = new[] { new cGroup.TYPE_DESC { ID = 0, Description = "filestorage", Setting = System.Text.Encoding.Unicode.GetBytes(folder + "/STORAGE"), AddSetting = new byte[0] } };
+			f.dgvDevices.Rows[row].Cells[8].Value = 0;
+		}
+
+		// A task of the focused device's type made, saved and run from the task page: its actions
+		// open the session and read the clock
+		public static void SessionAndClockTask(fMain f)
+		{
+			if (System.IO.Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
+				System.IO.Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
+			f.txtCaption.Text = "Опрос";
+			f.btnNewTask_Click(null, null);
+			f.txtCaption.Text = "Сеанс";
+			f.cbActionType.SelectedIndex = 0;
+			f.btnAddAction_Click(null, null);
+			f.txtCaption.Text = "Время";
+			f.cbActionType.SelectedIndex = 1;
+			f.btnAddAction_Click(null, null);
+			for (int i = 0; i < 2; i++)
+			{
+				f.lbActions.SelectedIndex = i;
+				f.cbExecuteType.SelectedIndex = (int)cConst.eEXECUTE_ACTION.START;
+			}
+			f.btnSaveTask_Click(null, null);
+			f.btnLoadTasks_Click(null, null);
+			f.lbTasks.SelectedIndex = 0;
+			f.btnExecuteTask_Click(null, null);
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace ce308
 {
     /// <summary>
     /// The module's about dialog (ShowSetting): its description (caption 101, GetDllDescription)
-    /// and version.
+    /// and version, closed by its OK button.
     /// </summary>
     class AboutAtom : Form
     {
@@ -17,6 +17,12 @@ namespace ce308
             label.TextAlign = ContentAlignment.MiddleCenter;
             label.Text = Text + "\r\n" + typeof(AboutAtom).Assembly.GetName().Version;
             Controls.Add(label);
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.DialogResult = DialogResult.OK;
+            ok.Dock = DockStyle.Bottom;
+            Controls.Add(ok);
+            AcceptButton = CancelButton = ok;
         }
     }
 }

@@ -76,7 +76,7 @@ namespace AdminTools.Tests
 		}
 
 		// The title of the about dialog that the Настройка button opens for the focused device's
-		// module after the device grid; a dialog closed by its OK button (by the window where it has none)
+		// module after the device grid, the dialog closed by its OK button
 		public static string AboutTitle(fMain f, string formType)
 		{
 			string shown = null;
@@ -88,10 +88,7 @@ namespace AdminTools.Tests
 					{
 						if (form.GetType().FullName == formType)
 							shown = form.Text;
-						if (form.AcceptButton != null)
-							form.AcceptButton.PerformClick();
-						else
-							form.Close();
+						form.AcceptButton.PerformClick();
 						return;
 					}
 			};

@@ -4,7 +4,8 @@ using System.Windows.Forms;
 namespace ce308
 {
 	/// <summary>
-	/// The module's about dialog (ShowSetting): its description and version.
+	/// The module's about dialog (ShowSetting): its description and version, closed by its OK
+	/// button.
 	/// </summary>
 	public class About : ce308_TELTAVAN.MyForm
 	{
@@ -16,6 +17,12 @@ namespace ce308
 			label.TextAlign = ContentAlignment.MiddleCenter;
 			label.Text = Text + "\r\n" + typeof(About).Assembly.GetName().Version;
 			Controls.Add(label);
+			Button ok = new Button();
+			ok.Text = "OK";
+			ok.DialogResult = DialogResult.OK;
+			ok.Dock = DockStyle.Bottom;
+			Controls.Add(ok);
+			AcceptButton = CancelButton = ok;
 		}
 	}
 }

@@ -102,16 +102,7 @@ namespace AdminTools.Tests
 		{
 			fMain f = Open();
 			f.txtDevType.Text = "MainWindowTests";
-			if (Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
-				Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
-			f.txtCaption.Text = "Опрос";
-			f.btnNewTask_Click(null, null);
-			f.txtCaption.Text = "Сеанс";
-			f.cbActionType.SelectedIndex = 0;
-			f.btnAddAction_Click(null, null);
-			f.txtCaption.Text = "Время";
-			f.cbActionType.SelectedIndex = 1;
-			f.btnAddAction_Click(null, null);
+			Window.NewSessionAndClockTask(f);
 			f.btnSaveTask_Click(null, null);
 
 			f.btnLoadTasks_Click(null, null);

@@ -107,9 +107,9 @@ namespace AdminTools.Tests
 			f.dgvDevices.Rows[row].Cells[8].Value = 0;
 		}
 
-		// A task of the focused device's type made, saved and run from the task page: its actions
-		// open the session and read the clock
-		public static void SessionAndClockTask(fMain f)
+		// A new task "Опрос" of the task page's device type, the only one of it, with two actions:
+		// "Сеанс" (the session) and "Время" (the clock)
+		public static void NewSessionAndClockTask(fMain f)
 		{
 			if (System.IO.Directory.Exists(cMain.TASK_FOLDER + f.txtDevType.Text))
 				System.IO.Directory.Delete(cMain.TASK_FOLDER + f.txtDevType.Text, true);
@@ -121,6 +121,13 @@ namespace AdminTools.Tests
 			f.txtCaption.Text = "Время";
 			f.cbActionType.SelectedIndex = 1;
 			f.btnAddAction_Click(null, null);
+		}
+
+		// A task of the focused device's type made, saved and run from the task page: its actions
+		// open the session and read the clock
+		public static void SessionAndClockTask(fMain f)
+		{
+			NewSessionAndClockTask(f);
 			for (int i = 0; i < 2; i++)
 			{
 				f.lbActions.SelectedIndex = i;

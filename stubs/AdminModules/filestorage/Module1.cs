@@ -314,6 +314,16 @@ namespace FileStorage
 			return Values(Action, Dev, "State", Value, Count);
 		}
 
+		// The data item's kept description (DATA_INFO: ID, value type, period type, period count)
+		// names current values
+		static bool IsCurrent(SortedDictionary<string, string> All, int DataID)
+		{
+			string Info;
+			if (!All.TryGetValue("DataInfo|" + Hex((IntPtr)(&DataID), 4), out Info))
+				return false;
+			return Convert.ToByte(Info.Substring(8, 2), 16) == 7 || Convert.ToByte(Info.Substring(10, 2), 16) == 6;
+		}
+
 		public static int ExecuteDataInfo(byte Action, STORAGE_DEVICE Dev, DATA_INFO* pDataInfo, uint Count)
 		{
 			return Record(Action, Dev, "DataInfo", (byte*)pDataInfo, sizeof(DATA_INFO), sizeof(DATA_INFO), 4, Count);
@@ -351,7 +361,12 @@ namespace FileStorage
 			for (uint I = 0; I < Count; I++)
 			{
 				REQ_DATA* D = pReqData + I;
-				string Key = "Data|" + D->DataID + "|" + D->MCID + "|" + D->TariffID + "|" + Hex((IntPtr)(&D->DT), (uint)sizeof(DATETIME));
+				// Current values (value type 7 or period type PER_ALL, as AdminTools reads its own
+				// cache of them) are one record per channel and tariff, kept with its time; the
+				// others are kept under the time of their period
+				bool Current = IsCurrent(All, D->DataID);
+				string DT = Hex((IntPtr)(&D->DT), (uint)sizeof(DATETIME));
+				string Key = "Data|" + D->DataID + "|" + D->MCID + "|" + D->TariffID + "|" + (Current ? "" : DT);
 				if (Action == READ)
 				{
 					if (All.ContainsKey(Key))
@@ -359,10 +374,12 @@ namespace FileStorage
 						string[] F = All[Key].Split(';');
 						D->State = int.Parse(F[0]);
 						D->Value = BitConverter.Int64BitsToDouble(long.Parse(F[1]));
+						if (Current)
+							FromHex(F[2], (IntPtr)(&D->DT), (uint)sizeof(DATETIME));
 					}
 				}
 				else
-					All[Key] = D->State + ";" + BitConverter.DoubleToInt64Bits(D->Value);
+					All[Key] = D->State + ";" + BitConverter.DoubleToInt64Bits(D->Value) + (Current ? ";" + DT : "");
 			}
 			if (Action != READ)
 				Save(Dev, All);

@@ -301,7 +301,7 @@ namespace AdminTools
 				Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
 		}
 
-		// Выбранное устройство сети: его модуль становится активным, запросы идут по нему
+		// Выбранное устройство сети: его модуль становится активным, запросы, открытая страница и задания идут по нему
 		private void dgvDevices_SelectionChanged(object sender, EventArgs e)
 		{
 			if (!Filling && !Disposing && dgvDevices.CurrentRow != null)
@@ -328,6 +328,8 @@ namespace AdminTools
 			cMain.DeviceDesc.ObjectName = cGroup.Network.Objects[ObjIdx].Caption;
 			cMain.DeviceDesc.DeviceName = d.Caption;
 			txtDevType.Text = d.VersionDesc;
+			TreeDeviceID = Version < 0 ? -1 : cSetting.DeviceDllList[Module].Device[Version].ID;
+			ShowSection();
 		}
 
 		public void btnAddObject_Click(object sender, EventArgs e)

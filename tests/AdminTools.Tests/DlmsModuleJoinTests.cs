@@ -245,6 +245,9 @@ namespace AdminTools.Tests
 			// the second event with its working time (3600 s), as the window shows it
 			int row = Array.FindIndex(Window.Names(f), n => n == "13.12.2026 09:00:00");
 			Assert.Contains("1:00:00", Window.Values(f)[row]);
+			// the other meter's row clicked on the Сеть tab: the page lists its events, none read
+			f.dgvDevices.CurrentCell = f.dgvDevices.Rows[1].Cells[0];
+			Assert.DoesNotContain("13.12.2026 09:00:00", Window.Names(f));
 		}
 
 		[Fact]

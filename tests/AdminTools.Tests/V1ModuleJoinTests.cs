@@ -255,6 +255,11 @@ namespace AdminTools.Tests
 			Window.SessionAndClockTask(f);
 			Assert.Equal((int)cConst.SessionStates.OpenedConn, Device.SessionState);
 			Assert.Equal((int)cConst.ExchangeState.Success, Device.ExchangeState);
+			// an information action of the focused device's type, no tree node clicked
+			f.txtCaption.Text = "Информация";
+			f.cbActionType.SelectedIndex = 2;
+			f.btnAddAction_Click(null, null);
+			Assert.Equal(3, f.lbActions.Items.Count);
 		}
 
 		[Fact]

@@ -65,7 +65,7 @@ namespace dlms_vers_v3
             StateGroup item = new StateGroup(groupCaptionId);
             item.AddValue(6002);
             item.OnGetGroupValue += new StateGroup.GetGroupValueExecute(GetPeredEventExecute);
-            StateParametr sparam_1 = new StateParametr(groupCaptionId, valueId);
+            StateParametr sparam_1 = new StateParametr(valueId, -1);
             sparam_1.AddViewer(0);
             item.AddParametr(sparam_1);
             return item;

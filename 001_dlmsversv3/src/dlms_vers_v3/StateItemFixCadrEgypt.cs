@@ -40,8 +40,8 @@ namespace dlms_vers_v3
     }
 
     /// <summary>
-    /// 208 variant: a date/time field plus 13 value fields, while CreatObises208 defines only 11
-    /// objects after the clock.
+    /// 208 variant: a date/time field plus 10 value fields, matching the 10 objects that
+    /// CreatObises208 defines after the clock.
     /// </summary>
     public static unsafe StateItem GetItem208(int idItem, int captID, bool visible)
     {
@@ -59,8 +59,8 @@ namespace dlms_vers_v3
       fixcadrGroup.AddParametr(paramDateTime);
 
 
-      // Parameter ids 20600..20612.
-      for (int i = 0; i <13; i++)
+      // Parameter ids 20600..20609.
+      for (int i = 0; i < 10; i++)
       {
         StateParametr param = new StateParametr(20600 + i, 0);
         param.AddViewer(0);  

@@ -104,14 +104,15 @@ namespace CosemConst
                 if (File.Exists(fileName))
                 {
                     XmlSerializer xmlSerializer = new XmlSerializer(this.GetType());
-                    FileStream sr = new FileStream(fileName, FileMode.Open);
-                    MetersDlmsSettingsList settings = (MetersDlmsSettingsList)xmlSerializer.Deserialize(sr);
-                    if (settings != null)
+                    using (FileStream sr = new FileStream(fileName, FileMode.Open))
                     {
-                        List<MetersDlmsSetting> _settings = settings.SList;
-                        _list = _settings;
+                        MetersDlmsSettingsList settings = (MetersDlmsSettingsList)xmlSerializer.Deserialize(sr);
+                        if (settings != null)
+                        {
+                            List<MetersDlmsSetting> _settings = settings.SList;
+                            _list = _settings;
+                        }
                     }
-                    sr.Close();
                 }
             }
             catch (Exception)

@@ -464,9 +464,8 @@ namespace dlms_vers_v3 {
             Zaltetra.Config.z s_6 = new Zaltetra.Config.z();
             s_6.AddItem(20958, 1);
             s_6.AddItem(20959, 1);
-            // Caption 20959 is added twice, so this list has no entry for 20960, unlike the list
-            // in GetItem.
-            s_6.AddItem(20959, 1);
+            // Captions 20958..20960, the same as the list in GetItem.
+            s_6.AddItem(20960, 1);
             int at5 = a.AddViewer(s_6);
             HeadGroup_5 = new Zaltetra.State.StateGroup(22595);
             HeadGroup_5.AddValue(6002);

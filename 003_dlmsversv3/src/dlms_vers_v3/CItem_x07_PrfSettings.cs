@@ -275,7 +275,7 @@ namespace dlms_vers_v3
         {
             return new PrfObject[] { 
                 PrfObjects.ENERGY_P_PLUS, PrfObjects.ENERGY_P_MINUS, PrfObjects.ENERGY_Q_PLUS, PrfObjects.ENERGY_Q_MINUS, PrfObjects.ENERGY_S_PLUS, PrfObjects.ENERGY_S_MINUS, PrfObjects.FREQU_MIN, PrfObjects.FREQU_MID, PrfObjects.FREQU_MAX, PrfObjects.FREQU_MID_KV, 
-                PrfObjects.VOLTA_MIN_L1, PrfObjects.VOLTA_MID_L1, PrfObjects.VOLTA_MAX_L1, PrfObjects.VOLTA_MID_KV_L1, PrfObjects.VOLTA_MIN_N, PrfObjects.VOLTA_MIN_N, PrfObjects.VOLTA_MIN_N, PrfObjects.VOLTA_MID_KV_N, PrfObjects.CURRE_MIN_L1, PrfObjects.CURRE_MID_L1, 
+                PrfObjects.VOLTA_MIN_L1, PrfObjects.VOLTA_MID_L1, PrfObjects.VOLTA_MAX_L1, PrfObjects.VOLTA_MID_KV_L1, PrfObjects.VOLTA_MIN_N, PrfObjects.VOLTA_MID_N, PrfObjects.VOLTA_MAX_N, PrfObjects.VOLTA_MID_KV_N, PrfObjects.CURRE_MIN_L1, PrfObjects.CURRE_MID_L1, 
                 PrfObjects.CURRE_MAX_L1, PrfObjects.CURRE_MID_KV_L1, PrfObjects.CURRE_MIN_N, PrfObjects.CURRE_MID_N, PrfObjects.CURRE_MAX_N, PrfObjects.CURRE_MID_KV_N, PrfObjects.COS_MIN_L1, PrfObjects.COS_MID_L1, PrfObjects.COS_MAX_L1, PrfObjects.COS_MID_KV_L1, 
                 PrfObjects.COS_MIN_N, PrfObjects.COS_MID_N, PrfObjects.COS_MAX_N, PrfObjects.COS_MID_KV_N, PrfObjects.POWER_P_MIN_L1, PrfObjects.POWER_P_MID_L1, PrfObjects.POWER_P_MAX_L1, PrfObjects.POWER_P_MID_KV_L1, PrfObjects.POWER_P_MIN_N, PrfObjects.POWER_P_MID_N, 
                 PrfObjects.POWER_P_MAX_N, PrfObjects.POWER_P_MID_KV_N, PrfObjects.POWER_Q_MIN_L1, PrfObjects.POWER_Q_MID_L1, PrfObjects.POWER_Q_MAX_L1, PrfObjects.POWER_Q_MID_KV_L1, PrfObjects.POWER_Q_MIN_N, PrfObjects.POWER_Q_MID_N, PrfObjects.POWER_Q_MAX_N, PrfObjects.POWER_Q_MID_KV_N, 

@@ -213,7 +213,7 @@ using CosemConst;
 
                 // Group and parameter share id 10690; reads and writes go to "0.0.96.1.10.255" and
                 // run BeforeWriteIdpas first.
-                p = new ConfigParametr(10690, ParameterAccessType.ReadOrWrite, -1, "0.0.96.1.10.255");
+                p = new ConfigParametr(10690, ParameterAccessType.ReadWrite, -1, "0.0.96.1.10.255");
                 p.OnRead += IC1StringParametr.ReadValue;
                 p.OnWrite += WriteUserPointValue;
                 p.OnBeforeExecute += CCommsParametr.BeforeWriteIdpas;

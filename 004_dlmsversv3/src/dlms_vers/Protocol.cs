@@ -146,11 +146,12 @@ namespace dlms_vers
                 string retVal = value.Display(true);
 
                 // A value with fewer than six dot- or comma-separated parts is not a full version,
-                // so 0.0.96.1.8.255 is read and shown instead.
+                // so 0.0.96.1.8.255 is read and shown instead when it holds data.
                 if (retVal.Split('.', ',').Length < 6)
                 {
                     dlms_un = dlms_GetDataWithoutErrOnNullData(Session, "0.0.96.1.8.255", 1, 2);
-                    value = new VARVALUE_CS(dlms_un->VarValue);
+                    if (dlms_un != null)
+                        value = new VARVALUE_CS(dlms_un->VarValue);
                 }
                 return new CSSD(value.Display(true));
             }
@@ -218,7 +219,8 @@ namespace dlms_vers
                 if (retVal.Split('.', ',').Length < 6)
                 {
                     dlms_un = dlms_GetDataWithoutErrOnNullData(Session, "0.0.96.1.8.255", 1, 2);
-                    value = new VARVALUE_CS(dlms_un->VarValue);
+                    if (dlms_un != null)
+                        value = new VARVALUE_CS(dlms_un->VarValue);
                 }
                 return new CSSD(value.Display(true));
             }
@@ -325,7 +327,8 @@ namespace dlms_vers
                 if (retVal.Split('.').Length < 6)
                 {
                     dlms_un = dlms_GetDataWithoutErrOnNullData(Session, "0.0.96.1.8.255", 1, 2);
-                    value = new VARVALUE_CS(dlms_un->VarValue);
+                    if (dlms_un != null)
+                        value = new VARVALUE_CS(dlms_un->VarValue);
                 }
                 return new CSSD(value.Display(true));
             }

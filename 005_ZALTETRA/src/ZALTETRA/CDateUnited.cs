@@ -140,7 +140,7 @@ namespace Zaltetra
 			GC.SuppressFinalize(this);
 		}
 
-		private Dictionary<string, IntPtr> cValueList;
+		private Dictionary<string, IntPtr> cValueList = new Dictionary<string, IntPtr>();
 
 		private int count;
 	}

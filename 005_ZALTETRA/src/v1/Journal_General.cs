@@ -126,6 +126,7 @@ namespace v1
             if (A_0)
             {
                 Marshal.FreeHGlobal((IntPtr)this.param);
+                this.param = null;
             }
         }
 

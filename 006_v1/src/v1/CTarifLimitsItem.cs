@@ -347,12 +347,14 @@ namespace v1
                                 kindNumb = "1";
                             else
                                 kindNumb = "0";
-                            // Requests the remaining entries, 16 - ReadCount of them starting at
-                            // ReadCount + 1. For example, with ReadCount 5 this requests 11
-                            // entries from the sixth onward.
+                            // The failed entry is stored empty and skipped, then the entries after
+                            // it are requested, 16 - ReadCount of them starting at ReadCount + 1.
+                            if (ReadCount >= 16)
+                                return;
+                            Limits[ReadCount++] = new LimTarifValue();
                             dll.ReadGroup(Session, string.Format("LENTR({0},{1},{2})", kindNumb, ReadCount + 1, 16 - ReadCount));
                             ReadLimits(Session, tarifNumb);
-                            continue;
+                            return;
                         }
                         // Caps writes at 16, so a long reply cannot overflow Limits.
                         if (ReadCount < 16)

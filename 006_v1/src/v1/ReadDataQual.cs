@@ -265,12 +265,14 @@ namespace v1
 				do
 				{
 					// The length check runs before appending, so the combined string can pass 120
-					// by the length of one entry; once it reaches 120, every later entry is
-					// skipped silently and never reaches ReadGroup here.
-					if (str.Length < 120)
+					// by the length of one entry; once it reaches 120, it is sent to ReadGroup
+					// and later entries start a new combined string.
+					if (str.Length >= 120 && this.readParams[num].Length > 0)
 					{
-						str = string.Concat(str, this.readParams[num]);
+						ce308.Prot.dll.ReadGroup(Session, str);
+						str = "";
 					}
+					str = string.Concat(str, this.readParams[num]);
 					num++;
 				}
 				while (num < this.readParams.Count);

@@ -151,7 +151,7 @@ namespace v3
 
                 default:
                     yearFromBreaks = yearFromBreaks.AddMonths(-1);
-                    dt = new DateTime(yearFromBreaks.Year, yearFromBreaks.Month, day, 0, 0, 0);
+                    dt = new DateTime(yearFromBreaks.Year, yearFromBreaks.Month, Math.Min(day, DateTime.DaysInMonth(yearFromBreaks.Year, yearFromBreaks.Month)), 0, 0, 0);
                     break;
             }
             string des = string.Format("{0} {1} {2} {3}", Tools.GetCaption(20026), dt.ToString("dd.MM.yyyy HH:mm"),

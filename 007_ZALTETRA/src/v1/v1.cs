@@ -277,7 +277,7 @@ namespace v1
 
             ConfigParametr Parametr2;
             Parametr2 = new ConfigParametr(1005, 1, -1, "04.00.03.F4");
-            pParam.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CWriteStringParametr.BeforeWrite);
+            Parametr2.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CWriteStringParametr.BeforeWrite);
             Parametr2.OnRead += new ConfigParametr.ExecuteValueHandler(CWriteStringParametr.ReadValue);
             Parametr2.OnWrite += new ConfigParametr.ExecuteValueHandler(CWriteStringParametr.WriteValue);
             Parametr2.AddEditor(eMAK_PSW_ID);

@@ -73,14 +73,14 @@ namespace ModemTools
             return ((field & BitPosMask[bitPosition]) > 0) ? (byte)1 : (byte)0;
         }
 
-        static public byte BitSet(UInt16 field, int bitPosition)
+        static public UInt16 BitSet(UInt16 field, int bitPosition)
         {
-            return (byte)(field | BitPosMask[bitPosition]);
+            return (UInt16)(field | BitPosMask[bitPosition]);
         }
 
-        static public byte BitReset(UInt16 field, int bitPosition)
+        static public UInt16 BitReset(UInt16 field, int bitPosition)
         {
-            return (byte)(field & (~BitPosMask[bitPosition]));
+            return (UInt16)(field & (~BitPosMask[bitPosition]));
         }
 
         static public void BitSetVal(ref UInt16 field, byte val, int bitPosition)

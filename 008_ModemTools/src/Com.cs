@@ -115,12 +115,13 @@ namespace ModemTools
                         // With no handshake, RTS is held asserted by hand. With RequestToSend the
                         // driver owns RTS and setting RtsEnable then throws, so RtsEnable is
                         // cleared before Handshake is set.
-                        sp.RtsEnable = true;
                         sp.Handshake = Handshake.None;
+                        sp.RtsEnable = true;
                         break;
                     }
                 case (byte)HAND_SHAKE.CTS_HAND_SHAKE:
                     {
+                        sp.Handshake = Handshake.None;
                         sp.RtsEnable = false;
                         sp.Handshake = Handshake.RequestToSend;
                         break;

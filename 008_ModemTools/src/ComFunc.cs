@@ -586,6 +586,7 @@ namespace ModemTools
             this.DataType = dataType;
             this.Caption = cap;            
             if (toolTip == "") this.ToolTip = cap;
+            else this.ToolTip = toolTip;
             this.Tag = tag;
             this.ClearableFl = clearableFl;            
         }

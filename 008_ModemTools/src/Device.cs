@@ -567,7 +567,7 @@ namespace ModemTools
                         dataReadAllFlCounter = 0;
                         DeviceAns ans = CommonCmdParcer(ref startIndex, ref endIndex,
                                                         ref ansData, ref ansLen);
-                        if (ans == DeviceAns.ERR)
+                        if ((ans == DeviceAns.ERR) || (ans == DeviceAns.NO_ANS))
                         {
                             return ans;
                         }
@@ -1581,7 +1581,7 @@ namespace ModemTools
                         case 1:
                             ModulePars.NetId = new string(ansData, begin, i - begin);  
                             break;
-                        case 3:
+                        case 2:
                             ModulePars.Addr = new string(ansData, begin, i - begin);
                             break;
                     }
@@ -1885,6 +1885,7 @@ namespace ModemTools
                 case "Нет ответа от конечного устройства":
                 case "Некорректный ответ устройства":
                 case "Поступили некорректные данные при обмене с удалённым устройством.":
+                case "Поступили некорректные данные при тестировании связи с узлом":
                     {
                         ucNetTable.ServiceCE831obj.SetCommunicationTestResult(moduleId, ex.Message);
                         return true;

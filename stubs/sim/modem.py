@@ -172,7 +172,7 @@ class Modem:
         return self.p["version"] + "\r\nID " + self.p["id"] + "\r\n"
 
     def cmd_RD(self):
-        return "PARA " + " ".join(self.p[k] for k in ("freq", "netid", "datarate", "id", "rate")) + "\r\n"
+        return "PARA " + " ".join(self.p[k] for k in ("freq", "netid", "id", "datarate", "rate")) + "\r\n"
 
     # the node table
     def cmd_RDNODE(self, start=None, count=None):

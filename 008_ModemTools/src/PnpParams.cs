@@ -141,8 +141,10 @@ namespace ModemTools
 
 		private void ChangePriority(bool upFlag)
 		{
-			// With no row selected SelectedIndex is -1, and the Up branch would then index row -2.
+			// With no row selected SelectedIndex is -1, and there is nothing to move.
 			int clickedPos = ChListBoxControl_Protocols.SelectedIndex;
+			if (clickedPos < 0)
+				return;
 			int setPos;
 			if (upFlag)// Вверх
 			{

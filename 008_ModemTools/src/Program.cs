@@ -190,13 +190,15 @@ namespace ModemTools
         }
 
         /// <summary>
-        /// Resets only the port settings and the extra timeout. PnpExecutePars, NodesInPack and
-        /// TestBytesN keep whatever values they already hold.
+        /// Resets the port settings, the extra timeout, NodesInPack and TestBytesN. PnpExecutePars
+        /// keeps whatever values it already holds.
         /// </summary>
         public void SetDefSettings()
         {
             Com.SetPortDefSettings(ref ComSettings);
             WaitAnswerAddTimeOut = WaitAnswerAddTimeOut_Def;
+            NodesInPack = NodesInPackDefVal;
+            TestBytesN = TestBytesNDefVal;
         }
 
         /// <summary>
@@ -337,8 +339,8 @@ namespace ModemTools
                 // below.
                 RC_Key.Close();
 
-                // On failure only the port settings and timeout are reset. Other values already
-                // read from the registry stay in Set.
+                // On failure the port settings, timeout, NodesInPack and TestBytesN are reset.
+                // Other values already read from the registry stay in Set.
                 if (!Set.CheckSettings())
                 {
                     Set.SetDefSettings();

@@ -502,8 +502,9 @@ namespace ModemTools
         /// </summary>
         public void DeleteNodeFormDataTableNet(int meterModemId, bool resetDbFl)
         {
-            // If no row has this id, i is -1 and the indexing below throws.
+            // If no row has this id, i is -1 and nothing is done.
             int i = GetNodeTableIndexByMeterModemId(meterModemId);
+            if (i < 0) {return;}
 
             //пустые
             if (RowIsEmpty(i, "InDeviceFl") && RowIsEmpty(i, "InFileFl"))

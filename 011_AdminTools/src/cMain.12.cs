@@ -131,7 +131,7 @@ namespace AdminTools
                         j = int.Parse(sr.ReadLine());
                         k = int.Parse(sr.ReadLine());
 
-                        if (j == tmpData.MCCount && k == tmpData.TariffCount)
+                        if (n == tmpData.APCount && j == tmpData.MCCount && k == tmpData.TariffCount)
                         {
                             for (i = 0; i < tmpData.APCount; i++)
                             {

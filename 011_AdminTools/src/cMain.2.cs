@@ -997,7 +997,11 @@ namespace AdminTools
                             // In MasterWork mode this error text triggers one extra call with
                             // request type 2 on the same device before the error dialog.
                             if (MasterWork && ResultDesc == "Не открыт сеанс связи")
+                            {
                                 ExecuteDeviceRequest(2, Session, ObjIdx, DevIdx, LastDevice, ShowError);
+                                if (RequestType != (int)cConst.RequestType.Cancel)
+                                    RequestType = ReqType;
+                            }
 
                             // Answering No in the dialog cancels the remaining devices.
                             if (ShowError && MasterWorkShowErrors && ShowExchangeErrorDlg(ResultDesc, !LastDevice) == DialogResult.No)

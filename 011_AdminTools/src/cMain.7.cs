@@ -98,7 +98,7 @@ namespace AdminTools
                     }
                     fixed (cSetting.STORAGE_TARIFF_DESC* pSTOR_TARIFF_DESC = STOR_TARIFF_DESC)
                     {
-                        ExecuteRes = cSetting.StorageSaveTariffInfo(STORAGE_Device, pSTOR_TARIFF_DESC, (uint)cMain.Data.TariffCount);
+                        ExecuteRes = cSetting.StorageSaveTariffInfo(STORAGE_Device, pSTOR_TARIFF_DESC, (uint)tmpData.TariffCount);
                     }
                 }
 

@@ -110,10 +110,10 @@ namespace AdminTools
                     return err;
                 }
                 else if (
-                            ((86400 % tmpData.PeriodCount) > 0) && (tmpPeriodType == (int)cConst.PERIOD_SECOND_INDEX) ||
-                            ((1440 % tmpData.PeriodCount) > 0) && (tmpPeriodType == (int)cConst.PERIOD_MIN_INDEX) ||
-                            ((24 % tmpData.PeriodCount) > 0) && (tmpPeriodType == (int)cConst.PERIOD_HOUR_INDEX) ||
-                            ((12 % tmpData.PeriodCount) > 0) && (tmpPeriodType == (int)cConst.PERIOD_MONTH_INDEX)
+                            (tmpPeriodType == (int)cConst.PERIOD_SECOND_INDEX) && ((86400 % tmpData.PeriodCount) > 0) ||
+                            (tmpPeriodType == (int)cConst.PERIOD_MIN_INDEX) && ((1440 % tmpData.PeriodCount) > 0) ||
+                            (tmpPeriodType == (int)cConst.PERIOD_HOUR_INDEX) && ((24 % tmpData.PeriodCount) > 0) ||
+                            (tmpPeriodType == (int)cConst.PERIOD_MONTH_INDEX) && ((12 % tmpData.PeriodCount) > 0)
 
                         )
                 {

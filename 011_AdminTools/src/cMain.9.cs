@@ -288,9 +288,12 @@ namespace AdminTools
 													values[EventValueID].VType = values1[EventValueID].VType;
 													values[EventValueID].VSize = values1[EventValueID].VSize;
 													values[EventValueID].VBuffer = values1[EventValueID].VBuffer;
-													fixed (cSetting.EVENT_VALUE* p_value = &(values[EventValueID]))
+													if(res==0)
 													{
-														res=cSetting.StorageExecuteJournalEvents(StorageDevice, Journal.ID, values1[EventValueID].SourceID, values1[EventValueID].EventDT, p_value, false);
+														fixed (cSetting.EVENT_VALUE* p_value = &(values[EventValueID]))
+														{
+															res=cSetting.StorageExecuteJournalEvents(StorageDevice, Journal.ID, values1[EventValueID].SourceID, values1[EventValueID].EventDT, p_value, false);
+														}
 													}
 													// The previous record's buffer is released once it
 													// has been sent, before the slot is reused.
@@ -309,9 +312,9 @@ namespace AdminTools
 												// text is converted into a buffer.
 												TMPStream.ReadLine();
 												tmp = WriteJournalValueToBuffer(Action, EventValueID, TMPStream.ReadLine());
-												// This stores the loop index of the source, not
-												// Journal.Source[...].ID.
-												values1[EventValueID].SourceID=EventSourceID;
+												// This stores Journal.Source[...].ID, not the loop
+												// index of the source.
+												values1[EventValueID].SourceID=Journal.Source[EventSourceID].ID;
 												values1[EventValueID].ValueID=EventValueID;
 												values1[EventValueID].VType = tmp.VType;
 												values1[EventValueID].VSize = (uint)tmp.VSize;
@@ -356,9 +359,12 @@ namespace AdminTools
 									values[EventValueID].VType = values1[EventValueID].VType;
 									values[EventValueID].VSize = values1[EventValueID].VSize;
 									values[EventValueID].VBuffer = values1[EventValueID].VBuffer;
-									fixed (cSetting.EVENT_VALUE* p_value = &(values[EventValueID]))
+									if(res==0)
 									{
-										res=cSetting.StorageExecuteJournalEvents(StorageDevice, Journal.ID, values1[EventValueID].SourceID, values1[EventValueID].EventDT, p_value, flag);
+										fixed (cSetting.EVENT_VALUE* p_value = &(values[EventValueID]))
+										{
+											res=cSetting.StorageExecuteJournalEvents(StorageDevice, Journal.ID, values1[EventValueID].SourceID, values1[EventValueID].EventDT, p_value, flag);
+										}
 									}
 									Marshal.FreeBSTR(values[EventValueID].VBuffer);
 								}

@@ -454,6 +454,7 @@ namespace AdminTools
                     break;
                 case cConst.PER_DAY:
                     Start = Start.AddMilliseconds(-Start.Millisecond);
+                    Start = Start.AddSeconds(-Start.Second);
                     Start = Start.AddMinutes(-Start.Minute);
                     Start = Start.AddHours(-Start.Hour);
                     DataCount = (int)((Finish.ToOADate() - Start.ToOADate()) / PeriodCount);

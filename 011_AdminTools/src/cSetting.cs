@@ -795,6 +795,8 @@ namespace AdminTools
 					// Each path buffer is a fresh BSTR sized by MAX_STRING and freed at the bottom
 					// of the loop whether GetDllDesc succeeded or not.
 					RDesc.pDllPath = Marshal.StringToBSTR(ModulePath);
+					if (DllType == cGroup.DEVICE_TYPE)
+						DeviceDllList[I].Device = new TREE_DEVICE_DESC[0];
 					Error = GetDllDesc(DllType, I, &RDesc);
 						
 					// On failure the entry stays default: Visible false and null strings, which
@@ -948,7 +950,7 @@ namespace AdminTools
                                     // GetDeviceDescription.
                                     DeviceDllList[I].Device = new TREE_DEVICE_DESC[M];
 									for (J = 0; J < DeviceDllList[I].Device.Length; J++) {
-                                        DeviceDllList[I].Device[J].Visible = true;
+                                        DeviceDllList[I].Device[J].Visible = false;
                                         DeviceDllList[I].Device[J].Caption = "";
                                         DeviceDllList[I].Device[J].ID = -1;
                                         DeviceDllList[I].Device[J].Desc = "";

@@ -106,7 +106,7 @@ namespace AdminTools
                         else
                         {
                             // If this line is not a byte, it is taken to be the caption of the
-                            // first session action. It is kept in extraLine so it can be used
+                            // first action that follows. It is kept in extraLine so it can be used
                             // there instead of being lost.
                             extraLine = reader.ReadLine();
                             if (!byte.TryParse(extraLine, out ActiveTask.Desc.ShowMessages))
@@ -216,7 +216,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.DT.Length)
                                 {
-                                    ActiveTask.Actions.DT[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.DT[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.DT[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.DT[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.DT[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -230,7 +230,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Info.Length)
                                 {
-                                    ActiveTask.Actions.Info[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.Info[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.Info[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.Info[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.Info[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -261,7 +261,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Command.Length)
                                 {
-                                    ActiveTask.Actions.Command[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.Command[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.Command[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.Command[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.Command[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -311,7 +311,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Config.Length)
                                 {
-                                    ActiveTask.Actions.Config[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.Config[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.Config[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.Config[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.Config[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -397,7 +397,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.State.Length)
                                 {
-                                    ActiveTask.Actions.State[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.State[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.State[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.State[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.State[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -436,7 +436,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Data.Length)
                                 {
-                                    ActiveTask.Actions.Data[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.Data[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.Data[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.Data[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.Data[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -491,7 +491,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Journal.Length)
                                 {
-                                    ActiveTask.Actions.Journal[i].ActionDesc.Caption = reader.ReadLine();
+                                    ActiveTask.Actions.Journal[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     ActiveTask.Actions.Journal[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
                                     ActiveTask.Actions.Journal[i].ActionDesc.Path = reader.ReadLine();
                                     ActiveTask.Actions.Journal[i].ActionDesc.ExecuteType = byte.Parse(reader.ReadLine());
@@ -530,6 +530,16 @@ namespace AdminTools
                 }
             }
             return result;
+        }
+
+        private static string ReadActionCaption(System.IO.StreamReader reader, ref bool extraLineIsCaption, string extraLine)
+        {
+            if (extraLineIsCaption)
+            {
+                extraLineIsCaption = false;
+                return extraLine;
+            }
+            return reader.ReadLine();
         }
     }
 }

@@ -608,17 +608,17 @@ namespace AdminTools
 
                                                 // Установить -> Запросить
                                                 case 4:
-                                                   if (cMain.CheckConfiguration(cConst.CFG_USER, 1, i, cConst.CFG_GET))
-                                                      Ret = cMain.ExecuteDeviceRequest(13, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
+                                                   if (cMain.CheckConfiguration(cConst.CFG_SET, 1, i, cConst.CFG_GET))
+                                                      Ret = cMain.ExecuteDeviceRequest(cConst.REQ_SET_CFGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
                                                    else
                                                       Ret = cConst.CHECK_ERROR;
 
-                                                   // This branch runs the set second, and only if the
-                                                   // first request succeeded.
+                                                   // This branch runs the request second, and only if
+                                                   // the set succeeded.
                                                    if (Ret == 0 && cMain.RequestType != 0)
                                                    {
-                                                      if (cMain.CheckConfiguration(cConst.CFG_SET, 1, i, cConst.CFG_GET))
-                                                         Ret = cMain.ExecuteDeviceRequest(cConst.REQ_SET_CFGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
+                                                      if (cMain.CheckConfiguration(cConst.CFG_USER, 1, i, cConst.CFG_GET))
+                                                         Ret = cMain.ExecuteDeviceRequest(13, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
                                                       else
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
@@ -726,6 +726,14 @@ namespace AdminTools
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_SETTING, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
                                                       else
                                                          Ret = cConst.CHECK_ERROR;                                                      
+                                                   }
+
+                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   {
+                                                      if (cMain.CheckDataSetting(cConst.CFG_SET, i, cConst.CFG_GET) && cMain.CheckData(cConst.CFG_SET, i, cConst.CFG_GET))
+                                                         Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS_AND_SETTINGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
+                                                      else
+                                                         Ret = cConst.CHECK_ERROR;
                                                    }
                                                    break;
                                                 default:

@@ -23,7 +23,7 @@ namespace AdminTools
             this.lbCaption.Text = cConst.EXCHANGE_PROCESS_CAP;
             this.btnStop.Text = cConst.STOP_CAP;
             ucProgress.AllProgressMax = MaxAllProgress;
-            ucProgress.AllProgressValue = 0;
+            ucProgress.AllProgressValue = CurrAllProgress;
             ucProgress.DevProgressMax = MaxDevProgress;
             ucProgress.DevProgressValue = CurrDevProgress;
             this.StopFl = false;

@@ -45,6 +45,10 @@ namespace DlmsModule.Tests
 			Assert.Equal(2083, skop.V2);
 			Assert.Equal(6, skop.V4);
 			Assert.Equal(1234.56, Prot.dll.dlms_ReaIC3WithScale(session, "1.0.1.8.0.255"), 6);
+
+			// a short version and no 0.0.96.1.8.255: the short version is the scope
+			meter.Set("0.0.96.1.6.255", 1, 2, "oct \"2.1\"");
+			Assert.Equal("2,1,0,0,0", Prot.dll.GetSkop(session).ToString());
 		}
 
 		[Fact]

@@ -237,6 +237,9 @@ namespace Tests
 
 			Assert.Equal(new[] { "000000000012", "00000000AB56", "000000000078" },
 				Field<RichTextBox>(p, "RTB_Path").Lines.Select(l => l.Trim()).Where(l => l != ""));
+
+			Field<TextBox>(p, "TB_PathAddr").Text = "000000000090";
+			Assert.Contains(Main.ErFarModuleNotAns, Click(p, "B_Path"));
 		}
 
 		[Fact]

@@ -161,6 +161,9 @@ namespace Tests
 			DevExpress.XtraEditors.CheckedListBoxControl list = Field<DevExpress.XtraEditors.CheckedListBoxControl>(dlg, "ChListBoxControl_Protocols");
 			Assert.Equal((int)PNP_METERS_PROTOCOLS.MAK, Convert.ToInt32(list.Items[1].Value));
 			list.SetItemChecked(1, true);
+			// with no row selected there is nothing to move
+			list.SelectedIndex = -1;
+			Field<Button>(dlg, "B_PriorityUp").PerformClick();
 			list.SelectedIndex = 1;
 			Field<Button>(dlg, "B_PriorityUp").PerformClick();
 			Field<CheckBox>(dlg, "ChEdit_MeterAddr").Checked = false;

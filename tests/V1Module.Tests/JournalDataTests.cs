@@ -173,6 +173,9 @@ namespace V1Module.Tests
 			Assert.Equal(new[] { "04.03.2021 00:00:00|04.03.2021 00:00:00.000 - 04.03.2021 01:00:00.250|1.000|2.000|3.000|4.000|5.00" },
 				Events(527, 0, D(3, 1), D(3, 6)));
 			Assert.Equal(new[] { "01.03.2021 00:00:00|2|C20026 15.02.2021 00:00 C20027 15.03.2021 00:00|3" }, Events(530, 0, D(2, 1), D(3, 6)));
+			// a billing day past the end of the month before: that month's last day
+			Meter.Table["LLQ09(1,50)"] = "(3," + T(D(3, 1)) + ",E10,2,31.03.21)";
+			Assert.Equal(new[] { "01.03.2021 00:00:00|2|C20026 28.02.2021 00:00 C20027 28.03.2021 00:00|3" }, Events(530, 0, D(2, 1), D(3, 6)));
 			Assert.Empty(Events(527, 0, D(3, 5), D(3, 6)));
 		}
 

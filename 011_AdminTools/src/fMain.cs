@@ -708,7 +708,7 @@ namespace AdminTools
 			}
 		}
 
-		// Файл результатов страницы выбранного устройства, который пишет запрос (cMain.8, cMain.9)
+		// Файл результатов страницы выбранного устройства, который пишет запрос (cMain.Data, cMain.Journal)
 		private static string ResultFile(string Section, int ID)
 		{
 			return cMain.TMP_FOLDER + cGroup.ActiveModule.ModuleName + "\\" + cMain.CreateHashString(cMain.DeviceDesc.UniqueKey + Section + ID) + ".dss";

@@ -54,7 +54,7 @@ namespace Zaltetra.Tests
 			meter.AddItem(journal);
 
 			CommandItem command = new CommandItem(5, 104, false);
-			command.AddValue(new CommandValue(1000, command.AddEditor(new o(1, 9, "F0"))));
+			command.AddValue(new CommandValue(1000, command.AddEditor(new IntegerEditor(1, 9, "F0"))));
 			meter.AddItem(command);
 
 			meter.Info.AddInfoItem(new InfoItem(1100));

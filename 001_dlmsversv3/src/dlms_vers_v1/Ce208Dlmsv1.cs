@@ -78,7 +78,7 @@ namespace dlms_vers_v1
             for (int i = 1; i <= 4; i++)
             {
                 CommandItem command3 = new CommandItem(i + 6, i + 6 + 3094, true);
-                ae anEditor = new ae();
+                ListEditor anEditor = new ListEditor();
                 anEditor.AddItem(3107, 0L);
                 anEditor.AddItem(3108, 1L);
                 RelayCommandValue value5 = new RelayCommandValue(3134, command3.AddEditor(anEditor), i);
@@ -89,7 +89,7 @@ namespace dlms_vers_v1
 
             // One editor instance is shared by all four button commands, unlike the relay loop
             // above, which creates one per command.
-            ae bEditor = new ae();
+            ListEditor bEditor = new ListEditor();
             bEditor.AddItem(3117, 0L);
             bEditor.AddItem(3118, 1L);
 

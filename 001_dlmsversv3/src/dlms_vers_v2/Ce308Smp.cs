@@ -58,7 +58,7 @@ namespace dlms_vers_v2
 
 			CommandItem command = new CommandItem(9, 0xC20, true);
 
-			ae editor = new ae();
+			ListEditor editor = new ListEditor();
 			editor.AddItem(8106, (long)0);
 			editor.AddItem(8105, (long)1);
 

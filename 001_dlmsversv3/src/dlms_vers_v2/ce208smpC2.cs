@@ -60,7 +60,7 @@ namespace dlms_vers_v2
             // Uses the same relay text ids and values as the v3 setup but a command-value class
             // specific to this variant.
             CommandItem item = new CommandItem(9, 0xc20, true);
-            ae editor = new ae();
+            ListEditor editor = new ListEditor();
             editor.AddItem(0x1FAA, 0L);
             editor.AddItem(0x1fa9, 1L);
             RelayLoadSMPCommandValue relayLoadSMPCommandValue1 = new RelayLoadSMPCommandValue(0x0c3e, item.AddEditor(editor));

@@ -31,7 +31,7 @@ namespace dlms_vers_v3
 
         int CreateTaverEditor()
         {
-            return base.AddEditor(new r(1, 60));
+            return base.AddEditor(new IntegerEditor(1, 60));
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace dlms_vers_v3
                 int zoneEditorID = this.CreateZoneEditor();
                 this.AddGroupMaxPower(zoneEditorID, editor_ID);
                 // Limit editor accepts integers from 0 to 255.
-                w limitEditor = new w(0L, 0xffL);
+                IntegerEditor limitEditor = new IntegerEditor(0L, 0xffL);
                 int limitEditorID = base.AddEditor(limitEditor);
                 ConfigGroup group = new ConfigGroup(0x5a4e);
                 group.AddValue(0x1772);
@@ -92,7 +92,7 @@ namespace dlms_vers_v3
 
         public int CreateDirectionEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x6d61, (long)0);
             ae.AddItem(0x6d62, (long)1);
             return base.AddEditor(ae);
@@ -105,7 +105,7 @@ namespace dlms_vers_v3
         /// </summary>
         public int CreateBillingDayEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x822, (long)0xfeL);
             for (int num = 0; num <= 0x1a; num++)
             {
@@ -117,13 +117,13 @@ namespace dlms_vers_v3
         public int CreateFCEditor()
         {
             // Editor accepts integers from 1 to 50000.
-            w ew = new w(1L, 0xc350L);
+            IntegerEditor ew = new IntegerEditor(1L, 0xc350L);
             return base.AddEditor(ew);
         }
 
         public int CreateZoneEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             // The order is reversed here: the first entry maps to 1 and the second to 0.
             ae.AddItem(0x112e, (long)1);
             ae.AddItem(0x112f, (long)0);
@@ -133,7 +133,7 @@ namespace dlms_vers_v3
         public int CreateLineResEditor()
         {
             // Editor accepts decimals from 0 to 10000, shown with three decimal places.
-            z z = new z(0.0, 10000.0, "F3");
+            FlagsEditor z = new FlagsEditor(0.0, 10000.0, "F3");
             return base.AddEditor(z);
         }
 
@@ -191,7 +191,7 @@ namespace dlms_vers_v3
                 index++;
             }
             while (index < 2);
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x2977, (long)0);
             ae.AddItem(0x2978, (long)1);
             int editor_id = base.AddEditor(ae);
@@ -294,7 +294,7 @@ namespace dlms_vers_v3
             group.AddValue(0x1772);
             base.AddGroup(group);
 
-            z editor = new z(0.0, 500.0, "F3");
+            FlagsEditor editor = new FlagsEditor(0.0, 500.0, "F3");
             int editorID = base.AddEditor(editor);
 
             // Empty OBIS with placeholder read handlers; the second parameter writes through the
@@ -317,7 +317,7 @@ namespace dlms_vers_v3
             ConfigGroup group = new ConfigGroup(0x5e3e);
             group.AddValue(0x1772);
             base.AddGroup(group);
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x5e3f, (long)0);
             ae.AddItem(0x5e40, (long)1);
             int editor_id = base.AddEditor(ae);
@@ -330,7 +330,7 @@ namespace dlms_vers_v3
 
         public int CreateСonnectionEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x171f, (long)0);
             ae.AddItem(0x1720, (long)1);
             return base.AddEditor(ae);
@@ -338,7 +338,7 @@ namespace dlms_vers_v3
 
         public int CreateBalansCtrlEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x1718, (long)0);
             ae.AddItem(0x1717, (long)1);
             return base.AddEditor(ae);
@@ -346,7 +346,7 @@ namespace dlms_vers_v3
 
         public int CreateBalansDirectionEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0xd74, (long)0);
             ae.AddItem(0xd75, (long)1);
             return base.AddEditor(ae);
@@ -354,7 +354,7 @@ namespace dlms_vers_v3
 
         public int CreateBalansSettEditor()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x171b, (long)0);
             ae.AddItem(0x171c, (long)1);
             return base.AddEditor(ae);

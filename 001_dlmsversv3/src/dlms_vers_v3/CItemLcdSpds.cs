@@ -26,12 +26,12 @@ namespace dlms_vers_v3
             try
             {
                 base.Init(idItem, captionID, visible);
-                ae ae = new ae();
+                ListEditor ae = new ListEditor();
                 ae.AddItem(0x5da1, (long)0);
                 // Single-choice editor used only by the first page slot.
                 int editorID = base.AddEditor(ae);
 
-                ae = new ae();
+                ae = new ListEditor();
                 // The page list starts with -1 under caption 300, followed by pages 1 to 97.
                 // Caption ids are not continuous: 1–35 use 0x5da2 to 0x5dc4, 36–42 use 0x5e15 to
                 // 0x5e1b, and 43–97 use 0x5dde to 0x5e14.

@@ -46,7 +46,7 @@ namespace dlms_vers_v3
 
         private int CreateEditorWriteDstp()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x51db, (long)0);
             ae.AddItem(0x51dc, (long)1);
             return base.AddEditor(ae);

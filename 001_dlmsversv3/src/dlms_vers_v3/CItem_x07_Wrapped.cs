@@ -43,7 +43,7 @@ namespace dlms_vers_v3
 
         private int CreateEditorHLDCWRAPED()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x4ed5, (long)0);
             ae.AddItem(0x4ed6, (long)1);
             return base.AddEditor(ae);

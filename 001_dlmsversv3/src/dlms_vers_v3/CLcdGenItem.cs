@@ -37,7 +37,7 @@ namespace dlms_vers_v3
         /// </summary>
         protected unsafe void AddCDWinGr()
         {
-            r editor = new r();
+            IntegerEditor editor = new IntegerEditor();
             editor.AddItem(0x1692, 0L);
             editor.AddItem(0x1693, 1L);
             ConfigGroup group = new ConfigGroup(0x1690);
@@ -92,7 +92,7 @@ namespace dlms_vers_v3
             // Both display parameters share one editor that accepts 5 to 30.
             ConfigGroup group = new ConfigGroup(0x0000169b);
             group.AddValue(0x1772);
-            w ew = new w(5L, 30L);
+            IntegerEditor ew = new IntegerEditor(5L, 30L);
             int editorID = base.AddEditor(ew);
             ConfigParametr parametr2 = new ConfigParametr(0x169C, ParameterAccessType.ReadWrite, 0, "");
             parametr2.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadValueWTI);
@@ -114,7 +114,7 @@ namespace dlms_vers_v3
             group.AddValue(0x1774);
             // Ten flags: eight consecutive captions for bits 0–7, then 0x1703 and 0x1708 for the
             // two extra bits that ShowBufferWTR and GetBufferWTR place at bits 13 and 14.
-            ad ad = new ad();
+            ListEditor ad = new ListEditor();
             int index = 0;
             do
             {

@@ -28,7 +28,7 @@ namespace dlms_vers_v3
         /// </summary>
         private unsafe void AddLigthGroup()
         {
-            ae ae = new ae();
+            ListEditor ae = new ListEditor();
             ae.AddItem(0x5e86, (long)0);
             ae.AddItem(0x5e87, (long)1);
             int editor_id = base.AddEditor(ae);

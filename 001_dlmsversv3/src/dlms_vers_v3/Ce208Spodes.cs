@@ -105,7 +105,7 @@ namespace dlms_vers_v3
             // Relay load command with a two-choice editor mapping its two text ids to the values 0
             // and 1.
             CommandItem item = new CommandItem(1092, 0x0c20, true);
-            ae editor = new ae();
+            ListEditor editor = new ListEditor();
             editor.AddItem(0x1faa, 0L);
             editor.AddItem(0x1fa9, 1L);
             RelayLoadCommandValue relayLoadCommandValue = new RelayLoadCommandValue(0x0c3e, item.AddEditor(editor));
@@ -115,7 +115,7 @@ namespace dlms_vers_v3
 
             CommandItem item2 = new CommandItem(1090, 0x4e49, true);
             // Counter reset uses an editor of a different type, with both choices mapped to 1.
-            ad resetEditor = new ad();
+            ListEditor resetEditor = new ListEditor();
             resetEditor.AddItem(0x4e4b, 1L);
             resetEditor.AddItem(0x4e47, 1L);
             CntResetCommandValue resetCommandValue = new CntResetCommandValue(0x4e4a, item2.AddEditor(resetEditor));

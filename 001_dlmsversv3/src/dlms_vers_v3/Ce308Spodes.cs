@@ -102,11 +102,11 @@ namespace dlms_vers_v3
         {
             // реле 
 
-            Zaltetra.Config.ad resetEditor;
+            Zaltetra.Config.ListEditor resetEditor;
             Zaltetra.Command.CommandItem resetCommand;
-            Zaltetra.Config.ae relayEditor;
+            Zaltetra.Config.ListEditor relayEditor;
             Zaltetra.Command.CommandItem relayCommand = new Zaltetra.Command.CommandItem(1092, 3104, true);
-            relayEditor = new Zaltetra.Config.ae();
+            relayEditor = new Zaltetra.Config.ListEditor();
                 // The relay command options map to values 0 and 1.
                 relayEditor.AddItem(8106, 0L);
                 relayEditor.AddItem(8105, 1L);
@@ -116,7 +116,7 @@ namespace dlms_vers_v3
 
             // обнуление
             resetCommand = new Zaltetra.Command.CommandItem(1090, 20041, true);
-            resetEditor = new Zaltetra.Config.ad();
+            resetEditor = new Zaltetra.Config.ListEditor();
                 // Both reset options carry the value 1.
                 resetEditor.AddItem(20043, 1L);
                 resetEditor.AddItem(20039, 1L);

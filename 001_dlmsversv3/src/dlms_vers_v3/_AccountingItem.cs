@@ -20,7 +20,7 @@ namespace dlms_vers_v3
 
         int CreateTaverEditor()
         {
-            return base.AddEditor(new r(1, 60));
+            return base.AddEditor(new IntegerEditor(1, 60));
         }
 
         /// <summary>

@@ -65,7 +65,7 @@ namespace v1
 
         private void InitPred()
         {
-            p datesCommandMVALUE = new p();
+            CheckListEditor datesCommandMVALUE = new CheckListEditor();
             // Nine slots with slot 4 left out give eight entries, EVENTS_NEXT_OLD +0..3 and +5..8,
             // all with value 1.
             for (int i = 0; i < 9; i++)
@@ -77,7 +77,7 @@ namespace v1
             }
             int editorDates = AddEditor(datesCommandMVALUE);
 
-            r eventParamMVALUE = new r();
+            IntegerEditor eventParamMVALUE = new IntegerEditor();
             for (int i = 0; i < 9; i++)
             {
                 // Item values run 0..8, one per mask caption.
@@ -85,7 +85,7 @@ namespace v1
             }
             int editorEventParam = AddEditor(eventParamMVALUE);
 
-            r eventParamMVALUE1 = new r();
+            IntegerEditor eventParamMVALUE1 = new IntegerEditor();
             for (int i = 0; i < 8; i++)
             {
                 // Eight entries with values 0..7.

@@ -65,7 +65,7 @@ namespace v1
 
         private void InitPred()
         {
-            p datesCommandMVALUE = new p();
+            CheckListEditor datesCommandMVALUE = new CheckListEditor();
             // Slot 4 is left out, leaving eight entries, EVENTS_NEXT_OLD +0..3 and +5..8, each
             // with value 1.
             for (int i = 0; i < 9; i++)

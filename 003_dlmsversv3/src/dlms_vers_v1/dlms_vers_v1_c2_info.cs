@@ -95,11 +95,11 @@ namespace dlms_vers_v3 {
         private static Zaltetra.State.StateItem GetItem(int idItem, Zaltetra.State.StateGroup.GetGroupValueExecute funcRead) {
             Zaltetra.State.StateItem fixedState = new Zaltetra.State.StateItem(idItem, 405, true);
 
-            Zaltetra.Config.ConfigEditor s0 = new Zaltetra.Config.v(0, 50);
+            Zaltetra.Config.ConfigEditor s0 = new Zaltetra.Config.IntegerEditor(0, 50);
             int s1 = fixedState.AddViewer(s0);
             Zaltetra.Config.DateTimeEditor s2 = new Zaltetra.Config.DateTimeEditor("dd.MM.yyyy HH:mm:ss");
             int s3 = fixedState.AddViewer(s2);
-            Zaltetra.Config.s s4 = new Zaltetra.Config.s(0d, 0d, "F5");
+            Zaltetra.Config.NumericEditor s4 = new Zaltetra.Config.NumericEditor(0d, 0d, "F5");
             int s5 = fixedState.AddViewer(s4);
 
             Zaltetra.State.StateGroup group = new Zaltetra.State.StateGroup(405);
@@ -231,14 +231,14 @@ namespace dlms_vers_v3 {
         /// added decides which list each parameter uses.
         /// </summary>
         static unsafe void AddGroupQualState(Zaltetra.State.StateItem fixedState) {
-            Zaltetra.Config.z s = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s = new Zaltetra.Config.FlagsEditor();
             s.AddItem(10419, 1);
             s.AddItem(20446, 1);
             s.AddItem(20447, 1);
 
             int s1 = fixedState.AddViewer(s);
 
-            Zaltetra.Config.z s2 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s2 = new Zaltetra.Config.FlagsEditor();
             s2.AddItem(10419, 1);
             for(int v4 = 0; v4 < 8; v4++) {
                 s2.AddItem(v4 + 10400, 1);
@@ -266,7 +266,7 @@ namespace dlms_vers_v3 {
         /// same viewer is added twice, once per value.
         /// </summary>
         static unsafe void AddGroupUState208(Zaltetra.State.StateItem fixedState) {
-            Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
+            Zaltetra.Config.IntegerEditor s0 = new Zaltetra.Config.IntegerEditor(0, 50);
             int s1 = fixedState.AddViewer(s0);
 
             Zaltetra.State.StateGroup group = new Zaltetra.State.StateGroup(20713);
@@ -288,7 +288,7 @@ namespace dlms_vers_v3 {
         /// has two values.
         /// </summary>
         static unsafe void AddGroupUState308(Zaltetra.State.StateItem fixedState) {
-            Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
+            Zaltetra.Config.IntegerEditor s0 = new Zaltetra.Config.IntegerEditor(0, 50);
 
             int s1 = fixedState.AddViewer(s0);
 
@@ -320,7 +320,7 @@ namespace dlms_vers_v3 {
         public static unsafe Zaltetra.State.StateItem GetItem(int idItem, int captId, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captId, visible);
 
-            Zaltetra.Config.v s0 = new Zaltetra.Config.v(0, 50);
+            Zaltetra.Config.IntegerEditor s0 = new Zaltetra.Config.IntegerEditor(0, 50);
 
             int s1 = a.AddViewer(s0);
 
@@ -366,13 +366,13 @@ namespace dlms_vers_v3 {
         public static unsafe Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
 
-            Zaltetra.Config.z s = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s = new Zaltetra.Config.FlagsEditor();
             s.AddItem(10751, 1);
             s.AddItem(10752, 1);
             s.AddItem(10753, 1);
             a.AddViewer(s);
 
-            Zaltetra.Config.z s2 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s2 = new Zaltetra.Config.FlagsEditor();
             s2.AddItem(10707, 1);
             s2.AddItem(10708, 1);
             s2.AddItem(10709, 1);
@@ -392,7 +392,7 @@ namespace dlms_vers_v3 {
             group.AddParametr(s5);
 
             // The number of relay operations is shown in the range 0..100000.
-            Zaltetra.Config.r s6 = new Zaltetra.Config.r(0, 100000);
+            Zaltetra.Config.IntegerEditor s6 = new Zaltetra.Config.IntegerEditor(0, 100000);
             int s7 = a.AddViewer(s6);
 
             Zaltetra.State.StateParametr s8 = new Zaltetra.State.StateParametr(20404, -1);
@@ -402,7 +402,7 @@ namespace dlms_vers_v3 {
             group.OnGetGroupValue += GetReleState_EventExecute;
             a.AddGroup(group);
 
-            Zaltetra.Config.z s9 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s9 = new Zaltetra.Config.FlagsEditor();
             s9.AddItem(22592, 1);
             s9.AddItem(22593, 1);
             int s10 = a.AddViewer(s9);
@@ -415,7 +415,7 @@ namespace dlms_vers_v3 {
             group2.OnGetGroupValue += GetReleStateFilter_EventExecute;
             a.AddGroup(group2);
 
-            Zaltetra.Config.z s12 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s12 = new Zaltetra.Config.FlagsEditor();
             s12.AddItem(20958, 1);
             s12.AddItem(20959, 1);
             s12.AddItem(20960, 1);
@@ -434,13 +434,13 @@ namespace dlms_vers_v3 {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
 
             Zaltetra.State.StateGroup HeadGroup;
-            Zaltetra.Config.z s = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s = new Zaltetra.Config.FlagsEditor();
             s.AddItem(10751, 1);
             s.AddItem(10752, 1);
             s.AddItem(10753, 1);
             a.AddViewer(s);
 
-            Zaltetra.Config.z s_2 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s_2 = new Zaltetra.Config.FlagsEditor();
             s_2.AddItem(10707, 1);
             s_2.AddItem(10708, 1);
             s_2.AddItem(10709, 1);
@@ -461,7 +461,7 @@ namespace dlms_vers_v3 {
             a.AddGroup(HeadGroup);
 
             Zaltetra.State.StateGroup HeadGroup_5;
-            Zaltetra.Config.z s_6 = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s_6 = new Zaltetra.Config.FlagsEditor();
             s_6.AddItem(20958, 1);
             s_6.AddItem(20959, 1);
             // Captions 20958..20960, the same as the list in GetItem.
@@ -482,7 +482,7 @@ namespace dlms_vers_v3 {
     partial class StateOpenCover {
         public static Zaltetra.State.StateItem GetItem(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
-            Zaltetra.Config.v s = new Zaltetra.Config.v(0L, 50L);
+            Zaltetra.Config.IntegerEditor s = new Zaltetra.Config.IntegerEditor(0L, 50L);
             a.AddViewer(s);
 
             a.AddGroup(GetGroup(9071, 9074));
@@ -492,7 +492,7 @@ namespace dlms_vers_v3 {
         }
         public static Zaltetra.State.StateItem GetItemEgypt(int idItem, int captID, bool visible) {
             Zaltetra.State.StateItem a = new Zaltetra.State.StateItem(idItem, captID, visible);
-            Zaltetra.Config.v s = new Zaltetra.Config.v(0L, 50L);
+            Zaltetra.Config.IntegerEditor s = new Zaltetra.Config.IntegerEditor(0L, 50L);
             a.AddViewer(s);
 
             a.AddGroup(GetGroup(9071, 9074));
@@ -535,7 +535,7 @@ namespace dlms_vers_v3 {
             Zaltetra.State.StateGroup group = new Zaltetra.State.StateGroup(20152);
             group.AddValue(6002);
             group.OnGetGroupValue += GetEventExecute;
-            Zaltetra.Config.z s = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor s = new Zaltetra.Config.FlagsEditor();
             // Thirty-two texts with ids 22900..22931, one per flag.
             for(int v4 = 0; v4 < 32; v4++) {
                 s.AddItem(v4 + 22900, 1);

@@ -32,7 +32,7 @@ namespace dlms_vers_v3
                 int TAVERedID = CreateTaverEditor();
                 // The range 1..10000 is shared by both ratio parameters that AddGroupFC creates.
                 // It matches the range in CreateFCEditor.
-                Zaltetra.Config.r gZone = new Zaltetra.Config.r(1, 10000);
+                Zaltetra.Config.IntegerEditor gZone = new Zaltetra.Config.IntegerEditor(1, 10000);
                 int FC_ID = AddEditor(gZone);
                 AddGroupFC(FC_ID);
                 // The zone editor code is handed to AddGroupMaxPower together with the transformer
@@ -40,7 +40,7 @@ namespace dlms_vers_v3
                 int eZone_ID = CreateZoneEditor();
                 AddGroupMaxPower(eZone_ID, TAVERedID);
                 // The 0..255 range keeps the value within one byte.
-                Zaltetra.Config.r числоDirection = new Zaltetra.Config.r(0, 255);
+                Zaltetra.Config.IntegerEditor числоDirection = new Zaltetra.Config.IntegerEditor(0, 255);
                 int number_ID = AddEditor(числоDirection);
                 Zaltetra.Config.ConfigGroup Suff = new ConfigGroup(23118);                
                 Suff.AddValue(6002);
@@ -69,7 +69,7 @@ namespace dlms_vers_v3
          {
              // Each call registers a new editor and returns a new code. AddGroupСonnection and
              // AddGroupBalans208 each call it once.
-             Zaltetra.Config.aa Direction = new aa();
+             Zaltetra.Config.ListEditor Direction = new ListEditor();
              Direction.AddItem(28001, 0);
              Direction.AddItem(28002, 1);
              return AddEditor(Direction);
@@ -81,7 +81,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateBillingDayEditor()
          {
-             Zaltetra.Config.aa день = new aa();           
+             Zaltetra.Config.ListEditor день = new ListEditor();           
              // Value 254 is listed ahead of the day numbers as a separate choice.
              день.AddItem(2082, 254);             
              // Caption codes 40002..40028 map to days 2..28. For example, 40015 gives 15.
@@ -96,7 +96,7 @@ namespace dlms_vers_v3
          public  int CreateFCEditor()
          {
              // This is the same 1..10000 range as the ratio editor built in the constructor.
-             Zaltetra.Config.r gZone = new Zaltetra.Config.r(1, 10000);
+             Zaltetra.Config.IntegerEditor gZone = new Zaltetra.Config.IntegerEditor(1, 10000);
              return AddEditor(gZone);
          }
          /// <summary>
@@ -105,7 +105,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateZoneEditor()
          {
-             Zaltetra.Config.aa eZone=new aa();
+             Zaltetra.Config.ListEditor eZone=new ListEditor();
              // Caption 4398 maps to 1 and 4399 to 0, so the first listed choice is value 1.
              eZone.AddItem(4398,1);
              eZone.AddItem(4399,0);
@@ -119,7 +119,7 @@ namespace dlms_vers_v3
          {
              // The range is 0..10000 with "F3" formatting, so three decimals are shown, e.g.
              // 12.345.
-             Zaltetra.Config.s e_Res = new Zaltetra.Config.s(0, 10000, "F3");             
+             Zaltetra.Config.NumericEditor e_Res = new Zaltetra.Config.NumericEditor(0, 10000, "F3");             
              return AddEditor(e_Res);
          }
          /// <summary>
@@ -183,7 +183,7 @@ namespace dlms_vers_v3
                  p_FC.AddEditor(eFC_ID);
                  groupFC.AddParametr(p_FC);
              }
-              Zaltetra.Config.aa aa = new aa();
+              Zaltetra.Config.ListEditor aa = new ListEditor();
              aa.AddItem(10615, 0);
              aa.AddItem(10616, 1);
              // A new two-item editor is registered on every call of this method.
@@ -298,7 +298,7 @@ namespace dlms_vers_v3
              groupFC.AddValue(6002);
              AddGroup(groupFC);
              // One 0..500 editor with three decimals is shared by both parameters of this group.
-             Zaltetra.Config.s Res = new Zaltetra.Config.s(0, 500, "F3");
+             Zaltetra.Config.NumericEditor Res = new Zaltetra.Config.NumericEditor(0, 500, "F3");
              int idEdit =  AddEditor(Res);             
              // The logical name is empty here and "1" for the next parameter. Both are read
              // through FictReadValue.
@@ -321,7 +321,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateСonnectionEditor()
          {
-             Zaltetra.Config.aa Connection = new aa();
+             Zaltetra.Config.ListEditor Connection = new ListEditor();
              // Caption 5919 maps to 0 and 5920 to 1.
              Connection.AddItem(5919, 0);
              Connection.AddItem(5920, 1);
@@ -333,7 +333,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateBalansCtrlEditor()
          {
-             Zaltetra.Config.aa BalansCtrl = new aa();
+             Zaltetra.Config.ListEditor BalansCtrl = new ListEditor();
              // The captions are listed in descending order, so 5912 maps to 0 and 5911 to 1.
              BalansCtrl.AddItem(5912, 0);
              BalansCtrl.AddItem(5911, 1);
@@ -345,7 +345,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateBalansDirectionEditor()
          {
-             Zaltetra.Config.aa BalansCtrl = new aa();
+             Zaltetra.Config.ListEditor BalansCtrl = new ListEditor();
              BalansCtrl.AddItem(3444, 0);
              BalansCtrl.AddItem(3445, 1);
              return AddEditor(BalansCtrl);
@@ -356,7 +356,7 @@ namespace dlms_vers_v3
          /// <returns>Возвращает код редактора.</returns>
          public int CreateBalansSettEditor()
          {
-             Zaltetra.Config.aa BalansCtrl = new aa();
+             Zaltetra.Config.ListEditor BalansCtrl = new ListEditor();
              BalansCtrl.AddItem(5915, 0);
              BalansCtrl.AddItem(5916, 1);
              return AddEditor(BalansCtrl);
@@ -367,7 +367,7 @@ namespace dlms_vers_v3
          /// </summary>
          public int CreateTaverEditor()
          {
-             return AddEditor(new Zaltetra.Config.r(1, 60));
+             return AddEditor(new Zaltetra.Config.IntegerEditor(1, 60));
          }
 
          /// <summary>

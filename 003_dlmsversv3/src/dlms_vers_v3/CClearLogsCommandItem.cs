@@ -9,7 +9,7 @@ namespace dlms_vers_v3
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)]  bool visible)
         {
             // Every listed caption code is given the same value 1.
-            z z = new z();
+            FlagsEditor z = new FlagsEditor();
             z.AddItem(10000, 1);
             z.AddItem(10001, 1);
             z.AddItem(10002, 1);

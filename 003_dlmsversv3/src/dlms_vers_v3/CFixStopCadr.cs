@@ -13,9 +13,9 @@ namespace dlms_vers_v3
             {
                 Init(idItem, captionId, visible);
                 ConfigGroup cg;
-                Zaltetra.Config.aa month;
-                Zaltetra.Config.aa day1;
-                Zaltetra.Config.aa weekday;
+                Zaltetra.Config.ListEditor month;
+                Zaltetra.Config.ListEditor day1;
+                Zaltetra.Config.ListEditor weekday;
                 Zaltetra.Config.ConfigParametr edit_time;
                 uint x;
                 int i;
@@ -23,7 +23,7 @@ namespace dlms_vers_v3
                 int k;
                 uint h;
                 int g;
-                aa Dayweekday;
+                ListEditor Dayweekday;
                 uint ii;
                 int j;
 
@@ -31,7 +31,7 @@ namespace dlms_vers_v3
                 ConfigGroup cg4 = new ConfigGroup(20449);
                 this.AddGroup(cg4);
                 cg4.AddValue(6002);
-                Zaltetra.Config.aa on_off = new aa();
+                Zaltetra.Config.ListEditor on_off = new ListEditor();
                 on_off.AddItem(20450, 0);
                 on_off.AddItem(20451, 1);
                 int idedit_on_off = this.AddEditor(on_off);
@@ -49,7 +49,7 @@ namespace dlms_vers_v3
                cg.AddValue(20455);
                cg.AddValue(20457);
 
-               month = new aa();
+               month = new ListEditor();
                // The month editor lists 255 first, then days 1..31 from captions 40001..40031,
                // then 254 and 253.
                month.AddItem(20468,255 ); //any
@@ -59,14 +59,14 @@ namespace dlms_vers_v3
                month.AddItem(20459, 253); //even
                int MonthID = this.AddEditor(month);
 
-               day1 = new aa();
+               day1 = new ListEditor();
                // The list runs 255, then 1..7 from captions 20460..20466.
                day1.AddItem(20467, 255);
                for (k = 20460, h = 7; h > 0; k++, h--)
                    day1.AddItem(k, k - 20459);
                 int dayID = this.AddEditor(day1);
 
-               weekday = new aa();
+               weekday = new ListEditor();
                // The list runs 0, then 1..12 from captions 1640..1651, then 255.
                weekday.AddItem(4276,0);
                for (g = 1640, z = 12; z > 0; g++, z--)
@@ -74,7 +74,7 @@ namespace dlms_vers_v3
                weekday.AddItem(20469, 255);
                int weekDayID = this.AddEditor(weekday);
 
-               Dayweekday = new aa();
+               Dayweekday = new ListEditor();
                // 0xFFFF is 65535. Together with 2000, these match the year values that
                // ExDateFixed.IsNull treats as null.
                Dayweekday.AddItem(4276, 2000);

@@ -49,7 +49,7 @@ namespace dlms_vers_v3
         /// </summary>
         private int AddEditorPhase()
         {
-            aa item = new aa();
+            ListEditor item = new ListEditor();
             item.AddItem(0x5a32, 0L);
             item.AddItem(0x5a33, 1L);
             item.AddItem(0x5a34, 2L);
@@ -65,7 +65,7 @@ namespace dlms_vers_v3
         /// </summary>
         private int AddEditorCond()
         {
-            aa item = new aa();
+            ListEditor item = new ListEditor();
             item.AddItem(0x5a2d, 5L);
             item.AddItem(0x5a2e, 6L);
             item.AddItem(0x5a29, 1L);
@@ -83,7 +83,7 @@ namespace dlms_vers_v3
         /// </summary>
         private int AddEditorPrfName()
         {
-            aa item = new aa();
+            ListEditor item = new ListEditor();
             item.AddItem(0x5a0a, 0L);
             item.AddItem(0x5a0b, 1L);
             item.AddItem(0x5a0c, 2L);
@@ -103,7 +103,7 @@ namespace dlms_vers_v3
 
         private int AddEditorPrf()
         {
-            aa item = new aa();
+            ListEditor item = new ListEditor();
             // The first choice holds -1, which is outside the range of array indices. It stands
             // for a profile slot that has no object selected, and a lookup by index must test for
             // it before indexing.
@@ -343,7 +343,7 @@ namespace dlms_vers_v3
 
         private int CreateTaverEditor()
         {
-            return base.AddEditor(new r(1, 60));
+            return base.AddEditor(new IntegerEditor(1, 60));
         }
 
         private unsafe void ReadTaverValue(ConfigParametr sender, SESSION Session, ConfigRequest configRequest, void* pProcessCallBack)

@@ -70,13 +70,13 @@ namespace dlms_vers_v3
         /// </summary>
         public unsafe void CreateLimGroup()
         {
-            s sMidCo = new s(0, 1000, "F3");
+            NumericEditor sMidCo = new NumericEditor(0, 1000, "F3");
             int sMidCoID = this.AddEditor(sMidCo);
 
-            r sCo = new r(0, 255);
+            IntegerEditor sCo = new IntegerEditor(0, 255);
             int sCoID = this.AddEditor(sCo);
 
-            v sMid = new v(0, 20);
+            IntegerEditor sMid = new IntegerEditor(0, 20);
             int sMidID = this.AddEditor(sMid);
 
             ConfigGroup grp = new ConfigGroup(10641);
@@ -132,7 +132,7 @@ namespace dlms_vers_v3
                 "0.0.17.0.3.255",
                 "0.0.17.0.4.255",
                 "0.0.17.0.5.255"};
-            r t = new r(0, 1000000);
+            IntegerEditor t = new IntegerEditor(0, 1000000);
             int tID = this.AddEditor(t);
 
             ConfigGroup grp = new ConfigGroup(10646);
@@ -158,7 +158,7 @@ namespace dlms_vers_v3
         public unsafe void CreateTanGroup()
         {
             // "F1" shows one decimal within the 0..10000 range.
-            s Tan = new s(0, 10000, "F1");
+            NumericEditor Tan = new NumericEditor(0, 10000, "F1");
             int TanID = this.AddEditor(Tan);
 
             ConfigGroup grp = new ConfigGroup(23117);
@@ -262,7 +262,7 @@ namespace dlms_vers_v3
         {
             // The range 0..2.5 is shown with one decimal. The access argument 1 is passed as
             // given.
-            Zaltetra.Config.s Frequ = new Zaltetra.Config.s(0, 2.5, "F1");
+            Zaltetra.Config.NumericEditor Frequ = new Zaltetra.Config.NumericEditor(0, 2.5, "F1");
             int ZoneID = this.AddEditor(Frequ);
 
             ConfigGroup grp = new ConfigGroup(22590);
@@ -280,7 +280,7 @@ namespace dlms_vers_v3
         public unsafe void CreateFixMaxPowep()
         {
             // The 0..500000 editor is shared by both limit parameters.
-            s CommonRes = new s(0, 500000, "F3");
+            NumericEditor CommonRes = new NumericEditor(0, 500000, "F3");
             int CommonResID = this.AddEditor(CommonRes);                        
 
             ConfigGroup grp = new ConfigGroup(24193);
@@ -305,20 +305,20 @@ namespace dlms_vers_v3
             ConfigGroup grp;
             ConfigParametr edit_3, edit_4, edit_5, edit_6, edit_7, edit_8;
 
-            s sMidCo = new s(0, 1000, "F3");
+            NumericEditor sMidCo = new NumericEditor(0, 1000, "F3");
             int sMidCoID = this.AddEditor(sMidCo);
-            r sCo = new r(0, 255);
+            IntegerEditor sCo = new IntegerEditor(0, 255);
             int sCoID = this.AddEditor(sCo);
-            v sMid = new v(0, 20);
+            IntegerEditor sMid = new IntegerEditor(0, 20);
             int sMidID = this.AddEditor(sMid);
             grp = new ConfigGroup(10641);
             this.AddGroup(grp);
             grp.AddValue(6002);
 
-            s MidCo = new s(0, 500000, "F3");
+            NumericEditor MidCo = new NumericEditor(0, 500000, "F3");
             int MidCoID = this.AddEditor(MidCo);
             // 4294967295 is the largest unsigned 32-bit value.
-            s Summ = new s(0, 4294967295, "F1");
+            NumericEditor Summ = new NumericEditor(0, 4294967295, "F1");
             int SummID = this.AddEditor(Summ);
 
             // These parameters use the same ids and logical names as indexes 0 and 1 of

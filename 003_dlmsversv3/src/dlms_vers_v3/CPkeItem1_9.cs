@@ -19,9 +19,9 @@ namespace dlms_vers_v3
             try
             {
                 Init(idItem, 20040, visible);
-                int voltage = AddEditor(new r(0, 65535));
-                int percent = AddEditor(new s(0, 100, "F1"));
-                int over = AddEditor(new s(100, 200, "F1"));
+                int voltage = AddEditor(new IntegerEditor(0, 65535));
+                int percent = AddEditor(new NumericEditor(0, 100, "F1"));
+                int over = AddEditor(new NumericEditor(100, 200, "F1"));
                 ConfigGroup group = new ConfigGroup(20040);
                 AddGroup(group);
                 group.AddValue(6002);

@@ -62,7 +62,7 @@ namespace dlms_vers_v3
         /// </summary>
         public static int CreateEditorPort(ConfigItem item)
         {
-            var editorData = new aa();
+            var editorData = new ListEditor();
             var num = 0;
             do
             {
@@ -77,7 +77,7 @@ namespace dlms_vers_v3
         /// </summary>
         public static int CreateEditorCheck(ConfigItem item)
         {
-            var editorData = new aa();
+            var editorData = new ListEditor();
             editorData.AddItem(20350, 1);
             editorData.AddItem(20351, 0);
             return item.AddEditor(editorData);

@@ -64,11 +64,11 @@ namespace dlms_vers_v3
             transportConfigParametr.OnWrite += TransportWriteValue;
             // Retries must be between 1 and 255; the delay range starts at 0 and is shared by
             // repetition delay and the randomisation start interval.
-            var retriesRange = new r(1L, 255L);
+            var retriesRange = new IntegerEditor(1L, 255L);
             var editorIndex4 = item.AddEditor(retriesRange);
-            var delayRange = new r(0L, 255L);
+            var delayRange = new IntegerEditor(0L, 255L);
             var editorIndex3 = item.AddEditor(delayRange);
-            var pushObjectEditor = new z();
+            var pushObjectEditor = new FlagsEditor();
             pushObjectEditor.AddItem(22599, 1);
             pushObjectEditor.AddItem(22600, 1);
             pushObjectEditor.AddItem(22601, 1);
@@ -106,13 +106,13 @@ namespace dlms_vers_v3
             configGroup.AddValue(6002);
             // This editor is added but its index is discarded, so no parameter below uses it; the
             // indexes of the editors added after it still move up by one.
-            var editorData = new aa();
+            var editorData = new ListEditor();
             editorData.AddItem(20872, 1);
             editorData.AddItem(20873, 0);
             item.AddEditor(editorData);
             // Day choices: 20478 maps to 255, ids 40001 to 40031 map to 1 to 31, and 20458 and
             // 20459 map to 254 and 253.
-            var z = new aa();
+            var z = new ListEditor();
             z.AddItem(20478, 255);
             var num = 40001u;
             do
@@ -125,7 +125,7 @@ namespace dlms_vers_v3
             var editorIndex2 = item.AddEditor(z);
             // Month choices: 4276 maps to 0, ids 1640 to 1651 map to 1 to 12, and 20469 maps to
             // 255.
-            var z2 = new aa();
+            var z2 = new ListEditor();
             z2.AddItem(4276, 0);
             var num2 = 1640u;
             do
@@ -135,7 +135,7 @@ namespace dlms_vers_v3
             } while (num2 <= 1651u);
             z2.AddItem(20469, 255);
             var editorIndex3 = item.AddEditor(z2);
-            var z3 = new aa();
+            var z3 = new ListEditor();
             z3.AddItem(4276, 2000);
             z3.AddItem(4272, 65535);
             // The index is taken before the loop adds more items, so it depends on the editor
@@ -217,7 +217,7 @@ namespace dlms_vers_v3
 
         private static int CreateEditorTransport(ConfigItem item)
         {
-            var editorData = new aa();
+            var editorData = new ListEditor();
             // The stored transport values are 0, 1 and 5, not a continuous range.
             editorData.AddItem(20855, 0);
             editorData.AddItem(20856, 1);

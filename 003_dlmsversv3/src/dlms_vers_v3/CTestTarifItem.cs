@@ -41,7 +41,7 @@ namespace dlms_vers_v3
 
         private int CreateEditorTarifDaylySwitch()
         {
-            aa editor = new aa();
+            ListEditor editor = new ListEditor();
             // Nine choices, captions 700 to 708, stored as values 0 to 8.
             for (int i = 0; i < 9; i++)
             {
@@ -54,7 +54,7 @@ namespace dlms_vers_v3
         {
             // Class r is used with the range 0 to 120 here; AddGrfGroup builds the same editor
             // inline instead of calling this method.
-            return base.AddEditor(new r(0L, 120L));
+            return base.AddEditor(new IntegerEditor(0L, 120L));
         }
 
         private int CreateEditorStartSeson()
@@ -69,12 +69,12 @@ namespace dlms_vers_v3
 
         private int CreateEditorWeekName()
         {
-            return base.AddEditor(new v(0L, 20L));
+            return base.AddEditor(new IntegerEditor(0L, 20L));
         }
 
         private int CreateEditorGrf()
         {
-            aa editor = new aa();
+            ListEditor editor = new ListEditor();
             editor.AddItem(700, 0L);
             // Captions 310 to 341 map to values 1 to 32, one per daily table; caption 700 maps to
             // value 0.
@@ -89,7 +89,7 @@ namespace dlms_vers_v3
         {
             int timeEditor = this.CreateEditorTimeDaylySwitch();
             int tarifEditor = this.CreateEditorTarifDaylySwitch();
-            int nameEditor = base.AddEditor(new r(0L, 120L));
+            int nameEditor = base.AddEditor(new IntegerEditor(0L, 120L));
             ConfigGroup group = new ConfigGroup(0x373);
             base.AddGroup(group);
             group.AddValue(0x394);
@@ -141,7 +141,7 @@ namespace dlms_vers_v3
         {
             int checkEditor = base.AddEditor(new CheckEditor());
             int dateEditor = base.AddEditor(new DateTimeEditor("dd.MM"));
-            int nameEditor = base.AddEditor(new v(0L, 20L));
+            int nameEditor = base.AddEditor(new IntegerEditor(0L, 20L));
             ConfigGroup group = new ConfigGroup(0x374);
             base.AddGroup(group);
             group.AddValue(0x1773);
@@ -182,7 +182,7 @@ namespace dlms_vers_v3
         private unsafe void AddWeekSheduleGroup()
         {
             int checkEditor = base.AddEditor(new CheckEditor());
-            int nameEditor = base.AddEditor(new v(0L, 20L));
+            int nameEditor = base.AddEditor(new IntegerEditor(0L, 20L));
             int grfEditor = this.CreateEditorGrf();
             ConfigGroup group = new ConfigGroup(0x396);
             base.AddGroup(group);

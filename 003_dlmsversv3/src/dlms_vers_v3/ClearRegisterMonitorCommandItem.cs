@@ -20,7 +20,7 @@ namespace dlms_vers_v3
             CommandItem res = new CommandItem(id, captionID, visible); 
             // captionID also serves as the value code. The 0..0 editor admits only zero.
             ClearRegisterMonitorValue RegisterMonitorValue = new ClearRegisterMonitorValue(captionID,
-               res.AddEditor(new Zaltetra.Config.v(0, 0)));
+               res.AddEditor(new Zaltetra.Config.IntegerEditor(0, 0)));
             res.AddValue(RegisterMonitorValue);
             return res;
         }

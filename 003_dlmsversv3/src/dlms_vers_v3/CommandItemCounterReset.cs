@@ -19,7 +19,7 @@ namespace dlms_vers_v3
             CommandItem commandItem = new CommandItem(id, captionID, visible);
             // The editor is added first because its index goes into the command value; the two
             // choices both map to 1.
-            z editorData = new z();
+            FlagsEditor editorData = new FlagsEditor();
             editorData.AddItem(20043, 1);
             editorData.AddItem(20039, 1);
             CntResetCommandValue1_9 commandValue = new CntResetCommandValue1_9(20042, commandItem.AddEditor(editorData));

@@ -14,7 +14,7 @@ namespace dlms_vers_v3
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
             var commandItem = new CommandItem(id, captionID, visible);
-            var editorData = new aa();
+            var editorData = new ListEditor();
             // The order of the choices is swapped: 8106 maps to 0 and 8105 maps to 1.
             editorData.AddItem(8106, 0);
             editorData.AddItem(8105, 1);

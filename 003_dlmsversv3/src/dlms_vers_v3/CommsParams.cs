@@ -188,7 +188,7 @@ using CosemConst;
                 try
                 {
                     Init(idItem, captID, visible);
-                    v e = new v(0, 32);
+                    IntegerEditor e = new IntegerEditor(0, 32);
                     int ePoinr_ID = AddEditor(e);
                     AddGroupPoint(ePoinr_ID);
                     success = true;
@@ -228,7 +228,7 @@ using CosemConst;
 
             private Int32 CreatePointEditor()
             {
-                var e = new v(0, 32);
+                var e = new IntegerEditor(0, 32);
                 return AddEditor(e);
             }
         }

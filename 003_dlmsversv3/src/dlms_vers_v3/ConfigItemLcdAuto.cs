@@ -88,14 +88,14 @@ namespace dlms_vers_v3
 
         private int CreateEditorShowAlways()
         {
-            aa editorData = new aa();
+            ListEditor editorData = new ListEditor();
             editorData.AddItem(5499, 1);
             return AddEditor(editorData);
         }
 
         private int CreateEditorShow()
         {
-            aa editorData = new aa();
+            ListEditor editorData = new ListEditor();
             // Maps choice 5498 to 0 and 5499 to 1; CreateEditorShowAlways offers only the 1
             // choice.
             editorData.AddItem(5498, 0);
@@ -109,7 +109,7 @@ namespace dlms_vers_v3
             configGroup.AddValue(6004);
             AddGroup(configGroup);
 
-            z tarifEditor = new z();
+            FlagsEditor tarifEditor = new FlagsEditor();
             // Eight tariff choices, ids 5881 to 5888, come first; their order matches bits 0 to 7
             // in ShowBufferWTR and GetBufferWTR.
             for (int i = 0; i < 8; i++)
@@ -137,7 +137,7 @@ namespace dlms_vers_v3
 
             // The first energy parameter gets only the show choice, so it cannot be hidden; the
             // three after it, ids 24183 to 24185, can be turned off.
-            aa showAlways = new aa();
+            ListEditor showAlways = new ListEditor();
             showAlways.AddItem(5499, 1);
             int editorIndexAlways = AddEditor(showAlways);
             int editorIndex = CreateEditorShow();

@@ -392,7 +392,7 @@ namespace dlms_vers_v3
 
 		private int CreateEditorHLDCWRAPED()
 		{
-			aa eeWrapedObis = new aa();
+			ListEditor eeWrapedObis = new ListEditor();
 			eeWrapedObis.AddItem(0x4ed5, 0L);
 			eeWrapedObis.AddItem(0x4ed6, 1L);
 			return base.AddEditor(eeWrapedObis);
@@ -439,7 +439,7 @@ namespace dlms_vers_v3
 
         private int CreateEditorWriteDstp()
         {
-            aa switchDstpEditor = new aa();
+            ListEditor switchDstpEditor = new ListEditor();
             switchDstpEditor.AddItem(20955, 0L);
             switchDstpEditor.AddItem(20956, 1L);
             return base.AddEditor(switchDstpEditor);

@@ -217,7 +217,7 @@ namespace dlms_vers_v3
         /// </summary>
         private unsafe void AddCDWinGr()
         {
-            r editor = new r();
+            IntegerEditor editor = new IntegerEditor();
             editor.AddItem(0x1692, 0L);
             editor.AddItem(0x1693, 1L);
             ConfigGroup group = new ConfigGroup(0x1690);

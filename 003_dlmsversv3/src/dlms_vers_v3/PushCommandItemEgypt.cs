@@ -13,7 +13,7 @@ namespace dlms_vers_v3
     {
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
-            Zaltetra.Config.z cz = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor cz = new Zaltetra.Config.FlagsEditor();
             for (int i = 0; i < 14; i++)
             {
                 cz.AddItem(22900 + i, 1);

@@ -19,7 +19,7 @@ namespace dlms_vers_v3
         {
             // A v editor with both bounds set to zero is added, and the value below uses its
             // index.
-            v editorData = new v(0L, 0L);
+            IntegerEditor editorData = new IntegerEditor(0L, 0L);
             CommandItem commandItem = new CommandItem(id, captionID, visible);
             ResetArbitratorCommandValue commandValue = new ResetArbitratorCommandValue(23408, commandItem.AddEditor(editorData), relayNumber);
             commandItem.AddValue(commandValue);

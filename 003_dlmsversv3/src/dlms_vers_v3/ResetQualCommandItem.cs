@@ -16,7 +16,7 @@ namespace dlms_vers_v3
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible)
         {
             CommandItem item = new CommandItem(id, captionID, visible);
-            item.AddValue(new ResetQualCommandValue(captionID, item.AddEditor(new v(0, 0))));
+            item.AddValue(new ResetQualCommandValue(captionID, item.AddEditor(new IntegerEditor(0, 0))));
             return item;
         }
     }

@@ -46,9 +46,9 @@ namespace dlms_vers_v3
                     sg.OnGetGroupValue += GetReleState_4;
                     break;
             }
-            aa vw;
+            ListEditor vw;
 
-            vw = new aa();
+            vw = new ListEditor();
             vw.AddItem(23217, 0);
             vw.AddItem(23218, 0);
             vw.AddItem(23219, 0);
@@ -56,13 +56,13 @@ namespace dlms_vers_v3
             vw.AddItem(23281, 0);
             var viewer = si.AddViewer(vw);
 
-            vw = new aa();
+            vw = new ListEditor();
             vw.AddItem(20442, 0);
             vw.AddItem(20443, 1);
             vw.AddItem(23243, 3);
             var viewerLogic = si.AddViewer(vw);
 
-            vw = new aa();
+            vw = new ListEditor();
             vw.AddItem(23234, 0);
             vw.AddItem(23235, 1);
             vw.AddItem(23237, 1);
@@ -72,7 +72,7 @@ namespace dlms_vers_v3
             // Only the count of this array is used: three rows with ids 23173, 23174 and 23175,
             // the values themselves are never read.
             int[] definedWords = { 3, 4, 5 };
-            z vw2 = new z();
+            FlagsEditor vw2 = new FlagsEditor();
             for (int i = 0; i < definedWords.Length; i++)
             {
                 vw2.AddItem((i + 23173), 1);
@@ -98,7 +98,7 @@ namespace dlms_vers_v3
 
             // Added after the other viewers, so its returned index follows theirs; the parameter
             // below must use that index, not a fixed number.
-            var start = new v(0, 50);
+            var start = new IntegerEditor(0, 50);
             int viewerControlState = si.AddViewer(start);
             p = new StateParametr(23303, -1);
             p.AddViewer(viewerControlState);

@@ -17,12 +17,12 @@ namespace dlms_vers_v3
         public unsafe static StateItem GetItem(int idItem)
         {
             StateItem stateItem = new StateItem(idItem, 3853, true);
-            z viewer = new z();
+            FlagsEditor viewer = new FlagsEditor();
             viewer.AddItem(10751, 1);
             viewer.AddItem(10752, 1);
             viewer.AddItem(10753, 1);
             stateItem.AddViewer(viewer);
-            z viewer1 = new z();
+            FlagsEditor viewer1 = new FlagsEditor();
             viewer1.AddItem(10707, 1);
             viewer1.AddItem(10708, 1);
             viewer1.AddItem(10709, 1);
@@ -43,7 +43,7 @@ namespace dlms_vers_v3
             stateGroup.AddParametr(stateParametr1);
             stateGroup.OnGetGroupValue += GetReleState_EventExecute;
             stateItem.AddGroup(stateGroup);
-            z viewer2 = new z();
+            FlagsEditor viewer2 = new FlagsEditor();
             viewer2.AddItem(20958, 1);
             viewer2.AddItem(20959, 1);
             viewer2.AddItem(20960, 1);

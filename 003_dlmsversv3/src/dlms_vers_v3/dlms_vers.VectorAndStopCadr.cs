@@ -26,7 +26,7 @@ namespace dlms_vers_v3
         public static unsafe State.StateItem GetItemSpds2(int idItem, bool visible)
         {
             State.StateItem item = new State.StateItem(idItem, 9200, visible);
-            int viewer = item.AddViewer(new Config.s(0d, 0d, "F2"));
+            int viewer = item.AddViewer(new Config.NumericEditor(0d, 0d, "F2"));
             State.StateGroup group = new State.StateGroup(9200);
             group.OnGetGroupValue += GetVectEventExecute;
             State.StateParametr parametr = new State.StateParametr(9200, -1);
@@ -108,7 +108,7 @@ namespace dlms_vers_v3
             Zaltetra.Command.CommandItem item;
             FixStopCadrCommandValue value2;
             // The command carries no input, so its editor has a range of 0 to 0.
-            Zaltetra.Config.v ev2 = new Zaltetra.Config.v(0L, 0L);
+            Zaltetra.Config.IntegerEditor ev2 = new Zaltetra.Config.IntegerEditor(0L, 0L);
             item = new Zaltetra.Command.CommandItem(id, captionID, visible);
             value2 = new FixStopCadrCommandValue(0x51ba, item.AddEditor(ev2));
             item.AddValue(value2);

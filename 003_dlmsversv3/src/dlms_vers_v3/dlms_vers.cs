@@ -49,7 +49,7 @@ namespace dlms_vers_v3
             group2.AddParametr(value);
             // The policy choices map captions to the values 0, 0x24, 0x48 and 0x6c. These are the
             // raw numbers passed to the policy handlers.
-            Zaltetra.Config.aa aa2 = new Zaltetra.Config.aa();
+            Zaltetra.Config.ListEditor aa2 = new Zaltetra.Config.ListEditor();
             aa2.AddItem(0x4f28, 0L);
             aa2.AddItem(0x4f25, 0x24L);
             aa2.AddItem(0x4f26, 0x48L);
@@ -112,7 +112,7 @@ namespace dlms_vers_v3
         }
         private int CreateMehEditor()
         {
-            Zaltetra.Config.aa aa2 = new Zaltetra.Config.aa();
+            Zaltetra.Config.ListEditor aa2 = new Zaltetra.Config.ListEditor();
             aa2.AddItem(0x4ed9, 0L);
             aa2.AddItem(0x4eda, 1L);
             return base.AddEditor(aa2);
@@ -250,7 +250,7 @@ namespace dlms_vers_v3
 
                 // Only 0, 0x24 and 0x6c are offered here. The 0x48 entry from СAccessItem48 is
                 // left out.
-                Zaltetra.Config.aa aa2 = new Zaltetra.Config.aa();
+                Zaltetra.Config.ListEditor aa2 = new Zaltetra.Config.ListEditor();
                 aa2.AddItem(0x4f28, 0L);
                 aa2.AddItem(0x4f25, 0x24L);
                 aa2.AddItem(0x4f27, 0x6cL);
@@ -298,7 +298,7 @@ namespace dlms_vers_v3
         }
         private int CreateMehEditor()
         {
-            Zaltetra.Config.aa aa2 = new Zaltetra.Config.aa();
+            Zaltetra.Config.ListEditor aa2 = new Zaltetra.Config.ListEditor();
             aa2.AddItem(0x4ed9, 0L);
             aa2.AddItem(0x4eda, 1L);
             return base.AddEditor(aa2);

@@ -388,7 +388,7 @@ namespace dlms_vers_v3
     {
         public static CommandItem CreateItem(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
-            Zaltetra.Config.z cz = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor cz = new Zaltetra.Config.FlagsEditor();
             for (int i = 0; i < 16; i++)
             {
                 // Index 10 is left out, so entry 22910 never appears. This gives 15 entries, 22900
@@ -408,7 +408,7 @@ namespace dlms_vers_v3
 
         public static CommandItem CreateItemV1(int id, int captionID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
         {
-            Zaltetra.Config.z cz = new Zaltetra.Config.z();
+            Zaltetra.Config.FlagsEditor cz = new Zaltetra.Config.FlagsEditor();
             // The V1 variant stops at 22913, and with 22910 skipped it has 13 entries. Only the
             // editor list and the value class differ from CreateItem.
             for (int i = 0; i < 14; i++)

@@ -22,7 +22,7 @@ namespace dlms_vers_v3
         public static unsafe State.StateItem GetItem(Int32 idItem, Int32 captId, bool visible)
         {
             State.StateItem item = new State.StateItem(idItem, captId, visible);
-            int viewer = item.AddViewer(new Config.s(0d, 0d, "F2"));
+            int viewer = item.AddViewer(new Config.NumericEditor(0d, 0d, "F2"));
             State.StateGroup group = new State.StateGroup(captId);
             group.OnGetGroupValue += GetPkeEventExecute;
             State.StateParametr parametr = new State.StateParametr(captId, -1);

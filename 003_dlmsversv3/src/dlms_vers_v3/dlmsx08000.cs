@@ -21,7 +21,7 @@ namespace dlms_vers_v3
             group.OnGetGroupValue += new State.StateGroup.GetGroupValueExecute(GetPeredEventExecute);
             // A viewer with range 0 to 50 is added to the item. Each parameter uses viewer index
             // 0.
-            Config.v ev = new Config.v(0L, 50L);
+            Config.IntegerEditor ev = new Config.IntegerEditor(0L, 50L);
             item.AddViewer(ev);
             num = 0;
             do
@@ -70,7 +70,7 @@ namespace dlms_vers_v3
                 Zaltetra.Config.DateTimeEditor dateEditor = new Zaltetra.Config.DateTimeEditor("dd.MM");
                 base.AddEditor(dateEditor);
                 // Entry 0 comes first, then captions 310 to 341 map to 1..32.
-                Zaltetra.Config.aa aa2 = new Zaltetra.Config.aa();
+                Zaltetra.Config.ListEditor aa2 = new Zaltetra.Config.ListEditor();
                 aa2.AddItem(0x10b4, 0L);
                 uint num = 310;
                 uint num2 = 0x20;
@@ -85,7 +85,7 @@ namespace dlms_vers_v3
                 Zaltetra.Config.CheckEditor ch2 = new Zaltetra.Config.CheckEditor();
                 Int32 IdCheck = base.AddEditor(ch2);
                 // Day list: 0, then captions 40001 to 40031 map to 1..31.
-                Zaltetra.Config.aa aa3 = new Zaltetra.Config.aa();
+                Zaltetra.Config.ListEditor aa3 = new Zaltetra.Config.ListEditor();
                 aa3.AddItem(0x10b4, 0L);
                 uint num3 = 0x9c41;
                 uint num4 = 0x1f;
@@ -98,7 +98,7 @@ namespace dlms_vers_v3
                 while (num4 > 0);
                 Int32 i = base.AddEditor(aa3);
                 // Profile list: 0, then captions 1640 to 1651 map to 1..12.
-                Zaltetra.Config.aa aa4 = new Zaltetra.Config.aa();
+                Zaltetra.Config.ListEditor aa4 = new Zaltetra.Config.ListEditor();
                 aa4.AddItem(0x10b4, 0L);
                 uint num5 = 0x668;
                 uint num6 = 12;
@@ -113,7 +113,7 @@ namespace dlms_vers_v3
                 // The editor is registered before its remaining entries are added, so those
                 // entries are added after registration. It starts with 0x7d0 (2000) and 0xffff,
                 // then captions 42001 to 42067 map to 2001..2067.
-                Zaltetra.Config.aa aa5 = new Zaltetra.Config.aa();
+                Zaltetra.Config.ListEditor aa5 = new Zaltetra.Config.ListEditor();
                 aa5.AddItem(0x10b4, 0x7d0L);
                 aa5.AddItem(0x10b0, 0xffffL);
                 Int32 base_movetime = base.AddEditor(aa5);

@@ -18,7 +18,7 @@ namespace dlms_vers_v3
                 Init(idItem, 0xe25, true);
 
 
-                Config.aa aa4 = new Config.aa();
+                Config.ListEditor aa4 = new Config.ListEditor();
                 uint num = 0x668;
                 uint num2 = 12;
                 do
@@ -31,7 +31,7 @@ namespace dlms_vers_v3
                 Int32 prof = base.AddEditor(aa4);
 
 
-                Config.aa aa5 = new Config.aa();
+                Config.ListEditor aa5 = new Config.ListEditor();
                 int day = 0;
                 do
                 {
@@ -41,7 +41,7 @@ namespace dlms_vers_v3
                 while (day < 32);
                 Int32 eRas = base.AddEditor(aa5);
 
-                Config.aa aa3 = new Config.aa();
+                Config.ListEditor aa3 = new Config.ListEditor();
                 // Hours start at 1 and stop before 24. Zero is not offered.
                 int hour = 1;
                 do
@@ -52,7 +52,7 @@ namespace dlms_vers_v3
                 while (hour < 0x18);
                 Int32 eHours = base.AddEditor(aa3);
 
-                Config.aa aa2 = new Config.aa();
+                Config.ListEditor aa2 = new Config.ListEditor();
                 int tz = 0;
                 do
                 {
@@ -213,7 +213,7 @@ namespace dlms_vers_v3
         {
             // The first entry has the value 0xfe, then captions 40002 to 40028 map to days 2..28.
             // Day 1 and days above 28 are not offered.
-            Config.aa aa = new Config.aa();
+            Config.ListEditor aa = new Config.ListEditor();
             aa.AddItem(0x822, 0xfeL);
             uint num = 0x9c42;
             uint num2 = 0x1b;
@@ -308,7 +308,7 @@ namespace dlms_vers_v3
 
         public static int AddHoursEditor(Config.ConfigItem item)
         {
-            Config.aa aa = new Config.aa();
+            Config.ListEditor aa = new Config.ListEditor();
             int i = 0;
             do
             {
@@ -324,7 +324,7 @@ namespace dlms_vers_v3
         /// </summary>
         public static int AddCtrlEditor(Config.ConfigItem item)
         {
-            Config.aa aa = new Config.aa();
+            Config.ListEditor aa = new Config.ListEditor();
             aa.AddItem(0x5000, 0L);
             aa.AddItem(0x4fff, 1L);
             aa.AddItem(0x5002, 2L);

@@ -21,7 +21,7 @@ namespace v1
                 int[] bauds = { 300, 600, 1200, 2400, 4800, 9600, 19200, 38400, 57600, 115200 };
                 for (int i = 0; i < bauds.Length; i++)
                     speed.AddItem(4130 + i, i);
-                AddFieldsGroup(4129, 4140, string.Format("SPD{0:D2}", port), port, AddEditors(speed, new o(1, 255)), CDoubleDeConfigParametr.GetToReadParam);
+                AddFieldsGroup(4129, 4140, string.Format("SPD{0:D2}", port), port, AddEditors(speed, new IntegerEditor(1, 255)), CDoubleDeConfigParametr.GetToReadParam);
                 success = true;
             }
             finally

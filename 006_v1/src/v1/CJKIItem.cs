@@ -34,7 +34,7 @@ namespace v1
         /// </summary>
         private unsafe void AddCDWinGr()
         {
-            r editor = new r();
+            IntegerEditor editor = new IntegerEditor();
             editor.AddItem(0x1692, 0L);
             editor.AddItem(0x1693, 1L);
             ConfigGroup group = new ConfigGroup(0x1690);
@@ -58,7 +58,7 @@ namespace v1
             ConfigGroup group = new ConfigGroup(0x1694);
             group.AddValue(0x1772);
             // DEP01 is limited to 0..99, while DEP02 and DEP03 below use 0..0x27 (39) and 0..9.
-            o dep01Editor = new o(0L, 0x63L);
+            IntegerEditor dep01Editor = new IntegerEditor(0L, 0x63L);
             ConfigParametr dep01Parametr = new ConfigParametr(0x1695, 2, -1, "DEP01", -1);
             dep01Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             dep01Parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -66,7 +66,7 @@ namespace v1
             dep01Parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
             dep01Parametr.AddEditor(base.AddEditor(dep01Editor));
             group.AddParametr(dep01Parametr);
-            o dep02Editor = new o(0L, 0x27L);
+            IntegerEditor dep02Editor = new IntegerEditor(0L, 0x27L);
             ConfigParametr dep02Parametr = new ConfigParametr(0x1696, 2, -1, "DEP02", -1);
             dep02Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             dep02Parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -74,7 +74,7 @@ namespace v1
             dep02Parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
             dep02Parametr.AddEditor(base.AddEditor(dep02Editor));
             group.AddParametr(dep02Parametr);
-            o dep03Editor = new o(0L, 9L);
+            IntegerEditor dep03Editor = new IntegerEditor(0L, 9L);
             ConfigParametr dep03Parametr = new ConfigParametr(0x1697, 2, -1, "DEP03", -1);
             dep03Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             dep03Parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -84,7 +84,7 @@ namespace v1
             group.AddParametr(dep03Parametr);
             // DEP06 is the only parameter in the group whose range starts at 1 (1..20), and the
             // only one that sets paramIndex3.
-            o dep06Editor = new o(1L, 20L);
+            IntegerEditor dep06Editor = new IntegerEditor(1L, 20L);
             ConfigParametr dep06Parametr = new ConfigParametr(0x169a, 2, -1, "DEP06", -1);
             // paramIndex3 is set before the handlers are attached. No other parameter in this
             // group sets it.
@@ -95,7 +95,7 @@ namespace v1
             dep06Parametr.OnSetReadData += new ConfigParametr.ExecuteValueHandler(CHexParametr.SetReadValue);
             dep06Parametr.AddEditor(base.AddEditor(dep06Editor));
             group.AddParametr(dep06Parametr);
-            o dep05Editor = new o(0L, 12L);
+            IntegerEditor dep05Editor = new IntegerEditor(0L, 12L);
             dep05Parametr = new ConfigParametr(0x1699, 2, -1, "DEP05", -1);
             dep05Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             dep05Parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -114,7 +114,7 @@ namespace v1
             ConfigParametr wti02Parametr;
             ConfigGroup group = new ConfigGroup(0x169b);
             group.AddValue(0x1772);
-            o editor = new o(5L, 30L);
+            IntegerEditor editor = new IntegerEditor(5L, 30L);
             int eID = base.AddEditor(editor);
             ConfigParametr wti01Parametr = new ConfigParametr(0x169c, 2, -1, "WTI01", -1);
             wti01Parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
@@ -142,13 +142,13 @@ namespace v1
             Int32 num;
             ConfigGroup group = new ConfigGroup(0x169e);
             group.AddValue(0x1774);
-            p maskEditor = new p();
+            CheckListEditor maskEditor = new CheckListEditor();
             num = 0;
             do
             {
                 // The & 0xffff keeps the sum inside 16 bits. For num = 0..3 it has no effect,
                 // because 0x169f + 3 = 0x16a2.
-                maskEditor.AddItem((Int64)((num + 0x169f) & 0xffff), 1L);
+                maskEditor.AddItem((num + 0x169f) & 0xffff, 1L);
                 num++;
             }
             while (num < 4);
@@ -179,11 +179,11 @@ namespace v1
             Int32 num;
             ConfigGroup group = new ConfigGroup(0x16f8);
             group.AddValue(0x1774);
-            p maskEditor = new p();
+            CheckListEditor maskEditor = new CheckListEditor();
             num = 0;
             do
             {
-                maskEditor.AddItem((Int64)((num + 0x16f9) & 0xffff), 1L);
+                maskEditor.AddItem((num + 0x16f9) & 0xffff, 1L);
                 num++;
             }
             while (num < 11);

@@ -80,7 +80,7 @@ namespace v1
         /// </summary>
         unsafe void AddLngGr()
         {
-            r CELGEN = new r();
+            IntegerEditor CELGEN = new IntegerEditor();
             CELGEN.AddItem(0x6433, 0);
             CELGEN.AddItem(0x6434, 1);
             var selID_GEN = AddEditor(CELGEN);
@@ -138,7 +138,7 @@ namespace v1
         /// </summary>
         private unsafe void AddCDWinGr()
         {
-            r editor = new r();
+            IntegerEditor editor = new IntegerEditor();
             editor.AddItem(0x1692, 0L);
             editor.AddItem(0x1693, 1L);
             ConfigGroup group = new ConfigGroup(0x1690);
@@ -159,7 +159,7 @@ namespace v1
         unsafe void AddDEPGR()
         {
             ConfigParametr PPH;
-            var selHours = new o(0, 99);
+            var selHours = new IntegerEditor(0, 99);
             var PSECOND_PHASE = new ConfigParametr(0x1695, (byte)GroupType.GT_sparity, -1, "DEP01", -1);
             PSECOND_PHASE.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             PSECOND_PHASE.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -170,7 +170,7 @@ namespace v1
             PLDEPGR.AddValue(0x1772);
             PLDEPGR.AddParametr(PSECOND_PHASE);
 
-            var selMinute = new o(0, 0x27);
+            var selMinute = new IntegerEditor(0, 0x27);
             var PMINUTE = new ConfigParametr(0x1696, (byte)GroupType.GT_sparity, -1, "DEP02", -1);
             PMINUTE.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             PMINUTE.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -179,7 +179,7 @@ namespace v1
             PMINUTE.AddEditor(AddEditor(selMinute));
             PLDEPGR.AddParametr(PMINUTE);
 
-            var selSecond = new o(0, 9);
+            var selSecond = new IntegerEditor(0, 9);
             var PHOUR = new ConfigParametr(0x1697, (byte)GroupType.GT_sparity, -1, "DEP03", -1);
             PHOUR.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             PHOUR.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -189,7 +189,7 @@ namespace v1
             PLDEPGR.AddParametr(PHOUR);
 
             // Only DEP06 has a range starting at 1, and only DEP06 sets paramIndex3 = 1.
-            var selDay = new o(1, 20);
+            var selDay = new IntegerEditor(1, 20);
             PPH = new ConfigParametr(0x169a, (byte)GroupType.GT_sparity, -1, "DEP06", -1);
             PPH.paramIndex3 = 1;
             PPH.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
@@ -199,7 +199,7 @@ namespace v1
             PPH.AddEditor(AddEditor(selDay));
             PLDEPGR.AddParametr(PPH);
 
-            var selMonth = new o(0, 12);
+            var selMonth = new IntegerEditor(0, 12);
             var pHINT2 = new ConfigParametr(0x1699, (byte)GroupType.GT_sparity, -1, "DEP05", -1);
             pHINT2.OnRead += new ConfigParametr.ExecuteValueHandler(CHexParametr.ReadValue);
             pHINT2.OnWrite += new ConfigParametr.ExecuteValueHandler(CHexParametr.WriteValue);
@@ -215,7 +215,7 @@ namespace v1
             ConfigParametr PWTI12;
             ConfigGroup eGroup;
             // One 5..30 editor serves both WTI01 and WTI02.
-            var pEditor = new o(5, 30);
+            var pEditor = new IntegerEditor(5, 30);
 
             eGroup = new ConfigGroup(0x169b); //ConfigGroup
             eGroup.AddValue(0x1772);
@@ -244,7 +244,7 @@ namespace v1
             ConfigParametr PWEN2;
             ConfigGroup eGroup;
             int num;
-            var ecMask01 = new p();
+            var ecMask01 = new CheckListEditor();
             eGroup = new ConfigGroup(0x169e); //ConfigGroup
             eGroup.AddValue(0x1774);
             num = 0;
@@ -282,7 +282,7 @@ namespace v1
             ConfigParametr PWTR2;
             ConfigGroup eGroup;
             int num;
-            var ecMask01 = new p();
+            var ecMask01 = new CheckListEditor();
 
             eGroup = new ConfigGroup(0x16f8); //ConfigGroup
             eGroup.AddValue(0x1774);

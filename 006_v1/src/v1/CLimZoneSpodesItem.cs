@@ -13,7 +13,7 @@ namespace v1
             try
             {
                 Init(ID, 5186, true);
-                AddGroup(CStringParametr.CreateGroup(5187, 5188, "LMZON", AddEditor(new o(0, 7))));
+                AddGroup(CStringParametr.CreateGroup(5187, 5188, "LMZON", AddEditor(new IntegerEditor(0, 7))));
                 success = true;
             }
             finally

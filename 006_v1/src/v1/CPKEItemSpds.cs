@@ -19,7 +19,7 @@ namespace v1
             try
             {
                 Init(ID, 4567, true);
-                AddFieldsGroup(4568, 4569, Name, -1, AddEditors(new NumericEditor(0, 400, "F1"), new NumericEditor(0, 20, "F1"), new o(1, 60)), CDoubleDeConfigParametr.GetToReadParam);
+                AddFieldsGroup(4568, 4569, Name, -1, AddEditors(new NumericEditor(0, 400, "F1"), new NumericEditor(0, 20, "F1"), new IntegerEditor(1, 60)), CDoubleDeConfigParametr.GetToReadParam);
                 success = true;
             }
             finally

@@ -83,20 +83,20 @@ namespace v1
 
             // Each AddEditor call returns the ID that the parameters then reference. The editors
             // must be registered before the groups that use them.
-            var selected_ID = AddEditor(new q(0, 0x11));
+            var selected_ID = AddEditor(new IntegerEditor(0, 0x11));
             // The address editor covers 0x10..0x3FFD and is formatted "X4", so 0x10 is shown as
             // 0010.
-            var selIDPAS = AddEditor(new o(0x10, 0x3FFD, "X4"));
+            var selIDPAS = AddEditor(new IntegerEditor(0x10, 0x3FFD, "X4"));
             // Admin password editor starts at 1, user password editor at 0, both up to 9.
-            var ePSW_ID = AddEditor(new s(1L,9L));
-            var ePSW_User_ID = AddEditor(new s(0L, 9L));
+            var ePSW_ID = AddEditor(new NumericEditor(1L,9L));
+            var ePSW_User_ID = AddEditor(new NumericEditor(0L, 9L));
 
             AddGroup(CreateACSESSGroup(selected_ID, ePSW_ID, selIDPAS, ePSW_User_ID));
 
             // The 5..255 editor is registered under cmdd_id and the three-choice selector under
             // selected_ID1. Both parameters are named "CMDDI".
-            var eCMDDI_SELECTED = new o(0x5, 0xff);
-            r eeCMDDI_SELECTED = new r();
+            var eCMDDI_SELECTED = new IntegerEditor(0x5, 0xff);
+            IntegerEditor eeCMDDI_SELECTED = new IntegerEditor();
             eeCMDDI_SELECTED.AddItem(0x101a, 0);
             eeCMDDI_SELECTED.AddItem(0x101b, 1);
             eeCMDDI_SELECTED.AddItem(0x1020, 2);

@@ -146,7 +146,7 @@ namespace v1
     private unsafe void AddEventGroup()
     {
       int num;
-      r item = new r();
+      IntegerEditor item = new IntegerEditor();
       item.AddItem(0x1584, (long) 0L);
       item.AddItem(0x1583, 1L);
       int newEdID = base.AddEditor(item);
@@ -203,8 +203,8 @@ namespace v1
     private unsafe void InitRele()
     {
       int num;
-      r item;
-      r r2 = new r();
+      IntegerEditor item;
+      IntegerEditor r2 = new IntegerEditor();
       r2.AddItem(0xc4e, (long) 0L);
       // The mode list leaves out item 0xc4f (value 1) when relNumb is 2 or more.
       if (this.relNumb < 2)
@@ -214,7 +214,7 @@ namespace v1
       r2.AddItem(0xc50, 2L);
       r2.AddItem(0xc51, 3L);
       int num2 = base.AddEditor(r2);
-      item = new r();
+      item = new IntegerEditor();
       item.AddItem(0xc62, (long) 0L);
       item.AddItem(0xc63, 1L);
       item.AddItem(0xc64, 2L);
@@ -227,7 +227,7 @@ namespace v1
       item.AddItem(0xc68, 6L);
       item.AddItem(0xc69, 7L);
       int num3 = base.AddEditor(item);
-      r r3 = new r();
+      IntegerEditor r3 = new IntegerEditor();
       for (num = 0; num < 3; num++)
       {
         r3.AddItem(num + 0xc83, (long) num);
@@ -236,7 +236,7 @@ namespace v1
       // CreateRCTGroup only if exactly three editors were added before it, so the order of the
       // earlier AddEditor calls matters.
       base.AddEditor(r3);
-      r r4 = new r();
+      IntegerEditor r4 = new IntegerEditor();
       // When relNumb is 3, option 0 is left out and only value 1 can be picked.
       if (this.relNumb != 3)
       {
@@ -244,18 +244,18 @@ namespace v1
       }
       r4.AddItem(0xc87, 1L);
       int num4 = base.AddEditor(r4);
-      p p = new p();
+      CheckListEditor p = new CheckListEditor();
       p.AddItem(0xc45, 1L);
       p.AddItem(0xc46, 1L);
       int num5 = base.AddEditor(p);
       // Range editor from 0 to 15, shared by both 0xc95 and 0xc98 parameters.
-      o o2 = new o(0L, 15L);
+      IntegerEditor o2 = new IntegerEditor(0L, 15L);
       int num6 = base.AddEditor(o2);
       // Two editors with the same 0 to 255 range are kept apart so that RTC and RTD each bind
       // their own.
-      o o3 = new o(0L, 255L);
+      IntegerEditor o3 = new IntegerEditor(0L, 255L);
       int num7 = base.AddEditor(o3);
-      o o4 = new o(0L, 255L);
+      IntegerEditor o4 = new IntegerEditor(0L, 255L);
       int num8 = base.AddEditor(o4);
       if (this.relNumb < 2)
       {

@@ -17,7 +17,7 @@ namespace v1
             try
             {
                 Init(ID, 5472, true);
-                r onOff = new r();
+                IntegerEditor onOff = new IntegerEditor();
                 onOff.AddItem(0x1692, 0L);
                 onOff.AddItem(0x1693, 1L);
                 ConfigGroup group = new ConfigGroup(5473);
@@ -38,7 +38,7 @@ namespace v1
                 hour.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueCDP);
                 hour.OnGetToRead += new ConfigParametr.GetToReadValueHandler(CCDPParametr.GetToReadParam);
                 hour.OnSetReadData += new ConfigParametr.ExecuteValueHandler(SetReadValueCDP);
-                hour.AddEditor(AddEditor(new o(0, 23)));
+                hour.AddEditor(AddEditor(new IntegerEditor(0, 23)));
                 group.AddParametr(hour);
                 AddGroup(group);
                 success = true;

@@ -55,7 +55,7 @@ namespace v1
         /// </summary>
         public static ConfigEditor OffOn(int captionOff, int captionOn)
         {
-            ae editor = new ae();
+            ListEditor editor = new ListEditor();
             editor.AddItem(captionOff, 0L);
             editor.AddItem(captionOn, 1L);
             return editor;
@@ -66,7 +66,7 @@ namespace v1
         /// </summary>
         public static CommandItem CreateFixed(int idItem, int captionID, string request)
         {
-            ae editor = new ae();
+            ListEditor editor = new ListEditor();
             editor.AddItem(captionID, 1L);
             return CreateItem(idItem, captionID, captionID, editor, v => request);
         }
@@ -135,7 +135,7 @@ namespace v1
         static CommandItem Create(int idItem, int captionID, bool visible, string balance)
         {
             CommandItem item = new CommandItem(idItem, captionID, visible);
-            ae editor = new ae();
+            ListEditor editor = new ListEditor();
             editor.AddItem(captionID, 1L);
             item.AddValue(new CDUSEValue(captionID, item.AddEditor(editor), balance));
             return item;
@@ -186,7 +186,7 @@ namespace v1
     {
         public static CommandItem CreateItem(int idItem, int captionID)
         {
-            return CommandValueV1.CreateItem(idItem, captionID, captionID, new n(0d, 1000000d, "F2"), v => string.Format("PRPAY({0})", v));
+            return CommandValueV1.CreateItem(idItem, captionID, captionID, new NumericEditor(0d, 1000000d, "F2"), v => string.Format("PRPAY({0})", v));
         }
     }
 

@@ -20,7 +20,7 @@ namespace v1
             int iceTime = item.AddViewer(ceString);
             DateTimeEditor ceDateTime = new DateTimeEditor("dd.MM.yyyy HH:mm:ss");
             int iceDateTime = item.AddViewer(ceDateTime);
-            n cef5 = new n(0d, 0d, "F5");
+            NumericEditor cef5 = new NumericEditor(0d, 0d, "F5");
             int icef5 = item.AddViewer(cef5);
 
 
@@ -72,7 +72,7 @@ namespace v1
             int iceTime = item.AddViewer(ceString);
             DateTimeEditor ceDateTime = new DateTimeEditor("dd.MM.yyyy HH:mm:ss");
             int iceDateTime = item.AddViewer(ceDateTime);
-            n cef5 = new n(0d, 0d, "F5");
+            NumericEditor cef5 = new NumericEditor(0d, 0d, "F5");
             int icef5 = item.AddViewer(cef5);
 
 

@@ -37,7 +37,7 @@ namespace v1
             for (int i = 0; i < minutes.Length; i++)
                 taverEditor.AddItem(4306 + i, minutes[i]);
             int eTAVER = AddEditor(taverEditor);
-            int eNameProf = AddEditor(new o(0, 255));
+            int eNameProf = AddEditor(new IntegerEditor(0, 255));
             ComboBoxEditor phaseEditor = new ComboBoxEditor();
             for (int i = 0; i < 4; i++)
                 phaseEditor.AddItem(4365 + i, i);

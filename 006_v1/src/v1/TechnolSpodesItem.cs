@@ -13,7 +13,7 @@ namespace v1
             try
             {
                 Init(ID, 5201, true);
-                AddGroup(CStringParametr.CreateGroup(5202, 5203, "TECHN", AddEditor(new o(0, 0xFFFF))));
+                AddGroup(CStringParametr.CreateGroup(5202, 5203, "TECHN", AddEditor(new IntegerEditor(0, 0xFFFF))));
                 success = true;
             }
             finally

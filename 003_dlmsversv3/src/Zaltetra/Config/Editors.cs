@@ -167,10 +167,6 @@ namespace Zaltetra.Config
 	internal class CVariantsList : ListEditor { }
 	internal class ConfigIndex : ListEditor { }
 	internal class Editor : ListEditor { }
-	internal class aa : ListEditor { }
-	internal class ad : ListEditor { }
-	internal class ae : ListEditor { }
-	internal class p : CheckListEditor { public void AddItem(long captionID, long value) { base.AddItem((int)captionID, value); } }
 	internal class Ccfg_Grps : ListEditor { }
 	internal class Ccfg_WTR : ListEditor { }
 	internal class EditorYesNo : ListEditor { }
@@ -181,18 +177,11 @@ namespace Zaltetra.Config
 	internal class EditorSelectItems : IntegerEditor { public EditorSelectItems(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class Range : IntegerEditor { public Range(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class NumEditor : IntegerEditor { public NumEditor(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class r : IntegerEditor { public r(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } public r() { } }
-	internal class v : IntegerEditor { public v(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class w : IntegerEditor { public w(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class o : IntegerEditor { public o(long minLimit, long maxLimit, string format) : base(minLimit, maxLimit, format) { } public o(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class q : IntegerEditor { public q(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
 	internal class ConfigCustomEditorHourDay : IntegerEditor { public ConfigCustomEditorHourDay(long minLimit, long maxLimit) : base(minLimit, maxLimit) { } }
-	internal class s : NumericEditor { public s(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } public s(double minLimit, double maxLimit) : base(minLimit, maxLimit) { } }
 	internal class EditorIntNum : NumericEditor { public EditorIntNum(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
-	internal class n : NumericEditor { public n(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { } }
-	// The DLMS files give z items that are flags, each of value 1 (logs to clear, tariffs shown,
-	// relay state bits): a tick list.
-	internal class z : NumericEditor { public z(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { list = new CheckListEditor(); } public z() : this(0, 0, "") { } }
+	// Items that are flags, each of value 1 (logs to clear, tariffs shown, relay state bits): a
+	// tick list.
+	internal class FlagsEditor : NumericEditor { public FlagsEditor(double minLimit, double maxLimit, string format) : base(minLimit, maxLimit, format) { list = new CheckListEditor(); } public FlagsEditor() : this(0, 0, "") { } }
 	internal class ConfigEditorIP : StringEditor { public ConfigEditorIP(long minLength, long maxLength) : base(minLength, maxLength) { } }
 	internal class ConfigCustomEditorText : StringEditor { public ConfigCustomEditorText(long minLength, long maxLength) : base(minLength, maxLength) { } }
 	internal class ConfigCustomEditorStringV : ListEditor { }

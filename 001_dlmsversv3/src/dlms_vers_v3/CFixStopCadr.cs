@@ -24,7 +24,7 @@ namespace dlms_vers_v3
 
       // The -1 passed here matches the schedule parameter below; both are addressed only through
       // their OBIS string.
-      var paramRemoteControl = new ConfigParametr(Items.B20449, ParameterAccessType.read_write, -1, "0.0.10.0.128.255");
+      var paramRemoteControl = new ConfigParametr(Items.B20449, ParameterAccessType.ReadWrite, -1, "0.0.10.0.128.255");
       paramRemoteControl.OnRead += ReadValuOn;
       paramRemoteControl.OnWrite += WriteValueOff;
 
@@ -100,7 +100,7 @@ namespace dlms_vers_v3
       var concreteEditor = new DateTimeEditor("HH:mm");
       var editor2 = AddEditor(concreteEditor);
 
-      var remoteControlStopCadr = new ConfigParametr(Items.B20452, ParameterAccessType.read_write, -1, "0.0.15.0.128.255");
+      var remoteControlStopCadr = new ConfigParametr(Items.B20452, ParameterAccessType.ReadWrite, -1, "0.0.15.0.128.255");
       remoteControlStopCadr.OnRead += ReadValuCFixStopCadr;
       remoteControlStopCadr.OnBeforeExecute += BeforeWriteValueCFixStopCadr;
       remoteControlStopCadr.OnWrite += WriteValueCFixStopCadr;

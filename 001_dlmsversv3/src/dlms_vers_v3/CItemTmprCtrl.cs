@@ -30,7 +30,7 @@ namespace dlms_vers_v3
 
                 heatLogGroup.AddValue(24092);
 
-                ConfigParametr limTmpr = new ConfigParametr(24130, ParameterAccessType.pat_ReadWrite, -1, "0.0.135.190.0.255");
+                ConfigParametr limTmpr = new ConfigParametr(24130, ParameterAccessType.ReadWrite, -1, "0.0.135.190.0.255");
                 limTmpr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadTmprLim);
                 limTmpr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteTmprLim);
                 limTmpr.AddEditor(idxEditF1);
@@ -38,7 +38,7 @@ namespace dlms_vers_v3
 
                 // The two temperature limits use the same read and write handlers, so the handlers
                 // must tell them apart by the parameter they get.
-                ConfigParametr limTmprH = new ConfigParametr(24131, ParameterAccessType.pat_ReadWrite, -1, "0.0.135.190.1.255");
+                ConfigParametr limTmprH = new ConfigParametr(24131, ParameterAccessType.ReadWrite, -1, "0.0.135.190.1.255");
                 limTmprH.OnRead += new ConfigParametr.ExecuteValueHandler(ReadTmprLim);
                 limTmprH.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteTmprLim);
                 limTmprH.AddEditor(idxEditF1);
@@ -46,7 +46,7 @@ namespace dlms_vers_v3
 
                 // The time limit is write-only but still gets a read handler, and it is edited as
                 // a whole number from 0 to 255.
-                ConfigParametr limTime = new ConfigParametr(24132, ParameterAccessType.pat_Write, -1, "0.0.135.190.2.255");
+                ConfigParametr limTime = new ConfigParametr(24132, ParameterAccessType.Write, -1, "0.0.135.190.2.255");
                 limTime.OnRead += new ConfigParametr.ExecuteValueHandler(ReadTmprTime);
                 limTime.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteTmprTime);
                 limTime.AddEditor(editInt255idx);

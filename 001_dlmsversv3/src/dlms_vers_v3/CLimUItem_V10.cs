@@ -71,7 +71,7 @@ namespace dlms_vers_v3
             AddGroup(cG);
             // The fourth argument is the protocol object code the read and write handlers address
             // on the meter.
-            cP = new ZALTETRA_Config.ConfigParametr(22591, ZALTETRA_Config.ParameterAccessType.READWRITE, 1, "1.0.145.35.0.255");            
+            cP = new ZALTETRA_Config.ConfigParametr(22591, ZALTETRA_Config.ParameterAccessType.ReadWrite, 1, "1.0.145.35.0.255");            
             cP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(IC3Parametr.ReadValue);
             cP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(IC3Parametr.WriteValue);            
             cP.AddEditor(idx);
@@ -91,12 +91,12 @@ namespace dlms_vers_v3
             cG = new ZALTETRA_Config.ConfigGroup(24135);
             AddGroup(cG);
             cG.AddValue(6002);
-            cP = new ZALTETRA_Config.ConfigParametr(24133, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.131.35.0.255");
+            cP = new ZALTETRA_Config.ConfigParametr(24133, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.131.35.0.255");
             cP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(CLimUItem.ReadValueTan);
             cP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(CLimUItem.WriteValueTan);
             cP.AddEditor(idx2);
             cG.AddParametr(cP);
-            cP2 = new ZALTETRA_Config.ConfigParametr(24134, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.131.44.0.255");
+            cP2 = new ZALTETRA_Config.ConfigParametr(24134, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.131.44.0.255");
             cP2.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueTime);
             cP2.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueTime);
             cP2.AddEditor(idx);
@@ -117,7 +117,7 @@ namespace dlms_vers_v3
             cG.AddValue(6002);
             // Only the time parameter is attached here; it reads and writes through the same time
             // handlers used by the tangent group.
-            cP = new ZALTETRA_Config.ConfigParametr(24139, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.91.44.132.255");
+            cP = new ZALTETRA_Config.ConfigParametr(24139, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.91.44.132.255");
             cP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueTime);
             cP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueTime);
             cP.AddEditor(idx);
@@ -142,39 +142,39 @@ namespace dlms_vers_v3
             AddEditor(new ZALTETRA_Config.EditorIntNum(0, 500000, "F3"));
             // The upper bound 4.29496729500E+9 is 2^32 - 1, the largest unsigned 32-bit value.
             idx = AddEditor(new ZALTETRA_Config.EditorIntNum(0, 4.29496729500E+9, "F1"));
-            cP = new ZALTETRA_Config.ConfigParametr(10642, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "0.0.17.0.0.255");
+            cP = new ZALTETRA_Config.ConfigParametr(10642, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "0.0.17.0.0.255");
             cP.AddEditor(idx3);
             cP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(CLimUItem.ReadLimP);
             cP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(CLimUItem.WriteLimP);
             cG.AddParametr(cP);
-            cP2 = new ZALTETRA_Config.ConfigParametr(23950, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.11.134.0.255");
+            cP2 = new ZALTETRA_Config.ConfigParametr(23950, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.11.134.0.255");
             cP2.AddEditor(idx2);
             cP2.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueUI);
             cP2.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueUI);
             cG.AddParametr(cP2);
             // The two entries read through ReadValueUI_OLD are read-only and have no write
             // handler.
-            cP4 = new ZALTETRA_Config.ConfigParametr(23952, ZALTETRA_Config.ParameterAccessType.READ, -1, "0.0.17.0.1.255");
+            cP4 = new ZALTETRA_Config.ConfigParametr(23952, ZALTETRA_Config.ParameterAccessType.Read, -1, "0.0.17.0.1.255");
             cP4.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueUI_OLD);
             cP4.AddEditor(idx);
             cG.AddParametr(cP4);
-            cP3 = new ZALTETRA_Config.ConfigParametr(23951, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.12.134.0.255");
+            cP3 = new ZALTETRA_Config.ConfigParametr(23951, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.12.134.0.255");
             cP3.AddEditor(idx2);
             cP3.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueUI);
             cP3.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueUI);
             cG.AddParametr(cP3);
-            cP5 = new ZALTETRA_Config.ConfigParametr(23953, ZALTETRA_Config.ParameterAccessType.READ, -1, "0.0.17.0.2.255");
+            cP5 = new ZALTETRA_Config.ConfigParametr(23953, ZALTETRA_Config.ParameterAccessType.Read, -1, "0.0.17.0.2.255");
             cP5.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueUI_OLD);
             cP5.AddEditor(idx);
             cG.AddParametr(cP5);
             // This entry shares the wide-range editor idx with the read-only entries, but uses its
             // own read and write handlers.
-            cP6 = new ZALTETRA_Config.ConfigParametr(24140, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "0.0.17.0.4.255");
+            cP6 = new ZALTETRA_Config.ConfigParametr(24140, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "0.0.17.0.4.255");
             cP6.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(UnbalansReadValue);
             cP6.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(UnbalansWriteValue);
             cP6.AddEditor(idx);
             cG.AddParametr(cP6);
-            cP7 = new ZALTETRA_Config.ConfigParametr(10643, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "0.0.17.0.5.255");
+            cP7 = new ZALTETRA_Config.ConfigParametr(10643, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "0.0.17.0.5.255");
             cP7.AddEditor(idx2);
             cP7.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(LimPParam.ReadNormalValue);
             cP7.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(LimPParam.WriteNormalValue);
@@ -196,14 +196,14 @@ namespace dlms_vers_v3
             cG.AddValue(6002);
             idx2 = AddEditor(new ZALTETRA_Config.EditorIntNum(0.0, 500000.0, "F3"));
             AddEditor(new ZALTETRA_Config.EditorIntNum(0.0, 4.29496729500E+9, "F1"));            
-            cP = new ZALTETRA_Config.ConfigParametr(22802, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.15.35.128.255");
+            cP = new ZALTETRA_Config.ConfigParametr(22802, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.15.35.128.255");
             cP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(FictReadValue);
             cP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(FictWriteValue);
             // Both parameters share editor idx2 (0..500000, three decimals) and the same read and
             // write handlers; only the object code differs.
             cP.AddEditor(idx2);
             cG.AddParametr(cP);
-            cP2 = new ZALTETRA_Config.ConfigParametr(22803, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "1.0.15.35.130.255");
+            cP2 = new ZALTETRA_Config.ConfigParametr(22803, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "1.0.15.35.130.255");
             cP2.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(FictReadValue);
             cP2.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(FictWriteValue);
             cP2.AddEditor(idx2);

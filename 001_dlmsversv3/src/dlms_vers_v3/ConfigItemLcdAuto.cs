@@ -16,7 +16,7 @@ namespace dlms_vers_v3
         private void CreateWinParametrAuto(int captionId, int writeGroupNumber, int editor, ZALTETRA_Config.ConfigGroup group)
         {
             ZALTETRA_Config.ConfigParametr cPar;            
-            cPar = new ZALTETRA_Config.ConfigParametr(captionId, ZALTETRA_Config.ParameterAccessType.READWRITE, 0, "0.0.164.10.1.255");
+            cPar = new ZALTETRA_Config.ConfigParametr(captionId, ZALTETRA_Config.ParameterAccessType.ReadWrite, 0, "0.0.164.10.1.255");
             cPar.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueAuto);
             cPar.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueAuto);
             cPar.AddEditor(editor);
@@ -69,7 +69,7 @@ namespace dlms_vers_v3
             chkb.AddItem(5891, 1U);
             chkb.AddItem(5896, 1U);
             idx = AddEditor(chkb);
-            cCfgP = new ZALTETRA_Config.ConfigParametr(5880, ZALTETRA_Config.ParameterAccessType.READWRITE, -1, "");
+            cCfgP = new ZALTETRA_Config.ConfigParametr(5880, ZALTETRA_Config.ParameterAccessType.ReadWrite, -1, "");
             cCfgP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueWTR);
             cCfgP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueWTR);
             cCfgP.AddEditor(idx);
@@ -92,7 +92,7 @@ namespace dlms_vers_v3
             yes.AddItem(5499, 1U);
             idxShwAlw = AddEditor(yes);
             idxShw = CreateEditorShow();            
-            cCfgP = new ZALTETRA_Config.ConfigParametr(24182, ZALTETRA_Config.ParameterAccessType.READWRITE, 1, "");
+            cCfgP = new ZALTETRA_Config.ConfigParametr(24182, ZALTETRA_Config.ParameterAccessType.ReadWrite, 1, "");
             cCfgP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueEnergy);
             cCfgP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueEnergy);
             cCfgP.AddEditor(idxShwAlw);
@@ -100,7 +100,7 @@ namespace dlms_vers_v3
             i = 0;
             do
             {
-                cCfgP = new ZALTETRA_Config.ConfigParametr(i + 24183, ZALTETRA_Config.ParameterAccessType.READWRITE, 1, "");
+                cCfgP = new ZALTETRA_Config.ConfigParametr(i + 24183, ZALTETRA_Config.ParameterAccessType.ReadWrite, 1, "");
                 cCfgP.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueEnergy);
                 cCfgP.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueEnergy);
                 cCfgP.AddEditor(idxShw);

@@ -37,7 +37,7 @@ namespace dlms_vers_v3
                 cGroup.AddValue(22485);
                 // All three parameters use the same object code; Tag (1, 10, 48) is the value that
                 // tells the shared handlers which setting to read or write.
-                cParam3 = new ZALTETRA_Config.ConfigParametr(5400, ZALTETRA_Config.ParameterAccessType.READWRITE, 0, "0.0.164.10.1.255");
+                cParam3 = new ZALTETRA_Config.ConfigParametr(5400, ZALTETRA_Config.ParameterAccessType.ReadWrite, 0, "0.0.164.10.1.255");
                 cParam3.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueLcdBat);
                 cParam3.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueLcdBat);
                 // The first parameter gets the single-choice editor (22487 only). The other two
@@ -45,13 +45,13 @@ namespace dlms_vers_v3
                 cParam3.AddEditor(editYesNoOne);
                 cParam3.Tag = 1;
                 cGroup.AddParametr(cParam3);
-                cParam2 = new ZALTETRA_Config.ConfigParametr(5409, ZALTETRA_Config.ParameterAccessType.READWRITE, 0, "0.0.164.10.1.255");
+                cParam2 = new ZALTETRA_Config.ConfigParametr(5409, ZALTETRA_Config.ParameterAccessType.ReadWrite, 0, "0.0.164.10.1.255");
                 cParam2.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueLcdBat);
                 cParam2.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueLcdBat);
                 cParam2.AddEditor(editEnaDis);
                 cParam2.Tag = 10;
                 cGroup.AddParametr(cParam2);
-                cParam = new ZALTETRA_Config.ConfigParametr(5447, ZALTETRA_Config.ParameterAccessType.READWRITE, 0, "0.0.164.10.1.255");
+                cParam = new ZALTETRA_Config.ConfigParametr(5447, ZALTETRA_Config.ParameterAccessType.ReadWrite, 0, "0.0.164.10.1.255");
                 cParam.OnRead += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(ReadValueLcdBat);
                 cParam.OnWrite += new ZALTETRA_Config.ConfigParametr.ExecuteValueHandler(WriteValueLcdBat);
                 cParam.AddEditor(editEnaDis);

@@ -152,7 +152,7 @@ namespace dlms_vers_v3
                     strObis = "1.0.0.4.3.255";
                 }
                 // These are ReadOnly, yet a write handler is also attached.
-                cparam_1 = new ConfigParametr(index_1 + 9006, ParameterAccessType.ReadOnly, -1, strObis);
+                cparam_1 = new ConfigParametr(index_1 + 9006, ParameterAccessType.Read, -1, strObis);
                 cparam_1.OnRead += new ConfigParametr.ExecuteValueHandler(IC1Unsigned16Parametr.ReadValue);
                 cparam_1.OnWrite += new ConfigParametr.ExecuteValueHandler(IC1Unsigned16Parametr.WriteValue);
                 cparam_1.AddEditor(eFC_ID);

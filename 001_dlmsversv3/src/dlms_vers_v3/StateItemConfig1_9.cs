@@ -40,7 +40,7 @@ namespace dlms_vers_v3
             AddGroup(cgroup_);
             // The password is WriteOnly, so no read handler is attached and it cannot be read
             // back.
-            cparam_4 = new ConfigParametr(4109, ParameterAccessType.WriteOnly, -1);
+            cparam_4 = new ConfigParametr(4109, ParameterAccessType.Write, -1);
             cparam_4.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw48Value);
             cparam_4.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswConfig);
             cparam_4.AddEditor(ePsw48_ID);
@@ -70,17 +70,17 @@ namespace dlms_vers_v3
             cgroup_2.AddValue(6002);
             // The authentication, encryption and KEK keys are all WriteOnly and each has its own
             // pre-write check.
-            cparam_3 = new ConfigParametr(4114, ParameterAccessType.WriteOnly, -1);
+            cparam_3 = new ConfigParametr(4114, ParameterAccessType.Write, -1);
             cparam_3.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64AuthValue);
             cparam_3.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswAuth);
             cparam_3.AddEditor(ePsw48_ID);
             cgroup_2.AddParametr(cparam_3);
-            cparam_2 = new ConfigParametr(4115, ParameterAccessType.WriteOnly, -1);
+            cparam_2 = new ConfigParametr(4115, ParameterAccessType.Write, -1);
             cparam_2.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64ShifrValue);
             cparam_2.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswShifr);
             cparam_2.AddEditor(ePsw48_ID);
             cgroup_2.AddParametr(cparam_2);
-            cparam_5 = new ConfigParametr(4122, ParameterAccessType.WriteOnly, -1);
+            cparam_5 = new ConfigParametr(4122, ParameterAccessType.Write, -1);
             cparam_5.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64KekValue);
             cparam_5.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswKek);
             cparam_5.AddEditor(ePsw48_ID);
@@ -141,7 +141,7 @@ namespace dlms_vers_v3
                 cgroup_4107 = new ConfigGroup(4107);
                 cgroup_4107.AddValue(6002);
                 AddGroup(cgroup_4107);
-                cparam_3 = new ConfigParametr(4107, ParameterAccessType.WriteOnly, -1);
+                cparam_3 = new ConfigParametr(4107, ParameterAccessType.Write, -1);
                 cparam_3.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw32Value);
                 cparam_3.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswReader);
                 cparam_3.AddEditor(ePsw32_ID);
@@ -149,7 +149,7 @@ namespace dlms_vers_v3
                 cgroup_4109 = new ConfigGroup(20258);
                 cgroup_4109.AddValue(6002);
                 AddGroup(cgroup_4109);
-                cparam_2 = new ConfigParametr(4109, ParameterAccessType.WriteOnly, -1);
+                cparam_2 = new ConfigParametr(4109, ParameterAccessType.Write, -1);
                 cparam_2.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw48Value);
                 cparam_2.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswConfig);
                 cparam_2.AddEditor(ePsw48_ID);
@@ -216,17 +216,17 @@ namespace dlms_vers_v3
                 cgroup_20260.AddParametr(cparam_2);
                 cgroup_2 = new ConfigGroup(20259);
                 cgroup_2.AddValue(6002);
-                cparam_3 = new ConfigParametr(4114, ParameterAccessType.WriteOnly, -1);
+                cparam_3 = new ConfigParametr(4114, ParameterAccessType.Write, -1);
                 cparam_3.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64AuthValue);
                 cparam_3.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswAuth);
                 cparam_3.AddEditor(ePsw48_ID);
                 cgroup_2.AddParametr(cparam_3);
-                cparam_2 = new ConfigParametr(4115, ParameterAccessType.WriteOnly, -1);
+                cparam_2 = new ConfigParametr(4115, ParameterAccessType.Write, -1);
                 cparam_2.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64ShifrValue);
                 cparam_2.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswShifr);
                 cparam_2.AddEditor(ePsw48_ID);
                 cgroup_2.AddParametr(cparam_2);
-                cparam_5 = new ConfigParametr(4122, ParameterAccessType.WriteOnly, -1);
+                cparam_5 = new ConfigParametr(4122, ParameterAccessType.Write, -1);
                 cparam_5.OnWrite += new ConfigParametr.ExecuteValueHandler(CCommsParametr.WritePsw64KekValue);
                 cparam_5.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(CCommsParametr.BeforeWritePasswKek);
                 cparam_5.AddEditor(ePsw48_ID);

@@ -55,7 +55,7 @@ namespace dlms_vers_v1
             group.AddValue(4634);
             group.AddValue(451);
 
-            BCD = new ConfigParametr(4633, ParameterAccessType.ParameterAccess_ReadWrite, -1);
+            BCD = new ConfigParametr(4633, ParameterAccessType.ReadWrite, -1);
             BCD.OnRead += this.ReadActivateValue;
             BCD.OnBeforeExecute += this.BeforeWriteValue;
             if (isSpodes)
@@ -80,7 +80,7 @@ namespace dlms_vers_v1
             ConfigGroup group = new ConfigGroup(2176);
             group.AddValue(451);
 
-            tmpParam = new ConfigParametr(2176, ParameterAccessType.ParameterAccess_Read, -1);
+            tmpParam = new ConfigParametr(2176, ParameterAccessType.Read, -1);
             tmpParam.OnRead += this.ReadDataLastActivateValue;
             tmpParam.AddEditor(EditorTime);
             group.AddParametr(tmpParam);

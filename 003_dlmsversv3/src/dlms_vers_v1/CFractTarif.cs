@@ -268,9 +268,9 @@ namespace dlms_vers_v1
                 do
                 {
                     if (tarificationNumb == 0)
-                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ParameterAccess_Read, 0);
+                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.Read, 0);
                     else
-                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ParameterAccess_ReadWrite, 0);
+                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ReadWrite, 0);
 
                     if (tarificationNumb == 0)
                         tmpParam.OnRead += CGrfParameter.ReadActivValue;
@@ -363,9 +363,9 @@ namespace dlms_vers_v1
                 do
                 {
                     if (tarificationNumb == 0)
-                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ParameterAccess_Read, 1);
+                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.Read, 1);
                     else
-                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ParameterAccess_ReadWrite, 1);
+                        tmpParam = new ConfigParametr(346, Zaltetra.Config.ParameterAccessType.ReadWrite, 1);
 
                     // Active seasons are read-only. Passive seasons get a write handler chosen by
                     // isSpodes.

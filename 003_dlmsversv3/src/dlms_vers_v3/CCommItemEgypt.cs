@@ -124,7 +124,7 @@ namespace dlms_vers_v3
             int id;
             ConfigParametr parametr;
             id = 8181;
-            parametr = new ConfigParametr(id, ParameterAccessType.accCombobox, 0, obiseIC19);
+            parametr = new ConfigParametr(id, ParameterAccessType.ReadWrite, 0, obiseIC19);
             parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadProtValue);
             parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(this.WriteProtValue);
             parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(this.BeforeWritePort);
@@ -139,7 +139,7 @@ namespace dlms_vers_v3
         {
             // Port 0 shows the address as a memo field and every other port shows it as a
             // combobox; the same Range editor is attached in both cases.
-            var len = portNumb == 0 ? ParameterAccessType.accMemo : ParameterAccessType.accCombobox;
+            var len = portNumb == 0 ? ParameterAccessType.ReadWrite : ParameterAccessType.ReadWrite;
 
             ParameterAccessType accessIsMenoForEditor = len;
             ConfigParametr parametrMeterAddress = new ConfigParametr(4105, accessIsMenoForEditor, -1, obiseIC22);
@@ -156,7 +156,7 @@ namespace dlms_vers_v3
         private unsafe void AddParametrBaudRate(ref ConfigGroup group, int portNumb, int eBaudRateID, string obiseIC22)
         {
             ConfigParametr parametr;
-            parametr = new ConfigParametr(4137, ParameterAccessType.accCombobox, -1, obiseIC22);
+            parametr = new ConfigParametr(4137, ParameterAccessType.ReadWrite, -1, obiseIC22);
             parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadBaudRateValue);
             parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);
             parametr.OnBeforeRead += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);
@@ -185,7 +185,7 @@ namespace dlms_vers_v3
             id = 20180;
             // Every port uses one fixed OBIS code here, so all ports read and write the same
             // profile object, told apart only by Tag.
-            parametr = new ConfigParametr(id, ParameterAccessType.accCombobox, 0, "0.0.135.210.0.255");
+            parametr = new ConfigParametr(id, ParameterAccessType.ReadWrite, 0, "0.0.135.210.0.255");
             parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(this.BeforeWritePort);
             parametr.OnBeforeRead += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);
             parametr.Tag = portNumb;
@@ -205,7 +205,7 @@ namespace dlms_vers_v3
             string[] itemStrID = { "0.0.25.0.0.255", "0.1.25.0.0.255", "0.2.25.0.0.255", "0.3.25.0.0.255" };
 
 
-            ConfigParametr parametr1 = new ConfigParametr(8186, ParameterAccessType.accCombobox, -1, itemStrID[portNumb]);    
+            ConfigParametr parametr1 = new ConfigParametr(8186, ParameterAccessType.ReadWrite, -1, itemStrID[portNumb]);    
             parametr1.OnRead += new ConfigParametr.ExecuteValueHandler(this.TimeOutTcpReadValue);
             parametr1.OnWrite += new ConfigParametr.ExecuteValueHandler(this.TimeOutTcpWriteValue);
             parametr1.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);
@@ -218,7 +218,7 @@ namespace dlms_vers_v3
         private unsafe void AddParametrTimeOutHldc(ref ConfigGroup group, int portNumb, int editorTimeOutID, string obiseIC22)
         {
             ConfigParametr parametr;
-            parametr = new ConfigParametr(8185, ParameterAccessType.accCombobox, -1, obiseIC22);
+            parametr = new ConfigParametr(8185, ParameterAccessType.ReadWrite, -1, obiseIC22);
             parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadTimeOutValue);
             parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(this.WriteTimeOutValue);
             parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);
@@ -233,7 +233,7 @@ namespace dlms_vers_v3
             string[] itemStrID = { "0.0.22.0.0.255", "0.1.22.0.0.255", "0.2.22.0.0.255", "0.3.22.0.0.255" };
 
             // Uses parameter ID 8186, the same ID as the wrapped timeout parameter.
-            ConfigParametr parametr1 = new ConfigParametr(8186, ParameterAccessType.accCombobox, -1, itemStrID[portNumb]);
+            ConfigParametr parametr1 = new ConfigParametr(8186, ParameterAccessType.ReadWrite, -1, itemStrID[portNumb]);
             parametr1.OnRead += new ConfigParametr.ExecuteValueHandler(this.MaxPduSizeReadValue);
             parametr1.OnWrite += new ConfigParametr.ExecuteValueHandler(this.MaxPduSizeWriteValue);
             parametr1.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(ResetCommАvailability);

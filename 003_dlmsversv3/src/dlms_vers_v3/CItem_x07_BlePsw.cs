@@ -81,7 +81,7 @@ namespace dlms_vers_v3
 
             // Read/write parameter bound to this OBIS code. The -1 differs from the 0 used by the
             // display parameters.
-            confPar_ENERGY_P_PLUS = new ConfigParametr(20937, ParameterAccessType.ReadWriteAccess, -1, "0.0.164.11.0.255");
+            confPar_ENERGY_P_PLUS = new ConfigParametr(20937, ParameterAccessType.ReadWrite, -1, "0.0.164.11.0.255");
             confPar_ENERGY_P_PLUS.OnRead += ReadValue;
             confPar_ENERGY_P_PLUS.OnWrite += WriteValue;
             // BeforeWriteBlePsw runs before the parameter executes, so it can inspect or change

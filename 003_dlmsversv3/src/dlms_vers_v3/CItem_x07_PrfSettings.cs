@@ -130,7 +130,7 @@ namespace dlms_vers_v3
             base.AddGroup(group);
             // Access is read-write and the trailing argument is -1. The profile parameters below
             // pass 0 instead.
-            ConfigParametr parametr = new ConfigParametr(0x11a8, ParameterAccessType.RW, -1);
+            ConfigParametr parametr = new ConfigParametr(0x11a8, ParameterAccessType.ReadWrite, -1);
             parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadTaverValue);
             parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(this.WriteTaverValue);
             parametr.AddEditor(num);
@@ -158,7 +158,7 @@ namespace dlms_vers_v3
             {
                 // Six profiles get consecutive parameter ids from 0x119e to 0x11a3. The handlers
                 // can work out the profile number as id minus 0x119e.
-                ConfigParametr parametr = new ConfigParametr(i + 0x119e, ParameterAccessType.RW, 0);
+                ConfigParametr parametr = new ConfigParametr(i + 0x119e, ParameterAccessType.ReadWrite, 0);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(this.WritePrfValue);
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadPrfValue);
                 parametr.OnBeforeExecute += new ConfigParametr.ExecuteValueHandler(this.BeforeWritePrfValue);
@@ -179,7 +179,7 @@ namespace dlms_vers_v3
             {
                 // Six profiles get consecutive parameter ids from 0x119e to 0x11a3, one per load
                 // profile. Each one shares the single object editor created above.
-                ConfigParametr parametr = new ConfigParametr(i + 0x119e, ParameterAccessType.RW, 0);
+                ConfigParametr parametr = new ConfigParametr(i + 0x119e, ParameterAccessType.ReadWrite, 0);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(this.WritePrfValueSimple);
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(this.ReadPrfValueSimple);
                 // The before-execute handler is attached alongside read and write, so it runs as

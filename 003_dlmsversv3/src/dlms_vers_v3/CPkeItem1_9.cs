@@ -25,7 +25,7 @@ namespace dlms_vers_v3
                 ConfigGroup group = new ConfigGroup(20040);
                 AddGroup(group);
                 group.AddValue(6002);
-                ConfigParametr param = new ConfigParametr(20044, ParameterAccessType.READWRITE, -1, CeX07_Obises.CeX07.MATCHED_SUPPLY_VOLTAGE.Obis.ToString());
+                ConfigParametr param = new ConfigParametr(20044, ParameterAccessType.ReadWrite, -1, CeX07_Obises.CeX07.MATCHED_SUPPLY_VOLTAGE.Obis.ToString());
                 param.OnRead += IC1Unsigned16Parametr.ReadValue;
                 param.OnWrite += IC1Unsigned16Parametr.WriteValue;
                 param.AddEditor(voltage);
@@ -33,7 +33,7 @@ namespace dlms_vers_v3
                 string[] thresholds = { "1.0.12.31.0.255", "1.0.12.35.0.255", "1.0.12.39.0.255" };
                 for (int i = 0; i < thresholds.Length; i++)
                 {
-                    param = new ConfigParametr(20045 + i, ParameterAccessType.READWRITE, -1, thresholds[i]);
+                    param = new ConfigParametr(20045 + i, ParameterAccessType.ReadWrite, -1, thresholds[i]);
                     param.OnRead += IC3Parametr.ReadValue;
                     param.OnWrite += IC3Parametr.WriteValue;
                     param.AddEditor(i == 1 ? over : percent);

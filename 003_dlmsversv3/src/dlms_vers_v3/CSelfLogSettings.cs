@@ -48,7 +48,7 @@ namespace dlms_vers_v3
             AddGroup(tmpGroup);
             tmpGroup.AddValue(6002);
             Int32 lookupTableCode = AddEditorSelfLogSaveEveryDay();
-            tmpParam = new ConfigParametr(23454, ParameterAccessType.ParameterAccess_ReadWrite, 0, "");
+            tmpParam = new ConfigParametr(23454, ParameterAccessType.ReadWrite, 0, "");
             tmpParam.OnRead += this.ReadSelfLogSaveEveryDay;
             tmpParam.OnWrite += this.WriteSelfLogSaveEveryDay;
             tmpParam.AddEditor(lookupTableCode);

@@ -107,11 +107,11 @@ namespace dlms_vers_v3
                 ParameterAccessType accessType;
                 if (this.tarificationNumb != 0)
                 {
-                    accessType = ParameterAccessType.totalread;
+                    accessType = ParameterAccessType.Read;
                 }
                 else
                 {
-                    accessType = ParameterAccessType.@internal;
+                    accessType = ParameterAccessType.ReadWrite;
                 }
                 // Every parameter is created with the same first argument and a third argument of
                 // 0; the season and week groups pass 1.
@@ -154,11 +154,11 @@ namespace dlms_vers_v3
                 ParameterAccessType accessType;
                 if (this.tarificationNumb != 0)
                 {
-                    accessType = ParameterAccessType.totalread;
+                    accessType = ParameterAccessType.Read;
                 }
                 else
                 {
-                    accessType = ParameterAccessType.@internal;
+                    accessType = ParameterAccessType.ReadWrite;
                 }
                 ConfigParametr parametr = new ConfigParametr(100, accessType, 1);
                 if (this.tarificationNumb == 0)
@@ -198,11 +198,11 @@ namespace dlms_vers_v3
                 ParameterAccessType accessType;
                 if (this.tarificationNumb != 0)
                 {
-                    accessType = ParameterAccessType.totalread;
+                    accessType = ParameterAccessType.Read;
                 }
                 else
                 {
-                    accessType = ParameterAccessType.@internal;
+                    accessType = ParameterAccessType.ReadWrite;
                 }
                 ConfigParametr parametr = new ConfigParametr(100, accessType, 1);
                 if (this.tarificationNumb == 0)

@@ -23,7 +23,7 @@ namespace dlms_vers_v3
                 this.AddGroup(tmpGroup);
                 tmpGroup.AddValue(6002);
                 Int32 idLookupTable = CreateEditorTimeZone();
-                tmpParam = new ConfigParametr(23929, ParameterAccessType.ParameterAccess_ReadWrite, -1, "0.0.1.0.0.255");
+                tmpParam = new ConfigParametr(23929, ParameterAccessType.ReadWrite, -1, "0.0.1.0.0.255");
                 tmpParam.OnRead += this.TimeZoneReadValue;
                 tmpParam.OnWrite += this.TimeZoneWriteValue;
                 tmpParam.AddEditor(idLookupTable);

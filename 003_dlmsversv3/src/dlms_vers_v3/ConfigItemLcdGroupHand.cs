@@ -133,7 +133,7 @@ namespace dlms_vers_v3
             ConfigGroup gr = new ConfigGroup(5895);
             gr.AddValue(6004);
 
-            Diactiv = new ConfigParametr(5880, ParameterAccessType.ParameterAccess_ReadWrite, 0, "");
+            Diactiv = new ConfigParametr(5880, ParameterAccessType.ReadWrite, 0, "");
             Diactiv.OnRead += ReadValueWTR;
             Diactiv.OnWrite += WriteValueWTR;
             Diactiv.AddEditor(LookupTable);
@@ -159,7 +159,7 @@ namespace dlms_vers_v3
             Editor2.AddItem(5499, 1);
             int LookupTable = AddEditor(Editor2);
             int LookupTable2 = CreateEditorShow();
-            tmpParam = new ConfigParametr(24182, ParameterAccessType.ParameterAccess_ReadWrite, 1, "");
+            tmpParam = new ConfigParametr(24182, ParameterAccessType.ReadWrite, 1, "");
             tmpParam.OnRead += ReadValueEnergy;
             tmpParam.OnWrite += WriteValueEnergy;
             tmpParam.AddEditor(LookupTable);
@@ -168,7 +168,7 @@ namespace dlms_vers_v3
             // Runs exactly three times, so parameter IDs end at 24185.
             do
             {
-                tmpParam = new ConfigParametr((iCount + 24183), ParameterAccessType.ParameterAccess_ReadWrite, 1, "");
+                tmpParam = new ConfigParametr((iCount + 24183), ParameterAccessType.ReadWrite, 1, "");
                 tmpParam.OnRead += ReadValueEnergy;
                 tmpParam.OnWrite += WriteValueEnergy;
                 tmpParam.AddEditor(LookupTable2);

@@ -371,7 +371,7 @@ namespace dlms_vers_v3
 				int i = 0;
 				do
 				{
-					parametr = new ConfigParametr(i + 0x100e, ParameterAccessType.Custom, 2, "0.0.135.210.0.255");
+					parametr = new ConfigParametr(i + 0x100e, ParameterAccessType.ReadWrite, 2, "0.0.135.210.0.255");
 					parametr.OnRead += new ConfigParametr.ExecuteValueHandler(HldcTcpReadValue);
 					parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(HldcTcpWriteValue);
 					parametr.AddEditor(hLDCWRAPEDEditorID);
@@ -418,7 +418,7 @@ namespace dlms_vers_v3
                 int i = 0;
                 do
                 {
-                    parametr = new ConfigParametr(i + 0x100e, ParameterAccessType.Custom, 2, "0.0.164.1.0.255");
+                    parametr = new ConfigParametr(i + 0x100e, ParameterAccessType.ReadWrite, 2, "0.0.164.1.0.255");
                     parametr.OnRead += new ConfigParametr.ExecuteValueHandler(CItem_x07_Wrapped.HldcTcpReadValue);
                     parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(CItem_x07_Wrapped.HldcTcpWriteValue);
                     parametr.AddEditor(hLDCWRAPEDEditorID);

@@ -63,7 +63,7 @@ namespace dlms_vers_v3
             group.AddValue(22485);
             foreach (int window in ConfigItem307LcdBat.GetGroupConfig())
             {
-                ConfigParametr parametr = new ConfigParametr(window + 22476, ParameterAccessType.ReadWriteAccess, 0, ConfigItemLcdGroups.ShowGroupsObis);
+                ConfigParametr parametr = new ConfigParametr(window + 22476, ParameterAccessType.ReadWrite, 0, ConfigItemLcdGroups.ShowGroupsObis);
                 parametr.Tag = window;
                 parametr.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueShow);
                 parametr.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueShow);
@@ -149,7 +149,7 @@ namespace dlms_vers_v3
                     // The parameter id is the index plus 22476, the same base as the captions in
                     // GetGroupConfig, so the id and the caption refer to the same screen. For
                     // example, index 3 gives id 22479.
-                    ConfigParametr parameter = new ConfigParametr(LccD[i] + 22476, ParameterAccessType.ReadWriteAccess, 0, "");
+                    ConfigParametr parameter = new ConfigParametr(LccD[i] + 22476, ParameterAccessType.ReadWrite, 0, "");
 
                     int editor_id;
                     // Only the first entry in the list gets the single-choice editor. That is the
@@ -291,13 +291,13 @@ namespace dlms_vers_v3
             ConfigCustomEditorText wti_cyrillic = new ConfigCustomEditorText(5, 30);
             wtiEditor = AddEditor(wti_cyrillic);
 
-            confPar_WIT_2 = new ConfigParametr(5788, ParameterAccessType.ReadWriteAccess, 0, "");
+            confPar_WIT_2 = new ConfigParametr(5788, ParameterAccessType.ReadWrite, 0, "");
             confPar_WIT_2.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueWTI);
             confPar_WIT_2.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueWTI);
             confPar_WIT_2.AddEditor(wtiEditor);
             confGr_WTI.AddParametr(confPar_WIT_2);
 
-            confPar_WTI_1 = new ConfigParametr(5789, ParameterAccessType.ReadWriteAccess, 0, "");
+            confPar_WTI_1 = new ConfigParametr(5789, ParameterAccessType.ReadWrite, 0, "");
             confPar_WTI_1.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueWTI);
             confPar_WTI_1.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueWTI);
             confPar_WTI_1.AddEditor(wtiEditor);
@@ -323,13 +323,13 @@ namespace dlms_vers_v3
 
             // The parameter ids 5798 and 5799 are separate from the editor caption ids 5881 to
             // 5884.
-            confPar_WTR_1 = new ConfigParametr(5798, ParameterAccessType.ReadWriteAccess, 0, "");
+            confPar_WTR_1 = new ConfigParametr(5798, ParameterAccessType.ReadWrite, 0, "");
             confPar_WTR_1.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueWTR);
             confPar_WTR_1.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueWTR);
             confPar_WTR_1.AddEditor(wtrEditor);
             confGr_WTR.AddParametr(confPar_WTR_1);
 
-            confPar_WTR_2 = new ConfigParametr(5799, ParameterAccessType.ReadWriteAccess, 0, "");
+            confPar_WTR_2 = new ConfigParametr(5799, ParameterAccessType.ReadWrite, 0, "");
             confPar_WTR_2.OnRead += new ConfigParametr.ExecuteValueHandler(ReadValueWTR);
             confPar_WTR_2.OnWrite += new ConfigParametr.ExecuteValueHandler(WriteValueWTR);
             confPar_WTR_2.AddEditor(wtrEditor);

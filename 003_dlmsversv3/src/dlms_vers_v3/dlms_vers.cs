@@ -108,7 +108,7 @@ namespace dlms_vers_v3
         /// </summary>
         private int CreateEditorPsw48()
         {
-            return base.AddEditor(new Zaltetra.Config.ar(16L, 16L));
+            return base.AddEditor(new Zaltetra.Config.IntervalEditor(16L, 16L));
         }
         private int CreateMehEditor()
         {
@@ -219,11 +219,11 @@ namespace dlms_vers_v3
         /// </summary>
         private int CreateEditorPsw32()
         {
-            return base.AddEditor(new Zaltetra.Config.ar(8L, 8L));
+            return base.AddEditor(new Zaltetra.Config.IntervalEditor(8L, 8L));
         }
         private int CreateEditorPsw48()
         {
-            return base.AddEditor(new Zaltetra.Config.ar(16L, 16L));
+            return base.AddEditor(new Zaltetra.Config.IntervalEditor(16L, 16L));
         }
 
     }
@@ -317,7 +317,7 @@ namespace dlms_vers_v3
         }
         private int CreateEditorPsw48()
         {
-            return base.AddEditor(new Zaltetra.Config.ar(16L, 16L));
+            return base.AddEditor(new Zaltetra.Config.IntervalEditor(16L, 16L));
         }
 
     }

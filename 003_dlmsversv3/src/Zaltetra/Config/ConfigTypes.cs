@@ -2,30 +2,13 @@ namespace Zaltetra.Config
 {
 	/// <summary>
 	/// How the host treats a parameter (PARAMETER_DESC.ParamType): 0 read, 1 write, 2 read and
-	/// write. The files name each value in several ways.
+	/// write.
 	/// </summary>
 	public enum ParameterAccessType : byte
 	{
 		Read = 0,
-		READ = Read,
-		ReadOnly = Read,
-		ParameterAccess_Read = Read,
-		totalread = Read,
 		Write = 1,
-		WriteOnly = Write,
-		pat_Write = Write,
-		ReadWrite = 2,
-		READWRITE = ReadWrite,
-		RW = ReadWrite,
-		ReadOrWrite = ReadWrite,
-		ReadWriteAccess = ReadWrite,
-		ParameterAccess_ReadWrite = ReadWrite,
-		pat_ReadWrite = ReadWrite,
-		read_write = ReadWrite,
-		accCombobox = ReadWrite,
-		accMemo = ReadWrite,
-		Custom = ReadWrite,
-		@internal = ReadWrite
+		ReadWrite = 2
 	}
 
 	/// <summary>

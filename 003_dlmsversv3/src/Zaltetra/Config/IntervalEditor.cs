@@ -5,7 +5,7 @@ namespace Zaltetra.Config
     /// <summary>
     /// Редактор интервала чисел, окончание N2.
     /// </summary>
-    unsafe class ar : ConfigEditor
+    unsafe class IntervalEditor : ConfigEditor
     {
         /// <summary>
         /// Нижний предел диапазона возможных значений.
@@ -22,7 +22,7 @@ namespace Zaltetra.Config
         /// </summary>
         string format;
 
-        public ar(long minLimit, long maxLimit)
+        public IntervalEditor(long minLimit, long maxLimit)
         {
             this.minLimit = minLimit;
             this.maxLimit = maxLimit;

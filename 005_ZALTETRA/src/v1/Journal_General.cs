@@ -120,10 +120,10 @@ namespace v1
 
         #region Destructor & IDisposable Support
 
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // The unmanaged buffer is freed only on an explicit Dispose; no finalizer frees it.
-            if (A_0)
+            if (disposing)
             {
                 Marshal.FreeHGlobal((IntPtr)this.param);
                 this.param = null;

@@ -99,9 +99,9 @@ namespace RenteNex
 			return this.receiveBytes.IndexOf(2) >= 0 && this.receiveBytes.IndexOf(3) >= 0;
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				this.Cleanup();
 			}

@@ -994,11 +994,11 @@ namespace AdminTools
                                 cGroup.SetSessionState(ObjIdx, DevIdx, (int)cConst.SessionStates.NoConnection);
 
                             cGroup.SetExchangeState(ObjIdx, DevIdx, (int)cConst.ExchangeState.Fail);
-                            // In MasterWork mode this error text triggers one extra call with
-                            // request type 2 on the same device before the error dialog.
+                            // In MasterWork mode this error text triggers one extra Connect request on
+                            // the same device before the error dialog.
                             if (MasterWork && ResultDesc == "Не открыт сеанс связи")
                             {
-                                ExecuteDeviceRequest(2, Session, ObjIdx, DevIdx, LastDevice, ShowError);
+                                ExecuteDeviceRequest((int)cConst.RequestType.Connect, Session, ObjIdx, DevIdx, LastDevice, ShowError);
                                 if (RequestType != (int)cConst.RequestType.Cancel)
                                     RequestType = ReqType;
                             }

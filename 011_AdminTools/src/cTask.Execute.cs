@@ -600,7 +600,7 @@ namespace AdminTools
                                                    if (Ret == 0 && cMain.RequestType != 0)
                                                    {
                                                       if (cMain.CheckConfiguration(cConst.CFG_SET, 1, i, cConst.CFG_GET))
-                                                         Ret = cMain.ExecuteDeviceRequest(14, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
+                                                         Ret = cMain.ExecuteDeviceRequest((int)cConst.RequestType.SetConfigCalc, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
                                                       else
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
@@ -618,7 +618,7 @@ namespace AdminTools
                                                    if (Ret == 0 && cMain.RequestType != 0)
                                                    {
                                                       if (cMain.CheckConfiguration(cConst.CFG_USER, 1, i, cConst.CFG_GET))
-                                                         Ret = cMain.ExecuteDeviceRequest(13, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
+                                                         Ret = cMain.ExecuteDeviceRequest((int)cConst.RequestType.UpdateConfigUSO, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
                                                       else
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
@@ -709,7 +709,7 @@ namespace AdminTools
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
                                                                                                       
-                                                   if (Ret == 0 && cMain.RequestType != 0 && Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != 0)
                                                    {
                                                       if (cMain.CheckDataSetting(cConst.CFG_SET, i, cConst.CFG_GET) && cMain.CheckData(cConst.CFG_SET, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS_AND_SETTINGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);

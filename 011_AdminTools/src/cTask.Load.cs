@@ -185,18 +185,7 @@ namespace AdminTools
                                 i = 0;
                                 while (i < ActiveTask.Actions.Session.Length)
                                 {
-                                    // The first session caption may already have been read as the
-                                    // optional ShowMessages line. It is used once, and every later
-                                    // caption comes from the file.
-                                    if (extraLineIsCaption)
-                                    {
-                                        extraLineIsCaption = false;
-                                        ActiveTask.Actions.Session[i].ActionDesc.Caption = extraLine;
-                                    }
-                                    else
-                                    {
-                                        ActiveTask.Actions.Session[i].ActionDesc.Caption = reader.ReadLine();
-                                    }
+                                    ActiveTask.Actions.Session[i].ActionDesc.Caption = ReadActionCaption(reader, ref extraLineIsCaption, extraLine);
                                     // Every action kind begins with the same five lines: caption,
                                     // queue, path, execute type and wait timer.
                                     ActiveTask.Actions.Session[i].ActionDesc.Queue = uint.Parse(reader.ReadLine());
@@ -532,6 +521,10 @@ namespace AdminTools
             return result;
         }
 
+        /// <summary>
+        /// The first action's caption may already have been read as the optional ShowMessages
+        /// line. It is used once, and every later caption comes from the file.
+        /// </summary>
         private static string ReadActionCaption(System.IO.StreamReader reader, ref bool extraLineIsCaption, string extraLine)
         {
             if (extraLineIsCaption)

@@ -1,4 +1,4 @@
-# Stand-in for the radio modem that ModemTools (008_ModemTools/src/Device.cs) drives with text
+# Stand-in for the radio modem that ModemTools (ModemTools/src/Device.cs) drives with text
 # commands ending in "\r\n". It keeps the modem's state (its own id, frequency, net ID, data
 # rate, COM rate, I/O delay, power, version, network building on/off), the radio modules on
 # the air (id, route to them, their frequency and net ID) and the modem's node table, and

@@ -5,7 +5,7 @@
 # Usage: bash stubs/sim/run-admintools.sh [meter file, default stubs/IecProt/iecmeter.txt]
 set -euo pipefail
 root="$(cd "$(dirname "$0")/../.." && pwd)"
-bin="$root/011_AdminTools/bin/Debug"
+bin="$root/AdminTools/bin/Debug"
 [ -f "$root/stubs/pty/bin/libptyioctl.so" ] || { mkdir -p "$root/stubs/pty/bin"; gcc -shared -fPIC -O2 -o "$root/stubs/pty/bin/libptyioctl.so" "$root/stubs/pty/ptyioctl.c" -ldl; }
 rm -f "$bin/COM1"
 socat pty,raw,echo=0,link="$bin/COM1" pty,raw,echo=0 &

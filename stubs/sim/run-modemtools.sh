@@ -3,7 +3,7 @@
 # Usage: bash stubs/sim/run-modemtools.sh [modem_sim.py options, default --net stubs/sim/modem_net.txt]
 set -euo pipefail
 root="$(cd "$(dirname "$0")/../.." && pwd)"
-bin="$root/008_ModemTools/bin/Debug"
+bin="$root/ModemTools/bin/Debug"
 [ -f "$root/stubs/pty/bin/libptyioctl.so" ] || { mkdir -p "$root/stubs/pty/bin"; gcc -shared -fPIC -O2 -o "$root/stubs/pty/bin/libptyioctl.so" "$root/stubs/pty/ptyioctl.c" -ldl; }
 [ $# -gt 0 ] || set -- --net "$root/stubs/sim/modem_net.txt"
 python3 -u "$root/stubs/sim/modem_sim.py" --link "$bin/COM1" "$@" &

@@ -32,7 +32,7 @@ namespace AdminTools.Tests
 			f = new fMain();
 			f.Show();
 			Application.DoEvents();
-			cMain.PROG_FOLDER = Path.Combine(root, "011_AdminTools", "bin", "Debug");
+			cMain.PROG_FOLDER = Path.Combine(root, "AdminTools", "bin", "Debug");
 			cMain.LANGUAGE_FOLDER = Path.Combine(cMain.PROG_FOLDER, "LANGUAGE") + "/";
 			foreach (byte type in new[] { cGroup.DEVICE_TYPE, cGroup.PROTOCOL_TYPE, cGroup.COMMCHAN_TYPE })
 				cSetting.FillDllList(type);

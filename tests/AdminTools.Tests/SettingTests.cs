@@ -19,9 +19,9 @@ namespace Tests
 		private static void Start()
 		{
 			string root = AppDomain.CurrentDomain.BaseDirectory;
-			while (!Directory.Exists(Path.Combine(root, "011_AdminTools")))
+			while (!Directory.Exists(Path.Combine(root, "AdminTools")))
 				root = Path.GetDirectoryName(root);
-			cMain.PROG_FOLDER = Path.Combine(root, "011_AdminTools", "bin", "Debug");
+			cMain.PROG_FOLDER = Path.Combine(root, "AdminTools", "bin", "Debug");
 			cMain.LANGUAGE_FOLDER = Path.Combine(cMain.PROG_FOLDER, "LANGUAGE") + "/";
 			Temp = Path.Combine(Path.GetTempPath(), "admintools" + Guid.NewGuid().ToString("N")) + "/";
 			cMain.SETTING_FOLDER = Temp + "SETTING/";

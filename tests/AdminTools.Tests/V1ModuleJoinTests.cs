@@ -34,7 +34,7 @@ namespace AdminTools.Tests
 			f.Show();
 			Application.DoEvents();
 			// The modules are those of AdminTools' own output, where the module projects build
-			cMain.PROG_FOLDER = Path.Combine(root, "011_AdminTools", "bin", "Debug");
+			cMain.PROG_FOLDER = Path.Combine(root, "AdminTools", "bin", "Debug");
 			cMain.LANGUAGE_FOLDER = Path.Combine(cMain.PROG_FOLDER, "LANGUAGE") + "/";
 			foreach (byte type in new[] { cGroup.DEVICE_TYPE, cGroup.PROTOCOL_TYPE, cGroup.COMMCHAN_TYPE })
 				cSetting.FillDllList(type);

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Zaltetra
 {
 	// The structures the host passes to a device module, laid out as the host lays them out
-	// (011_AdminTools cSetting). Where the module files name one field in several ways, the names
+	// (AdminTools cSetting). Where the module files name one field in several ways, the names
 	// share one offset.
 
 	public unsafe struct SESSION

@@ -6,9 +6,9 @@ using System.Security;
 internal partial class Module1
 {
 	/// <summary>
-	/// Builds the same journal as qv: the same values, the same OBIS and the same source arguments.
+	/// Builds the same journal as CreateCe207SpodesJournal7: the same values, the same OBIS and the same source arguments.
 	/// </summary>
-	internal static Zaltetra.Journal.JJournal pi(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308SpodesJournal7(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -20,9 +20,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Builds the same journal as qw.
+	/// Builds the same journal as CreateCe207SpodesJournal8.
 	/// </summary>
-	internal static Zaltetra.Journal.JJournal pj(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308SpodesJournal8(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -34,10 +34,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Builds the same journal as qx. Its seven values are added in the order 10200, 10205, 10206,
+	/// Builds the same journal as CreateCe207VoltageJournal. Its seven values are added in the order 10200, 10205, 10206,
 	/// 10208, 10209, 10207, 10204.
 	/// </summary>
-	internal static Zaltetra.Journal.JJournal pk(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308VoltageJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -51,7 +51,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal pl(int idItem, int captId, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308WriteJournal(int idItem, int captId, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captId, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -64,7 +64,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal pm(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308CommEventsJournal5(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -79,7 +79,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal pn(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308CommEventsJournal6(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -90,12 +90,12 @@ internal partial class Module1
 		jJournal.AddJEventValue(jEventValue2);
 		jJournal.AddJEventValue(jEventValue3);
 		jJournal.AddJEventValue(jEventValue4);
-		// This source is built from captID, where pm passes 10002 for the same position.
+		// This source is built from captID, where CreateCe308CommEventsJournal5 passes 10002 for the same position.
 		jJournal.AddJSource(new dlms_vers_v3.JournalCommEvents(captID, 0, "0.0.99.98.6.255", 5, 10, 3900));
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal po(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308InOutEventsJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		// Each block adds four list values, and every value offers the same two items.
@@ -144,31 +144,31 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static LCD_OUT_PARAM* pv(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Mid, LCD_OUT_PARAM* _Last)
+	internal unsafe static LCD_OUT_PARAM* RotateRange(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Mid, LCD_OUT_PARAM* _Last)
 	{
-		// The return value is computed whether or not py runs. It is _First moved forward by as
+		// The return value is computed whether or not Rotate runs. It is _First moved forward by as
 		// many 16-byte elements as lie between _Mid and _Last. For example, if _Last - _Mid is 48
 		// bytes, that is 3 elements, so the result is _First + 48. An empty half gives _First or
 		// _Last unchanged.
 		if ((IntPtr)(void*)_First != (IntPtr)(void*)_Mid && (IntPtr)(void*)_Mid != (IntPtr)(void*)_Last)
 		{
-			// py is skipped when either half of the range is empty, since there is nothing to
+			// Rotate is skipped when either half of the range is empty, since there is nothing to
 			// exchange then.
-			py(_First, _Mid, _Last, 0, 0);
+			Rotate(_First, _Mid, _Last, 0, 0);
 		}
 		return (LCD_OUT_PARAM*)(((long)_Last - (long)_Mid >> 4) * 16L + (long)_First);
 	}
 
-	internal unsafe static LCD_OUT_PARAM* pw(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al)
+	internal unsafe static LCD_OUT_PARAM* UninitializedMove(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag nonscalar_ptr_iterator_tag = default(std._Nonscalar_ptr_iterator_tag);
-		return pz(_First, _Last, _Dest, _Al, 0, nonscalar_ptr_iterator_tag);
+		return MoveRange(_First, _Last, _Dest, _Al, 0, nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static LCD_OUT_PARAM* px(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al)
+	internal unsafe static LCD_OUT_PARAM* UninitializedCopy(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag nonscalar_ptr_iterator_tag = default(std._Nonscalar_ptr_iterator_tag);
-		return qa(_First, _Last, _Dest, _Al, nonscalar_ptr_iterator_tag);
+		return CopyRange(_First, _Last, _Dest, _Al, nonscalar_ptr_iterator_tag);
 	}
 
 	/// <summary>
@@ -176,7 +176,7 @@ internal partial class Module1
 	/// must check for that before treating the result as a real date. A null list or null element
 	/// throws.
 	/// </summary>
-	internal static DateTime qc(System.Collections.Generic.List<Zaltetra.Data.CData> datas)
+	internal static DateTime EarliestDT(System.Collections.Generic.List<Zaltetra.Data.CData> datas)
 	{
 		int i = 0;
 		DateTime result;
@@ -192,9 +192,9 @@ internal partial class Module1
 
 	/// <summary>
 	/// Returns the latest DT in the list. An empty list returns DateTime.MinValue, so a range built
-	/// from qc and qd on an empty list runs from MaxValue to MinValue.
+	/// from EarliestDT and LatestDT on an empty list runs from MaxValue to MinValue.
 	/// </summary>
-	internal static DateTime qd(System.Collections.Generic.List<Zaltetra.Data.CData> datas)
+	internal static DateTime LatestDT(System.Collections.Generic.List<Zaltetra.Data.CData> datas)
 	{
 		int i = 0;
 		DateTime result;
@@ -212,7 +212,7 @@ internal partial class Module1
 	/// Maps a channel and tariff to a register number. It returns -1 for any pair not listed. Only
 	/// channel 0 has per-tariff entries (tariffs 0 to 9). Channels 1 to 3 accept only tariff 0.
 	/// </summary>
-	internal static int qe(int mcid, int tarif)
+	internal static int GetRegisterNumber(int mcid, int tarif)
 	{
 		int result = -1;
 		switch (mcid)
@@ -276,7 +276,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void qf(uint* currState)
+	internal unsafe static void SetPrfStateNotData(uint* currState)
 	{
 		// The value 0x80000000 is tested as a whole word. Any other value, 0x80000001 included,
 		// takes the bit path below.
@@ -302,11 +302,11 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void qg(uint* currState)
+	internal unsafe static void SetPrfStateOkData(uint* currState)
 	{
 		uint num = (uint)(*(int*)currState);
-		// The exact value 0x80000000 resets the state to 0. Here that becomes 0, whereas qf gives
-		// 1 and qh gives 16.
+		// The exact value 0x80000000 resets the state to 0. Here that becomes 0, whereas SetPrfStateNotData gives
+		// 1 and SetPrfStateNotFullData gives 16.
 		if (num == 2147483648u)
 		{
 			*(int*)currState = 0;
@@ -329,7 +329,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void qh(uint* currState)
+	internal unsafe static void SetPrfStateNotFullData(uint* currState)
 	{
 		uint num = (uint)(*(int*)currState);
 		if (num == 2147483648u)
@@ -338,7 +338,7 @@ internal partial class Module1
 		}
 		else
 		{
-			// This is the same order as qf but reversed: bit 0 moves to bit 4 first, then bit 2 is
+			// This is the same order as SetPrfStateNotData but reversed: bit 0 moves to bit 4 first, then bit 2 is
 			// set if bit 6 is clear. For example, 0x01 becomes 0x10 and then 0x14.
 			if ((num & 1u) == 1)
 			{
@@ -353,10 +353,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Unlike qe, an unlisted tariff for channels 0 to 3 returns 0 rather than -1. No range check
+	/// Unlike GetRegisterNumber, an unlisted tariff for channels 0 to 3 returns 0 rather than -1. No range check
 	/// is made on either argument.
 	/// </summary>
-	internal static int qj(int MCID, int TariffID)
+	internal static int GetTariffIndexUpToTariff8(int MCID, int TariffID)
 	{
 		// This stays 0 when a tariff other than 0 to 8 is given for channels 0 to 3.
 		int num = 0;
@@ -504,7 +504,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// Builds 13 capture objects in a fixed order. The array index is the position a search such as
-	/// qn reports, provided the list keeps this order, so reordering shifts every index after the
+	/// FindCaptureObjectIndex reports, provided the list keeps this order, so reordering shifts every index after the
 	/// change.
 	/// </summary>
 	internal static CosemConst.CaptureObject[] qk()
@@ -533,7 +533,7 @@ internal partial class Module1
 	/// Other fields are not compared, so entries that differ only in those fields give the first
 	/// index. It returns -1 when itemobis is null or nothing matches. A null captureList throws.
 	/// </summary>
-	internal static int qn(System.Collections.Generic.List<CosemConst.CaptureObject> captureList, CosemConst.CaptureObject itemobis)
+	internal static int FindCaptureObjectIndex(System.Collections.Generic.List<CosemConst.CaptureObject> captureList, CosemConst.CaptureObject itemobis)
 	{
 		if (itemobis == null)
 		{
@@ -550,7 +550,7 @@ internal partial class Module1
 		return -1;
 	}
 
-	internal static Zaltetra.Journal.JJournal qo(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207SpodesJournal1(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -559,7 +559,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qp(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207IndexedJournal17(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -570,7 +570,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qq(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207IndexedJournal18(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -579,7 +579,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qr(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207SpodesJournal2(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -590,14 +590,14 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qs(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207RelayJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
 		Zaltetra.Journal.JEventValue jEventValue2 = new Zaltetra.Journal.JEventValue(10204, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
 		jJournal.AddJEventValue(jEventValue);
 		jJournal.AddJEventValue(jEventValue2);
-		// This is the same OBIS as qr, but 24 is passed in place of 50. ReleyFilter is attached
+		// This is the same OBIS as CreateCe207SpodesJournal2, but 24 is passed in place of 50. ReleyFilter is attached
 		// before the source is added to the journal.
 		dlms_vers_v3.JournalSpodesWIthFilter jSource = new dlms_vers_v3.JournalSpodesWIthFilter(10002, 0, "0.0.99.98.2.255", 3, 10250, 24);
 		jSource.OnFilter += dlms_vers_v3.JournalSpodesWIthFilter.ReleyFilter;
@@ -605,7 +605,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qt(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207SpodesJournal4(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -616,7 +616,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qu(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207EventBitsJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.ListBox);
@@ -631,7 +631,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qv(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207SpodesJournal7(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -642,7 +642,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qw(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207SpodesJournal8(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		Zaltetra.Journal.JEventValue jEventValue = new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox);
@@ -653,7 +653,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qx(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207VoltageJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -667,12 +667,12 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qy(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207DirectionJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10204, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
-		// This reads the same OBIS as qo, with 500 and 100 passed where qo passes 3 and 39.
+		// This reads the same OBIS as CreateCe207SpodesJournal1, with 500 and 100 passed where CreateCe207SpodesJournal1 passes 3 and 39.
 		// DirectionFilter comes from a different class than this source.
 		dlms_vers_v3.JournalSpodesWIthFilter jSource = new dlms_vers_v3.JournalSpodesWIthFilter(10001, 1, "0.0.99.98.1.255", 500, 10150, 100);
 		jSource.OnFilter += dlms_vers_v3.JournalVoltaDirection.DirectionFilter;
@@ -680,7 +680,7 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal qz(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207VoltageUpJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -690,7 +690,7 @@ internal partial class Module1
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10209, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10207, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10204, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
-		// This reads the same OBIS as qx, with 28 passed where qx passes 29. The filter must be
+		// This reads the same OBIS as CreateCe207VoltageJournal, with 28 passed where CreateCe207VoltageJournal passes 29. The filter must be
 		// attached before AddJSource, as here.
 		dlms_vers_v3.JournalVoltaUp jSource = new dlms_vers_v3.JournalVoltaUp(10000, 0, "0.0.99.98.0.255", 3, 10100, 28);
 		jSource.OnFilter += dlms_vers_v3.JournalVoltaUp.DirectionUpFilter;
@@ -698,12 +698,12 @@ internal partial class Module1
 		return jJournal;
 	}
 
-	internal static Zaltetra.Journal.JJournal ra(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
+	internal static Zaltetra.Journal.JJournal CreateCe207RelayCurrentOffJournal(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible = true)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10204, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
-		// This reads the same OBIS as qo, but is built from captID with a different second
+		// This reads the same OBIS as CreateCe207SpodesJournal1, but is built from captID with a different second
 		// argument and source type.
 		dlms_vers_v3.JournalOffReayCurre jSource = new dlms_vers_v3.JournalOffReayCurre(captID, 0, "0.0.99.98.1.255", 3, 10150, 100);
 		jSource.OnFilter += dlms_vers_v3.JournalOffReayCurre.Filter;
@@ -715,7 +715,7 @@ internal partial class Module1
 	/// Journal 2041 of the 1_9 meters: the event profile after journal 18 (2040), 0.0.99.98.19.255,
 	/// its events numbered from 0 with their captions after the journal's own.
 	/// </summary>
-	internal static Zaltetra.Journal.JJournal nf(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateIndexedJournal19(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
 		Zaltetra.Journal.JJournal jJournal = new Zaltetra.Journal.JJournal(idItem, captID, visible);
 		jJournal.AddJEventValue(new Zaltetra.Journal.JEventValue(10200, string.Empty, Zaltetra.Journal.JEventValue.ViewerTypes.StringTextBox));
@@ -725,10 +725,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The three-phase meter's journal 2041: the same journal as nf.
+	/// The three-phase meter's journal 2041: the same journal as CreateIndexedJournal19.
 	/// </summary>
-	internal static Zaltetra.Journal.JJournal ot(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
+	internal static Zaltetra.Journal.JJournal CreateCe308IndexedJournal19(int idItem, int captID, [MarshalAs(UnmanagedType.U1)] bool visible)
 	{
-		return nf(idItem, captID, visible);
+		return CreateIndexedJournal19(idItem, captID, visible);
 	}
 }

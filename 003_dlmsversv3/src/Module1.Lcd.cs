@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 
-// The element and the C++ library's iterator types the list helpers of 001's Module1 (pt, pv,
-// pw, px) name: opaque, of the sizes the helpers step by; and the moves those helpers hand on to.
+// The element and the C++ library's iterator types the list helpers of 001's Module1 (pt, RotateRange,
+// UninitializedMove, UninitializedCopy) name: opaque, of the sizes the helpers step by; and the moves those helpers hand on to.
 
 /// <summary>
 /// One LCD output parameter of a list: 16 bytes, moved as a whole.
@@ -31,7 +31,7 @@ internal partial class Module1
     /// <summary>
     /// Rotates the range so that _Mid's element comes first: [_Mid, _Last) then [_First, _Mid).
     /// </summary>
-    internal unsafe static void py(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Mid, LCD_OUT_PARAM* _Last, int a, int b)
+    internal unsafe static void Rotate(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Mid, LCD_OUT_PARAM* _Last, int a, int b)
     {
         Reverse(_First, _Mid);
         Reverse(_Mid, _Last);
@@ -51,12 +51,12 @@ internal partial class Module1
     /// <summary>
     /// Copies [_First, _Last) to _Dest; returns the end of the copy.
     /// </summary>
-    internal unsafe static LCD_OUT_PARAM* pz(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al, int a, std._Nonscalar_ptr_iterator_tag tag)
+    internal unsafe static LCD_OUT_PARAM* MoveRange(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al, int a, std._Nonscalar_ptr_iterator_tag tag)
     {
-        return qa(_First, _Last, _Dest, _Al, tag);
+        return CopyRange(_First, _Last, _Dest, _Al, tag);
     }
 
-    internal unsafe static LCD_OUT_PARAM* qa(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal unsafe static LCD_OUT_PARAM* CopyRange(LCD_OUT_PARAM* _First, LCD_OUT_PARAM* _Last, LCD_OUT_PARAM* _Dest, std._Container_base0* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First++, _Dest++)
         {

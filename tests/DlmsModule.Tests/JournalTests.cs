@@ -130,7 +130,7 @@ namespace DlmsModule.Tests
 			Profile("0.0.99.98.2.255", "2026-12-01T10:00:00, u16 1, u32 1", "2026-12-02T10:00:00, u16 3, u32 2", "2026-12-04T10:00:00, u16 99, u32 3");
 			Module1.CurrentDeviceID = 4;
 
-			Assert.Equal(new[] { "02.12 10:00|C10252|0:00:02", "04.12 10:00|C10348|0:00:03" }, Events(Module1.qr(2014, 23112, true), 0, D(2), D(5)));
+			Assert.Equal(new[] { "02.12 10:00|C10252|0:00:02", "04.12 10:00|C10348|0:00:03" }, Events(Module1.CreateCe207SpodesJournal2(2014, 23112, true), 0, D(2), D(5)));
 		}
 
 		[Fact]
@@ -140,7 +140,7 @@ namespace DlmsModule.Tests
 
 			Assert.Empty(Events(Module1.CreateSpodesJournal7(2025, 20947, true), 0, D(1), D(30)));
 			Module1.CurrentDeviceID = 5;
-			Assert.Empty(Events(Module1.pi(2026, 20947, true), 0, D(1), D(30)));
+			Assert.Empty(Events(Module1.CreateCe308SpodesJournal7(2026, 20947, true), 0, D(1), D(30)));
 		}
 
 		[Fact]
@@ -150,8 +150,8 @@ namespace DlmsModule.Tests
 			Profile("0.0.99.98.1.255", "2026-12-01T10:00:00, u16 37, u32 1", "2026-12-01T11:00:00, u16 5, u32 2", "2026-12-01T12:00:00, u16 36, u32 3");
 
 			Assert.Equal(new[] { "01.12 11:00|C10252|0:00:02" }, Events(Module1.CreateRelayJournal(2012, 20935, true), 0, D(1), D(2)));
-			Assert.Equal(new[] { "01.12 10:00|C10186|0:00:01" }, Events(Module1.ra(2031, 20944, true), 0, D(1), D(2)));
-			Assert.Equal(new[] { "01.12 11:00|C10154|0:00:02", "01.12 12:00|C10185|0:00:03" }, Events(Module1.qy(2027, 20940, true), 1, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 10:00|C10186|0:00:01" }, Events(Module1.CreateCe207RelayCurrentOffJournal(2031, 20944, true), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 11:00|C10154|0:00:02", "01.12 12:00|C10185|0:00:03" }, Events(Module1.CreateCe207DirectionJournal(2027, 20940, true), 1, D(1), D(2)));
 		}
 
 		[Fact]
@@ -179,7 +179,7 @@ namespace DlmsModule.Tests
 			Profile("0.0.99.98.5.255", "2026-12-01T10:00:00, u8 2, u8 1, u32 7, u32 61");
 			Profile("0.0.99.98.10.255", "2026-12-01T10:00:00, u16 5, u32 2");
 
-			Assert.Equal(new[] { "01.12 10:00|C10424|C4110|7|0:01:01" }, Events(Module1.pm(2015, 10005, true), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 10:00|C10424|C4110|7|0:01:01" }, Events(Module1.CreateCe308CommEventsJournal5(2015, 10005, true), 0, D(1), D(2)));
 			Assert.Equal(new[] { "01.12 10:00|01|10|01|" + string.Concat(System.Linq.Enumerable.Repeat("10|", 13)) + "0:00:02" },
 				Events(Module1.CreateInOutEventsJournal(2026, 10010, true), 0, D(1), D(2)));
 		}
@@ -193,7 +193,7 @@ namespace DlmsModule.Tests
 			Profile("0.0.99.98.12.255", "2026-12-01T10:00:00, f32 0.75, u32 4");
 
 			Assert.Equal(new[] { "01.12 10:00|101|0:00:01" }, Events(Module1.CreateEventBitsJournal(2036, 23113, true), 0, D(1), D(2)));
-			Assert.Equal(new[] { "01.12 10:00|C20958|0:00:02" }, Events(Module1.qq(2040, 20957, true), 0, D(1), D(2)));
+			Assert.Equal(new[] { "01.12 10:00|C20958|0:00:02" }, Events(Module1.CreateCe207IndexedJournal18(2040, 20957, true), 0, D(1), D(2)));
 			Assert.Equal(new[] { "01.12 10:00|01.12.2026 09:59:30|0:00:03" }, Events(Module1.CreateTimeCorrectionJournal(2010, 23106, true), 1, D(1), D(2)));
 			Assert.Equal(new[] { "01.12 10:00|0.7500|0:00:04" }, Events(Module1.CreateTanLimitJournal(2022, 20946, true), 1, D(1), D(2)));
 		}

@@ -349,13 +349,13 @@ namespace dlms_vers_v3
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakU( 2005, 23102),qmaindir);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakCounts( 2006, 23103),qmaindir);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakTimes(2007, 23104), qmaindir);
-            Meter.AddItem(Module1.qt(2008, 10004),-1);
+            Meter.AddItem(Module1.CreateCe207SpodesJournal4(2008, 10004),-1);
                         
             int jSystemsDir = Meter.AddTreeItem(2009, 20333, true, -1, SectionType.JOURNAL);
-            Meter.AddItem(Module1.qs(2012, 20935), jSystemsDir);
+            Meter.AddItem(Module1.CreateCe207RelayJournal(2012, 20935), jSystemsDir);
             Meter.AddItem(Module1.CreateTimeCorrectionJournal(2010, 23106, true), jSystemsDir);
             Meter.AddItem(Module1.CreateWriteJournal(2011, 23107, true), jSystemsDir);
-            Meter.AddItem(Module1.qq(2040, 20957), jSystemsDir);
+            Meter.AddItem(Module1.CreateCe207IndexedJournal18(2040, 20957), jSystemsDir);
             Meter.AddItem(Module1.CreatePhaseErrorJournal(2033, 23120, true), jSystemsDir);
             
             int jworktop = Meter.AddTreeItem(2017, 20936, true, -1, SectionType.JOURNAL);
@@ -369,21 +369,21 @@ namespace dlms_vers_v3
 
             
 
-            Meter.AddItem(Module1.qy(2027, 20940), j1);
-            Meter.AddItem(Module1.qz(2028, 20941), j1);
+            Meter.AddItem(Module1.CreateCe207DirectionJournal(2027, 20940), j1);
+            Meter.AddItem(Module1.CreateCe207VoltageUpJournal(2028, 20941), j1);
 
-            Meter.AddItem(Module1.qw(2023, 20945), j1);
+            Meter.AddItem(Module1.CreateCe207SpodesJournal8(2023, 20945), j1);
             Meter.AddItem(Module1.CreateTanLimitJournal(2022, 20946, true), j1);
 
-            Meter.AddItem(Module1.qr(2014, 23112), j1);
+            Meter.AddItem(Module1.CreateCe207SpodesJournal2(2014, 23112), j1);
            
-            Meter.AddItem(Module1.qu(2036, 23113), j1);
+            Meter.AddItem(Module1.CreateCe207EventBitsJournal(2036, 23113), j1);
 
-            Meter.AddItem(Module1.ra(2031, 20944), j1);
+            Meter.AddItem(Module1.CreateCe207RelayCurrentOffJournal(2031, 20944), j1);
             
             
-            Meter.AddItem(Module1.qx(2020, 10000), j1);
-            Meter.AddItem(Module1.qo(2021, 10001), j1);
+            Meter.AddItem(Module1.CreateCe207VoltageJournal(2020, 10000), j1);
+            Meter.AddItem(Module1.CreateCe207SpodesJournal1(2021, 10001), j1);
             
 
             // Payment journals get their own folder. Ids in the journal section are distinct from
@@ -391,8 +391,8 @@ namespace dlms_vers_v3
             int jpayment = Meter.AddTreeItem(2024, 20939, true, -1, SectionType.JOURNAL);
             
 
-            Meter.AddItem(Module1.qv(2025, 20947), jpayment);
-            Meter.AddItem(Module1.qp(2032, 20949), jpayment);
+            Meter.AddItem(Module1.CreateCe207SpodesJournal7(2025, 20947), jpayment);
+            Meter.AddItem(Module1.CreateCe207IndexedJournal17(2032, 20949), jpayment);
             Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 23116, true), jpayment);
         }
 

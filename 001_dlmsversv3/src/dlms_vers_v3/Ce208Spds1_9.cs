@@ -369,7 +369,7 @@ namespace dlms_vers_v3
             Meter.AddItem(Module1.CreateIndexedJournal18(2040, 20957, true), -1);
 
             Meter.AddItem(Module1.CreateEventBitsJournal(2036, 23113, true), -1);
-            Meter.AddItem(Module1.nf(2041, 24104, true), -1);
+            Meter.AddItem(Module1.CreateIndexedJournal19(2041, 24104, true), -1);
         }
         #endregion
     }

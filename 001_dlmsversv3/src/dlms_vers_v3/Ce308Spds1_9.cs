@@ -380,7 +380,7 @@ namespace dlms_vers_v3
             Meter.AddItem(Module1.CreateIndexedJournal17(2032, 20949, true), -1);
             Meter.AddItem(Module1.CreateIndexedJournal18(2040, 20957, true), -1);
             Meter.AddItem(Module1.CreateEventBitsJournal(2036, 23113, true), -1);
-            Meter.AddItem(Module1.ot(2041, 24104, true), -1);
+            Meter.AddItem(Module1.CreateCe308IndexedJournal19(2041, 24104, true), -1);
         }
     }
 }

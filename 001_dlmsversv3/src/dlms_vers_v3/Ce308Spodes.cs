@@ -170,17 +170,17 @@ namespace dlms_vers_v3
 
         public void CreateJournalSection()
         {
-            Meter.AddItem(Module1.pk(2020, 10000, true), -1);
+            Meter.AddItem(Module1.CreateCe308VoltageJournal(2020, 10000, true), -1);
             Meter.AddItem(Module1.CreateSpodesJournal1(2021, 10001, true), -1);
             Meter.AddItem(Module1.CreateSpodesJournal2(2014, 10002, true), -1);
             Meter.AddItem(Module1.CreateSpodesJournal4(2008, 10004, true), -1);
-            Meter.AddItem(Module1.pi(2025, 20947, true), -1);
-            Meter.AddItem(Module1.pl(2011, 20934, true), -1);
-            Meter.AddItem(Module1.pm(2015, 10005, true), -1);
-            Meter.AddItem(Module1.pn(2016, 10006, true), -1);
+            Meter.AddItem(Module1.CreateCe308SpodesJournal7(2025, 20947, true), -1);
+            Meter.AddItem(Module1.CreateCe308WriteJournal(2011, 20934, true), -1);
+            Meter.AddItem(Module1.CreateCe308CommEventsJournal5(2015, 10005, true), -1);
+            Meter.AddItem(Module1.CreateCe308CommEventsJournal6(2016, 10006, true), -1);
             Meter.AddItem(JournalQual.CreateJournal(2002), -1);
-            Meter.AddItem(Module1.pj(2023, 20945, true), -1);
-            Meter.AddItem(Module1.po(2026, 10010, true), -1);
+            Meter.AddItem(Module1.CreateCe308SpodesJournal8(2023, 20945, true), -1);
+            Meter.AddItem(Module1.CreateCe308InOutEventsJournal(2026, 10010, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalDiffU_308(2003, 20000, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalUpU(2004, 20001, true), -1);
             Meter.AddItem(JournalsQualityNewGost.CreateJournalBreakU(2005, 20002, true), -1);

@@ -127,8 +127,8 @@ namespace dlms_vers_v3
             Meter.AddItem(Module1.CreateCommEventsJournal5(2015, 10005, true));
             Meter.AddItem(Module1.CreateCommEventsJournal6(2016, 10006, true));
             Meter.AddItem(Module1.CreateTanLimitJournal(2022, 10007, true));
-            Meter.AddItem(Module1.qy(2027, 20944, true));
-            Meter.AddItem(Module1.qz(2028, 10009, true));
+            Meter.AddItem(Module1.CreateCe207DirectionJournal(2027, 20944, true));
+            Meter.AddItem(Module1.CreateCe207VoltageUpJournal(2028, 10009, true));
             Meter.AddItem(JournalQual.CreateJournal(2002));
             Meter.AddItem(Module1.CreateSpodesJournal8(2023, 20945, true));
             Meter.AddItem(Module1.CreateInOutEventsJournal(2026, 10010, true));

@@ -503,11 +503,11 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Builds 13 capture objects in a fixed order. The array index is the position a search such as
-	/// FindCaptureObjectIndex reports, provided the list keeps this order, so reordering shifts every index after the
-	/// change.
+	/// Builds the 13 capture objects of a single-phase meter in a fixed order. The array index is
+	/// the position a search such as FindCaptureObjectIndex reports, provided the list keeps this
+	/// order, so reordering shifts every index after the change.
 	/// </summary>
-	internal static CosemConst.CaptureObject[] qk()
+	internal static CosemConst.CaptureObject[] CreateSinglePhaseCaptureObjects()
 	{
 		CosemConst.CaptureObject[] array = new CosemConst.CaptureObject[13];
 		array[0] = new CosemConst.CaptureObject(CeX07_Obises.CeX07.CURRENT_I_L, 2, 1);

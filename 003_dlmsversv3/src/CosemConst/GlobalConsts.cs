@@ -109,8 +109,7 @@ namespace CosemConst
                         MetersDlmsSettingsList settings = (MetersDlmsSettingsList)xmlSerializer.Deserialize(sr);
                         if (settings != null)
                         {
-                            List<MetersDlmsSetting> _settings = settings.SList;
-                            _list = _settings;
+                            _list = settings.SList;
                         }
                     }
                 }

@@ -39,7 +39,7 @@ namespace AdminTools
 
             // Settings are exchanged only on a read when types are not fixed, or on a write to
             // storage. Every other case still advances the progress dialog by one step at 74.
-            if ((RequestType != 0) && (((Action == 0) && !tmpData.FixedTypes) || ((Action == 1) && (StorageType == 1))))
+            if ((RequestType != (int)cConst.RequestType.Cancel) && (((Action == 0) && !tmpData.FixedTypes) || ((Action == 1) && (StorageType == 1))))
             {
                 DataInfo.DataID = tmpData.ID;
                 DataInfo.ValType = tmpData.ValType;
@@ -86,7 +86,7 @@ namespace AdminTools
                 AddToProgressDlg(1.0, false);
             }
 
-            if (RequestType != 0)
+            if (RequestType != (int)cConst.RequestType.Cancel)
             {
                 if ((ExecuteRes == 0) && (Action == 1) && (StorageType == 1))
                 {
@@ -102,7 +102,7 @@ namespace AdminTools
                     }
                 }
 
-                if ((tmpData.APCount > 0) && (ExecuteRes == 0) && (RequestType != 0))
+                if ((tmpData.APCount > 0) && (ExecuteRes == 0) && (RequestType != (int)cConst.RequestType.Cancel))
                 {
 
                     // All channel checks are cleared here. On a read they are set again only from
@@ -197,7 +197,7 @@ namespace AdminTools
 
                 }
                 //MC
-                if (ExecuteRes == 0 && RequestType != 0)
+                if (ExecuteRes == 0 && RequestType != (int)cConst.RequestType.Cancel)
                 {
                     MCCount = 0;
                     for (i = 0; i < tmpData.MCCount; i++)
@@ -259,7 +259,7 @@ namespace AdminTools
                             // Channel devices are queried only when CheckFunction returns 0 for
                             // GetMCDevice. Otherwise the entries copied back at 264 are the ones
                             // that were sent.
-                            if ((ExecuteRes == 0) && (RequestType != 0) && (cSetting.CheckFunction((byte)2, (byte)0, "GetMCDevice") == 0))
+                            if ((ExecuteRes == 0) && (RequestType != (int)cConst.RequestType.Cancel) && (cSetting.CheckFunction((byte)2, (byte)0, "GetMCDevice") == 0))
                             {
                                 fixed (cSetting.MC_DEVICE* pMCDevice = MCDevice)
                                 {
@@ -273,7 +273,7 @@ namespace AdminTools
                             {
                                 ExecuteRes = cSetting.StorageExecuteMCInfo(Action, STORAGE_Device, pMCInfo, MCCount);
                             }
-                            if ((ExecuteRes == 0) && (RequestType != 0))
+                            if ((ExecuteRes == 0) && (RequestType != (int)cConst.RequestType.Cancel))
                             {
                                 fixed (cSetting.MC_DEVICE* pMCDevice = MCDevice)
                                 {

@@ -84,7 +84,7 @@ namespace AdminTools
 					{
 						// The loop stops at the first failing call or when RequestType drops to 0,
 						// which is how a cancel ends the read.
-						for(EventSourceID=0; EventSourceID<Journal.Source.Length && res==0 && RequestType!=0; EventSourceID++)
+						for(EventSourceID=0; EventSourceID<Journal.Source.Length && res==0 && RequestType!=(int)cConst.RequestType.Cancel; EventSourceID++)
 						{
 							if(Journal.Source[EventSourceID].Checked)
 							{
@@ -243,13 +243,13 @@ namespace AdminTools
 							// The file is reopened for every source, so all records are scanned
 							// once per checked source and only the records for that source are
 							// sent.
-							for(EventSourceID=0; EventSourceID<Journal.Source.Length && res==0 && RequestType!=0; EventSourceID++)
+							for(EventSourceID=0; EventSourceID<Journal.Source.Length && res==0 && RequestType!=(int)cConst.RequestType.Cancel; EventSourceID++)
 							{
 								StreamReaderDispose(ref TMPStream);
 								TMPStream=File.OpenText(fname);
 								if(Journal.Source[EventSourceID].Checked)
 								{
-									while(!TMPStream.EndOfStream && res==0 && RequestType!=0)
+									while(!TMPStream.EndOfStream && res==0 && RequestType!=(int)cConst.RequestType.Cancel)
 									{
 										// The scan can be long, so pending UI messages are
 										// processed to keep the window responsive and let a cancel

@@ -37,13 +37,13 @@ namespace AdminTools
 			Count = 0;
 			for(i=0;i<tmpConfig.Group.Length;i++)
 				{
-				if(RequestType==0)
+				if(RequestType==(int)cConst.RequestType.Cancel)
 					{
 					break;
 					}
 				for(j=0;j<tmpConfig.Group[i].Parameter.Length;j++)
 					{
-					if(RequestType==0)
+					if(RequestType==(int)cConst.RequestType.Cancel)
 						{
 						break;
 						}
@@ -70,13 +70,13 @@ namespace AdminTools
 				pBuff = new cSetting.REQ_VALUE[Count];
 				for(i=0;i<tmpConfig.Group.Length;i++)
 					{
-					if(RequestType==0)
+					if(RequestType==(int)cConst.RequestType.Cancel)
 						{
 						break;
 						}
 					for(j=0;j<tmpConfig.Group[i].Parameter.Length;j++)
 						{
-						if(RequestType==0)
+						if(RequestType==(int)cConst.RequestType.Cancel)
 							{
 							break;
 							}
@@ -90,7 +90,7 @@ namespace AdminTools
 								{
 								for(int l=0;l<tmpConfig.Group[i].Parameter[j].Value.Length;l++)
 									{
-									if(RequestType==0)
+									if(RequestType==(int)cConst.RequestType.Cancel)
 										{
 										break;
 										}
@@ -112,7 +112,7 @@ namespace AdminTools
 							}
 						}
 					}
-				if(RequestType!=0)
+				if(RequestType!=(int)cConst.RequestType.Cancel)
 					{
 					if(StorageType==0)
 						{
@@ -716,13 +716,13 @@ namespace AdminTools
 			Count = 0;
 			for(i=0;i<tmpState.Group.Length;i++)
 				{
-				if(RequestType==0)
+				if(RequestType==(int)cConst.RequestType.Cancel)
 					{
 					break;
 					}
 				for(j=0;j<tmpState.Group[i].Parameter.Length;j++)
 					{
-					if(RequestType==0)
+					if(RequestType==(int)cConst.RequestType.Cancel)
 						{
 						break;
 						}
@@ -738,13 +738,13 @@ namespace AdminTools
 				pBuff = new cSetting.REQ_VALUE[Count];
 				for(i=0;i<tmpState.Group.Length;i++)
 					{
-					if(RequestType==0)
+					if(RequestType==(int)cConst.RequestType.Cancel)
 						{
 						break;
 						}
 					for(j=0;j<tmpState.Group[i].Parameter.Length;j++)
 						{
-						if(RequestType==0)
+						if(RequestType==(int)cConst.RequestType.Cancel)
 							{
 							break;
 							}
@@ -752,7 +752,7 @@ namespace AdminTools
 							{
 							for(int l=0;l<tmpState.Group[i].Parameter[j].Value.Length;l++)
 								{
-								if(RequestType==0)
+								if(RequestType==(int)cConst.RequestType.Cancel)
 									{
 									break;
 									}
@@ -770,7 +770,7 @@ namespace AdminTools
 							}
 						}
 					}
-				if(RequestType!=0)
+				if(RequestType!=(int)cConst.RequestType.Cancel)
 					{
 					if(StorageType==0 && Action==0)
 						{

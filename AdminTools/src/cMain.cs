@@ -663,7 +663,7 @@ namespace AdminTools
             _Event.DeviceAddress = cMain.DeviceDesc.dAddress;
             _Event.DeviceIdentifier = cMain.DeviceDesc.Identifier;
             _Event.DT = DateTime.Now;
-            if ((Result == 0) || (cMain.RequestType == 0))
+            if ((Result == 0) || (cMain.RequestType == (int)cConst.RequestType.Cancel))
                 _Event.EventType = 0;
             else
                 _Event.EventType = 2;

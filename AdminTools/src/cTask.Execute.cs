@@ -262,7 +262,7 @@ namespace AdminTools
                         // Devices are processed by selection index until all are done or
                         // RequestType drops to 0, either from a cancel or from a "No" in the error
                         // dialog.
-                        for (i = 0; (i < cMain.CheckCount) && (cMain.RequestType != 0); i++)
+                        for (i = 0; (i < cMain.CheckCount) && (cMain.RequestType != (int)cConst.RequestType.Cancel); i++)
                         {
                            // FirstTimeFl stays set only while the first device runs and is cleared
                            // from the second device on.
@@ -420,7 +420,7 @@ namespace AdminTools
                                  // Queued actions run in queue order and stop at the first action
                                  // that fails or when the run is cancelled. The remaining actions
                                  // of that device are skipped.
-                                 for (j = 0; j < ActionQueue.Length && cMain.RequestType != 0 && Ret == 0; j++)
+                                 for (j = 0; j < ActionQueue.Length && cMain.RequestType != (int)cConst.RequestType.Cancel && Ret == 0; j++)
                                  {
                                     // An action runs only if FillMainStruct accepts it for this
                                     // device type. When it does not, the action and its pause are
@@ -532,7 +532,7 @@ namespace AdminTools
                                                    // The communication parameters are read first and
                                                    // then set. The set runs only if the read succeeded
                                                    // and the run was not cancelled.
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckInformation(i, cConst.INFORMATION_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_SET_COMM_PARAMS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -597,7 +597,7 @@ namespace AdminTools
                                                    // This branch runs the request first and sets
                                                    // afterwards, and the set runs only if the request
                                                    // succeeded.
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckConfiguration(cConst.CFG_SET, 1, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest((int)cConst.RequestType.SetConfigCalc, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -615,7 +615,7 @@ namespace AdminTools
 
                                                    // This branch runs the request second, and only if
                                                    // the set succeeded.
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckConfiguration(cConst.CFG_USER, 1, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest((int)cConst.RequestType.UpdateConfigUSO, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -648,7 +648,7 @@ namespace AdminTools
                                                    else
                                                       Ret = cConst.CHECK_ERROR;                                                   
 
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckState(cConst.CFG_SET, 1, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_SET_STATE, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -682,7 +682,7 @@ namespace AdminTools
                                                          Ret = cConst.CHECK_ERROR;                                                                                                            
                                                    }
 
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {                                                      
                                                       if (cMain.CheckData(cConst.DATA_VAL, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -701,7 +701,7 @@ namespace AdminTools
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
 
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckData(cConst.DATA_VAL, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -709,7 +709,7 @@ namespace AdminTools
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
                                                                                                       
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckDataSetting(cConst.CFG_SET, i, cConst.CFG_GET) && cMain.CheckData(cConst.CFG_SET, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS_AND_SETTINGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -728,7 +728,7 @@ namespace AdminTools
                                                          Ret = cConst.CHECK_ERROR;                                                      
                                                    }
 
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckDataSetting(cConst.CFG_SET, i, cConst.CFG_GET) && cMain.CheckData(cConst.CFG_SET, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_DATA_VALS_AND_SETTINGS, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -765,7 +765,7 @@ namespace AdminTools
                                                    
                                                    // The journal is cleared only after it was read
                                                    // without error.
-                                                   if (Ret == 0 && cMain.RequestType != 0)
+                                                   if (Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                                    {
                                                       if (cMain.CheckJournal(cConst.JOURNAL_SET, i, cConst.CFG_GET))
                                                          Ret = cMain.ExecuteDeviceRequest(cConst.REQ_JOURNAL_CLEAR, objSess, Device.ObjIdx, Device.DevIdx, (i == (cMain.CheckCount - 1)), ShowError);
@@ -782,7 +782,7 @@ namespace AdminTools
                                        }
 
                                        // Задержка
-                                       if (ActionQueue[j].Reserved > 0 && Ret == 0 && cMain.RequestType != 0)
+                                       if (ActionQueue[j].Reserved > 0 && Ret == 0 && cMain.RequestType != (int)cConst.RequestType.Cancel)
                                        {
                                           cMain.TaskActionCaption = "";
                                           cMain.RequestType = cConst.REQ_WAIT;
@@ -792,14 +792,14 @@ namespace AdminTools
                                           // 100 ms. For example, Reserved = 3 shows "3", "2" and
                                           // "1" seconds and sleeps up to 30 × 100 ms, about 3 s in
                                           // all.
-                                          for (waitTimer = ActionQueue[j].Reserved; (waitTimer > 0) && cMain.RequestType != 0; waitTimer--)
+                                          for (waitTimer = ActionQueue[j].Reserved; (waitTimer > 0) && cMain.RequestType != (int)cConst.RequestType.Cancel; waitTimer--)
                                           {
                                              // The shared wait caption at REQ_WAIT - 1 is
                                              // overwritten with the seconds left, so the progress
                                              // dialog shows the countdown.
                                              cConst.REQUEST_DESC[cConst.REQ_WAIT - 1] = cConst.REQ_WAIT_TIMER_DESC + " (" + waitTimer.ToString() + " " + cConst.SECOND_DESC + ")";
                                              cMain.AddToProgressDlg(0, false);
-                                             for (k = 1; (k <= 10) && cMain.RequestType != 0; k++)
+                                             for (k = 1; (k <= 10) && cMain.RequestType != (int)cConst.RequestType.Cancel; k++)
                                                 System.Threading.Thread.Sleep(100);
                                           }
                                           // The plain wait caption is restored so later wait
@@ -815,7 +815,7 @@ namespace AdminTools
                                     // after the last selected device or after a cancel. Each next
                                     // device reconnects through CommConnectToDevice(1, ...) at the
                                     // top of its pass.
-                                    if (i == (cMain.CheckCount-1) || cMain.RequestType == 0)                                    
+                                    if (i == (cMain.CheckCount-1) || cMain.RequestType == (int)cConst.RequestType.Cancel)                                    
                                        cSetting.CommConnectToDevice(0, objSess, cMain.ParentControl.Handle);
                                  }
 

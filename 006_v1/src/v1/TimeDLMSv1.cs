@@ -58,12 +58,14 @@ namespace v1
         /// Moves the meter's clock by the difference to the computer's time; Correction.DT gets
         /// the meter's time before the correction and Difference the seconds it was moved by.
         /// </summary>
-        public void TimeCorrection(SESSION Session, ref CORRECTION Сorrection)
+        public unsafe void TimeCorrection(SESSION Session, ref CORRECTION Сorrection)
         {
             DateTime meterTime = ReadMeterTime();
             int difference = (int)Math.Round((DateTime.Now - meterTime).TotalSeconds);
             WriteMeterTime(meterTime.AddSeconds(difference));
-            Сorrection.DT = new DATETIME { Year = (ushort)meterTime.Year, Month = (ushort)meterTime.Month, Day = (ushort)meterTime.Day, Hour = (ushort)meterTime.Hour, Min = (ushort)meterTime.Minute, Sec = (ushort)meterTime.Second };
+            DATETIME before;
+            Tools.SetDateToBuffer(&before, meterTime);
+            Сorrection.DT = before;
             Сorrection.Difference = difference;
         }
     }

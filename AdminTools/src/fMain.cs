@@ -717,9 +717,10 @@ namespace AdminTools
 		// Записи данных (FILE_DATA): время, канал, тариф и состояние, значение
 		private unsafe void AddDataResults()
 		{
-			if (!File.Exists(ResultFile("D", cMain.Data.ID)))
+			string FileName = ResultFile("D", cMain.Data.ID);
+			if (!File.Exists(FileName))
 				return;
-			byte[] b = File.ReadAllBytes(ResultFile("D", cMain.Data.ID));
+			byte[] b = File.ReadAllBytes(FileName);
 			fixed (byte* p = b)
 				for (int k = 0; k + sizeof(cSetting.FILE_DATA) <= b.Length; k += sizeof(cSetting.FILE_DATA))
 				{
@@ -734,9 +735,10 @@ namespace AdminTools
 		// События журнала: источник, время, число значений, затем тип просмотра и текст каждого значения
 		private void AddJournalResults()
 		{
-			if (!File.Exists(ResultFile("J", cMain.Journal.ID)))
+			string FileName = ResultFile("J", cMain.Journal.ID);
+			if (!File.Exists(FileName))
 				return;
-			string[] Lines = File.ReadAllLines(ResultFile("J", cMain.Journal.ID));
+			string[] Lines = File.ReadAllLines(FileName);
 			for (int i = 0; i + 2 < Lines.Length; i += 3 + 2 * int.Parse(Lines[i + 2]))
 			{
 				List<string> Values = new List<string>();

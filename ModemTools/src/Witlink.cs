@@ -251,7 +251,7 @@ namespace ModemTools
         public static bool InStrmPrc(byte[] inbuf, int inbufDataLen, byte[] outBuf, ref int outBufDataLen)
         {
             // Bytes are appended to outBuf at outBufDataLen, so the caller must keep that count
-            // between calls and reset it to zero after a finished frame.
+            // between calls; it starts again at zero with each frame header.
             for (int i = 0; i < inbufDataLen; i++)
             {
                 switch (InPackPrcStateVal)
@@ -260,6 +260,7 @@ namespace ModemTools
                     case InPackPrcState.Reset:
                         if (inbuf[i] == FrameHeaderVal)
                         {
+                            outBufDataLen = 0;
                             InPackPrcStateVal = InPackPrcState.SaveInPackLen;
                         }
                         break;
@@ -284,7 +285,7 @@ namespace ModemTools
                         if (inbuf[i] != EndByteVal || (3 + outBufDataLen + 1) < InPackPrcInPackLen)
                         {
                             // When the collected data would exceed the declared length, the parser
-                            // drops back to header search, but outBufDataLen is not reset here.
+                            // drops back to header search.
                             if ((3 + outBufDataLen) > InPackPrcInPackLen)
                             {
                                 InPackPrcStateVal = InPackPrcState.Reset;

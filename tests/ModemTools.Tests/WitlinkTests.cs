@@ -239,5 +239,27 @@ namespace Tests
 			Exception e = Assert.ThrowsAny<Exception>(() => Witlink.InPacketProc(ans, ref ansLen, Witlink.ReadModuleSoftVer));
 			Assert.EndsWith("Ошибка верификации", e.Message);
 		}
+
+		[Fact]
+		public void FrameAfterOneWithWrongChecksumOrNoiseIsStillParsed()
+		{
+			byte[] good = new byte[WitlinkDevice.MaxAnsLen];
+			int len = Witlink.FormWitlinkPack(Witlink.ReadModuleSoftVer, good);
+			byte[] badSum = (byte[])good.Clone();
+			badSum[len - 2]++;
+			byte[] noisy = new byte[len + 2];
+			Array.Copy(good, noisy, 4);
+			Array.Copy(good, 4, noisy, 6, len - 4);
+			noisy[4] = noisy[5] = 0x55;
+
+			byte[] ans = new byte[WitlinkDevice.MaxAnsLen];
+			int ansLen = 0;
+			Assert.False(Witlink.InStrmPrc(badSum, len, ans, ref ansLen));
+			Assert.True(Witlink.InStrmPrc(good, len, ans, ref ansLen));
+			Assert.Equal(len - 5, ansLen);
+			Assert.False(Witlink.InStrmPrc(noisy, noisy.Length, ans, ref ansLen));
+			Assert.True(Witlink.InStrmPrc(good, len, ans, ref ansLen));
+			Assert.Equal(len - 5, ansLen);
+		}
 	}
 }

@@ -212,7 +212,7 @@ namespace ModemTools
         private static void ReadNet(ref ModemOperations ops,int addProgressStepsN = 0) // считать сетевые параметры
         {
             SendCommandCheckAnsLen(Witlink.ReadNodeNumberInformation, 4);
-            ModemPar par = ops.Operations[17];
+            ModemPar par = ops.Operations[21];
             int a = 0;
             par.StrList =new List<string>();
             // Node counts arrive as 2-byte values read with the false byte-order flag, unlike the

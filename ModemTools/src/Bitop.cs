@@ -52,14 +52,13 @@ namespace ModemTools
         }
 
         /// <summary>
-        /// Copies val's bits, lowest first, into fieldVal from lowBit upward. The loop stops before
-        /// reaching highBit.
+        /// Copies val's bits, lowest first, into fieldVal from lowBit up to highBit.
         /// </summary>
         static public void SetBitField(ref byte fieldVal,byte val, byte highBit, byte lowBit)
         {
 
             int bitBalanceCounter = 0;
-            for (int i = lowBit; i < highBit; i++)
+            for (int i = lowBit; i <= highBit; i++)
             {
                 BitSetVal(ref fieldVal,BitGet(val, bitBalanceCounter++), i);
             }
@@ -93,7 +92,7 @@ namespace ModemTools
             field = BitReset(field, bitPosition);
         }
 
-        static public byte GetBitField(UInt16 val, byte highBit, byte lowBit)
+        static public UInt16 GetBitField(UInt16 val, byte highBit, byte lowBit)
         {
 
             int mask = val;
@@ -103,14 +102,14 @@ namespace ModemTools
             }
             mask = mask >> lowBit;
 			
-            return (byte)mask;
+            return (UInt16)mask;
         }
 
         static public void SetBitField(ref UInt16 fieldVal, UInt16 val, byte highBit, byte lowBit)
         {
 
             int bitBalanceCounter = 0;
-            for (int i = lowBit; i < highBit; i++)
+            for (int i = lowBit; i <= highBit; i++)
             {
                 BitSetVal(ref fieldVal, BitGet(val, bitBalanceCounter++), i);
             }

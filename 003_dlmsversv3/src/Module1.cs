@@ -316,15 +316,13 @@ internal partial class Module1
                 case 7:
                     num = 27;
                     break;
-                // For MCID 2, tariff 5 falls through to 0, and the only other tariff that gets a
-                // value is 56, which maps to 25.
                 default:
                     switch (TariffID)
                     {
-                        case 56:
+                        case 5:
                             num = 25;
                             break;
-                        case 5:
+                        case 56:
                             break;
                     }
 

@@ -131,13 +131,9 @@ namespace AdminTools
 							if(ShowMessages)
 								{
 								cSetting.EXECUTE_CONFIG_MESSAGE[] MessArr = ConfigMessagesObj.GetMessData();
-								// The pinned pointer is stored in Params but the fixed block ends
-								// before the native call, so the native side is handed an address
-								// of an array that is no longer pinned.
-								fixed(cSetting.EXECUTE_CONFIG_MESSAGE* pMess = MessArr)
-									{
-									Params.pMessages = pMess;
-									}
+								// The messages stay pinned through both calls, which write into them.
+								GCHandle hMess = GCHandle.Alloc(MessArr, GCHandleType.Pinned);
+								Params.pMessages = (cSetting.EXECUTE_CONFIG_MESSAGE*)hMess.AddrOfPinnedObject();
 								fixed(cSetting.REQ_VALUE* pReq=pBuff)
 									{
 									ret = cSetting.ExecuteValue41(Session,DeviceID,Action,pReq,Count,fProcessCallBack,ref pView,ref Params);
@@ -212,6 +208,7 @@ namespace AdminTools
 											}
 										}
 									}
+								hMess.Free();
 								}
 							else
 								{
